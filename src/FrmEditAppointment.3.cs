@@ -1,0 +1,673 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Data;
+using PELDEBEX.Client.Framework;
+using PELDEBEX.Client.Framework.Business;
+using PELDEBEX.Client.Framework.Main;
+using PELDEBEX.Client.Framework.Main.BusinessPanel.EventArgs;
+using PELDEBEX.Client.Framework.Main.BusinessPanel.Params;
+using PELDEBEX.Client.Framework.Main.ItemGroup;
+using PELDEBEX.Client.Framework.Main.Shell;
+using PELDEBEX.Client.Framework.Main.Shell.EventArgs;
+using PELDEBEX.Client.Framework.Main.Shell.Types;
+using PELDEBEX.Client.Framework.Resources;
+using PELDEBEX.Library.RegularExpression;
+using PELDEBEX.Client.Language;
+using PELDEBEX.ServerCluster.Client.Utils;
+using PELDEBEX.ServerCluster.Object;
+using PELDEBEX.Client.Access.Cache.Shared;
+using System.Windows.Forms;
+using PELDEBEX.Client.Access.Proxy;
+using PELDEBEX.ServerCluster.Calendar;
+using PELDEBEX.Library.Mail.Interface;
+using PELDEBEX.Library.Mail;
+using PELDEBEX.Client.Global;
+using PELDEBEX.Library.FormLibrary;
+using DevExpress.XtraScheduler.UI;
+using DevExpress.XtraGrid.Views.Grid;
+using PELDEBEX.Library.WindowsAPI;
+using DevExpress.XtraEditors.Controls;
+using PELDEBEX.Library.ClientLibrary;
+using DevExpress.XtraEditors.ViewInfo;
+using DevExpress.XtraEditors;
+using Microsoft.Extensions.Logging;
+namespace PELDEBEX.Library.BaseSchedulerControl
+{
+	public partial class FrmEditAppointment : XtraForm
+	{
+		/// <summary>
+		/// Lead time in minutes, or -1 when the e-mail reminder is off. The setter rounds up to an
+		/// option in the combo.
+		/// </summary>
+		public int EmailTimeBeforeStart
+		{
+			get
+			{
+				return T5UisuU0lw;
+			}
+			set
+			{
+				if (value == -1)
+				{
+					EmailReminderEnabled.Checked = false;
+					EmailReminderCombo.Enabled = false;
+					EmailReminderCombo.SelectedItem = null;
+					T5UisuU0lw = -1;
+				}
+				else
+				{
+					EmailReminderEnabled.Checked = true;
+					EmailReminderCombo.Enabled = true;
+					EmailReminderCombo.SelectedItem = null;
+					TimeSpan timeSpan = TimeSpan.FromMinutes(value);
+					// Selects the first option at least as long as the requested lead time. This
+					// assumes the items are in ascending order. For example, 20 minutes chooses a
+					// 30-minute option if 15 and 30 are listed.
+					foreach (ReminderOption timeBeforeStart in EmailReminderCombo.Properties.Items)
+					{
+						if (timeSpan <= timeBeforeStart.GetDuration())
+						{
+							EmailReminderCombo.SelectedItem = timeBeforeStart;
+							break;
+						}
+					}
+					// When no option is long enough, the stored value stays as it was and the
+					// combo is left empty.
+					if (EmailReminderCombo.SelectedItem != null)
+					{
+						T5UisuU0lw = (int)((ReminderOption)EmailReminderCombo.SelectedItem).GetDuration().TotalMinutes;
+					}
+				}
+			}
+		}
+		/// <summary>
+		/// Same rules as the e-mail lead time, applied to the text-message controls. -1 turns them
+		/// off.
+		/// </summary>
+		public int SMSTimeBeforeStart
+		{
+			get
+			{
+				return endIndex;
+			}
+			set
+			{
+				if (value == -1)
+				{
+					busyCheck.Checked = false;
+					ownerCombo.Enabled = false;
+					ownerCombo.SelectedItem = null;
+					endIndex = -1;
+				}
+				else
+				{
+					busyCheck.Checked = true;
+					ownerCombo.Enabled = true;
+					ownerCombo.SelectedItem = null;
+					TimeSpan timeSpan = TimeSpan.FromMinutes(value);
+					foreach (ReminderOption timeBeforeStart in ownerCombo.Properties.Items)
+					{
+						if (timeSpan <= timeBeforeStart.GetDuration())
+						{
+							ownerCombo.SelectedItem = timeBeforeStart;
+							break;
+						}
+					}
+					if (ownerCombo.SelectedItem != null)
+					{
+						endIndex = (int)((ReminderOption)ownerCombo.SelectedItem).GetDuration().TotalMinutes;
+					}
+				}
+			}
+		}
+		/// <summary>
+		/// Same rules as the e-mail lead time, applied to the pop-up controls. -1 turns them off.
+		/// </summary>
+		public int PopupTimeBeforeStart
+		{
+			get
+			{
+				return durationIndex;
+			}
+			set
+			{
+				if (value == -1)
+				{
+					nuCtCkyMAC.Checked = false;
+					SmsReminderCombo.Enabled = false;
+					SmsReminderCombo.SelectedItem = null;
+					durationIndex = -1;
+				}
+				else
+				{
+					nuCtCkyMAC.Checked = true;
+					SmsReminderCombo.Enabled = true;
+					SmsReminderCombo.SelectedItem = null;
+					TimeSpan timeSpan = TimeSpan.FromMinutes(value);
+					foreach (ReminderOption timeBeforeStart in SmsReminderCombo.Properties.Items)
+					{
+						if (timeSpan <= timeBeforeStart.GetDuration())
+						{
+							SmsReminderCombo.SelectedItem = timeBeforeStart;
+							break;
+						}
+					}
+					if (SmsReminderCombo.SelectedItem != null)
+					{
+						durationIndex = (int)((ReminderOption)SmsReminderCombo.SelectedItem).GetDuration().TotalMinutes;
+					}
+				}
+			}
+		}
+		/// <summary>
+		/// Returns at once while an update is in progress, so assignments made by code don't feed
+		/// back into this handler.
+		/// </summary>
+		private void AllDayCheckedChanged(object sender, EventArgs e)
+		{
+			if (HasActiveItems())
+			{
+				return;
+			}
+			this.mbliarA7xu.AllDay = this.sygt6dCXED.Checked;
+			try
+			{
+				BeginUpdate();
+				// All-day collapses start and end to midnight of the start date. Unchecking
+				// restores the last times the user entered.
+				if (this.sygt6dCXED.Checked)
+				{
+					DateTime dateTime = this.VnctoA70NY.DateTime;
+					DateTime dateTime2 = new DateTime(dateTime.Year, dateTime.Month, dateTime.Day, 0, 0, 0);
+					this.VnctoA70NY.DateTime = (this.endDateEdit.DateTime = dateTime2);
+					this.startTimeCombo.EditValue = (this.endTimeCombo.EditValue = SchedulerUtils.ToShortTimeString(dateTime2.TimeOfDay));
+				}
+				else
+				{
+					this.VnctoA70NY.DateTime = hGricCcOo0;
+					this.endDateEdit.DateTime = EndTime;
+					this.startTimeCombo.EditValue = SchedulerUtils.ToShortTimeString(hGricCcOo0.TimeOfDay);
+					this.endTimeCombo.EditValue = SchedulerUtils.ToShortTimeString(EndTime.TimeOfDay);
+				}
+				this.mbliarA7xu.Start = this.VnctoA70NY.DateTime.Date + SchedulerUtils.ToTimeSpan(this.startTimeCombo);
+				this.mbliarA7xu.End = this.endDateEdit.DateTime.Date + SchedulerUtils.ToTimeSpan(this.endTimeCombo);
+			}
+			finally
+			{
+				EndUpdate();
+			}
+			// The status is recomputed only once the update count is back to zero.
+			if (!HasActiveItems())
+			{
+				setAppointmentStatus();
+			}
+			LoadDateTimeEditors();
+			UpdateTitle();
+		}
+		private void PopupReminderCheckedChanged(object sender, EventArgs e)
+		{
+			if (this.nuCtCkyMAC.Checked)
+			{
+				this.SmsReminderCombo.Enabled = true;
+				foreach (ReminderOption timeBeforeStart in this.SmsReminderCombo.Properties.Items)
+				{
+					// Index 2 is the fallback when no option equals the global reminder time. The
+					// loop replaces it when a match is found.
+					this.SmsReminderCombo.SelectedIndex = 2;
+					TimeSpan timeSpan = TimeSpan.FromMinutes((double)Global.ReminderTime);
+					if (timeBeforeStart.GetDuration() == timeSpan)
+					{
+						this.SmsReminderCombo.SelectedItem = timeBeforeStart;
+						return;
+					}
+				}
+				return;
+			}
+			this.SmsReminderCombo.Enabled = false;
+			this.SmsReminderCombo.SelectedIndex = -1;
+		}
+		private void StartTimeChanged(object sender, EventArgs e)
+		{
+			if (!HasActiveItems())
+			{
+				// Only Start is assigned here. End is read back afterwards to pick up whatever the
+				// controller set.
+				this.mbliarA7xu.Start = this.VnctoA70NY.DateTime.Date + SchedulerUtils.ToTimeSpan(this.startTimeCombo);
+				hGricCcOo0 = this.mbliarA7xu.Start;
+				EndTime = this.mbliarA7xu.End;
+			}
+			LoadDateTimeEditors();
+			UpdateConflictText();
+		}
+		private void EndTimeChanged(object sender, EventArgs e)
+		{
+			if (HasActiveItems())
+			{
+				return;
+			}
+			// An end earlier than the start is rejected, and the combo goes back to the previous
+			// end time.
+			if (IsEndAfterStart())
+			{
+				this.mbliarA7xu.End = this.endDateEdit.DateTime + SchedulerUtils.ToTimeSpan(this.endTimeCombo);
+			}
+			else
+			{
+				this.endTimeCombo.EditValue = SchedulerUtils.ToShortTimeString(this.mbliarA7xu.End.TimeOfDay);
+			}
+			EndTime = this.mbliarA7xu.End;
+			UpdateConflictText();
+		}
+		private void StartDateChanged(object sender, EventArgs e)
+		{
+			if (!HasActiveItems())
+			{
+				this.mbliarA7xu.Start = this.VnctoA70NY.DateTime.Date + SchedulerUtils.ToTimeSpan(this.startTimeCombo);
+				hGricCcOo0 = this.mbliarA7xu.Start;
+				EndTime = this.mbliarA7xu.End;
+			}
+			LoadDateTimeEditors();
+			UpdateConflictText();
+		}
+		private void EndDateChanged(object sender, EventArgs e)
+		{
+			if (HasActiveItems())
+			{
+				return;
+			}
+			// An end date earlier than the start is rejected, and the editor goes back to the
+			// previous end date.
+			if (IsEndAfterStart())
+			{
+				this.mbliarA7xu.End = this.endDateEdit.DateTime + SchedulerUtils.ToTimeSpan(this.endTimeCombo);
+			}
+			else
+			{
+				this.endDateEdit.EditValue = this.mbliarA7xu.End.Date;
+			}
+			EndTime = this.mbliarA7xu.End;
+			UpdateConflictText();
+		}
+		private void SelectAttendees(object sender, EventArgs e)
+		{
+			// User entries are turned into their contact records before the address book shows
+			// them. This changes the items in place.
+			ResolveContactEntities(this.LinkedEmails);
+			using (FrmAddressBook frmAddressBook = new FrmAddressBook())
+			{
+				frmAddressBook.InitEntities(this.LinkedEmails);
+				if (frmAddressBook.ShowDialog() == DialogResult.OK)
+				{
+					this.LinkedEmails = frmAddressBook.SelectedItems;
+					RebuildRecipientLabels();
+				}
+			}
+		}
+		private void MainTabChanged(object sender, EventArgs e)
+		{
+			if (PopupReminderButton.Checked)
+			{
+				// The handler is detached around the uncheck so the two toggle buttons don't fire
+				// each other's handlers in turn.
+				PopupReminderButton.CheckedChanged -= SchedulingTabChanged;
+				PopupReminderButton.Checked = false;
+				PopupReminderButton.CheckedChanged += SchedulingTabChanged;
+			}
+			ReminderToggleButton.Checked = true;
+			m_pnlMain.BringToFront();
+			m_pnlScheduling.SendToBack();
+		}
+		private void ShowScheduling(object sender, EventArgs e)
+		{
+			SaveAppointment(true);
+		}
+		private void RunOnUiThread(object sender, string text)
+		{
+			// The event may fire on another thread, so relocalizing is posted back to the UI
+			// thread.
+			if (base.InvokeRequired)
+			{
+				base.BeginInvoke(new Action(RefreshView));
+				return;
+			}
+			RefreshView();
+		}
+		private void RefreshView()
+		{
+			LocalizeControls();
+		}
+		private void ShowAttendeeForm(object sender, EventArgs e)
+		{
+			using (FrmAttendee frmAttendee = new FrmAttendee(this.CurrentCalendar.Calendar))
+			{
+				frmAttendee.ShowDialog(this);
+			}
+		}
+		private void EmailReminderCheckedChanged(object sender, EventArgs e)
+		{
+			EmailReminderCombo.Enabled = EmailReminderEnabled.Checked;
+			if (EmailReminderEnabled.Checked)
+			{
+				if (EmailReminderCombo.SelectedIndex == -1)
+				{
+					// Index 2 is the default unless an option equals the global reminder time.
+					EmailReminderCombo.SelectedIndex = 2;
+					foreach (ReminderOption obj in EmailReminderCombo.Properties.Items)
+					{
+						TimeSpan timeSpan = obj.GetDuration();
+						TimeSpan timeSpan2 = TimeSpan.FromMinutes((double)Global.ReminderTime);
+						if (timeSpan == timeSpan2)
+						{
+							EmailReminderCombo.SelectedItem = obj;
+							return;
+						}
+					}
+					return;
+				}
+			}
+			else
+			{
+				EmailReminderCombo.SelectedIndex = -1;
+			}
+		}
+		private void SmsReminderCheckedChanged(object sender, EventArgs e)
+		{
+			ownerCombo.Enabled = busyCheck.Checked;
+			if (busyCheck.Checked)
+			{
+				if (ownerCombo.SelectedIndex == -1)
+				{
+					// Unlike the other reminders, this one defaults to index 1 and doesn't check
+					// the global reminder time.
+					ownerCombo.SelectedIndex = 1;
+					return;
+				}
+			}
+			else
+			{
+				ownerCombo.SelectedIndex = -1;
+			}
+		}
+		private void ShowDefaultCursor(object sender, EventArgs e)
+		{
+			Cursor = Cursors.Default;
+		}
+		private void ShowHandCursor(object sender, EventArgs e)
+		{
+			Cursor = Cursors.Hand;
+		}
+		private void OpenEmailEntity(object signer, EventArgs eventArgs)
+		{
+			try
+			{
+				EntityEmail entityEmail = ((LabelControl)signer).Tag as EntityEmail;
+				if (entityEmail == null)
+				{
+					return;
+				}
+				this.pendingEntity = new Entity(entityEmail.EntityType, entityEmail.Id);
+				OpenEntity(this.pendingEntity);
+			}
+			catch (Exception e)
+			{
+				logger.LogError(e, CustomFieldNames.StringResources.hRiNj6lTOn(11720));
+			}
+		}
+		private void SchedulingTabChanged(object sender, EventArgs e)
+		{
+			if (ReminderToggleButton.Checked)
+			{
+				// Detached for the same reason as in MainTabChanged, which prevents a loop between
+				// the toggles.
+				ReminderToggleButton.CheckedChanged -= MainTabChanged;
+				ReminderToggleButton.Checked = false;
+				ReminderToggleButton.CheckedChanged += MainTabChanged;
+			}
+			PopupReminderButton.Checked = true;
+			RefreshSchedulePreview();
+			m_pnlMain.SendToBack();
+			m_pnlScheduling.BringToFront();
+		}
+		private void CaptureDescription(object sender, EventArgs e)
+		{
+			refreshTimer.Enabled = false;
+			descriptionHtml = this.descriptionEditor.Html;
+		}
+		private void ToggleDetailsClicked(object sender, EventArgs e)
+		{
+			if (!detailsVisible)
+			{
+				EditEmailButton.Visible = true;
+				this.calendarButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.hRiNj6lTOn(11768));
+				detailsVisible = true;
+				this.AddEmailButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.hRiNj6lTOn(11804));
+				this.AddEmailButton.ImageIndex = 0;
+				LayoutControls();
+				if (!this.ReminderToggleButton.Checked)
+				{
+					this.ReminderToggleButton.Checked = true;
+					return;
+				}
+			}
+			else
+			{
+				EditEmailButton.Visible = false;
+				this.calendarButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.hRiNj6lTOn(11878));
+				detailsVisible = false;
+				this.AddEmailButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.hRiNj6lTOn(9348));
+				this.AddEmailButton.ImageIndex = 2;
+				LayoutControls();
+			}
+		}
+		private void EditRecurrence()
+		{
+			if (!this.baseScheduler.SupportsRecurrence)
+			{
+				return;
+			}
+			bool allDay = this.mbliarA7xu.AllDay;
+			DateTime start1 = this.mbliarA7xu.Start;
+			DateTime end1 = this.mbliarA7xu.End;
+			DevExpress.XtraScheduler.Appointment editedAppointmentCopy1 = this.mbliarA7xu.EditedAppointmentCopy;
+			// An all-day series stored in another time zone is made timed and moved into that zone
+			// before editing. Start and End are assigned again so they keep their wall-clock
+			// values after the zone changes.
+			if (editedAppointmentCopy1.RecurrenceInfo != null && editedAppointmentCopy1.RecurrenceInfo.TimeZoneId != TimeZoneInfo.Local.Id && this.mbliarA7xu.AllDay)
+			{
+				DateTime start2 = this.mbliarA7xu.Start;
+				DateTime end2 = this.mbliarA7xu.End;
+				this.mbliarA7xu.AllDay = false;
+				this.mbliarA7xu.TimeZoneId = editedAppointmentCopy1.RecurrenceInfo.TimeZoneId;
+				this.mbliarA7xu.Start = start2;
+				this.mbliarA7xu.End = end2;
+			}
+			// The recurrence form edits this prepared appointment. Its changes reach the
+			// controller only through ApplyRecurrence when the form returns OK.
+			DevExpress.XtraScheduler.Appointment appointment = this.mbliarA7xu.PrepareToRecurrenceEdit();
+			TimeZoneInfo tzi;
+			using (AppointmentRecurrenceForm appointmentRecurrenceForm =
+				new AppointmentRecurrenceForm(appointment, this.baseScheduler.OptionsView.FirstDayOfWeek, this.mbliarA7xu))
+			{
+				appointmentRecurrenceForm.LookAndFeel.ParentLookAndFeel = base.LookAndFeel.ParentLookAndFeel;
+				DialogResult dialogResult = appointmentRecurrenceForm.ShowDialog(this);
+				// Abort removes the recurrence and unlocks the date editors. Any other result
+				// except OK restores the all-day values saved before editing began.
+				if (dialogResult == DialogResult.Abort)
+				{
+					this.mbliarA7xu.RemoveRecurrence();
+					UUgieW579w = false;
+				}
+				else
+				{
+					if (dialogResult != DialogResult.OK)
+					{
+						if (allDay)
+						{
+							this.mbliarA7xu.AllDay = true;
+							this.mbliarA7xu.Start = start1;
+							// End is set one day early and then to its real value, so the second
+							// assignment always counts as a change and takes effect after AllDay
+							// is set.
+							this.mbliarA7xu.End = end1.AddDays(-1.0);
+							this.mbliarA7xu.End = end1;
+						}
+					}
+					else
+					{
+						string timeZoneId = appointment.TimeZoneId;
+						tzi = TimeZoneInfo.FindSystemTimeZoneById(string.IsNullOrWhiteSpace(timeZoneId) ? TimeZoneInfo.Local.Id : timeZoneId);
+						DateTime dateTime = TimeZoneInfo.ConvertTimeFromUtc(appointment.Start.ToUniversalTime(), tzi);
+						// Treat the result as all-day only when the duration is whole days and the
+						// start, in the series time zone, falls at midnight. For example, 172800
+						// seconds from 00:00 gives true, and 90000 seconds gives false.
+						bool flag = (int)appointment.Duration.TotalSeconds % (int)TimeSpan.FromDays(1.0).TotalSeconds == 0 && dateTime.TimeOfDay == TimeSpan.Zero;
+						this.mbliarA7xu.ApplyRecurrence(appointment);
+						if (flag)
+						{
+							this.mbliarA7xu.AllDay = true;
+							this.mbliarA7xu.Start = dateTime;
+							DateTime dateTime2 = dateTime.Add(appointment.Duration);
+							// End is assigned twice here, one day early and then exact, so the
+							// final value is always applied after AllDay becomes true.
+							this.mbliarA7xu.End = dateTime2.AddDays(-1.0);
+							this.mbliarA7xu.End = dateTime2;
+						}
+						// A different copy after applying means the controller swapped the
+						// appointment, so every field is reloaded from it.
+						if (this.mbliarA7xu.EditedAppointmentCopy != editedAppointmentCopy1)
+						{
+							LoadFieldsFromController();
+						}
+						UUgieW579w = true;
+					}
+				}
+			}
+			LoadDateTimeEditors();
+			// While a recurrence is set, the dates and the all-day flag are controlled by the
+			// pattern, so their editors stay disabled. Without a recurrence, the time combos are
+			// enabled only for events that are not all-day.
+			if (UUgieW579w)
+			{
+				BeginUpdate();
+				this.sygt6dCXED.Enabled = false;
+				this.VnctoA70NY.Enabled = false;
+				this.endDateEdit.Enabled = false;
+				this.startTimeCombo.Enabled = false;
+				this.endTimeCombo.Enabled = false;
+				EndUpdate();
+				return;
+			}
+			this.sygt6dCXED.Enabled = true;
+			this.VnctoA70NY.Enabled = true;
+			this.endDateEdit.Enabled = true;
+			this.startTimeCombo.Enabled = !this.mbliarA7xu.AllDay;
+			this.endTimeCombo.Enabled = !this.mbliarA7xu.AllDay;
+		}
+		/// <summary>
+		/// A nesting counter. HasActiveItems is presumably checked against it to ignore change
+		/// events raised by code.
+		/// </summary>
+		private void BeginUpdate()
+		{
+			this.activeCount++;
+		}
+		private void EndUpdate()
+		{
+			// Never goes below zero, so an unmatched EndUpdate has no effect.
+			if (this.activeCount > 0)
+			{
+				this.activeCount--;
+			}
+		}
+		private void OpenEntity(Entity entity)
+		{
+			try
+			{
+				IEntityItem entityItem = CommonDB.GetEntityItem(entity);
+				if (entityItem == null)
+				{
+					PELDEBEXMessageBox.Show(LanguageService.GetString(CustomFieldNames.StringResources.hRiNj6lTOn(11918)), LanguageService.GetString(CustomFieldNames.StringResources.hRiNj6lTOn(12012)), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+					return;
+				}
+				NavBarItemType navBarItemType;
+				// Only these four entity types have a navigation view. Any other type returns
+				// without doing anything.
+				if (entity.EntityType == EntityType.Contact)
+				{
+					navBarItemType = NavBarItemType.Contact;
+				}
+				else if (entity.EntityType == EntityType.Customer)
+				{
+					navBarItemType = NavBarItemType.Customer;
+				}
+				else if (entity.EntityType == EntityType.Employee)
+				{
+					navBarItemType = NavBarItemType.Employee;
+				}
+				else if (entity.EntityType == EntityType.TradeRoom)
+				{
+					navBarItemType = NavBarItemType.TradeRoom;
+				}
+				else
+				{
+					return;
+				}
+				SelectItemsArgs selectItemsArgs = new SelectItemsArgs(entity.EntityType, new IEntityItem[] { entityItem });
+				Actions.PerformAction(CustomFieldNames.StringResources.hRiNj6lTOn(12098), CustomFieldNames.StringResources.hRiNj6lTOn(12154), Global.FrmMain, new ShowNavBarItemArgs(navBarItemType));
+				Actions.PerformAction("DevBar_BS_Common", "DevBar_BS_Common_View", this, selectItemsArgs);
+			}
+			catch (Exception e)
+			{
+				logger.LogError(e, CustomFieldNames.StringResources.hRiNj6lTOn(12328));
+			}
+		}
+		private bool IsEndAfterStart()
+		{
+			DateTime d = this.VnctoA70NY.DateTime + SchedulerUtils.ToTimeSpan(this.startTimeCombo);
+			DateTime d2 = this.endDateEdit.DateTime + SchedulerUtils.ToTimeSpan(this.endTimeCombo);
+			// The same instant counts as valid, so a zero-length appointment is allowed.
+			return d2 >= d;
+		}
+		private void setAppointmentStatus()
+		{
+			DevExpress.XtraScheduler.IAppointmentStatus appointmentStatus = this.statusEdit.AppointmentStatus;
+			if (appointmentStatus == null)
+			{
+				return;
+			}
+			DevExpress.XtraScheduler.IAppointmentStatus appointmentStatus2 = this.mbliarA7xu.UpdateStatus(appointmentStatus);
+			// The editor is written only when the status really changes, which avoids raising its
+			// change event again.
+			if (appointmentStatus2 != appointmentStatus)
+			{
+				this.statusEdit.AppointmentStatus = appointmentStatus2;
+			}
+		}
+		private void ResolveContactEntities(IEnumerable<EntityEmail> enumerable)
+		{
+			foreach (EntityEmail entityEmail in enumerable)
+			{
+				if (entityEmail.EntityType == EntityType.User)
+				{
+					Guid guid = ServerProvider.Server.ContactDB.ReadContactIdFromUserId(Global.LoginUserId, entityEmail.Id);
+					IEntityItem entityItem = CommonDB.GetEntityItem(new Entity(EntityType.Contact, guid));
+					// This assumes the user has a linked contact. If GetEntityItem returns null,
+					// this line throws.
+					entityEmail.Id = entityItem.Id;
+					entityEmail.EntityType = entityItem.EntityType;
+					entityEmail.EmailAddress = entityItem.EmailAddress;
+					entityEmail.Name = entityItem.Name;
+					entityEmail.IfSystem = entityItem.IfSystem;
+				}
+			}
+		}
+		private void LoadFromScheduler(object sender, EventArgs e)
+		{
+			VnctoA70NY.EditValue = rypteK0xr8.StartDate.Date;
+			endDateEdit.EditValue = rypteK0xr8.EndDate.Date;
+			startTimeCombo.EditValue = SchedulerUtils.ToShortTimeString(rypteK0xr8.StartDate.TimeOfDay);
+			endTimeCombo.EditValue = SchedulerUtils.ToShortTimeString(rypteK0xr8.EndDate.TimeOfDay);
+		}
+	}
+}

@@ -1,0 +1,371 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Linq;
+using DevExpress.Utils;
+using DevExpress.Utils.Drawing;
+using DevExpress.Utils.Menu;
+using DevExpress.Utils.Svg;
+using DevExpress.XtraEditors;
+using DevExpress.XtraEditors.ButtonPanel;
+using DevExpress.XtraEditors.Drawing;
+using DevExpress.XtraEditors.ViewInfo;
+using DevExpress.XtraScheduler;
+using DevExpress.XtraScheduler.Drawing;
+using DevExpress.XtraScheduler.UI;
+using PELDEBEX.Client.Framework.Business;
+using PELDEBEX.Client.Language;
+using PELDEBEX.Library.FormLibrary;
+
+namespace PELDEBEX.Library.BaseSchedulerControl;
+
+public partial class FrmEditAppointment : XtraForm
+{
+	private void UpdateConflictText()
+	{
+		System.Text.StringBuilder builder = new System.Text.StringBuilder();
+		DevExpress.XtraScheduler.Native.AppointmentConflictsCalculator appointmentConflictsCalculator = new DevExpress.XtraScheduler.Native.AppointmentConflictsCalculator(baseScheduler.Storage.Appointments.Items);
+		Appointment editedAppointmentCopy = mbliarA7xu.EditedAppointmentCopy;
+		AppointmentBaseCollection appointmentBaseCollection = appointmentConflictsCalculator.CalculateConflicts(editedAppointmentCopy, new DevExpress.XtraScheduler.TimeInterval(editedAppointmentCopy.Start, editedAppointmentCopy.End));
+		if (appointmentBaseCollection.Count > 1 || (mbliarA7xu.IsNewAppointment && appointmentBaseCollection.Count > 0))
+		{
+			builder.Append(LanguageService.GetString("Modules.Calendar.ConflictedEvent"));
+			builder.Append(' ');
+		}
+		if (CurrentCalendar != null)
+		{
+			PELDEBEX.ServerCluster.Calendar.Calendar calendar = CurrentCalendar.Calendar;
+			if (calendar.MeetingStatus == PELDEBEX.ServerCluster.Calendar.MeetingStatus.Cancelled)
+			{
+				builder.Append(LanguageService.GetString("Modules.Calendar.FormMeeting.MeetingCanceled"));
+				builder.Append(' ');
+			}
+			else if (!ContainsEmailAddress(calendar.Organizer) && calendar.Participants.Length == 1 && ContainsEmailAddress(calendar.Participants[0].Email))
+			{
+				PELDEBEX.ServerCluster.Calendar.ParticipantStatus status = calendar.Participants[0].Status;
+				if (status == PELDEBEX.ServerCluster.Calendar.ParticipantStatus.Rejected)
+				{
+					builder.Append(LanguageService.GetString("Modules.Calendar.RejectMeeting", calendar.CreatedOn.ToLocalTime()));
+				}
+				else if (status == PELDEBEX.ServerCluster.Calendar.ParticipantStatus.Accepted)
+				{
+					builder.Append(LanguageService.GetString("Modules.Calendar.AcceptMeeting", calendar.CreatedOn.ToLocalTime()));
+				}
+			}
+		}
+		ConflictLabel.Text = builder.ToString();
+	}
+
+	private void LoadAppointment(Appointment appointment)
+	{
+		CurrentCalendar = appointment.CustomFields["LinkedData"] as PELDEBEX.ServerCluster.Calendar.CalendarLong;
+		mbliarA7xu.EditedCalendar = CurrentCalendar;
+		mbliarA7xu = new AppointmentEditing.CalendarAppointmentFormController(baseScheduler, this.appointment);
+		this.appointment = appointment;
+		HasCalendar = (CurrentCalendar != null);
+		if (CurrentCalendar != null)
+		{
+			CurrentCalendar = Utils.Common.ObjectCloneExtensions.Clone(CurrentCalendar);
+		}
+		if (LinkedEntities != null)
+		{
+			LinkedEmails = new System.Collections.Generic.List<EntityEmail>();
+			foreach (PELDEBEX.ServerCluster.Object.Entity item in LinkedEntities)
+			{
+				IEntityItem entityItem = PELDEBEX.Client.Access.Cache.Shared.CommonDB.GetEntityItem(item);
+				if (entityItem != null)
+				{
+					EntityEmail entityEmail = new EntityEmail
+					{
+						EntityType = item.EntityType,
+						Id = item.Id,
+						Name = entityItem.Name,
+						EmailAddress = entityItem.EmailAddress
+					};
+					LinkedEmails.Add(entityEmail);
+				}
+			}
+		}
+		if (appointment.AllDay)
+		{
+			hGricCcOo0 = new DateTime(appointment.Start.Year, appointment.Start.Month, appointment.Start.Day, 8, 0, 0);
+			EndTime = hGricCcOo0.AddMinutes(30.0);
+		}
+		else
+		{
+			hGricCcOo0 = appointment.Start;
+			EndTime = appointment.End;
+		}
+		ConfigureControls();
+		LoadFieldsFromController();
+	}
+
+	private void PopulateOrganizers()
+	{
+		System.Collections.Generic.IList<PELDEBEX.Client.Framework.Business.EmailAddressItem> source = GetEmailAddressItems();
+		if (!source.Any())
+		{
+			string text = ((CurrentCalendar != null && CurrentCalendar.Calendar != null) ? CurrentCalendar.Calendar.Organizer : ((!PELDEBEX.Client.Global.Global.IsViewingSharedCalendar) ? PELDEBEX.Client.Global.Global.LoginContact.EmailAddress : PELDEBEX.Client.Access.Cache.Shared.UserDB.UserFromUserId(GetOwnerId()).EmailAddress));
+			AddEmailButton.Enabled = false;
+			EditEmailButton.Enabled = false;
+			OrganizerEdit.Visible = true;
+			OrganizerEdit.Text = (string.IsNullOrEmpty(text) ? PELDEBEX.Client.Global.Global.LoginContact.EmailAddress : text);
+			nDPtiq9ugK.Visible = false;
+			return;
+		}
+		string text2 = null;
+		PELDEBEX.ServerCluster.Calendar.Calendar calendar = CurrentCalendar?.Calendar;
+		bool flag = false;
+		if (calendar != null)
+		{
+			text2 = calendar.Organizer;
+			if (calendar.CalendarType == PELDEBEX.ServerCluster.Calendar.CalendarType.Meeting && calendar.MeetingStatus == PELDEBEX.ServerCluster.Calendar.MeetingStatus.NotConfirmed)
+			{
+				flag = true;
+			}
+		}
+		if (flag)
+		{
+			OrganizerEdit.Visible = true;
+			nDPtiq9ugK.Visible = false;
+			OrganizerEdit.Text = text2;
+			return;
+		}
+		OrganizerEdit.Visible = false;
+		nDPtiq9ugK.Visible = true;
+		nDPtiq9ugK.Properties.Items.Clear();
+		foreach (PELDEBEX.Client.Framework.Business.EmailAddressItem item in source)
+		{
+			nDPtiq9ugK.Properties.Items.Add(item);
+			if (text2 != null && string.Compare(text2, item.Address, System.StringComparison.OrdinalIgnoreCase) == 0)
+			{
+				nDPtiq9ugK.SelectedItem = item;
+			}
+			if (text2 == null && item.IsDefault)
+			{
+				nDPtiq9ugK.SelectedItem = item;
+			}
+		}
+	}
+
+	private void LoadBody()
+	{
+		if (CurrentCalendar != null && CurrentCalendar.Calendar != null)
+		{
+			if (CurrentCalendar.TempLoc != null && System.IO.File.Exists(CurrentCalendar.TempLoc))
+			{
+				descriptionEditor.LoadDocument(PELDEBEX.Utils.Mail.MhtUtils.ConvertMhtFileToHtmlFile(CurrentCalendar.TempLoc, PELDEBEX.Client.Global.Global.TempPath));
+				return;
+			}
+			string htmlBody = PELDEBEX.Library.FormLibrary.SimpleEditorUtils.GetRichEditEmptyHtml(PELDEBEX.Client.Config.EditorConfig.DefaultFont, PELDEBEX.Client.Config.EditorConfig.DefaultFontSize);
+			descriptionEditor.Html = htmlBody;
+			return;
+		}
+		string text = GetSelectedSignatureHtml();
+		if (!string.IsNullOrEmpty(text))
+		{
+			descriptionEditor.LoadDocument(text);
+			return;
+		}
+		string html = PELDEBEX.Library.FormLibrary.SimpleEditorUtils.GetRichEditEmptyHtml(PELDEBEX.Client.Config.EditorConfig.DefaultFont, PELDEBEX.Client.Config.EditorConfig.DefaultFontSize);
+		descriptionEditor.Html = html;
+	}
+
+	private void RefreshSchedulePreview()
+	{
+		DateTime start = VnctoA70NY.DateTime + SchedulerUtils.ToTimeSpan(startTimeCombo);
+		DateTime end = endDateEdit.DateTime + SchedulerUtils.ToTimeSpan(endTimeCombo);
+		Dictionary<Guid, string> dictionary = new Dictionary<Guid, string>();
+		Guid key = PELDEBEX.Client.Global.Global.LoginContactId;
+		string value = PELDEBEX.Client.Global.Global.LoginContact.ToString();
+		if (PELDEBEX.Client.Global.Global.IsViewingSharedCalendar)
+		{
+			PELDEBEX.Client.Framework.Business.UserItem userItem = PELDEBEX.Client.Access.Cache.Shared.UserDB.UserFromUserId(GetOwnerId());
+			key = userItem.ContactId;
+			value = userItem.Name;
+		}
+		dictionary.Add(key, value);
+		foreach (EntityEmail item in LinkedEmails)
+		{
+			if (item.EntityType == PELDEBEX.ServerCluster.Object.EntityType.User)
+			{
+				if (!dictionary.ContainsKey(item.Id) && PELDEBEX.Client.Global.Global.LoginContact.EmailAddress != item.EmailAddress)
+				{
+					dictionary.Add(item.Id, item.Name);
+				}
+			}
+			else if (item.EntityType == PELDEBEX.ServerCluster.Object.EntityType.Contact)
+			{
+				Guid contactIdByEmailAddress = PELDEBEX.Client.Access.Cache.Shared.ContactDB.GetContactIdByEmailAddress(item.EmailAddress);
+				if (!dictionary.ContainsKey(contactIdByEmailAddress) && PELDEBEX.Client.Global.Global.LoginContact.EmailAddress != item.EmailAddress)
+				{
+					dictionary.Add(contactIdByEmailAddress, item.Name);
+				}
+			}
+		}
+		ScheduleRange scheduleRange2 = new ScheduleRange(start, end, dictionary);
+		rypteK0xr8.Reset(scheduleRange2, GetAppointmentStorage().Statuses, EditEmailButton.Visible);
+		if (recurrenceButton.Checked)
+		{
+			rypteK0xr8.ChangeRecurrence(recurrenceButton.Checked);
+		}
+	}
+
+	private string GetSelectedSignatureHtml()
+	{
+		if (nDPtiq9ugK.SelectedItem == null)
+		{
+			return null;
+		}
+		PELDEBEX.Client.Framework.Business.EmailAddressItem emailAddressItem = (PELDEBEX.Client.Framework.Business.EmailAddressItem)nDPtiq9ugK.SelectedItem;
+		string result = null;
+		PELDEBEX.Utils.Common.ServerFile signature = emailAddressItem.Signature;
+		if (signature?.FileFullPath != null && System.IO.File.Exists(signature.FileFullPath))
+		{
+			result = PELDEBEX.Utils.Mail.MhtUtils.ConvertMhtFileToHtmlFile(signature.FileFullPath, PELDEBEX.Client.Global.Global.OutgoingEmailPath);
+		}
+		return result;
+	}
+
+	private void AlignControlsAfterSeparatorHide()
+	{
+		SeparatorPanel2.Visible = false;
+		int num = OriginalButtonX - AnchorButton.Location.X;
+		SeparatorPanel3.Location = new Point(SeparatorPanel3.Location.X - num, SeparatorPanel3.Location.Y);
+		SeparatorPanel4.Location = new Point(SeparatorPanel4.Location.X - num, SeparatorPanel4.Location.Y);
+		recurrenceButton.Location = new Point(recurrenceButton.Location.X - num, recurrenceButton.Location.Y);
+		ReminderLabel.Location = new Point(ReminderLabel.Location.X - num, ReminderLabel.Location.Y);
+		statusEdit.Location = new Point(statusEdit.Location.X - num, statusEdit.Location.Y);
+		labelEdit.Location = new Point(labelEdit.Location.X - num, labelEdit.Location.Y);
+		nuCtCkyMAC.Location = new Point(nuCtCkyMAC.Location.X - num, nuCtCkyMAC.Location.Y);
+		EmailReminderEnabled.Location = new Point(EmailReminderEnabled.Location.X - num, EmailReminderEnabled.Location.Y);
+		SmsReminderCombo.Location = new Point(SmsReminderCombo.Location.X - num, SmsReminderCombo.Location.Y);
+		EmailReminderCombo.Location = new Point(EmailReminderCombo.Location.X - num, EmailReminderCombo.Location.Y);
+		subjectLabel.Location = new Point(subjectLabel.Location.X - num, subjectLabel.Location.Y);
+		ReminderToggleButton.Location = new Point(ReminderToggleButton.Location.X - num, ReminderToggleButton.Location.Y);
+		PopupReminderButton.Location = new Point(PopupReminderButton.Location.X - num, PopupReminderButton.Location.Y);
+		SeparatorPanel5.Location = new Point(SeparatorPanel5.Location.X - num, SeparatorPanel5.Location.Y);
+	}
+
+	private void UpdateTitle()
+	{
+		string @string = LanguageService.GetString("Common.Event");
+		if (sygt6dCXED.Checked)
+		{
+			@string = LanguageService.GetString("Modules.Calendar.Item.TaskReminder");
+		}
+		string text = ((!string.IsNullOrEmpty(SubjectEdit.Text)) ? (SubjectEdit.Text + " | " + @string) : (LanguageService.GetString("Common.Untitled") + " | " + @string));
+		if (HasExtendedSubject)
+		{
+			PELDEBEX.Client.Framework.Default.EventArgs.ParameterEventArgs<string> parameterEventArgs = (PELDEBEX.Client.Framework.Default.EventArgs.ParameterEventArgs<string>)PELDEBEX.Client.Framework.ModuleInfoCollection.InstanceOf()["Calendar"].PrimaryModule.PerformAction("GetGoogleCalendar", this, null);
+			text = LanguageService.GetString("Modules.Calendar.Appointment.Form.GoogleCalendar", text, parameterEventArgs.Value);
+		}
+		Text = text;
+	}
+
+	private void LoadFieldsFromController()
+	{
+		sygt6dCXED.Checked = mbliarA7xu.AllDay;
+		LoadDateTimeEditors();
+		recurrenceButton.Enabled = appointment.Type != DevExpress.XtraScheduler.AppointmentType.DeletedOccurrence && appointment.Type != DevExpress.XtraScheduler.AppointmentType.ChangedOccurrence && appointment.Type != DevExpress.XtraScheduler.AppointmentType.Occurrence;
+		UUgieW579w = (appointment.Type == DevExpress.XtraScheduler.AppointmentType.Pattern);
+		recurrenceButton.Checked = UUgieW579w;
+		recurrenceButton.Text = (UUgieW579w ? LanguageService.GetString("Modules.Calendar.Appointment.EditRecurringEvent") : LanguageService.GetString("Modules.Calendar.Appointment.MakeRecurring"));
+		if (appointment.Type == DevExpress.XtraScheduler.AppointmentType.Pattern)
+		{
+			sygt6dCXED.Enabled = false;
+			startTimeCombo.Enabled = false;
+			endTimeCombo.Enabled = false;
+			VnctoA70NY.Enabled = false;
+			endDateEdit.Enabled = false;
+		}
+		SubjectEdit.Text = mbliarA7xu.Subject;
+		LocationEdit.Text = mbliarA7xu.Location;
+		statusEdit.AppointmentStatus = GetAppointmentStorage().Statuses.GetById(mbliarA7xu.StatusKey);
+		labelEdit.AppointmentLabel = GetAppointmentStorage().Labels.GetById(mbliarA7xu.LabelKey);
+		resourceEdit.ResourceId = mbliarA7xu.ResourceId;
+		labelEdit.Storage = baseScheduler.Storage;
+		statusEdit.Storage = baseScheduler.Storage;
+		resourceEdit.Storage = baseScheduler.Storage;
+		UpdateTitle();
+	}
+
+	private void LoadDateTimeEditors()
+	{
+		if (HasActiveItems())
+		{
+			return;
+		}
+		BeginUpdate();
+		try
+		{
+			VnctoA70NY.EditValue = mbliarA7xu.DisplayStart.Date;
+			endDateEdit.EditValue = mbliarA7xu.DisplayEnd.Date;
+			startTimeCombo.EditValue = SchedulerUtils.ToShortTimeString(mbliarA7xu.DisplayStart.TimeOfDay);
+			endTimeCombo.EditValue = SchedulerUtils.ToShortTimeString(mbliarA7xu.DisplayEnd.TimeOfDay);
+			sygt6dCXED.Checked = mbliarA7xu.AllDay;
+			startTimeCombo.Enabled = !mbliarA7xu.AllDay;
+			endTimeCombo.Enabled = !mbliarA7xu.AllDay;
+		}
+		finally
+		{
+			EndUpdate();
+		}
+	}
+
+	private void LoadReminderTimes(out int appointmentTimeBeforeStart1, out int appointmentTimeBeforeStart2, out int appointmentTimeBeforeStart3)
+	{
+		appointmentTimeBeforeStart1 = -1;
+		appointmentTimeBeforeStart2 = -1;
+		appointmentTimeBeforeStart3 = -1;
+		if (CurrentCalendar == null)
+		{
+			EmailReminderEnabled.Checked = false;
+			EmailReminderCombo.Enabled = false;
+			return;
+		}
+		System.Collections.Generic.IList<PELDEBEX.ServerCluster.Calendar.Reminder> reminders = CurrentCalendar.Reminders;
+		if (reminders == null)
+		{
+			return;
+		}
+		foreach (PELDEBEX.ServerCluster.Calendar.Reminder item in reminders)
+		{
+			if (item.ReminderType == PELDEBEX.ServerCluster.Entity.ReminderType.Popup)
+			{
+				appointmentTimeBeforeStart3 = System.Convert.ToInt32(item.TimeBeforeStart);
+			}
+			else if (item.ReminderType == PELDEBEX.ServerCluster.Entity.ReminderType.Email)
+			{
+				appointmentTimeBeforeStart1 = System.Convert.ToInt32(item.TimeBeforeStart);
+			}
+			else if (item.ReminderType == PELDEBEX.ServerCluster.Entity.ReminderType.Sms)
+			{
+				appointmentTimeBeforeStart2 = System.Convert.ToInt32(item.TimeBeforeStart);
+			}
+		}
+		EmailTimeBeforeStart = appointmentTimeBeforeStart1;
+		SMSTimeBeforeStart = appointmentTimeBeforeStart2;
+		PopupTimeBeforeStart = appointmentTimeBeforeStart3;
+	}
+
+	private static PELDEBEX.ServerCluster.Calendar.Reminder FindReminder(PELDEBEX.ServerCluster.Calendar.CalendarLong calendar, PELDEBEX.ServerCluster.Entity.ReminderType reminderType)
+	{
+		if (calendar != null)
+		{
+			System.Collections.Generic.IList<PELDEBEX.ServerCluster.Calendar.Reminder> reminders = calendar.Reminders;
+			if (reminders != null)
+			{
+				foreach (PELDEBEX.ServerCluster.Calendar.Reminder item in reminders)
+				{
+					if (item.ReminderType == reminderType)
+					{
+						return item;
+					}
+				}
+			}
+		}
+		return null;
+	}
+}

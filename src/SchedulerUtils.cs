@@ -1,0 +1,84 @@
+using DevExpress.XtraEditors;
+using DevExpress.XtraScheduler;
+using DevExpress.XtraScheduler.Exchange;
+using DevExpress.XtraScheduler.iCalendar;
+using System;
+using System.IO;
+using PELDEBEX.Client.Global.Global;
+using PELDEBEX.Utils.Common;
+using PELDEBEX.Utils.Mail;
+
+namespace PELDEBEX.Library.BaseSchedulerControl
+{
+    /// <summary>
+    /// Class tiện ích Scheduler
+    /// </summary>
+    public static class SchedulerUtils
+    {
+        /// <summary>
+        /// Static holder shared by every import: it is reset only by the exception handler, so a
+        /// call whose file yields no appointment can return the appointment from an earlier import.
+        /// </summary>
+        private static Appointment navigationChannel;
+
+        /// <summary>
+        /// Lấy ra 1 đối tượng Calendar từ 1 sự kiện trong MailBox
+        /// </summary>
+        /// <param name="storage">Kho lưu trữ Scheduler</param>
+        /// <param name="event">Sự kiện</param>
+        public static Appointment GetCalendarAppointment(SchedulerStorage storage, Event @event)
+        {
+            string tempFile = Path.Combine(Disk.GetTempFolder(Global.TempPath), $"{Guid.NewGuid()}.ics");
+
+            // The event is written to a temporary .ics file because the iCalendar importer reads
+            // from a file path.
+            CalendarUtils.SaveIcsFile(@event, tempFile);
+            if (!File.Exists(tempFile))
+                return null;
+
+            return ParseICSFile(storage, tempFile);
+        }
+
+        private static Appointment ParseICSFile(SchedulerStorage storage, string icsFile)
+        {
+            iCalendarImporter importer = new iCalendarImporter(storage);
+            importer.AppointmentImporting += Importer_AppointmentImporting;
+            importer.OnException += Importer_OnException;
+            importer.Import(icsFile);
+
+            // Holds the last appointment raised during import, or null after an import exception.
+            return navigationChannel;
+        }
+
+        private static void Importer_OnException(object sender, ExchangeExceptionEventArgs e)
+        {
+            navigationChannel = null;
+            // Marking the exception handled keeps it from propagating out of Import; the caller
+            // then sees null.
+            e.Handled = true;
+        }
+
+        private static void Importer_AppointmentImporting(object sender, AppointmentImportingEventArgs e)
+        {
+            navigationChannel = e.Appointment;
+        }
+
+        /// <summary>
+        /// Chuyển TimeSpan thành chuỗi giờ ngắn
+        /// </summary>
+        public static string ToShortTimeString(this TimeSpan timeOfDay)
+            => new DateTime(timeOfDay.Ticks).ToShortTimeString();
+
+        /// <summary>
+        /// Chuyển combobox giờ sang timespan 
+        /// </summary>
+        public static TimeSpan ToTimeSpan(this ComboBoxEdit comboBoxEdit)
+        {
+            DateTime outdatetime;
+            // On null, empty or unparsable values TryParse leaves DateTime.MinValue, giving
+            // midnight.
+            DateTime.TryParse(comboBoxEdit?.EditValue?.ToString(), out outdatetime);
+            return outdatetime.TimeOfDay;
+        }
+    }
+}
