@@ -119,6 +119,19 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 
         private void ReminderAlert(object sender, ReminderEventArgs e)
         {
+            // Only alerts on a calendar the logged-in user owns are shown, so someone viewing a
+            // shared calendar gets no popups for the owner's items.
+            List<DevExpress.XtraScheduler.Reminder> ownReminders = new List<DevExpress.XtraScheduler.Reminder>();
+            foreach (DevExpress.XtraScheduler.Reminder reminder in e.Reminders)
+            {
+                if (((CalendarLong)reminder.Appointment.CustomFields[CalendarConstant.CALENDARITEMCUSTOMFIELD]).Calendar.OwnerId == Global.LoginUserId)
+                {
+                    ownReminders.Add(reminder);
+                }
+            }
+            if (ownReminders.Count == 0) return;
+            e = new ReminderEventArgs(ownReminders);
+
             // One reminder window is reused for every alert. It is recreated only after it has
             // closed and cleared the field.
             if (_frmReminder == null)

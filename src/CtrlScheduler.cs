@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraScheduler;
 using DevExpress.XtraEditors.Repository;
-using DevExpress.Data.Mask;
 using System.Data;
 using DevExpress.XtraTreeList.Nodes;
 using PELDEBEX.Client.Language;
@@ -209,7 +208,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 		{
 			set
 			{
-				this.btnSend.Enabled = value;
+				this.btnSend.Enabled = !value;
 			}
 		}
 
@@ -1196,6 +1195,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			this.btnDown.Location = new System.Drawing.Point(923, 214);
 			this.btnDown.Name = "btnDown";
 			this.btnDown.Size = new System.Drawing.Size(17, 45);
+			this.btnDown.Text = ">";
 			superToolTip1.Items.Add(toolTipTitleItem1);
 			this.btnDown.SuperTip = superToolTip1;
 			this.btnDown.TabIndex = 14;
@@ -1206,6 +1206,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			this.btnUp.Location = new System.Drawing.Point(177, 214);
 			this.btnUp.Name = "btnUp";
 			this.btnUp.Size = new System.Drawing.Size(17, 45);
+			this.btnUp.Text = "<";
 			superToolTip2.Items.Add(toolTipTitleItem2);
 			this.btnUp.SuperTip = superToolTip2;
 			this.btnUp.TabIndex = 13;
@@ -1261,6 +1262,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			// 
 			// colTime0
 			// 
+			this.colTime0.Caption = "8:00";
 			this.colTime0.FieldName = "col0";
 			this.colTime0.Name = "col0";
 			this.colTime0.Tag = 0;
@@ -1270,6 +1272,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			// 
 			// colTime1
 			// 
+			this.colTime1.Caption = " ";
 			this.colTime1.FieldName = "col0";
 			this.colTime1.Name = "col1";
 			this.colTime1.Tag = 1;
@@ -1279,6 +1282,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			// 
 			// colTime2
 			// 
+			this.colTime2.Caption = "9:00";
 			this.colTime2.FieldName = "col2";
 			this.colTime2.Name = "col2";
 			this.colTime2.Tag = 2;
@@ -1288,6 +1292,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			// 
 			// colTime3
 			// 
+			this.colTime3.Caption = " ";
 			this.colTime3.FieldName = "col3";
 			this.colTime3.Name = "col3";
 			this.colTime3.Tag = 3;
@@ -1297,6 +1302,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			// 
 			// colTime4
 			// 
+			this.colTime4.Caption = "10:00";
 			this.colTime4.FieldName = "col4";
 			this.colTime4.Name = "col4";
 			this.colTime4.Tag = 4;
@@ -1306,6 +1312,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			// 
 			// colTime5
 			// 
+			this.colTime5.Caption = " ";
 			this.colTime5.FieldName = "col5";
 			this.colTime5.Name = "col5";
 			this.colTime5.Tag = 5;
@@ -1315,6 +1322,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			// 
 			// colTime6
 			// 
+			this.colTime6.Caption = "11:00";
 			this.colTime6.FieldName = "col6";
 			this.colTime6.Name = "col6";
 			this.colTime6.Tag = 6;
@@ -1324,6 +1332,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			// 
 			// colTime7
 			// 
+			this.colTime7.Caption = " ";
 			this.colTime7.FieldName = "col7";
 			this.colTime7.Name = "col7";
 			this.colTime7.Tag = 7;
@@ -1333,6 +1342,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			// 
 			// colTime8
 			// 
+			this.colTime8.Caption = "12:00";
 			this.colTime8.FieldName = "col8";
 			this.colTime8.Name = "col8";
 			this.colTime8.Tag = 8;
@@ -1342,6 +1352,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			// 
 			// colTime9
 			// 
+			this.colTime9.Caption = " ";
 			this.colTime9.FieldName = "col9";
 			this.colTime9.Name = "col9";
 			this.colTime9.Tag = 9;
@@ -1351,6 +1362,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			// 
 			// colTime10
 			// 
+			this.colTime10.Caption = "1:00";
 			this.colTime10.FieldName = "col10";
 			this.colTime10.Name = "col10";
 			this.colTime10.Tag = 10;
@@ -1360,6 +1372,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			// 
 			// colTime11
 			// 
+			this.colTime11.Caption = " ";
 			this.colTime11.FieldName = "col11";
 			this.colTime11.Name = "col11";
 			this.colTime11.Tag = 11;
@@ -1369,6 +1382,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			// 
 			// colTime12
 			// 
+			this.colTime12.Caption = "2:00";
 			this.colTime12.FieldName = "col12";
 			this.colTime12.Name = "col12";
 			this.colTime12.Tag = 12;
@@ -1378,6 +1392,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			// 
 			// colTime13
 			// 
+			this.colTime13.Caption = " ";
 			this.colTime13.FieldName = "col13";
 			this.colTime13.Name = "col13";
 			this.colTime13.Tag = 13;
@@ -1387,6 +1402,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			// 
 			// colTime14
 			// 
+			this.colTime14.Caption = "3:00";
 			this.colTime14.FieldName = "col15";
 			this.colTime14.Name = "col14";
 			this.colTime14.Tag = 14;
@@ -1396,6 +1412,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			// 
 			// colTime15
 			// 
+			this.colTime15.Caption = " ";
 			this.colTime15.FieldName = "col15";
 			this.colTime15.Name = "col15";
 			this.colTime15.Tag = 15;
@@ -1405,6 +1422,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			// 
 			// colTime16
 			// 
+			this.colTime16.Caption = "4:00";
 			this.colTime16.FieldName = "col16";
 			this.colTime16.Name = "col16";
 			this.colTime16.Tag = 16;
@@ -1414,6 +1432,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			// 
 			// colTime17
 			// 
+			this.colTime17.Caption = " ";
 			this.colTime17.FieldName = "col17";
 			this.colTime17.Name = "col17";
 			this.colTime17.Tag = 17;
@@ -1423,6 +1442,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			// 
 			// colTime18
 			// 
+			this.colTime18.Caption = "5:00";
 			this.colTime18.FieldName = "col18";
 			this.colTime18.Name = "col18";
 			this.colTime18.Tag = 18;
@@ -1432,6 +1452,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			// 
 			// colTime19
 			// 
+			this.colTime19.Caption = " ";
 			this.colTime19.FieldName = "col19";
 			this.colTime19.Name = "col19";
 			this.colTime19.Tag = 19;

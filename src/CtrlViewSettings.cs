@@ -197,8 +197,8 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 		}
 
 		/// <summary>
-		/// Control values are pushed from the stored config, and the handlers copy them into the
-		/// public fields. SaveSettings reads those fields, not the controls.
+		/// Control values and the public fields are set from the stored config. SaveSettings reads
+		/// those fields, not the controls.
 		/// </summary>
 		public void Init()
 		{
@@ -234,6 +234,17 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			{
 				m_cboMonthViewAppointmentDisplayOption.SelectedIndex = 2;
 			}
+			// The handlers fire only when a control's value changes, so the fields are also taken
+			// straight from the stored settings.
+			DayShowWorkTimeOnly = calendarConfig.DayShowWorkTimeOnly;
+			DayStartTime = calendarConfig.DayStartTime;
+			DayEndTime = calendarConfig.DayEndTime;
+			OnWorkWeekDaysChanged(this, EventArgs.Empty);
+			MonthShowWeekend = calendarConfig.MonthShowWeekend;
+			MonthCompressWeekend = calendarConfig.MonthCompressWeekend;
+			WeekShowStartTime = calendarConfig.MonthShowStartTime;
+			WeekShowEndTime = calendarConfig.MonthShowEndTime;
+			WeekStatusDisplayType = monthStatusDisplayType;
 		}
 
 		/// <summary>

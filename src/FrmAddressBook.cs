@@ -13,7 +13,6 @@ using PELDEBEX.Client.Framework.Default.EventArgs;
 using PELDEBEX.ServerCluster.Entity;
 using PELDEBEX.Client.Language;
 using PELDEBEX.Library.FormLibrary;
-using PELDEBEX.Library.ClientLibrary;
 
 namespace PELDEBEX.Library.BaseSchedulerControl
 {

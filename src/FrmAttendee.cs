@@ -159,13 +159,13 @@ namespace PELDEBEX.Library.BaseSchedulerControl
             Status.Format.FormatType = FormatType.DateTime;
             Status.Name = "Status";
             Status.Visible = true;
-            Status.VisibleIndex = 1;
+            Status.VisibleIndex = 2;
             Status.Width = 130;
             // 
             // m_lvwAttendees
             // 
             m_lvwAttendees.BorderStyle = BorderStyles.NoBorder;
-            m_lvwAttendees.Columns.AddRange(new TreeListColumn[] { EmailName, Status, Role });
+            m_lvwAttendees.Columns.AddRange(new TreeListColumn[] { EmailName, Role, Status });
             m_lvwAttendees.CustomizationFormBounds = new Rectangle(593, 390, 208, 170);
             m_lvwAttendees.Dock = DockStyle.Fill;
             m_lvwAttendees.Font = new Font("돋움", 7F, FontStyle.Regular, GraphicsUnit.Point, (byte)(0));
@@ -197,7 +197,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
             Role.FieldName = "Role";
             Role.Name = "Role";
             Role.Visible = true;
-            Role.VisibleIndex = 2;
+            Role.VisibleIndex = 1;
             Role.Width = 70;
             // 
             // FrmAttendee

@@ -73,10 +73,10 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 
                 // A chosen organizer address wins; otherwise the logged-in contact's address is
                 // used with whatever text the organizer box shows.
-                if (nDPtiq9ugK.EditValue != null)
+                if (calendarCombo.EditValue != null)
                 {
-                    CurrentCalendar.Calendar.Organizer = ((EmailAddressItem)nDPtiq9ugK.EditValue).Address;
-                    CurrentCalendar.Calendar.OrganizerName = ((EmailAddressItem)nDPtiq9ugK.EditValue).Name;
+                    CurrentCalendar.Calendar.Organizer = ((EmailAddressItem)calendarCombo.EditValue).Address;
+                    CurrentCalendar.Calendar.OrganizerName = ((EmailAddressItem)calendarCombo.EditValue).Name;
                 }
                 else
                 {
@@ -89,7 +89,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
                 bool isNew = CurrentCalendar.Calendar.Id == Guid.Empty;
                 CurrentCalendar.OpportunityId = opportunityId;
                 CurrentCalendar.NoteId = noteId;
-                CurrentCalendar.TaskId = fodi8MrfWp;
+                CurrentCalendar.TaskId = taskId;
                 CurrentCalendar.PhoneId = phoneId;
                 CurrentCalendar.Calendar.IsPrivate = privateCheck.Checked;
                 if (isNew)
@@ -120,44 +120,51 @@ namespace PELDEBEX.Library.BaseSchedulerControl
                 // current UTC short time and at most 100 characters of plain body text.
                 if (descriptionHtml != savedBody)
                 {
-                    mbliarA7xu.Description = string.Format(StringResources.Get(10464), DateTime.UtcNow.ToShortTimeString(), GetPreviewText(descriptionEditor.Html, 100));
+                    controller.Description = string.Format(StringResources.Get(10464), DateTime.UtcNow.ToShortTimeString(), GetPreviewText(descriptionEditor.Html, 100));
                 }
 
                 // Field values are written to the appointment only when its conflict check passes;
                 // otherwise nothing below runs, yet the dialog still closes with OK.
-                if (mbliarA7xu.IsConflictResolved())
+                if (controller.IsConflictResolved())
                 {
-                    mbliarA7xu.Subject = SubjectEdit.Text;
-                    mbliarA7xu.Location = LocationEdit.Text;
-                    mbliarA7xu.SetStatus(statusEdit.AppointmentStatus);
-                    mbliarA7xu.SetLabel(labelEdit.AppointmentLabel);
-                    mbliarA7xu.AllDay = sygt6dCXED.Checked;
+                    controller.Subject = SubjectEdit.Text;
+                    controller.Location = LocationEdit.Text;
+                    controller.SetStatus(statusEdit.AppointmentStatus);
+                    controller.SetLabel(labelEdit.AppointmentLabel);
+                    controller.AllDay = allDayEventCheck.Checked;
                     UpdateVisualStatus();
-                    if (mbliarA7xu.AllDay)
+                    if (controller.AllDay)
                     {
                         // All-day ranges are exclusive at the end: a start of 3 May and an end of
                         // 3 May give 3 May 00:00 to 4 May 00:00.
-                        mbliarA7xu.Start = VnctoA70NY.DateTime.Date;
-                        mbliarA7xu.End = endDateEdit.DateTime.Date.AddDays(1.0);
+                        controller.Start = startDateEdit.DateTime.Date;
+                        controller.End = endDateEdit.DateTime.Date.AddDays(1.0);
                     }
                     else
                     {
-                        mbliarA7xu.Start = VnctoA70NY.DateTime.Date + SchedulerUtils.ToTimeSpan(startTimeCombo);
-                        mbliarA7xu.End = endDateEdit.DateTime.Date + SchedulerUtils.ToTimeSpan(endTimeCombo);
+                        controller.Start = startDateEdit.DateTime.Date + SchedulerUtils.ToTimeSpan(startTimeCombo);
+                        controller.End = endDateEdit.DateTime.Date + SchedulerUtils.ToTimeSpan(endTimeCombo);
                     }
 
-                    mbliarA7xu.HasReminder = nuCtCkyMAC.Checked;
-                    if (nuCtCkyMAC.Checked)
+                    controller.HasReminder = popupReminderCheck.Checked;
+                    if (popupReminderCheck.Checked)
                     {
                         // The popup lead time is read from SmsReminderCombo, the same control
                         // UpdateReminders uses for the Popup reminder, so the two stay in step.
-                        mbliarA7xu.ReminderTimeBeforeStart = ((ReminderOption)SmsReminderCombo.SelectedItem).GetDuration();
+                        controller.ReminderTimeBeforeStart = ((ReminderOption)SmsReminderCombo.SelectedItem).GetDuration();
                     }
 
-                    mbliarA7xu.ResourceId = resourceEdit.ResourceId;
+                    controller.ResourceId = resourceEdit.ResourceId;
                     // The body now travels as BodyText and the temp file, so any earlier stored
                     // body file reference is cleared.
                     CurrentCalendar.Calendar.BodyBinaryFileId = Guid.Empty;
+                    // An edited single occurrence is stored as an item of its own, so its id is
+                    // cleared.
+                    if (appointment.Type == AppointmentType.Occurrence)
+                    {
+                        CurrentCalendar.Calendar.Id = Guid.Empty;
+                    }
+
                     // A calendar with a UID counts as this system's meeting only when the UID ends
                     // with the product suffix, and it is also a meeting or shown with details;
                     // without a UID only the second test applies.
@@ -172,10 +179,10 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 
                     // EditedCalendar and the scheduler flags must be set before ApplyChanges,
                     // which hands the edit to the scheduler.
-                    mbliarA7xu.EditedCalendar = CurrentCalendar;
+                    controller.EditedCalendar = CurrentCalendar;
                     baseScheduler.IfMeetingRequest = detailsVisible;
                     baseScheduler.SendInvitation = flag;
-                    mbliarA7xu.ApplyChanges();
+                    controller.ApplyChanges();
                 }
 
                 DialogResult = DialogResult.OK;
@@ -244,7 +251,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
             {
                 // Records the scheduler status key and label category on the calendar so they are
                 // kept with the server entity.
-                CurrentCalendar.Calendar.VisualStatusId = (int)mbliarA7xu.StatusKey;
+                CurrentCalendar.Calendar.VisualStatusId = (int)controller.StatusKey;
                 CurrentCalendar.Calendar.VisualLabelId = FindLabelCategoryId();
             }
         }
@@ -264,7 +271,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
             Guid result = Guid.Empty;
             try
             {
-                IAppointmentLabel appointmentLabel = mbliarA7xu.AppointmentLabel;
+                IAppointmentLabel appointmentLabel = controller.AppointmentLabel;
                 CalendarCategory[] array = ServerProvider.Server.CalendarCategoryDB.ReadAll();
                 foreach (CalendarCategory calendarCategory in array)
                 {
@@ -329,11 +336,11 @@ namespace PELDEBEX.Library.BaseSchedulerControl
                     }
 
                     TimeSpan timeSpan = ((ReminderOption)EmailReminderCombo.SelectedItem).GetDuration();
-                    // The e-mail lead time is also kept in T5UisuU0lw, and the SMS lead time below
+                    // The e-mail lead time is also kept in startIndex, and the SMS lead time below
                     // in endIndex.
-                    T5UisuU0lw = (int)timeSpan.TotalMinutes;
+                    startIndex = (int)timeSpan.TotalMinutes;
                     reminder.ReminderType = ReminderType.Email;
-                    reminder.TimeBeforeStart = T5UisuU0lw;
+                    reminder.TimeBeforeStart = startIndex;
                     list.Add(reminder);
                 }
 
@@ -362,7 +369,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
                 if (appointment.Type == AppointmentType.Normal)
                 {
                     reminder = FindReminder(CurrentCalendar, ReminderType.Popup);
-                    if (nuCtCkyMAC.Checked)
+                    if (popupReminderCheck.Checked)
                     {
                         if (reminder == null)
                         {
@@ -378,8 +385,8 @@ namespace PELDEBEX.Library.BaseSchedulerControl
                         reminder.ReminderType = ReminderType.Popup;
                         reminder.TimeBeforeStart = (int)timeSpan3.TotalMinutes;
                         list.Add(reminder);
-                        mbliarA7xu.HasReminder = true;
-                        mbliarA7xu.ReminderTimeBeforeStart = ((ReminderOption)SmsReminderCombo.SelectedItem).GetDuration();
+                        controller.HasReminder = true;
+                        controller.ReminderTimeBeforeStart = ((ReminderOption)SmsReminderCombo.SelectedItem).GetDuration();
                     }
 
                     CurrentCalendar.Reminders = list;
@@ -387,7 +394,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
                 else
                 {
                     reminder = FindReminder(CurrentCalendar, ReminderType.Popup);
-                    if (nuCtCkyMAC.Checked)
+                    if (popupReminderCheck.Checked)
                     {
                         if (reminder == null)
                         {
@@ -402,8 +409,8 @@ namespace PELDEBEX.Library.BaseSchedulerControl
                         reminder.ReminderType = ReminderType.Popup;
                         reminder.TimeBeforeStart = (int)((ReminderOption)SmsReminderCombo.SelectedItem).GetDuration().TotalMinutes;
                         list.Add(reminder);
-                        mbliarA7xu.HasReminder = true;
-                        mbliarA7xu.ReminderTimeBeforeStart = ((ReminderOption)SmsReminderCombo.SelectedItem).GetDuration();
+                        controller.HasReminder = true;
+                        controller.ReminderTimeBeforeStart = ((ReminderOption)SmsReminderCombo.SelectedItem).GetDuration();
                     }
 
                     CurrentCalendar.Reminders = list;
@@ -595,7 +602,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
         {
             // The layout is saved before any pending entity opens, so that form starts from the
             // stored layout.
-            Layout.InstanceOf().SaveLayout(StringResources.Get(11654), StringResources.Get(11680), this);
+            Client.Config.Layout.InstanceOf().SaveLayout(StringResources.Get(11654), StringResources.Get(11680), this);
             if (pendingEntity != null)
             {
                 OpenEntity(pendingEntity);
@@ -616,9 +623,9 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 
         private void OnLoad(object o, EventArgs e)
         {
-            recurrenceButton.Checked = UUgieW579w;
-            recurrenceButton.Text = (UUgieW579w ? LanguageService.GetString(StringResources.Get(9166)) : LanguageService.GetString(StringResources.Get(9114)));
-            rypteK0xr8.ChangeRecurrence(recurrenceButton.Checked);
+            recurrenceButton.Checked = isRecurring;
+            recurrenceButton.Text = (isRecurring ? LanguageService.GetString(StringResources.Get(9166)) : LanguageService.GetString(StringResources.Get(9114)));
+            schedulerControl.ChangeRecurrence(recurrenceButton.Checked);
         }
 
         private void OnRecalculate(object o, EventArgs e)

@@ -6,30 +6,21 @@ using PELDEBEX.Client.Framework;
 using PELDEBEX.Client.Framework.Business;
 using PELDEBEX.Client.Framework.Main;
 using PELDEBEX.Client.Framework.Main.BusinessPanel.EventArgs;
-using PELDEBEX.Client.Framework.Main.BusinessPanel.Params;
-using PELDEBEX.Client.Framework.Main.ItemGroup;
 using PELDEBEX.Client.Framework.Main.Shell;
 using PELDEBEX.Client.Framework.Main.Shell.EventArgs;
 using PELDEBEX.Client.Framework.Main.Shell.Types;
-using PELDEBEX.Client.Framework.Resources;
-using PELDEBEX.Library.RegularExpression;
 using PELDEBEX.Client.Language;
-using PELDEBEX.ServerCluster.Client.Utils;
 using PELDEBEX.ServerCluster.Object;
 using PELDEBEX.Client.Access.Cache.Shared;
 using System.Windows.Forms;
 using PELDEBEX.Client.Access.Proxy;
 using PELDEBEX.ServerCluster.Calendar;
-using PELDEBEX.Library.Mail.Interface;
-using PELDEBEX.Library.Mail;
 using PELDEBEX.Client.Global;
 using PELDEBEX.Library.FormLibrary;
 using DevExpress.XtraScheduler.UI;
 using DevExpress.XtraGrid.Views.Grid;
 using PELDEBEX.Library.WindowsAPI;
 using DevExpress.XtraEditors.Controls;
-using PELDEBEX.Library.ClientLibrary;
-using DevExpress.XtraEditors.ViewInfo;
 using DevExpress.XtraEditors;
 using Microsoft.Extensions.Logging;
 namespace PELDEBEX.Library.BaseSchedulerControl
@@ -44,7 +35,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 		{
 			get
 			{
-				return T5UisuU0lw;
+				return startIndex;
 			}
 			set
 			{
@@ -53,7 +44,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 					EmailReminderEnabled.Checked = false;
 					EmailReminderCombo.Enabled = false;
 					EmailReminderCombo.SelectedItem = null;
-					T5UisuU0lw = -1;
+					startIndex = -1;
 				}
 				else
 				{
@@ -76,7 +67,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 					// combo is left empty.
 					if (EmailReminderCombo.SelectedItem != null)
 					{
-						T5UisuU0lw = (int)((ReminderOption)EmailReminderCombo.SelectedItem).GetDuration().TotalMinutes;
+						startIndex = (int)((ReminderOption)EmailReminderCombo.SelectedItem).GetDuration().TotalMinutes;
 					}
 				}
 			}
@@ -134,14 +125,14 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			{
 				if (value == -1)
 				{
-					nuCtCkyMAC.Checked = false;
+					popupReminderCheck.Checked = false;
 					SmsReminderCombo.Enabled = false;
 					SmsReminderCombo.SelectedItem = null;
 					durationIndex = -1;
 				}
 				else
 				{
-					nuCtCkyMAC.Checked = true;
+					popupReminderCheck.Checked = true;
 					SmsReminderCombo.Enabled = true;
 					SmsReminderCombo.SelectedItem = null;
 					TimeSpan timeSpan = TimeSpan.FromMinutes(value);
@@ -170,28 +161,28 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			{
 				return;
 			}
-			this.mbliarA7xu.AllDay = this.sygt6dCXED.Checked;
+			this.controller.AllDay = this.allDayEventCheck.Checked;
 			try
 			{
 				BeginUpdate();
 				// All-day collapses start and end to midnight of the start date. Unchecking
 				// restores the last times the user entered.
-				if (this.sygt6dCXED.Checked)
+				if (this.allDayEventCheck.Checked)
 				{
-					DateTime dateTime = this.VnctoA70NY.DateTime;
+					DateTime dateTime = this.startDateEdit.DateTime;
 					DateTime dateTime2 = new DateTime(dateTime.Year, dateTime.Month, dateTime.Day, 0, 0, 0);
-					this.VnctoA70NY.DateTime = (this.endDateEdit.DateTime = dateTime2);
+					this.startDateEdit.DateTime = (this.endDateEdit.DateTime = dateTime2);
 					this.startTimeCombo.EditValue = (this.endTimeCombo.EditValue = SchedulerUtils.ToShortTimeString(dateTime2.TimeOfDay));
 				}
 				else
 				{
-					this.VnctoA70NY.DateTime = hGricCcOo0;
+					this.startDateEdit.DateTime = StartTime;
 					this.endDateEdit.DateTime = EndTime;
-					this.startTimeCombo.EditValue = SchedulerUtils.ToShortTimeString(hGricCcOo0.TimeOfDay);
+					this.startTimeCombo.EditValue = SchedulerUtils.ToShortTimeString(StartTime.TimeOfDay);
 					this.endTimeCombo.EditValue = SchedulerUtils.ToShortTimeString(EndTime.TimeOfDay);
 				}
-				this.mbliarA7xu.Start = this.VnctoA70NY.DateTime.Date + SchedulerUtils.ToTimeSpan(this.startTimeCombo);
-				this.mbliarA7xu.End = this.endDateEdit.DateTime.Date + SchedulerUtils.ToTimeSpan(this.endTimeCombo);
+				this.controller.Start = this.startDateEdit.DateTime.Date + SchedulerUtils.ToTimeSpan(this.startTimeCombo);
+				this.controller.End = this.endDateEdit.DateTime.Date + SchedulerUtils.ToTimeSpan(this.endTimeCombo);
 			}
 			finally
 			{
@@ -207,7 +198,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 		}
 		private void PopupReminderCheckedChanged(object sender, EventArgs e)
 		{
-			if (this.nuCtCkyMAC.Checked)
+			if (this.popupReminderCheck.Checked)
 			{
 				this.SmsReminderCombo.Enabled = true;
 				foreach (ReminderOption timeBeforeStart in this.SmsReminderCombo.Properties.Items)
@@ -233,9 +224,9 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			{
 				// Only Start is assigned here. End is read back afterwards to pick up whatever the
 				// controller set.
-				this.mbliarA7xu.Start = this.VnctoA70NY.DateTime.Date + SchedulerUtils.ToTimeSpan(this.startTimeCombo);
-				hGricCcOo0 = this.mbliarA7xu.Start;
-				EndTime = this.mbliarA7xu.End;
+				this.controller.Start = this.startDateEdit.DateTime.Date + SchedulerUtils.ToTimeSpan(this.startTimeCombo);
+				StartTime = this.controller.Start;
+				EndTime = this.controller.End;
 			}
 			LoadDateTimeEditors();
 			UpdateConflictText();
@@ -250,22 +241,22 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			// end time.
 			if (IsEndAfterStart())
 			{
-				this.mbliarA7xu.End = this.endDateEdit.DateTime + SchedulerUtils.ToTimeSpan(this.endTimeCombo);
+				this.controller.End = this.endDateEdit.DateTime + SchedulerUtils.ToTimeSpan(this.endTimeCombo);
 			}
 			else
 			{
-				this.endTimeCombo.EditValue = SchedulerUtils.ToShortTimeString(this.mbliarA7xu.End.TimeOfDay);
+				this.endTimeCombo.EditValue = SchedulerUtils.ToShortTimeString(this.controller.End.TimeOfDay);
 			}
-			EndTime = this.mbliarA7xu.End;
+			EndTime = this.controller.End;
 			UpdateConflictText();
 		}
 		private void StartDateChanged(object sender, EventArgs e)
 		{
 			if (!HasActiveItems())
 			{
-				this.mbliarA7xu.Start = this.VnctoA70NY.DateTime.Date + SchedulerUtils.ToTimeSpan(this.startTimeCombo);
-				hGricCcOo0 = this.mbliarA7xu.Start;
-				EndTime = this.mbliarA7xu.End;
+				this.controller.Start = this.startDateEdit.DateTime.Date + SchedulerUtils.ToTimeSpan(this.startTimeCombo);
+				StartTime = this.controller.Start;
+				EndTime = this.controller.End;
 			}
 			LoadDateTimeEditors();
 			UpdateConflictText();
@@ -280,13 +271,13 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			// previous end date.
 			if (IsEndAfterStart())
 			{
-				this.mbliarA7xu.End = this.endDateEdit.DateTime + SchedulerUtils.ToTimeSpan(this.endTimeCombo);
+				this.controller.End = this.endDateEdit.DateTime + SchedulerUtils.ToTimeSpan(this.endTimeCombo);
 			}
 			else
 			{
-				this.endDateEdit.EditValue = this.mbliarA7xu.End.Date;
+				this.endDateEdit.EditValue = this.controller.End.Date;
 			}
-			EndTime = this.mbliarA7xu.End;
+			EndTime = this.controller.End;
 			UpdateConflictText();
 		}
 		private void SelectAttendees(object sender, EventArgs e)
@@ -466,28 +457,28 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			{
 				return;
 			}
-			bool allDay = this.mbliarA7xu.AllDay;
-			DateTime start1 = this.mbliarA7xu.Start;
-			DateTime end1 = this.mbliarA7xu.End;
-			DevExpress.XtraScheduler.Appointment editedAppointmentCopy1 = this.mbliarA7xu.EditedAppointmentCopy;
+			bool allDay = this.controller.AllDay;
+			DateTime start1 = this.controller.Start;
+			DateTime end1 = this.controller.End;
+			DevExpress.XtraScheduler.Appointment editedAppointmentCopy1 = this.controller.EditedAppointmentCopy;
 			// An all-day series stored in another time zone is made timed and moved into that zone
 			// before editing. Start and End are assigned again so they keep their wall-clock
 			// values after the zone changes.
-			if (editedAppointmentCopy1.RecurrenceInfo != null && editedAppointmentCopy1.RecurrenceInfo.TimeZoneId != TimeZoneInfo.Local.Id && this.mbliarA7xu.AllDay)
+			if (editedAppointmentCopy1.RecurrenceInfo != null && editedAppointmentCopy1.RecurrenceInfo.TimeZoneId != TimeZoneInfo.Local.Id && this.controller.AllDay)
 			{
-				DateTime start2 = this.mbliarA7xu.Start;
-				DateTime end2 = this.mbliarA7xu.End;
-				this.mbliarA7xu.AllDay = false;
-				this.mbliarA7xu.TimeZoneId = editedAppointmentCopy1.RecurrenceInfo.TimeZoneId;
-				this.mbliarA7xu.Start = start2;
-				this.mbliarA7xu.End = end2;
+				DateTime start2 = this.controller.Start;
+				DateTime end2 = this.controller.End;
+				this.controller.AllDay = false;
+				this.controller.TimeZoneId = editedAppointmentCopy1.RecurrenceInfo.TimeZoneId;
+				this.controller.Start = start2;
+				this.controller.End = end2;
 			}
 			// The recurrence form edits this prepared appointment. Its changes reach the
 			// controller only through ApplyRecurrence when the form returns OK.
-			DevExpress.XtraScheduler.Appointment appointment = this.mbliarA7xu.PrepareToRecurrenceEdit();
+			DevExpress.XtraScheduler.Appointment appointment = this.controller.PrepareToRecurrenceEdit();
 			TimeZoneInfo tzi;
 			using (AppointmentRecurrenceForm appointmentRecurrenceForm =
-				new AppointmentRecurrenceForm(appointment, this.baseScheduler.OptionsView.FirstDayOfWeek, this.mbliarA7xu))
+				new AppointmentRecurrenceForm(appointment, this.baseScheduler.OptionsView.FirstDayOfWeek, this.controller))
 			{
 				appointmentRecurrenceForm.LookAndFeel.ParentLookAndFeel = base.LookAndFeel.ParentLookAndFeel;
 				DialogResult dialogResult = appointmentRecurrenceForm.ShowDialog(this);
@@ -495,8 +486,8 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 				// except OK restores the all-day values saved before editing began.
 				if (dialogResult == DialogResult.Abort)
 				{
-					this.mbliarA7xu.RemoveRecurrence();
-					UUgieW579w = false;
+					this.controller.RemoveRecurrence();
+					isRecurring = false;
 				}
 				else
 				{
@@ -504,13 +495,13 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 					{
 						if (allDay)
 						{
-							this.mbliarA7xu.AllDay = true;
-							this.mbliarA7xu.Start = start1;
+							this.controller.AllDay = true;
+							this.controller.Start = start1;
 							// End is set one day early and then to its real value, so the second
 							// assignment always counts as a change and takes effect after AllDay
 							// is set.
-							this.mbliarA7xu.End = end1.AddDays(-1.0);
-							this.mbliarA7xu.End = end1;
+							this.controller.End = end1.AddDays(-1.0);
+							this.controller.End = end1;
 						}
 					}
 					else
@@ -522,24 +513,24 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 						// start, in the series time zone, falls at midnight. For example, 172800
 						// seconds from 00:00 gives true, and 90000 seconds gives false.
 						bool flag = (int)appointment.Duration.TotalSeconds % (int)TimeSpan.FromDays(1.0).TotalSeconds == 0 && dateTime.TimeOfDay == TimeSpan.Zero;
-						this.mbliarA7xu.ApplyRecurrence(appointment);
+						this.controller.ApplyRecurrence(appointment);
 						if (flag)
 						{
-							this.mbliarA7xu.AllDay = true;
-							this.mbliarA7xu.Start = dateTime;
+							this.controller.AllDay = true;
+							this.controller.Start = dateTime;
 							DateTime dateTime2 = dateTime.Add(appointment.Duration);
 							// End is assigned twice here, one day early and then exact, so the
 							// final value is always applied after AllDay becomes true.
-							this.mbliarA7xu.End = dateTime2.AddDays(-1.0);
-							this.mbliarA7xu.End = dateTime2;
+							this.controller.End = dateTime2.AddDays(-1.0);
+							this.controller.End = dateTime2;
 						}
 						// A different copy after applying means the controller swapped the
 						// appointment, so every field is reloaded from it.
-						if (this.mbliarA7xu.EditedAppointmentCopy != editedAppointmentCopy1)
+						if (this.controller.EditedAppointmentCopy != editedAppointmentCopy1)
 						{
 							LoadFieldsFromController();
 						}
-						UUgieW579w = true;
+						isRecurring = true;
 					}
 				}
 			}
@@ -547,22 +538,22 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			// While a recurrence is set, the dates and the all-day flag are controlled by the
 			// pattern, so their editors stay disabled. Without a recurrence, the time combos are
 			// enabled only for events that are not all-day.
-			if (UUgieW579w)
+			if (isRecurring)
 			{
 				BeginUpdate();
-				this.sygt6dCXED.Enabled = false;
-				this.VnctoA70NY.Enabled = false;
+				this.allDayEventCheck.Enabled = false;
+				this.startDateEdit.Enabled = false;
 				this.endDateEdit.Enabled = false;
 				this.startTimeCombo.Enabled = false;
 				this.endTimeCombo.Enabled = false;
 				EndUpdate();
 				return;
 			}
-			this.sygt6dCXED.Enabled = true;
-			this.VnctoA70NY.Enabled = true;
+			this.allDayEventCheck.Enabled = true;
+			this.startDateEdit.Enabled = true;
 			this.endDateEdit.Enabled = true;
-			this.startTimeCombo.Enabled = !this.mbliarA7xu.AllDay;
-			this.endTimeCombo.Enabled = !this.mbliarA7xu.AllDay;
+			this.startTimeCombo.Enabled = !this.controller.AllDay;
+			this.endTimeCombo.Enabled = !this.controller.AllDay;
 		}
 		/// <summary>
 		/// A nesting counter. HasActiveItems is presumably checked against it to ignore change
@@ -624,7 +615,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 		}
 		private bool IsEndAfterStart()
 		{
-			DateTime d = this.VnctoA70NY.DateTime + SchedulerUtils.ToTimeSpan(this.startTimeCombo);
+			DateTime d = this.startDateEdit.DateTime + SchedulerUtils.ToTimeSpan(this.startTimeCombo);
 			DateTime d2 = this.endDateEdit.DateTime + SchedulerUtils.ToTimeSpan(this.endTimeCombo);
 			// The same instant counts as valid, so a zero-length appointment is allowed.
 			return d2 >= d;
@@ -636,7 +627,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			{
 				return;
 			}
-			DevExpress.XtraScheduler.IAppointmentStatus appointmentStatus2 = this.mbliarA7xu.UpdateStatus(appointmentStatus);
+			DevExpress.XtraScheduler.IAppointmentStatus appointmentStatus2 = this.controller.UpdateStatus(appointmentStatus);
 			// The editor is written only when the status really changes, which avoids raising its
 			// change event again.
 			if (appointmentStatus2 != appointmentStatus)
@@ -664,10 +655,10 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 		}
 		private void LoadFromScheduler(object sender, EventArgs e)
 		{
-			VnctoA70NY.EditValue = rypteK0xr8.StartDate.Date;
-			endDateEdit.EditValue = rypteK0xr8.EndDate.Date;
-			startTimeCombo.EditValue = SchedulerUtils.ToShortTimeString(rypteK0xr8.StartDate.TimeOfDay);
-			endTimeCombo.EditValue = SchedulerUtils.ToShortTimeString(rypteK0xr8.EndDate.TimeOfDay);
+			startDateEdit.EditValue = schedulerControl.StartDate.Date;
+			endDateEdit.EditValue = schedulerControl.EndDate.Date;
+			startTimeCombo.EditValue = SchedulerUtils.ToShortTimeString(schedulerControl.StartDate.TimeOfDay);
+			endTimeCombo.EditValue = SchedulerUtils.ToShortTimeString(schedulerControl.EndDate.TimeOfDay);
 		}
 	}
 }

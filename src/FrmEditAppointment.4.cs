@@ -37,16 +37,16 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			AnchorButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.hRiNj6lTOn(12908));
 			AddEmailButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.hRiNj6lTOn(9348));
 			helpButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.hRiNj6lTOn(7208));
-			iiotOZvOBL.Text = LanguageService.GetString(CustomFieldNames.StringResources.hRiNj6lTOn(12956));
+			deleteButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.hRiNj6lTOn(12956));
 			recurrenceButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.hRiNj6lTOn(9114));
 			ReminderToggleButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.hRiNj6lTOn(9886));
 			// The caption follows detailsVisible when this runs, so toggling the details pane
 			// needs a fresh call here to keep the text in step.
 			calendarButton.Text = LanguageService.GetString(detailsVisible ? CustomFieldNames.StringResources.hRiNj6lTOn(11768) : CustomFieldNames.StringResources.hRiNj6lTOn(11878));
-			sygt6dCXED.Text = LanguageService.GetString(CustomFieldNames.StringResources.hRiNj6lTOn(13000));
+			allDayEventCheck.Text = LanguageService.GetString(CustomFieldNames.StringResources.hRiNj6lTOn(13000));
 			privateCheck.Text = LanguageService.GetString(CustomFieldNames.StringResources.hRiNj6lTOn(13070));
 			EmailReminderEnabled.Text = LanguageService.GetString(CustomFieldNames.StringResources.hRiNj6lTOn(13154));
-			nuCtCkyMAC.Text = LanguageService.GetString(CustomFieldNames.StringResources.hRiNj6lTOn(13196));
+			popupReminderCheck.Text = LanguageService.GetString(CustomFieldNames.StringResources.hRiNj6lTOn(13196));
 			allDayCheck.Text = LanguageService.GetString(CustomFieldNames.StringResources.hRiNj6lTOn(13236));
 			busyCheck.Text = LanguageService.GetString(CustomFieldNames.StringResources.hRiNj6lTOn(13312));
 			m_grpReminder.Text = LanguageService.GetString(CustomFieldNames.StringResources.hRiNj6lTOn(13350));

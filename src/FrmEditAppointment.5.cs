@@ -9,33 +9,18 @@ using DevExpress.XtraEditors;
 
 using PELDEBEX.Library.FormLibrary;
 using PELDEBEX.Client.Framework.Business;
-using PELDEBEX.Client.Framework.Interface;
-using PELDEBEX.Client.Framework.Container;
 using PELDEBEX.Client.Access.Proxy;
 using PELDEBEX.Client.Access.Cache.Shared;
 using PELDEBEX.Client.Language;
-using PELDEBEX.Client.Relation.Interface;
 
-using PELDEBEX.CustomException.Item;
-using PELDEBEX.Entity.Interface;
 using PELDEBEX.ServerCluster.Entity;
 
-using TLSServiceClient;
-using PELDEBEX.ServerCluster.Shortcut;
-using PELDEBEX.ServerCluster.Contact;
 using PELDEBEX.ServerCluster.Calendar;
 using PELDEBEX.Client.Global;
-using PELDEBEX.ServerCluster.ItemPath;
-using PELDEBEX.Library.WindowsAPI.Common;
-using PELDEBEX.Client.Option;
 using PELDEBEX.Library.WindowsAPI;
 
-using DevExpress.XtraScheduler.Localization.Internal;
-using DevExpress.XtraScheduler.Localization;
-using PELDEBEX.Library.WindowsAPI.CustomShell.XP;
 using PELDEBEX.Utils.Common;
 using Microsoft.Extensions.Logging;
-using PELDEBEX.ServerCluster.Attachment;
 
 namespace PELDEBEX.Library.BaseSchedulerControl
 {

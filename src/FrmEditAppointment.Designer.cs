@@ -6,11 +6,7 @@ using System.Linq;
 using DevExpress.Utils;
 using DevExpress.Utils.Drawing;
 using DevExpress.Utils.Menu;
-using DevExpress.Utils.Svg;
 using DevExpress.XtraEditors;
-using DevExpress.XtraEditors.ButtonPanel;
-using DevExpress.XtraEditors.Drawing;
-using DevExpress.XtraEditors.ViewInfo;
 using DevExpress.XtraScheduler;
 using DevExpress.XtraScheduler.Drawing;
 using DevExpress.XtraScheduler.UI;
@@ -26,9 +22,9 @@ public partial class FrmEditAppointment : XtraForm
 	{
 		System.Text.StringBuilder builder = new System.Text.StringBuilder();
 		DevExpress.XtraScheduler.Native.AppointmentConflictsCalculator appointmentConflictsCalculator = new DevExpress.XtraScheduler.Native.AppointmentConflictsCalculator(baseScheduler.Storage.Appointments.Items);
-		Appointment editedAppointmentCopy = mbliarA7xu.EditedAppointmentCopy;
+		Appointment editedAppointmentCopy = controller.EditedAppointmentCopy;
 		AppointmentBaseCollection appointmentBaseCollection = appointmentConflictsCalculator.CalculateConflicts(editedAppointmentCopy, new DevExpress.XtraScheduler.TimeInterval(editedAppointmentCopy.Start, editedAppointmentCopy.End));
-		if (appointmentBaseCollection.Count > 1 || (mbliarA7xu.IsNewAppointment && appointmentBaseCollection.Count > 0))
+		if (appointmentBaseCollection.Count > 1 || (controller.IsNewAppointment && appointmentBaseCollection.Count > 0))
 		{
 			builder.Append(LanguageService.GetString("Modules.Calendar.ConflictedEvent"));
 			builder.Append(' ');
@@ -44,11 +40,11 @@ public partial class FrmEditAppointment : XtraForm
 			else if (!ContainsEmailAddress(calendar.Organizer) && calendar.Participants.Length == 1 && ContainsEmailAddress(calendar.Participants[0].Email))
 			{
 				PELDEBEX.ServerCluster.Calendar.ParticipantStatus status = calendar.Participants[0].Status;
-				if (status == PELDEBEX.ServerCluster.Calendar.ParticipantStatus.Rejected)
+				if (status == PELDEBEX.ServerCluster.Calendar.ParticipantStatus.Decline)
 				{
 					builder.Append(LanguageService.GetString("Modules.Calendar.RejectMeeting", calendar.CreatedOn.ToLocalTime()));
 				}
-				else if (status == PELDEBEX.ServerCluster.Calendar.ParticipantStatus.Accepted)
+				else if (status == PELDEBEX.ServerCluster.Calendar.ParticipantStatus.Accept)
 				{
 					builder.Append(LanguageService.GetString("Modules.Calendar.AcceptMeeting", calendar.CreatedOn.ToLocalTime()));
 				}
@@ -59,10 +55,10 @@ public partial class FrmEditAppointment : XtraForm
 
 	private void LoadAppointment(Appointment appointment)
 	{
-		CurrentCalendar = appointment.CustomFields["LinkedData"] as PELDEBEX.ServerCluster.Calendar.CalendarLong;
-		mbliarA7xu.EditedCalendar = CurrentCalendar;
-		mbliarA7xu = new AppointmentEditing.CalendarAppointmentFormController(baseScheduler, this.appointment);
+		CurrentCalendar = appointment.CustomFields[PELDEBEX.ServerCluster.Calendar.CalendarConstant.CALENDARITEMCUSTOMFIELD] as PELDEBEX.ServerCluster.Calendar.CalendarLong;
+		controller.EditedCalendar = CurrentCalendar;
 		this.appointment = appointment;
+		controller = new AppointmentEditing.CalendarAppointmentFormController(baseScheduler, this.appointment);
 		HasCalendar = (CurrentCalendar != null);
 		if (CurrentCalendar != null)
 		{
@@ -81,7 +77,8 @@ public partial class FrmEditAppointment : XtraForm
 						EntityType = item.EntityType,
 						Id = item.Id,
 						Name = entityItem.Name,
-						EmailAddress = entityItem.EmailAddress
+						EmailAddress = entityItem.EmailAddress,
+						IfSystem = entityItem.IfSystem
 					};
 					LinkedEmails.Add(entityEmail);
 				}
@@ -89,12 +86,12 @@ public partial class FrmEditAppointment : XtraForm
 		}
 		if (appointment.AllDay)
 		{
-			hGricCcOo0 = new DateTime(appointment.Start.Year, appointment.Start.Month, appointment.Start.Day, 8, 0, 0);
-			EndTime = hGricCcOo0.AddMinutes(30.0);
+			StartTime = new DateTime(appointment.Start.Year, appointment.Start.Month, appointment.Start.Day, 8, 0, 0);
+			EndTime = StartTime.AddMinutes(30.0);
 		}
 		else
 		{
-			hGricCcOo0 = appointment.Start;
+			StartTime = appointment.Start;
 			EndTime = appointment.End;
 		}
 		ConfigureControls();
@@ -103,7 +100,7 @@ public partial class FrmEditAppointment : XtraForm
 
 	private void PopulateOrganizers()
 	{
-		System.Collections.Generic.IList<PELDEBEX.Client.Framework.Business.EmailAddressItem> source = GetEmailAddressItems();
+		System.Collections.Generic.IList<PELDEBEX.Client.Framework.Business.EmailAddressItem> source = GetEmailAddresses();
 		if (!source.Any())
 		{
 			string text = ((CurrentCalendar != null && CurrentCalendar.Calendar != null) ? CurrentCalendar.Calendar.Organizer : ((!PELDEBEX.Client.Global.Global.IsViewingSharedCalendar) ? PELDEBEX.Client.Global.Global.LoginContact.EmailAddress : PELDEBEX.Client.Access.Cache.Shared.UserDB.UserFromUserId(GetOwnerId()).EmailAddress));
@@ -111,7 +108,7 @@ public partial class FrmEditAppointment : XtraForm
 			EditEmailButton.Enabled = false;
 			OrganizerEdit.Visible = true;
 			OrganizerEdit.Text = (string.IsNullOrEmpty(text) ? PELDEBEX.Client.Global.Global.LoginContact.EmailAddress : text);
-			nDPtiq9ugK.Visible = false;
+			calendarCombo.Visible = false;
 			return;
 		}
 		string text2 = null;
@@ -128,23 +125,23 @@ public partial class FrmEditAppointment : XtraForm
 		if (flag)
 		{
 			OrganizerEdit.Visible = true;
-			nDPtiq9ugK.Visible = false;
+			calendarCombo.Visible = false;
 			OrganizerEdit.Text = text2;
 			return;
 		}
 		OrganizerEdit.Visible = false;
-		nDPtiq9ugK.Visible = true;
-		nDPtiq9ugK.Properties.Items.Clear();
+		calendarCombo.Visible = true;
+		calendarCombo.Properties.Items.Clear();
 		foreach (PELDEBEX.Client.Framework.Business.EmailAddressItem item in source)
 		{
-			nDPtiq9ugK.Properties.Items.Add(item);
+			calendarCombo.Properties.Items.Add(item);
 			if (text2 != null && string.Compare(text2, item.Address, System.StringComparison.OrdinalIgnoreCase) == 0)
 			{
-				nDPtiq9ugK.SelectedItem = item;
+				calendarCombo.SelectedItem = item;
 			}
 			if (text2 == null && item.IsDefault)
 			{
-				nDPtiq9ugK.SelectedItem = item;
+				calendarCombo.SelectedItem = item;
 			}
 		}
 	}
@@ -174,7 +171,7 @@ public partial class FrmEditAppointment : XtraForm
 
 	private void RefreshSchedulePreview()
 	{
-		DateTime start = VnctoA70NY.DateTime + SchedulerUtils.ToTimeSpan(startTimeCombo);
+		DateTime start = startDateEdit.DateTime + SchedulerUtils.ToTimeSpan(startTimeCombo);
 		DateTime end = endDateEdit.DateTime + SchedulerUtils.ToTimeSpan(endTimeCombo);
 		Dictionary<Guid, string> dictionary = new Dictionary<Guid, string>();
 		Guid key = PELDEBEX.Client.Global.Global.LoginContactId;
@@ -188,14 +185,14 @@ public partial class FrmEditAppointment : XtraForm
 		dictionary.Add(key, value);
 		foreach (EntityEmail item in LinkedEmails)
 		{
-			if (item.EntityType == PELDEBEX.ServerCluster.Object.EntityType.User)
+			if (item.EntityType == PELDEBEX.ServerCluster.Object.EntityType.Contact)
 			{
 				if (!dictionary.ContainsKey(item.Id) && PELDEBEX.Client.Global.Global.LoginContact.EmailAddress != item.EmailAddress)
 				{
 					dictionary.Add(item.Id, item.Name);
 				}
 			}
-			else if (item.EntityType == PELDEBEX.ServerCluster.Object.EntityType.Contact)
+			else if (item.EntityType == PELDEBEX.ServerCluster.Object.EntityType.User)
 			{
 				Guid contactIdByEmailAddress = PELDEBEX.Client.Access.Cache.Shared.ContactDB.GetContactIdByEmailAddress(item.EmailAddress);
 				if (!dictionary.ContainsKey(contactIdByEmailAddress) && PELDEBEX.Client.Global.Global.LoginContact.EmailAddress != item.EmailAddress)
@@ -205,20 +202,20 @@ public partial class FrmEditAppointment : XtraForm
 			}
 		}
 		ScheduleRange scheduleRange2 = new ScheduleRange(start, end, dictionary);
-		rypteK0xr8.Reset(scheduleRange2, GetAppointmentStorage().Statuses, EditEmailButton.Visible);
+		schedulerControl.Reset(scheduleRange2, GetAppointmentStorage().Statuses, EditEmailButton.Visible);
 		if (recurrenceButton.Checked)
 		{
-			rypteK0xr8.ChangeRecurrence(recurrenceButton.Checked);
+			schedulerControl.ChangeRecurrence(recurrenceButton.Checked);
 		}
 	}
 
 	private string GetSelectedSignatureHtml()
 	{
-		if (nDPtiq9ugK.SelectedItem == null)
+		if (calendarCombo.SelectedItem == null)
 		{
 			return null;
 		}
-		PELDEBEX.Client.Framework.Business.EmailAddressItem emailAddressItem = (PELDEBEX.Client.Framework.Business.EmailAddressItem)nDPtiq9ugK.SelectedItem;
+		PELDEBEX.Client.Framework.Business.EmailAddressItem emailAddressItem = (PELDEBEX.Client.Framework.Business.EmailAddressItem)calendarCombo.SelectedItem;
 		string result = null;
 		PELDEBEX.Utils.Common.ServerFile signature = emailAddressItem.Signature;
 		if (signature?.FileFullPath != null && System.IO.File.Exists(signature.FileFullPath))
@@ -238,7 +235,7 @@ public partial class FrmEditAppointment : XtraForm
 		ReminderLabel.Location = new Point(ReminderLabel.Location.X - num, ReminderLabel.Location.Y);
 		statusEdit.Location = new Point(statusEdit.Location.X - num, statusEdit.Location.Y);
 		labelEdit.Location = new Point(labelEdit.Location.X - num, labelEdit.Location.Y);
-		nuCtCkyMAC.Location = new Point(nuCtCkyMAC.Location.X - num, nuCtCkyMAC.Location.Y);
+		popupReminderCheck.Location = new Point(popupReminderCheck.Location.X - num, popupReminderCheck.Location.Y);
 		EmailReminderEnabled.Location = new Point(EmailReminderEnabled.Location.X - num, EmailReminderEnabled.Location.Y);
 		SmsReminderCombo.Location = new Point(SmsReminderCombo.Location.X - num, SmsReminderCombo.Location.Y);
 		EmailReminderCombo.Location = new Point(EmailReminderCombo.Location.X - num, EmailReminderCombo.Location.Y);
@@ -251,7 +248,7 @@ public partial class FrmEditAppointment : XtraForm
 	private void UpdateTitle()
 	{
 		string @string = LanguageService.GetString("Common.Event");
-		if (sygt6dCXED.Checked)
+		if (allDayEventCheck.Checked)
 		{
 			@string = LanguageService.GetString("Modules.Calendar.Item.TaskReminder");
 		}
@@ -266,25 +263,25 @@ public partial class FrmEditAppointment : XtraForm
 
 	private void LoadFieldsFromController()
 	{
-		sygt6dCXED.Checked = mbliarA7xu.AllDay;
+		allDayEventCheck.Checked = controller.AllDay;
 		LoadDateTimeEditors();
 		recurrenceButton.Enabled = appointment.Type != DevExpress.XtraScheduler.AppointmentType.DeletedOccurrence && appointment.Type != DevExpress.XtraScheduler.AppointmentType.ChangedOccurrence && appointment.Type != DevExpress.XtraScheduler.AppointmentType.Occurrence;
-		UUgieW579w = (appointment.Type == DevExpress.XtraScheduler.AppointmentType.Pattern);
-		recurrenceButton.Checked = UUgieW579w;
-		recurrenceButton.Text = (UUgieW579w ? LanguageService.GetString("Modules.Calendar.Appointment.EditRecurringEvent") : LanguageService.GetString("Modules.Calendar.Appointment.MakeRecurring"));
+		isRecurring = (appointment.Type == DevExpress.XtraScheduler.AppointmentType.Pattern);
+		recurrenceButton.Checked = isRecurring;
+		recurrenceButton.Text = (isRecurring ? LanguageService.GetString("Modules.Calendar.Appointment.EditRecurringEvent") : LanguageService.GetString("Modules.Calendar.Appointment.MakeRecurring"));
 		if (appointment.Type == DevExpress.XtraScheduler.AppointmentType.Pattern)
 		{
-			sygt6dCXED.Enabled = false;
+			allDayEventCheck.Enabled = false;
 			startTimeCombo.Enabled = false;
 			endTimeCombo.Enabled = false;
-			VnctoA70NY.Enabled = false;
+			startDateEdit.Enabled = false;
 			endDateEdit.Enabled = false;
 		}
-		SubjectEdit.Text = mbliarA7xu.Subject;
-		LocationEdit.Text = mbliarA7xu.Location;
-		statusEdit.AppointmentStatus = GetAppointmentStorage().Statuses.GetById(mbliarA7xu.StatusKey);
-		labelEdit.AppointmentLabel = GetAppointmentStorage().Labels.GetById(mbliarA7xu.LabelKey);
-		resourceEdit.ResourceId = mbliarA7xu.ResourceId;
+		SubjectEdit.Text = controller.Subject;
+		LocationEdit.Text = controller.Location;
+		statusEdit.AppointmentStatus = GetAppointmentStorage().Statuses.GetById(controller.StatusKey);
+		labelEdit.AppointmentLabel = GetAppointmentStorage().Labels.GetById(controller.LabelKey);
+		resourceEdit.ResourceId = controller.ResourceId;
 		labelEdit.Storage = baseScheduler.Storage;
 		statusEdit.Storage = baseScheduler.Storage;
 		resourceEdit.Storage = baseScheduler.Storage;
@@ -300,13 +297,13 @@ public partial class FrmEditAppointment : XtraForm
 		BeginUpdate();
 		try
 		{
-			VnctoA70NY.EditValue = mbliarA7xu.DisplayStart.Date;
-			endDateEdit.EditValue = mbliarA7xu.DisplayEnd.Date;
-			startTimeCombo.EditValue = SchedulerUtils.ToShortTimeString(mbliarA7xu.DisplayStart.TimeOfDay);
-			endTimeCombo.EditValue = SchedulerUtils.ToShortTimeString(mbliarA7xu.DisplayEnd.TimeOfDay);
-			sygt6dCXED.Checked = mbliarA7xu.AllDay;
-			startTimeCombo.Enabled = !mbliarA7xu.AllDay;
-			endTimeCombo.Enabled = !mbliarA7xu.AllDay;
+			startDateEdit.EditValue = controller.DisplayStart.Date;
+			endDateEdit.EditValue = controller.DisplayEnd.Date;
+			startTimeCombo.EditValue = SchedulerUtils.ToShortTimeString(controller.DisplayStart.TimeOfDay);
+			endTimeCombo.EditValue = SchedulerUtils.ToShortTimeString(controller.DisplayEnd.TimeOfDay);
+			allDayEventCheck.Checked = controller.AllDay;
+			startTimeCombo.Enabled = !controller.AllDay;
+			endTimeCombo.Enabled = !controller.AllDay;
 		}
 		finally
 		{

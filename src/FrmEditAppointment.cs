@@ -30,7 +30,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 {
 	public partial class FrmEditAppointment : XtraForm
 	{
-		private static readonly ILogger logger;
+		private static readonly ILogger logger = AppLogger.CreateLogger(System.Reflection.MethodBase.GetCurrentMethod()?.DeclaringType);
 
 		private DevExpress.XtraScheduler.Appointment appointment;
 
@@ -331,7 +331,8 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 						EntityType = entity.EntityType,
 						Id = entity.Id,
 						Name = item.Name,
-						EmailAddress = item.EmailAddress
+						EmailAddress = item.EmailAddress,
+						IfSystem = item.IfSystem
 					});
 				}
 			}
@@ -437,11 +438,12 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 		private void SubscribeEvents()
 		{
 			LanguageService.LanguageChanged -= RunOnUiThread;
+			LanguageService.LanguageChanged += RunOnUiThread;
 			Load += OnShownFocus;
 			Activated += OnActivated;
 			FormClosed += OnFormClosed;
 			helpButton.Click += OnCancelClick;
-			cancelButton.Click += OnCloseClick;
+			cancelButton.Click += OnSaveClick;
 			deleteButton.Click += OnDeleteClick;
 			recurrenceButton.Click += OnRefreshClick;
 			recurrenceButton.CheckedChanged += OnLoad;

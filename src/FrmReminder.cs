@@ -67,7 +67,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 
 		protected override void SnoozeReminder(DevExpress.XtraScheduler.Reminder reminder)
 		{
-			if (!Global.Global.IsClientConnected)
+			if (!Global.IsClientConnected)
 			{
 				PELDEBEXMessageBox.Show(LanguageService.GetString(StringId.Msg_NoConnection), LanguageService.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				return;
@@ -90,11 +90,11 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 					beforeStart = -(int)snooze.TotalMinutes;
 				}
 
-				// Only Normal reminders get the new offset; reminders of other types keep their
+				// Only Popup reminders get the new offset; reminders of other types keep their
 				// own timing.
 				foreach (PELDEBEX.ServerCluster.Calendar.Reminder element in calendarLong.Reminders)
 				{
-					if (element.ReminderType == ReminderType.Normal)
+					if (element.ReminderType == ReminderType.Popup)
 					{
 						element.TimeBeforeStart = beforeStart;
 					}
@@ -106,7 +106,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 
 		protected override void DismissReminder(DevExpress.XtraScheduler.Reminder reminder)
 		{
-			if (!Global.Global.IsClientConnected)
+			if (!Global.IsClientConnected)
 			{
 				PELDEBEXMessageBox.Show(LanguageService.GetString(StringId.Msg_NoConnectionDuringToRemoveReminder), LanguageService.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				return;
@@ -115,9 +115,9 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			CalendarLong calendarLong = reminder.Appointment.CustomFields[ConstCustomFields.Calendar] as CalendarLong;
 			if (calendarLong != null && calendarLong.Reminders != null)
 			{
-				// Dismissing removes only the Normal reminders from the stored event and keeps the
+				// Dismissing removes only the Popup reminders from the stored event and keeps the
 				// other types.
-				calendarLong.Reminders = calendarLong.Reminders.Where(item => item.ReminderType != ReminderType.Normal).ToList();
+				calendarLong.Reminders = calendarLong.Reminders.Where(item => item.ReminderType != ReminderType.Popup).ToList();
 			}
 
 			base.DismissReminder(reminder);
@@ -125,7 +125,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 
 		protected override void DismissAll()
 		{
-			if (!Global.Global.IsClientConnected)
+			if (!Global.IsClientConnected)
 			{
 				PELDEBEXMessageBox.Show(LanguageService.GetString(StringId.Msg_NoConnectionDuringToRemoveReminder), LanguageService.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				return;
@@ -136,7 +136,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 
 		protected override void OpenSelectedItem()
 		{
-			if (!Global.Global.IsClientConnected)
+			if (!Global.IsClientConnected)
 			{
 				PELDEBEXMessageBox.Show(LanguageService.GetString(StringId.Msg_NoConnectionDuringRefreshEntity), LanguageService.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				return;

@@ -9,19 +9,10 @@ using DevExpress.LookAndFeel;
 using DevExpress.XtraEditors;
 
 using PELDEBEX.Library.WindowsAPI;
-using PELDEBEX.CustomException.Item;
 using PELDEBEX.Library.FormLibrary;
 using PELDEBEX.Client.Framework.Business;
-using PELDEBEX.Client.Framework.Interface;
-using PELDEBEX.Client.Framework.Container;
 using PELDEBEX.Client.Access.Proxy;
 using PELDEBEX.Client.Language;
-using PELDEBEX.Client.Relation;
-using PELDEBEX.Client.Relation.Interface;
-using PELDEBEX.ServerCluster.ItemPath;
-using PELDEBEX.ServerCluster.ViewSetting;
-using PELDEBEX.Library.WindowsAPI.CustomShell.XP;
-using PELDEBEX.DatabaseCluster.Relation;
 using PELDEBEX.Client.Global;
 
 namespace PELDEBEX.Library.BaseSchedulerControl

@@ -222,7 +222,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 					{
 						foreach (CalendarLong ev in lstCalendarLongs)
 						{
-							if (ev.Calendar.RecurrenceType == RecurrenceType.Recurring && ev.Recurrence != null)
+							if (ev.Calendar.RecurrenceType == PELDEBEX.ServerCluster.Calendar.RecurrenceType.Recurring && ev.Recurrence != null)
 							{
 								Appointment appointment = _schedulerStorage.CreateAppointment(AppointmentType.Pattern);
 

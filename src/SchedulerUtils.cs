@@ -4,7 +4,7 @@ using DevExpress.XtraScheduler.Exchange;
 using DevExpress.XtraScheduler.iCalendar;
 using System;
 using System.IO;
-using PELDEBEX.Client.Global.Global;
+using PELDEBEX.Client.Global;
 using PELDEBEX.Utils.Common;
 using PELDEBEX.Utils.Mail;
 
@@ -16,8 +16,8 @@ namespace PELDEBEX.Library.BaseSchedulerControl
     public static class SchedulerUtils
     {
         /// <summary>
-        /// Static holder shared by every import: it is reset only by the exception handler, so a
-        /// call whose file yields no appointment can return the appointment from an earlier import.
+        /// Static holder shared by every import: it is reset before each import, so a call whose
+        /// file yields no appointment returns null.
         /// </summary>
         private static Appointment navigationChannel;
 
@@ -41,12 +41,14 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 
         private static Appointment ParseICSFile(SchedulerStorage storage, string icsFile)
         {
+            navigationChannel = null;
             iCalendarImporter importer = new iCalendarImporter(storage);
             importer.AppointmentImporting += Importer_AppointmentImporting;
             importer.OnException += Importer_OnException;
             importer.Import(icsFile);
 
-            // Holds the last appointment raised during import, or null after an import exception.
+            // Holds the last appointment raised during this import, or null when there was none or
+            // the import failed.
             return navigationChannel;
         }
 

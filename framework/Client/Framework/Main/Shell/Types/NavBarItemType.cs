@@ -1,0 +1,10 @@
+namespace PELDEBEX.Client.Framework.Main.Shell.Types
+{
+    public enum NavBarItemType
+    {
+        Contact,
+        Customer,
+        Employee,
+        TradeRoom
+    }
+}

@@ -1,0 +1,314 @@
+// Stand-in for DevExpress XtraScheduler (the suite is not obtainable here): storage, collections, statuses, labels, intervals.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace DevExpress.XtraScheduler
+{
+    public class SchedulerStorage : Component
+    {
+        private readonly Timer _reminderTimer = new Timer { Interval = 5000 };
+        private bool _enableReminders;
+
+        public SchedulerStorage()
+        {
+            Appointments = new AppointmentStorage(this);
+            _reminderTimer.Tick += (sender, e) => TriggerReminders(DateTime.Now);
+            EnableReminders = true;
+        }
+
+        public event ReminderEventHandler ReminderAlert;
+        public event EventHandler AppointmentsChanged;
+
+        public AppointmentStorage Appointments { get; }
+
+        public bool EnableReminders
+        {
+            get => _enableReminders;
+            set
+            {
+                _enableReminders = value;
+                _reminderTimer.Enabled = value;
+            }
+        }
+
+        public Appointment CreateAppointment(AppointmentType type) => new AppointmentItem(type);
+
+        /// <summary>Raises <see cref="ReminderAlert"/> once with the stored reminders due at <paramref name="now"/> and not yet raised at their alert time.</summary>
+        public void TriggerReminders(DateTime now)
+        {
+            List<Reminder> due = new List<Reminder>();
+            foreach (Appointment appointment in Appointments.Items)
+            {
+                Reminder reminder = appointment.Reminder;
+                if (reminder == null || appointment.Type == AppointmentType.DeletedOccurrence || !reminder.IsDue(now) || reminder.AlertedAt == reminder.AlertTime)
+                    continue;
+                reminder.AlertedAt = reminder.AlertTime;
+                due.Add(reminder);
+            }
+            if (due.Count > 0)
+                ReminderAlert?.Invoke(this, new ReminderEventArgs(due));
+        }
+
+        internal void OnAppointmentsChanged() => AppointmentsChanged?.Invoke(this, EventArgs.Empty);
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+                _reminderTimer.Dispose();
+            base.Dispose(disposing);
+        }
+    }
+
+    public class AppointmentStorage
+    {
+        internal AppointmentStorage(SchedulerStorage owner)
+        {
+            Owner = owner;
+            Items = new AppointmentCollection(this);
+        }
+
+        internal SchedulerStorage Owner { get; }
+        public AppointmentCollection Items { get; }
+        public AppointmentStatusCollection Statuses { get; } = new AppointmentStatusCollection();
+        public AppointmentLabelCollection Labels { get; } = new AppointmentLabelCollection();
+
+        /// <summary>Not stored; an occurrence counts as stored when its series is.</summary>
+        public bool IsNewAppointment(Appointment appointment) => !Items.Contains(appointment.Type == AppointmentType.Occurrence ? appointment.RecurrencePattern : appointment);
+
+        public void Add(Appointment appointment) => Items.Add(appointment);
+
+        /// <summary>Removes the appointment; a pattern takes its changed and deleted occurrences with it.</summary>
+        public void Remove(Appointment appointment)
+        {
+            RemoveExceptions(appointment);
+            Items.Remove(appointment);
+        }
+
+        internal void RemoveExceptions(Appointment pattern)
+        {
+            foreach (Appointment exception in Items.Where(a => a.RecurrencePattern == pattern).ToList())
+                Items.Remove(exception);
+        }
+
+        internal void OnAppointmentChanged() => Owner.OnAppointmentsChanged();
+    }
+
+    public class AppointmentBaseCollection : IEnumerable<Appointment>
+    {
+        private readonly List<Appointment> _items = new List<Appointment>();
+
+        public int Count => _items.Count;
+        public Appointment this[int index] => _items[index];
+
+        public int Add(Appointment appointment)
+        {
+            _items.Add(appointment);
+            OnInserted(appointment);
+            return _items.Count - 1;
+        }
+
+        public void AddRange(IEnumerable<Appointment> appointments)
+        {
+            foreach (Appointment appointment in appointments.ToList())
+                Add(appointment);
+        }
+
+        public void Remove(Appointment appointment)
+        {
+            if (_items.Remove(appointment))
+                OnRemoved(appointment);
+        }
+
+        public void Clear()
+        {
+            foreach (Appointment appointment in _items.ToList())
+                Remove(appointment);
+        }
+
+        public bool Contains(Appointment appointment) => _items.Contains(appointment);
+
+        protected virtual void OnInserted(Appointment appointment)
+        {
+        }
+
+        protected virtual void OnRemoved(Appointment appointment)
+        {
+        }
+
+        public IEnumerator<Appointment> GetEnumerator() => _items.GetEnumerator();
+
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+    }
+
+    /// <summary>The appointments of a storage: adding or removing one ties it to the storage and raises its change event.</summary>
+    public class AppointmentCollection : AppointmentBaseCollection
+    {
+        private readonly AppointmentStorage _storage;
+
+        internal AppointmentCollection(AppointmentStorage storage)
+        {
+            _storage = storage;
+        }
+
+        protected override void OnInserted(Appointment appointment)
+        {
+            ((AppointmentItem)appointment).Storage = _storage;
+            _storage.OnAppointmentChanged();
+        }
+
+        protected override void OnRemoved(Appointment appointment)
+        {
+            ((AppointmentItem)appointment).Storage = null;
+            _storage.OnAppointmentChanged();
+        }
+    }
+
+    public interface IAppointmentStatus
+    {
+        object Id { get; }
+        AppointmentStatusType Type { get; }
+        string DisplayName { get; }
+        Color Color { get; }
+        Brush Brush { get; }
+    }
+
+    public class AppointmentStatus : IAppointmentStatus
+    {
+        public AppointmentStatus(AppointmentStatusType type, Color color, string displayName)
+        {
+            Id = (int)type;
+            Type = type;
+            DisplayName = displayName;
+            Color = color;
+            Brush = new SolidBrush(color);
+        }
+
+        public object Id { get; }
+        public AppointmentStatusType Type { get; }
+        public string DisplayName { get; }
+        public Color Color { get; }
+        public Brush Brush { get; }
+        public override string ToString() => DisplayName;
+    }
+
+    public interface IAppointmentLabel
+    {
+        object Id { get; }
+        string DisplayName { get; }
+        Color Color { get; }
+    }
+
+    public class AppointmentLabel : IAppointmentLabel
+    {
+        public AppointmentLabel(int id, Color color, string displayName)
+        {
+            Id = id;
+            Color = color;
+            DisplayName = displayName;
+        }
+
+        public object Id { get; }
+        public string DisplayName { get; }
+        public Color Color { get; }
+        public override string ToString() => DisplayName;
+    }
+
+    /// <summary>Items looked up by their Id; a numeric key of any integer type finds an int Id.</summary>
+    public abstract class IdCollection<T> : IEnumerable<T> where T : class
+    {
+        private readonly List<T> _items;
+
+        protected IdCollection(IEnumerable<T> items)
+        {
+            _items = items.ToList();
+        }
+
+        public int Count => _items.Count;
+        public T this[int index] => _items[index];
+
+        protected abstract object IdOf(T item);
+
+        public T GetById(object id)
+        {
+            if (id is Enum || id is IConvertible && !(id is string))
+                id = Convert.ToInt32(id);
+            return _items.FirstOrDefault(item => Equals(IdOf(item), id));
+        }
+
+        public IEnumerator<T> GetEnumerator() => _items.GetEnumerator();
+
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+    }
+
+    public class AppointmentStatusCollection : IdCollection<AppointmentStatus>
+    {
+        internal AppointmentStatusCollection() : base(new[]
+        {
+            new AppointmentStatus(AppointmentStatusType.Free, Color.White, "Free"),
+            new AppointmentStatus(AppointmentStatusType.Tentative, Color.FromArgb(160, 190, 240), "Tentative"),
+            new AppointmentStatus(AppointmentStatusType.Busy, Color.FromArgb(40, 90, 200), "Busy"),
+            new AppointmentStatus(AppointmentStatusType.OutOfOffice, Color.FromArgb(128, 0, 128), "Out Of Office"),
+            new AppointmentStatus(AppointmentStatusType.WorkingElsewhere, Color.FromArgb(200, 160, 220), "Working Elsewhere"),
+            new AppointmentStatus(AppointmentStatusType.Custom, Color.Gray, "Custom"),
+        })
+        {
+        }
+
+        protected override object IdOf(AppointmentStatus item) => item.Id;
+    }
+
+    public class AppointmentLabelCollection : IdCollection<IAppointmentLabel>
+    {
+        internal AppointmentLabelCollection() : base(new IAppointmentLabel[]
+        {
+            new AppointmentLabel(0, Color.White, "None"),
+            new AppointmentLabel(1, Color.FromArgb(255, 194, 190), "Important"),
+            new AppointmentLabel(2, Color.FromArgb(168, 213, 255), "Business"),
+            new AppointmentLabel(3, Color.FromArgb(193, 244, 156), "Personal"),
+            new AppointmentLabel(4, Color.FromArgb(243, 228, 199), "Vacation"),
+            new AppointmentLabel(5, Color.FromArgb(244, 206, 147), "Must Attend"),
+            new AppointmentLabel(6, Color.FromArgb(199, 244, 255), "Travel Required"),
+            new AppointmentLabel(7, Color.FromArgb(207, 219, 152), "Needs Preparation"),
+            new AppointmentLabel(8, Color.FromArgb(224, 207, 233), "Birthday"),
+            new AppointmentLabel(9, Color.FromArgb(141, 233, 223), "Anniversary"),
+            new AppointmentLabel(10, Color.FromArgb(255, 247, 165), "Phone Call"),
+        })
+        {
+        }
+
+        protected override object IdOf(IAppointmentLabel item) => item.Id;
+    }
+
+    public class TimeInterval
+    {
+        public TimeInterval(DateTime start, DateTime end)
+        {
+            Start = start;
+            End = end < start ? start : end;
+        }
+
+        public DateTime Start { get; }
+        public DateTime End { get; }
+        public TimeSpan Duration => End - Start;
+
+        /// <summary>Half-open overlap: touching ends do not intersect.</summary>
+        public bool IntersectsWith(TimeInterval other) => Start < other.End && other.Start < End;
+    }
+
+    public class TimeOfDayInterval
+    {
+        public TimeOfDayInterval(TimeSpan start, TimeSpan end)
+        {
+            Start = start;
+            End = end;
+        }
+
+        public TimeSpan Start { get; }
+        public TimeSpan End { get; }
+    }
+}
