@@ -354,8 +354,23 @@ namespace DevExpress.XtraScheduler
 
         public DateTime AlertTime
         {
-            get => _alertTime ?? Appointment.Start - _timeBeforeStart;
+            get => _alertTime ?? ReminderStart() - _timeBeforeStart;
             set => _alertTime = value;
+        }
+
+        /// <summary>The start the reminder is for: a series reminds before its next occurrence.</summary>
+        private DateTime ReminderStart()
+        {
+            if (Appointment.Type == AppointmentType.Pattern)
+            {
+                DateTime now = DateTime.Now;
+                foreach (Appointment occurrence in OccurrenceCalculator.CreateInstance(Appointment.RecurrenceInfo).CalcOccurrences(new TimeInterval(now, now.AddYears(1)), Appointment))
+                {
+                    if (occurrence.Start >= now)
+                        return occurrence.Start;
+                }
+            }
+            return Appointment.Start;
         }
 
         /// <summary>A positive span alerts that long from now; zero or negative, that long before the start.</summary>
