@@ -104,7 +104,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
         }
 
         [Fact]
-        public void CalendarAppointment_TakesTheEventsFields_AndAFailedImportGivesNull()
+        public void CalendarAppointment_TakesTheEventsFields_AndAnEventThatYieldsNothingGivesNull()
         {
             Ui.Run(() =>
             {
@@ -123,8 +123,8 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
                     Assert.Equal(review.Start, appointment.Start);
                     Assert.Equal(review.End, appointment.End);
 
-                    // No storage to take the appointment: the import fails and yields nothing.
-                    Assert.Null(SchedulerUtils.GetCalendarAppointment(null, review));
+                    // An event without a start yields no appointment, and no earlier one comes back.
+                    Assert.Null(SchedulerUtils.GetCalendarAppointment(storage, new Event { Summary = "No time set" }));
                 }
             });
         }

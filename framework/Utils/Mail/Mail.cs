@@ -43,7 +43,7 @@ namespace PELDEBEX.Utils.Mail
                 DateTime end = @event.End.Date > @event.Start.Date ? @event.End.Date : @event.Start.Date.AddDays(1);
                 AppendLine(sb, "DTEND;VALUE=DATE:" + end.ToString("yyyyMMdd", CultureInfo.InvariantCulture));
             }
-            else
+            else if (@event.Start != DateTime.MinValue)
             {
                 AppendLine(sb, "DTSTART:" + FormatUtc(@event.Start));
                 AppendLine(sb, "DTEND:" + FormatUtc(@event.End));

@@ -111,10 +111,14 @@ namespace DevExpress.XtraScheduler.iCalendar
                 }
                 else if (name == "END" && isEvent)
                 {
-                    appointment.Start = start ?? DateTime.Today;
-                    appointment.End = end ?? appointment.Start;
-                    appointment.AllDay = allDay;
-                    AddAppointment(appointment);
+                    // An event without a start gives no appointment.
+                    if (start.HasValue)
+                    {
+                        appointment.Start = start.Value;
+                        appointment.End = end ?? appointment.Start;
+                        appointment.AllDay = allDay;
+                        AddAppointment(appointment);
+                    }
                     appointment = null;
                 }
                 else if (name == "DTSTART")
