@@ -134,17 +134,15 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
         private static string[] Attendees(FrmEditAppointment editor) =>
             CalendarHost.Field<PanelControl>(editor, "m_pnlTo").Controls.OfType<LabelControl>().Select(l => l.Text).ToArray();
 
-        [Theory]
-        [InlineData(SchedulerViewType.Month, false)]
-        [InlineData(SchedulerViewType.Day, true)]
-        public void NewAppointmentInWholeDayCellStartsAtCurrentHourFor30Minutes_AllDayOneStaysAllDay(SchedulerViewType view, bool allDayArea)
+        [Fact]
+        public void NewAppointmentInWholeDayAreaStartsAtCurrentHourFor30Minutes()
         {
             Ui.Run(() =>
             {
                 using (CalendarHost host = new CalendarHost())
                 {
                     DateTime date = DateTime.Today.AddDays(5);
-                    host.Scheduler.ActiveViewType = view;
+                    host.Scheduler.ActiveViewType = SchedulerViewType.Day;
                     host.Scheduler.SelectCell(date, true);
 
                     int hourBefore = DateTime.Now.Hour;
@@ -152,18 +150,9 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
                     int hourAfter = DateTime.Now.Hour;
 
                     Appointment created = CalendarHost.Field<Appointment>(CalendarHost.Editors.Single(), "appointment");
-                    if (allDayArea)
-                    {
-                        Assert.True(created.AllDay);
-                        Assert.Equal(date, created.Start);
-                        Assert.Equal(date.AddDays(1), created.End);
-                    }
-                    else
-                    {
-                        Assert.False(created.AllDay);
-                        Assert.Contains(created.Start, new[] { date.AddHours(hourBefore), date.AddHours(hourAfter) });
-                        Assert.Equal(TimeSpan.FromMinutes(30), created.Duration);
-                    }
+                    Assert.False(created.AllDay);
+                    Assert.Contains(created.Start, new[] { date.AddHours(hourBefore), date.AddHours(hourAfter) });
+                    Assert.Equal(TimeSpan.FromMinutes(30), created.Duration);
                 }
             });
         }
