@@ -25,55 +25,6 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
     /// The calendar as the example hosts it: the log-in, a main form holding a <see cref="CtrlBaseScheduler"/> with its
     /// storage, and the user's calendar items added through the calendar module.
     /// </summary>
-    internal sealed class CalendarHost : IDisposable
-    {
-        public CalendarHost()
-        {
-            Server = Session.LogIn();
-            MainForm = new Form { Width = 1100, Height = 750 };
-            ClientGlobal.FrmMain = MainForm;
-            Scheduler = new CtrlBaseScheduler { Dock = DockStyle.Fill };
-            Scheduler.Storage = new SchedulerStorage();
-            CalendarModule.Storage = Scheduler.Storage;
-            foreach (CalendarLong calendar in Server.Calendars.Where(c => c.Calendar.OwnerId == ClientGlobal.LoginUserId))
-            {
-                Add(calendar);
-            }
-            MainForm.Controls.Add(Scheduler);
-            MainForm.Show();
-        }
-
-        public ServerStandIn Server { get; }
-        public Form MainForm { get; }
-        public CtrlBaseScheduler Scheduler { get; }
-
-        public static List<FrmEditAppointment> Editors => Application.OpenForms.OfType<FrmEditAppointment>().ToList();
-
-        public Appointment Add(CalendarLong calendar)
-        {
-            IModule module = ModuleInfoCollection.InstanceOf()["Calendar"].PrimaryModule;
-            return ((ParameterEventArgs<Appointment>)module.PerformAction(
-                CustomFieldNames.StringResources.Get(10744), null, new ConvertCalendarToAppointmentEventArgs(calendar))).Value;
-        }
-
-        public Appointment Item(string subject) => Scheduler.Storage.Appointments.Items.Single(a => a.Subject == subject);
-
-        public static CalendarLong CalendarOf(Appointment appointment) => (CalendarLong)appointment.CustomFields[CalendarConstant.CALENDARITEMCUSTOMFIELD];
-
-        /// <summary>A designer control of a form (no public path reaches it).</summary>
-        public static T Field<T>(object form, string name) =>
-            (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-
-        public void Dispose()
-        {
-            SchedulerStorage storage = Scheduler.Storage;
-            MainForm.Dispose();
-            storage.Dispose();
-            ClientGlobal.FrmMain = null;
-            ClientGlobal.IsClientConnected = true;
-        }
-    }
-
     public class CalendarControlTests
     {
         private static SimpleButton Button(Form form, string text) => form.Controls.OfType<SimpleButton>().Single(b => b.Text == text);

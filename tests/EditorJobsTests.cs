@@ -29,54 +29,6 @@ using RecurrenceType = DevExpress.XtraScheduler.RecurrenceType;
 
 namespace PELDEBEX.Library.BaseSchedulerControl.Tests
 {
-    /// <summary>The calendar joined as example/Program.cs does; its editors open with Show(), as the control opens them.</summary>
-    internal sealed class CalendarHost
-    {
-        /// <summary>A fixed future day, so no stored reminder falls due while a test runs.</summary>
-        public static readonly DateTime Day = new DateTime(2031, 3, 4);
-
-        public CalendarHost(Action<ServerStandIn> data)
-        {
-            Server = Session.LogIn(Day);
-            data?.Invoke(Server);
-            Form main = new Form { Width = 1000, Height = 700 };
-            ClientGlobal.FrmMain = main;
-            Scheduler = new CtrlBaseScheduler { Dock = DockStyle.Fill, Storage = new SchedulerStorage() };
-            CalendarModule.Storage = Scheduler.Storage;
-            IModule module = ModuleInfoCollection.InstanceOf()["Calendar"].PrimaryModule;
-            foreach (CalendarLong calendar in Server.Calendars.Where(c => c.Calendar.OwnerId == ClientGlobal.LoginUserId))
-            {
-                module.PerformAction(CustomFieldNames.StringResources.Get(10744), null, new ConvertCalendarToAppointmentEventArgs(calendar));
-            }
-            main.Controls.Add(Scheduler);
-            main.Show();
-        }
-
-        public ServerStandIn Server { get; }
-
-        public CtrlBaseScheduler Scheduler { get; }
-
-        public Appointment Find(string subject) => Scheduler.Storage.Appointments.Items.Single(a => a.Subject == subject);
-
-        public FrmEditAppointment Open(Appointment appointment) => Shown(() => Scheduler.ShowEditAppointmentForm(appointment));
-
-        public FrmEditAppointment Open(string subject) => Open(Find(subject));
-
-        /// <summary>A new appointment in the half-hour cell at <paramref name="start"/>, linked to the entities.</summary>
-        public FrmEditAppointment OpenNew(DateTime start, params Entity[] entities)
-        {
-            Scheduler.SelectCell(start, false);
-            return Shown(() => Scheduler.CreateAppointment(new NewAppointmentEventArgs { Entities = entities.ToList() }));
-        }
-
-        private static FrmEditAppointment Shown(Action open)
-        {
-            open();
-            Ui.DoEvents();
-            return Application.OpenForms.OfType<FrmEditAppointment>().Last();
-        }
-    }
-
     public class EditorJobsTests
     {
         private static readonly DateTime Eleven = CalendarHost.Day.AddHours(11);
@@ -105,13 +57,15 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
                         }
                     };
                     guard.Start();
-                    test(new CalendarHost(data));
+                    using (CalendarHost host = new CalendarHost(CalendarHost.Day, data))
+                    {
+                        test(host);
+                    }
                 }
             });
             Assert.Empty(unanswered);
         }
 
-        private static T Field<T>(object owner, string name) => (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
 
         /// <summary>Raises what the window system would: a click on a label, a mouse press, a form's activation.</summary>
         private static void Raise(object target, string method, EventArgs e)
@@ -119,17 +73,16 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
             target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { e.GetType() }, null).Invoke(target, new object[] { e });
         }
 
-        private static CalendarLong Stored(Appointment appointment) => (CalendarLong)appointment.CustomFields[CalendarConstant.CALENDARITEMCUSTOMFIELD];
 
-        private static void Click(FrmEditAppointment editor, string button) => Field<SimpleButton>(editor, button).PerformClick();
+        private static void Click(FrmEditAppointment editor, string button) => CalendarHost.Field<SimpleButton>(editor, button).PerformClick();
 
         private static void Save(FrmEditAppointment editor) => Click(editor, "cancelButton");
 
-        private static List<LabelControl> Labels(FrmEditAppointment editor) => Field<PanelControl>(editor, "m_pnlTo").Controls.OfType<LabelControl>().ToList();
+        private static List<LabelControl> Labels(FrmEditAppointment editor) => CalendarHost.Field<PanelControl>(editor, "m_pnlTo").Controls.OfType<LabelControl>().ToList();
 
         private static Appointment Saved(CalendarHost host, DateTime start) => host.Scheduler.Storage.Appointments.Items.Single(a => a.Start == start);
 
-        private static IEnumerable<(ReminderType, int)> Reminders(Appointment appointment) => Stored(appointment).Reminders.Select(r => (r.ReminderType, r.TimeBeforeStart));
+        private static IEnumerable<(ReminderType, int)> Reminders(Appointment appointment) => CalendarHost.CalendarOf(appointment).Reminders.Select(r => (r.ReminderType, r.TimeBeforeStart));
 
         private static void AnswerRecurrence(string button, Action open, Action<AppointmentRecurrenceForm> choose = null)
         {
@@ -150,19 +103,19 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
                 listed = book.SelectedItems.Select(e => e.Name).ToList();
                 if (pick.Length > 0)
                 {
-                    foreach (ListViewItem item in Field<Panel>(book, "m_pnlBusinessPanel").Controls.OfType<ListView>().Single().Items)
+                    foreach (ListViewItem item in CalendarHost.Field<Panel>(book, "m_pnlBusinessPanel").Controls.OfType<ListView>().Single().Items)
                     {
                         item.Selected = pick.Contains(item.Text);
                     }
-                    Field<SimpleButton>(book, "m_btnAdd").PerformClick();
+                    CalendarHost.Field<SimpleButton>(book, "m_btnAdd").PerformClick();
                 }
                 else
                 {
-                    TreeList selected = Field<TreeList>(book, "m_lvwParticipants");
+                    TreeList selected = CalendarHost.Field<TreeList>(book, "m_lvwParticipants");
                     selected.Selection.Set(selected.Nodes.ToList());
-                    Field<SimpleButton>(book, "m_btnRemove").PerformClick();
+                    CalendarHost.Field<SimpleButton>(book, "m_btnRemove").PerformClick();
                 }
-                Field<SimpleButton>(book, "m_btnOK").PerformClick();
+                CalendarHost.Field<SimpleButton>(book, "m_btnOK").PerformClick();
             }, open);
             return listed;
         }
@@ -173,11 +126,11 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
             Run(host =>
             {
                 FrmEditAppointment editor = host.OpenNew(Eleven, new Entity(EntityType.Project, Website));
-                SimpleButton send = Field<SimpleButton>(editor, "EditEmailButton");
+                SimpleButton send = CalendarHost.Field<SimpleButton>(editor, "EditEmailButton");
                 Assert.False(send.Visible);
 
                 Click(editor, "AddEmailButton");
-                Assert.True(send.Visible && Field<SimpleButton>(editor, "calendarButton").Visible && Field<PanelControl>(editor, "m_pnlTo").Visible);
+                Assert.True(send.Visible && CalendarHost.Field<SimpleButton>(editor, "calendarButton").Visible && CalendarHost.Field<PanelControl>(editor, "m_pnlTo").Visible);
 
                 Assert.Equal(new[] { "Website relaunch" }, AnswerAddressBook(() => Click(editor, "calendarButton"), "Peter Novak", "Maria Lind"));
                 List<LabelControl> labels = Labels(editor);
@@ -196,7 +149,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
                 Click(editor, "EditEmailButton");
 
                 Assert.True(editor.IsDisposed && host.Scheduler.IfMeetingRequest && host.Scheduler.SendInvitation);
-                CalendarLong saved = Stored(Saved(host, Eleven));
+                CalendarLong saved = CalendarHost.CalendarOf(Saved(host, Eleven));
                 Assert.True(saved.Calendar.IsPELDEBEXMeeting);
                 ItemRelation relation = Assert.Single(saved.ItemRelations);
                 Assert.Equal((EntityType.Contact, PeterContact, ItemType.Calendar, false), (relation.LeftType, relation.LeftId, relation.RightType, relation.IsRemoved));
@@ -214,7 +167,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
                 // The question is hidden string 11380: its id is what the box shows.
                 Assert.Equal(new[] { "11380" }, Ui.AnswerMessageBoxes(DialogResult.Yes, () => Click(editor, "EditEmailButton")));
                 Assert.Equal((true, false), (host.Scheduler.IfMeetingRequest, host.Scheduler.SendInvitation));
-                Assert.Equal(Website, Stored(Saved(host, Eleven)).ItemRelations.Single().LeftId);
+                Assert.Equal(Website, CalendarHost.CalendarOf(Saved(host, Eleven)).ItemRelations.Single().LeftId);
             });
         }
 
@@ -239,7 +192,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
             {
                 Save(host.OpenNew(Eleven, new Entity(EntityType.Contact, LukasContact)));
 
-                ItemRelation relation = Assert.Single(Stored(Saved(host, Eleven)).ItemRelations);
+                ItemRelation relation = Assert.Single(CalendarHost.CalendarOf(Saved(host, Eleven)).ItemRelations);
                 Assert.Equal((EntityType.SystemUser, host.Server.Users[1].Id), (relation.LeftType, relation.LeftId));
             });
         }
@@ -255,7 +208,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
                 Assert.Empty(Labels(editor));
                 Save(editor);
 
-                ItemRelation relation = Assert.Single(Stored(host.Find("Project status")).ItemRelations);
+                ItemRelation relation = Assert.Single(CalendarHost.CalendarOf(host.Item("Project status")).ItemRelations);
                 Assert.Equal((Website, true), (relation.LeftId, relation.IsRemoved));
             });
         }
@@ -266,11 +219,11 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
             Run(host =>
             {
                 FrmEditAppointment editor = host.Open("Call with Nordwind");
-                Assert.True(Field<SimpleButton>(editor, "AnchorButton").Visible);
+                Assert.True(CalendarHost.Field<SimpleButton>(editor, "AnchorButton").Visible);
                 List<string> rows = null;
                 Ui.WhileShown(form => form is FrmAttendee, form =>
                 {
-                    rows = Field<TreeList>(form, "m_lvwAttendees").Nodes.Select(n => $"{n.GetDisplayText(0)} | {n.GetDisplayText(1)} | {n.GetDisplayText(2)}").ToList();
+                    rows = CalendarHost.Field<TreeList>(form, "m_lvwAttendees").Nodes.Select(n => $"{n.GetDisplayText(0)} | {n.GetDisplayText(1)} | {n.GetDisplayText(2)}").ToList();
                     form.Close();
                 }, () => Click(editor, "AnchorButton"));
 
@@ -292,11 +245,11 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
                 Click(editor, "AddEmailButton");
                 Click(editor, "PopupReminderButton");
 
-                Assert.False(Field<CheckButton>(editor, "ReminderToggleButton").Checked);
-                CtrlScheduler grid = Field<CtrlScheduler>(editor, "schedulerControl");
-                Assert.Equal(new[] { "Anna Berg", "Lukas Meyer", "Sofia Costa" }, Field<TreeList>(grid, "treeList1").Nodes.Select(n => n.GetDisplayText(0)));
+                Assert.False(CalendarHost.Field<CheckButton>(editor, "ReminderToggleButton").Checked);
+                CtrlScheduler grid = CalendarHost.Field<CtrlScheduler>(editor, "schedulerControl");
+                Assert.Equal(new[] { "Anna Berg", "Lukas Meyer", "Sofia Costa" }, CalendarHost.Field<TreeList>(grid, "treeList1").Nodes.Select(n => n.GetDisplayText(0)));
                 // Half-hours from 08:00: Free, Tentative, Busy, Out of office (the items of the three users that day).
-                Dictionary<Guid, AppointmentStatusType[]> statuses = Field<Dictionary<Guid, AppointmentStatusType[]>>(grid, "dictAttendeesStates");
+                Dictionary<Guid, AppointmentStatusType[]> statuses = CalendarHost.Field<Dictionary<Guid, AppointmentStatusType[]>>(grid, "dictAttendeesStates");
                 Assert.Equal(new[] { "-BBB------TTT-------", "----BBBB----OO------", "BBB------------TTT--" },
                     new[] { ClientGlobal.LoginContactId, LukasContact, host.Server.Users[2].ContactId }.Select(id => new string(statuses[id].Select(t => "-TBOWC"[(int)t]).ToArray())));
             });
@@ -310,17 +263,17 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
                 FrmEditAppointment editor = host.OpenNew(Eleven, new Entity(EntityType.Contact, PeterContact));
                 Click(editor, "AddEmailButton");
                 Click(editor, "PopupReminderButton");
-                CtrlScheduler scheduling = Field<CtrlScheduler>(editor, "schedulerControl");
+                CtrlScheduler scheduling = CalendarHost.Field<CtrlScheduler>(editor, "schedulerControl");
 
                 // A mouse press on the first row in the 15:00 column (half hour 14 from 08:00).
-                GridControl grid = Field<GridControl>(scheduling, "gridControl");
+                GridControl grid = CalendarHost.Field<GridControl>(scheduling, "gridControl");
                 GridView view = (GridView)grid.MainView;
                 System.Drawing.Point point = Enumerable.Range(0, grid.Width * grid.Height).Select(i => new System.Drawing.Point(i % grid.Width, i / grid.Width))
                     .First(p => view.CalcHitInfo(p).RowHandle == 0 && Equals(view.CalcHitInfo(p).Column?.Tag, 14));
                 Raise(grid, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, point.X, point.Y, 0));
-                Assert.Equal((TimeSpan.FromHours(15), TimeSpan.FromHours(15.5)), (Field<ComboBoxEdit>(editor, "startTimeCombo").ToTimeSpan(), Field<ComboBoxEdit>(editor, "endTimeCombo").ToTimeSpan()));
+                Assert.Equal((TimeSpan.FromHours(15), TimeSpan.FromHours(15.5)), (CalendarHost.Field<ComboBoxEdit>(editor, "startTimeCombo").ToTimeSpan(), CalendarHost.Field<ComboBoxEdit>(editor, "endTimeCombo").ToTimeSpan()));
 
-                Field<SimpleButton>(scheduling, "btnSend").PerformClick();
+                CalendarHost.Field<SimpleButton>(scheduling, "btnSend").PerformClick();
                 Assert.True(editor.IsDisposed && host.Scheduler.SendInvitation);
                 Assert.Equal(CalendarHost.Day.AddHours(15.5), Saved(host, CalendarHost.Day.AddHours(15)).End);
             });
@@ -333,12 +286,12 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
             {
                 // "Dentist" has a 30-minute popup reminder.
                 FrmEditAppointment editor = host.Open("Dentist");
-                Field<CheckEdit>(editor, "EmailReminderEnabled").Checked = true;
-                Field<CheckEdit>(editor, "busyCheck").Checked = true;
-                Field<ComboBoxEdit>(editor, "SmsReminderCombo").SelectedIndex = 4;
+                CalendarHost.Field<CheckEdit>(editor, "EmailReminderEnabled").Checked = true;
+                CalendarHost.Field<CheckEdit>(editor, "busyCheck").Checked = true;
+                CalendarHost.Field<ComboBoxEdit>(editor, "SmsReminderCombo").SelectedIndex = 4;
                 Save(editor);
 
-                Appointment dentist = host.Find("Dentist");
+                Appointment dentist = host.Item("Dentist");
                 Assert.Equal(new[] { (ReminderType.Email, 15), (ReminderType.Sms, 5), (ReminderType.Popup, 60) }, Reminders(dentist));
                 Assert.Equal((true, TimeSpan.FromHours(1)), (dentist.HasReminder, dentist.Reminder.TimeBeforeStart));
 
@@ -346,11 +299,11 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
                 Assert.Equal((15, 5, 60), (editor.EmailTimeBeforeStart, editor.SMSTimeBeforeStart, editor.PopupTimeBeforeStart));
                 foreach (string check in new[] { "EmailReminderEnabled", "busyCheck", "popupReminderCheck" })
                 {
-                    Assert.True(Field<CheckEdit>(editor, check).Checked);
-                    Field<CheckEdit>(editor, check).Checked = false;
+                    Assert.True(CalendarHost.Field<CheckEdit>(editor, check).Checked);
+                    CalendarHost.Field<CheckEdit>(editor, check).Checked = false;
                 }
                 Save(editor);
-                Assert.Equal((0, false), (Stored(dentist).Reminders.Count, dentist.HasReminder));
+                Assert.Equal((0, false), (CalendarHost.CalendarOf(dentist).Reminders.Count, dentist.HasReminder));
             });
         }
 
@@ -364,7 +317,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
                     form => form.SetPattern(RecurrenceType.Weekly, 2, WeekDays.Monday | WeekDays.Thursday, RecurrenceRange.OccurrenceCount, 6, CalendarHost.Day));
                 Save(editor);
 
-                Appointment series = host.Find("Review notes");
+                Appointment series = host.Item("Review notes");
                 RecurrenceInfo info = series.RecurrenceInfo;
                 Assert.Equal(AppointmentType.Pattern, series.Type);
                 Assert.Equal((RecurrenceType.Weekly, 2, WeekDays.Monday | WeekDays.Thursday, RecurrenceRange.OccurrenceCount, 6),
@@ -398,16 +351,16 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
         {
             Run(host =>
             {
-                Appointment series = host.Find("Weekly team meeting");
+                Appointment series = host.Item("Weekly team meeting");
                 Appointment occurrence = OccurrenceCalculator.CreateInstance(series.RecurrenceInfo)
                     .CalcOccurrences(new TimeInterval(CalendarHost.Day, CalendarHost.Day.AddDays(1)), series)[0];
                 FrmEditAppointment editor = host.Open(occurrence);
-                Field<TextEdit>(editor, "SubjectEdit").Text = "Team meeting moved";
+                CalendarHost.Field<TextEdit>(editor, "SubjectEdit").Text = "Team meeting moved";
                 Save(editor);
 
                 Assert.Equal(AppointmentType.ChangedOccurrence, occurrence.Type);
-                Assert.Equal(("Team meeting moved", Guid.Empty), (occurrence.Subject, Stored(occurrence).Calendar.Id));
-                Assert.Equal(WeeklyMeeting, Stored(series).Calendar.Id);
+                Assert.Equal(("Team meeting moved", Guid.Empty), (occurrence.Subject, CalendarHost.CalendarOf(occurrence).Calendar.Id));
+                Assert.Equal(WeeklyMeeting, CalendarHost.CalendarOf(series).Calendar.Id);
             }, KeepOneRelation);
         }
 
@@ -421,10 +374,10 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
             {
                 DateTime day = CalendarHost.Day.AddDays(-1);
                 FrmEditAppointment editor = host.Open("Review notes");
-                Field<CheckEdit>(editor, "allDayEventCheck").Checked = true;
-                Field<DateEdit>(editor, "endDateEdit").DateTime = day.AddDays(1);
+                CalendarHost.Field<CheckEdit>(editor, "allDayEventCheck").Checked = true;
+                CalendarHost.Field<DateEdit>(editor, "endDateEdit").DateTime = day.AddDays(1);
                 Save(editor);
-                Appointment saved = host.Find("Review notes");
+                Appointment saved = host.Item("Review notes");
                 Assert.Equal((true, day, day.AddDays(2)), (saved.AllDay, saved.Start, saved.End));
                 Save(host.Open(saved)); // saved again unchanged: the exclusive end must not grow
                 Assert.Equal((true, day, day.AddDays(2)), (saved.AllDay, saved.Start, saved.End));
@@ -437,14 +390,14 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
             Run(host =>
             {
                 FrmEditAppointment editor = host.Open("Review notes");
-                ComboBoxEdit organizers = Field<ComboBoxEdit>(editor, "calendarCombo");
+                ComboBoxEdit organizers = CalendarHost.Field<ComboBoxEdit>(editor, "calendarCombo");
                 Assert.Equal(new[] { "anna.berg@example.com", "anna@berg.example.org" }, organizers.Properties.Items.Cast<EmailAddressItem>().Select(a => a.Address));
                 organizers.SelectedIndex = 1;
-                Field<SimpleEditor>(editor, "descriptionEditor").Controls.OfType<TextBox>().Single().Text = "Agenda\r\nBudget & plan";
+                CalendarHost.Field<SimpleEditor>(editor, "descriptionEditor").Controls.OfType<TextBox>().Single().Text = "Agenda\r\nBudget & plan";
                 Save(editor);
 
-                Appointment saved = host.Find("Review notes");
-                CalendarLong calendar = Stored(saved);
+                Appointment saved = host.Item("Review notes");
+                CalendarLong calendar = CalendarHost.CalendarOf(saved);
                 Assert.Contains("<p>Agenda</p>\n<p>Budget &amp; plan</p>", calendar.BodyText);
                 Assert.Contains(calendar.BodyText, File.ReadAllText(calendar.TempLoc));
                 Assert.Equal(("anna@berg.example.org", "Anna Berg"), (calendar.Calendar.Organizer, calendar.Calendar.OrganizerName));
@@ -459,7 +412,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
             DateTime created = new DateTime(2031, 2, 20, 8, 0, 0, DateTimeKind.Utc);
             Action<FrmEditAppointment, string> banner = (editor, text) =>
             {
-                Assert.Equal(text, Field<LabelControl>(editor, "ConflictLabel").Text);
+                Assert.Equal(text, CalendarHost.Field<LabelControl>(editor, "ConflictLabel").Text);
                 editor.Close();
             };
             Run(host =>

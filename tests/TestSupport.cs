@@ -3,12 +3,19 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Windows.Forms;
+using DevExpress.XtraScheduler;
 using PELDEBEX.Client.Access.Cache.Shared;
 using PELDEBEX.Client.Access.Proxy;
+using PELDEBEX.Client.Framework;
+using PELDEBEX.Client.Framework.Calendar.Main.EventArgs;
+using PELDEBEX.Client.Framework.Default.EventArgs;
 using PELDEBEX.Server.StandIn;
+using PELDEBEX.ServerCluster.Calendar;
+using PELDEBEX.ServerCluster.Object;
 using ClientGlobal = PELDEBEX.Client.Global.Global;
 
 namespace PELDEBEX.Library.BaseSchedulerControl.Tests
@@ -129,6 +136,82 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
             ClientGlobal.SharedCalendarOwnerId = Guid.Empty;
             ClientGlobal.IsClientConnected = true;
             return server;
+        }
+    }
+
+    /// <summary>
+    /// The calendar joined as example/Program.cs does: the log-in, a CtrlBaseScheduler with its storage, and the
+    /// user's items turned into appointments by the calendar module. Its editors open with Show(), as the control
+    /// opens them.
+    /// </summary>
+    internal sealed class CalendarHost : IDisposable
+    {
+        /// <summary>A fixed future day, so no stored reminder falls due while a test runs.</summary>
+        public static readonly DateTime Day = new DateTime(2031, 3, 4);
+
+        public CalendarHost(DateTime? today = null, Action<ServerStandIn> data = null)
+        {
+            Server = Session.LogIn(today);
+            data?.Invoke(Server);
+            MainForm = new Form { Width = 1100, Height = 750 };
+            ClientGlobal.FrmMain = MainForm;
+            Scheduler = new CtrlBaseScheduler { Dock = DockStyle.Fill };
+            Scheduler.Storage = new SchedulerStorage();
+            CalendarModule.Storage = Scheduler.Storage;
+            foreach (CalendarLong calendar in Server.Calendars.Where(c => c.Calendar.OwnerId == ClientGlobal.LoginUserId))
+            {
+                Add(calendar);
+            }
+            MainForm.Controls.Add(Scheduler);
+            MainForm.Show();
+        }
+
+        public ServerStandIn Server { get; }
+        public Form MainForm { get; }
+        public CtrlBaseScheduler Scheduler { get; }
+
+        public static List<FrmEditAppointment> Editors => Application.OpenForms.OfType<FrmEditAppointment>().ToList();
+
+        public Appointment Add(CalendarLong calendar)
+        {
+            IModule module = ModuleInfoCollection.InstanceOf()["Calendar"].PrimaryModule;
+            return ((ParameterEventArgs<Appointment>)module.PerformAction(
+                CustomFieldNames.StringResources.Get(10744), null, new ConvertCalendarToAppointmentEventArgs(calendar))).Value;
+        }
+
+        public Appointment Item(string subject) => Scheduler.Storage.Appointments.Items.Single(a => a.Subject == subject);
+
+        public FrmEditAppointment Open(Appointment appointment) => Shown(() => Scheduler.ShowEditAppointmentForm(appointment));
+
+        public FrmEditAppointment Open(string subject) => Open(Item(subject));
+
+        /// <summary>A new appointment in the half-hour cell at <paramref name="start"/>, linked to the entities.</summary>
+        public FrmEditAppointment OpenNew(DateTime start, params Entity[] entities)
+        {
+            Scheduler.SelectCell(start, false);
+            return Shown(() => Scheduler.CreateAppointment(new NewAppointmentEventArgs { Entities = entities.ToList() }));
+        }
+
+        private static FrmEditAppointment Shown(Action open)
+        {
+            open();
+            Ui.DoEvents();
+            return Application.OpenForms.OfType<FrmEditAppointment>().Last();
+        }
+
+        public static CalendarLong CalendarOf(Appointment appointment) => (CalendarLong)appointment.CustomFields[CalendarConstant.CALENDARITEMCUSTOMFIELD];
+
+        /// <summary>A designer control of a form (no public path reaches it).</summary>
+        public static T Field<T>(object form, string name) =>
+            (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+
+        public void Dispose()
+        {
+            SchedulerStorage storage = Scheduler.Storage;
+            MainForm.Dispose();
+            storage.Dispose();
+            ClientGlobal.FrmMain = null;
+            ClientGlobal.IsClientConnected = true;
         }
     }
 }
