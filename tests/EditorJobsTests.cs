@@ -17,6 +17,7 @@ using PELDEBEX.Client.Framework.Main.BusinessPanel.EventArgs;
 using PELDEBEX.Client.Framework.Main.Shell;
 using PELDEBEX.Client.Framework.Main.Shell.EventArgs;
 using PELDEBEX.Client.Framework.Main.Shell.Types;
+using PELDEBEX.Client.Language;
 using PELDEBEX.Library.FormLibrary;
 using PELDEBEX.Server.StandIn;
 using PELDEBEX.ServerCluster.Calendar;
@@ -304,6 +305,22 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
                 }
                 Save(editor);
                 Assert.Equal((0, false), (CalendarHost.CalendarOf(dentist).Reminders.Count, dentist.HasReminder));
+            });
+        }
+
+        [Fact]
+        public void LanguageChangeRelabelsTheEditorAndKeepsTheChosenReminders()
+        {
+            Run(host =>
+            {
+                FrmEditAppointment editor = host.Open("Dentist");
+                CalendarHost.Field<CheckEdit>(editor, "EmailReminderEnabled").Checked = true;
+                CalendarHost.Field<LabelControl>(editor, "subjectLabel").Text = "";
+                LanguageService.Language = "English";
+                Assert.Equal("12516", CalendarHost.Field<LabelControl>(editor, "subjectLabel").Text);
+                Save(editor);
+
+                Assert.Equal(new[] { (ReminderType.Email, 15), (ReminderType.Popup, 30) }, Reminders(host.Item("Dentist")));
             });
         }
 
