@@ -210,7 +210,6 @@ namespace PELDEBEX.Server.StandIn
                 BodyText = S(e, "body"),
                 Reminders = e.Elements("Reminder").Select(r => new PELDEBEX.ServerCluster.Calendar.Reminder
                 {
-                    Id = Guid.NewGuid(),
                     CalendarId = id,
                     TimeBeforeStart = int.Parse(S(r, "minutes") ?? "15"),
                     ReminderType = S(r, "type") == null ? ReminderType.Popup : E<ReminderType>(r, "type")

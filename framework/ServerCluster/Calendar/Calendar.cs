@@ -133,8 +133,6 @@ namespace PELDEBEX.ServerCluster.Calendar
 
     public class Reminder
     {
-        public Guid Id { get; set; }
-
         public Guid CalendarId { get; set; }
 
         /// <summary>Minutes before the start of the item.</summary>

@@ -35,10 +35,6 @@ namespace PELDEBEX.ServerCluster.Object
 
     public class Entity
     {
-        public Entity()
-        {
-        }
-
         public Entity(EntityType entityType, Guid id)
         {
             EntityType = entityType;
@@ -88,10 +84,6 @@ namespace PELDEBEX.ServerCluster.Object
     /// <summary>An item that belongs to a user (permissions are checked against its owner).</summary>
     public class OwnerItem
     {
-        public OwnerItem()
-        {
-        }
-
         public OwnerItem(ItemType itemType, Guid ownerId)
         {
             ItemType = itemType;

@@ -69,8 +69,6 @@ namespace PELDEBEX.Utils.Common
     /// <summary>A file kept on the server, available locally at <see cref="FileFullPath"/>.</summary>
     public class ServerFile
     {
-        public Guid Id { get; set; }
-
         public string FileFullPath { get; set; }
     }
 

@@ -7,7 +7,6 @@ using System.Text.RegularExpressions;
 
 namespace PELDEBEX.Utils.Mail
 {
-    /// <summary>An iCalendar event (VEVENT).</summary>
     public class Event
     {
         public string Uid { get; set; }

@@ -9,7 +9,7 @@ namespace DevExpress.Utils
 {
     public enum DefaultBoolean { True, False, Default }
 
-    public enum FormatType { None, Numeric, DateTime, Custom }
+    public enum FormatType { None, DateTime }
 
     public enum HorzAlignment { Default, Near, Center, Far }
 
@@ -134,8 +134,6 @@ namespace DevExpress.Utils
     {
         private readonly List<ToolTipItem> _items = new List<ToolTipItem>();
 
-        public int Count => _items.Count;
-
         public ToolTipItem this[int index] => _items[index];
 
         public int Add(ToolTipItem item)
@@ -145,6 +143,21 @@ namespace DevExpress.Utils
         }
 
         public IEnumerator<ToolTipItem> GetEnumerator() => _items.GetEnumerator();
+
+        IEnumerator IEnumerable.GetEnumerator() => _items.GetEnumerator();
+    }
+
+    /// <summary>A list that designer code fills with AddRange and callers enumerate.</summary>
+    public class ItemList<T> : IEnumerable<T>
+    {
+        private readonly List<T> _items = new List<T>();
+
+        public void AddRange(T[] items)
+        {
+            _items.AddRange(items);
+        }
+
+        public IEnumerator<T> GetEnumerator() => _items.GetEnumerator();
 
         IEnumerator IEnumerable.GetEnumerator() => _items.GetEnumerator();
     }

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using DevExpress.Utils;
 using DevExpress.Utils.Menu;
 
 namespace DevExpress.XtraBars
@@ -57,39 +58,12 @@ namespace DevExpress.XtraBars
         public BarItem Item { get; }
     }
 
-    public class LinksInfo : IEnumerable<LinkPersistInfo>
+    public class LinksInfo : ItemList<LinkPersistInfo>
     {
-        private readonly List<LinkPersistInfo> _links = new List<LinkPersistInfo>();
-
-        public int Count => _links.Count;
-
-        public LinkPersistInfo this[int index] => _links[index];
-
-        public void AddRange(LinkPersistInfo[] links)
-        {
-            _links.AddRange(links);
-        }
-
-        public IEnumerator<LinkPersistInfo> GetEnumerator() => _links.GetEnumerator();
-
-        IEnumerator IEnumerable.GetEnumerator() => _links.GetEnumerator();
     }
 
-    public class BarItems : IEnumerable<BarItem>
+    public class BarItems : ItemList<BarItem>
     {
-        private readonly List<BarItem> _items = new List<BarItem>();
-        public int Count => _items.Count;
-
-        public BarItem this[int index] => _items[index];
-
-        public void AddRange(BarItem[] items)
-        {
-            _items.AddRange(items);
-        }
-
-        public IEnumerator<BarItem> GetEnumerator() => _items.GetEnumerator();
-
-        IEnumerator IEnumerable.GetEnumerator() => _items.GetEnumerator();
     }
 
     /// <summary>A docking strip of the bar manager (no bars are docked here, so it stays empty).</summary>
@@ -167,10 +141,6 @@ namespace DevExpress.XtraBars
     {
         private ContextMenuStrip _strip;
 
-        public PopupMenu()
-        {
-        }
-
         public PopupMenu(IContainer container)
         {
             container?.Add(this);
@@ -182,10 +152,6 @@ namespace DevExpress.XtraBars
 
         public string Name { get; set; } = "";
 
-        /// <summary>Whether the menu is open.</summary>
-        public bool Visible => _strip != null && _strip.Visible;
-
-        /// <summary>Opens the menu at a screen location.</summary>
         public void ShowPopup(Point screenLocation)
         {
             HidePopup();

@@ -10,7 +10,7 @@ using DevExpress.XtraEditors.Controls;
 
 namespace DevExpress.XtraEditors
 {
-    public enum ImageLocation { Default, TopCenter, TopLeft, TopRight, MiddleCenter, MiddleLeft, MiddleRight, BottomCenter, BottomLeft, BottomRight }
+    public enum ImageLocation { Default, TopCenter }
 
     public enum LabelAutoSizeMode { Default, None, Horizontal, Vertical }
 
@@ -410,7 +410,6 @@ namespace DevExpress.XtraEditors
         }
     }
 
-    /// <summary>A panel with a thin border.</summary>
     public class PanelControl : XtraScrollableControl
     {
         public PanelControl()
@@ -487,7 +486,6 @@ namespace DevExpress.XtraEditors
             _form = form;
         }
 
-        /// <summary>The form's icon.</summary>
         public Icon Icon
         {
             get { return _form.Icon; }

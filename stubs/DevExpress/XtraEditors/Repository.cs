@@ -10,21 +10,18 @@ using DevExpress.XtraEditors.Mask;
 
 namespace DevExpress.XtraEditors.Controls
 {
-    public enum BorderStyles { Default, NoBorder, Simple, Flat, HotFlat, UltraFlat, Style3D, Office2003 }
+    public enum BorderStyles { Default, NoBorder, HotFlat }
 
-    public enum ButtonPredefines { Glyph, Close, Right, Left, Up, Down, Ellipsis, Undo, Redo, Delete, Combo, OK, Plus, Minus }
+    public enum ButtonPredefines { Glyph, Ellipsis, Combo }
 
     public enum TextEditStyles { Standard, DisableTextEditor, HideTextEditor }
 
     public class ChangingEventArgs : CancelEventArgs
     {
-        public ChangingEventArgs(object oldValue, object newValue)
+        public ChangingEventArgs(object newValue)
         {
-            OldValue = oldValue;
             NewValue = newValue;
         }
-
-        public object OldValue { get; }
 
         public object NewValue { get; }
     }
@@ -52,8 +49,6 @@ namespace DevExpress.XtraEditors.Controls
         public event EventHandler Changed;
 
         public int Count => _items.Count;
-
-        public object this[int index] => _items[index];
 
         public int Add(object item)
         {
@@ -111,28 +106,14 @@ namespace DevExpress.XtraEditors.Controls
         public ButtonPredefines Kind { get; set; } = ButtonPredefines.Ellipsis;
     }
 
-    public class EditorButtonCollection : IEnumerable<EditorButton>
+    public class EditorButtonCollection : ItemList<EditorButton>
     {
-        private readonly List<EditorButton> _buttons = new List<EditorButton>();
-
-        public int Count => _buttons.Count;
-
-        public EditorButton this[int index] => _buttons[index];
-
-        public void AddRange(EditorButton[] buttons)
-        {
-            _buttons.AddRange(buttons);
-        }
-
-        public IEnumerator<EditorButton> GetEnumerator() => _buttons.GetEnumerator();
-
-        IEnumerator IEnumerable.GetEnumerator() => _buttons.GetEnumerator();
     }
 }
 
 namespace DevExpress.XtraEditors.Mask
 {
-    public enum MaskType { None, DateTime, DateTimeAdvancingCaret, Numeric, RegEx, Regular, Simple, Custom }
+    public enum MaskType { None, DateTime }
 
     public class MaskProperties
     {
@@ -258,7 +239,6 @@ namespace DevExpress.XtraEditors.Repository
     {
     }
 
-    /// <summary>A range of a range track bar.</summary>
     public struct TrackBarRange
     {
         public TrackBarRange(int minimum, int maximum)

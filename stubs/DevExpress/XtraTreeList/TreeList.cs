@@ -13,9 +13,9 @@ using DevExpress.XtraTreeList.Nodes;
 
 namespace DevExpress.XtraTreeList
 {
-    public enum DrawFocusRectStyle { None, CellFocus, RowFocus, RowFullFocus }
+    public enum DrawFocusRectStyle { None }
 
-    public enum ShowButtonModeEnum { Default, ShowAlways, ShowForFocusedCell, ShowForFocusedRow, ShowOnlyInEditor }
+    public enum ShowButtonModeEnum { Default, ShowForFocusedRow }
 
     public class TreeListOptionsBehavior
     {
@@ -64,11 +64,6 @@ namespace DevExpress.XtraTreeList
             _treeList.SetSelection(nodes);
         }
 
-        public void Clear()
-        {
-            _treeList.SetSelection(new TreeListNode[0]);
-        }
-
         public IEnumerator<TreeListNode> GetEnumerator() => Nodes.GetEnumerator();
 
         IEnumerator IEnumerable.GetEnumerator() => Nodes.GetEnumerator();
@@ -105,7 +100,6 @@ namespace DevExpress.XtraTreeList
 
         public TreeListColumnCollection Columns { get; }
 
-        /// <summary>The top-level nodes.</summary>
         public TreeListNodes Nodes { get; }
 
         public TreeListMultiSelection Selection { get; }
@@ -366,8 +360,6 @@ namespace DevExpress.XtraTreeList.Columns
             _treeList = treeList;
         }
 
-        public int Count => _columns.Count;
-
         public TreeListColumn this[int index] => _columns[index];
 
         /// <summary>The column whose FieldName (or Name) is the given text, or null.</summary>
@@ -406,8 +398,6 @@ namespace DevExpress.XtraTreeList.Nodes
             _values = new List<object>(values);
             Nodes = new TreeListNodes(treeList, this);
         }
-
-        public TreeList TreeList => _treeList;
 
         public TreeListNode ParentNode { get; internal set; }
 

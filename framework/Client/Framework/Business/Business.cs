@@ -62,8 +62,6 @@ namespace PELDEBEX.Client.Framework.Business
 
         public string EmailAddress { get; set; }
 
-        public Guid OwnerId { get; set; }
-
         /// <summary>Contact id of the system user this contact stands for; empty for an external contact.</summary>
         public Guid ContactSystemId { get; set; }
 

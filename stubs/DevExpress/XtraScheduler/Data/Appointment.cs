@@ -23,7 +23,7 @@ namespace DevExpress.XtraScheduler
 
     public enum FirstDayOfWeek { System, Sunday, Monday, Tuesday, Wednesday, Thursday, Friday, Saturday }
 
-    public enum SchedulerViewType { Day, Week, Month, Timeline, WorkWeek, FullWeek, Gantt, Agenda, Year }
+    public enum SchedulerViewType { Day, Week, Month, WorkWeek }
 
     public enum AppointmentStatusDisplayType { Never, Time, Bounds }
 
@@ -55,7 +55,6 @@ namespace DevExpress.XtraScheduler
         bool HasReminder { get; set; }
         Reminder Reminder { get; }
         Appointment Copy();
-        void Assign(Appointment source);
     }
 
     /// <summary>The one implementation of <see cref="Appointment"/>; stored appointments notify their storage on change.</summary>
@@ -255,8 +254,6 @@ namespace DevExpress.XtraScheduler
             get => _values.TryGetValue(name, out object value) ? value : null;
             set => _values[name] = value;
         }
-
-        public int Count => _values.Count;
 
         internal void Assign(CustomFieldCollection source)
         {

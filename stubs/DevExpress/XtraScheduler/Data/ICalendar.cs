@@ -23,12 +23,6 @@ namespace DevExpress.XtraScheduler.Exchange
 
     public class ExchangeExceptionEventArgs : EventArgs
     {
-        public ExchangeExceptionEventArgs(Exception originalException)
-        {
-            OriginalException = originalException;
-        }
-
-        public Exception OriginalException { get; }
         public bool Handled { get; set; }
     }
 
@@ -53,9 +47,9 @@ namespace DevExpress.XtraScheduler.Exchange
             {
                 ImportCore(path);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                ExchangeExceptionEventArgs args = new ExchangeExceptionEventArgs(ex);
+                ExchangeExceptionEventArgs args = new ExchangeExceptionEventArgs();
                 OnException?.Invoke(this, args);
                 if (!args.Handled)
                     throw;

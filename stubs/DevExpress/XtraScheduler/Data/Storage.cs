@@ -12,29 +12,18 @@ namespace DevExpress.XtraScheduler
     public class SchedulerStorage : Component
     {
         private readonly Timer _reminderTimer = new Timer { Interval = 5000 };
-        private bool _enableReminders;
 
         public SchedulerStorage()
         {
             Appointments = new AppointmentStorage(this);
             _reminderTimer.Tick += (sender, e) => TriggerReminders(DateTime.Now);
-            EnableReminders = true;
+            _reminderTimer.Start();
         }
 
         public event ReminderEventHandler ReminderAlert;
         public event EventHandler AppointmentsChanged;
 
         public AppointmentStorage Appointments { get; }
-
-        public bool EnableReminders
-        {
-            get => _enableReminders;
-            set
-            {
-                _enableReminders = value;
-                _reminderTimer.Enabled = value;
-            }
-        }
 
         public Appointment CreateAppointment(AppointmentType type) => new AppointmentItem(type);
 
@@ -171,10 +160,7 @@ namespace DevExpress.XtraScheduler
     public interface IAppointmentStatus
     {
         object Id { get; }
-        AppointmentStatusType Type { get; }
-        string DisplayName { get; }
         Color Color { get; }
-        Brush Brush { get; }
     }
 
     public class AppointmentStatus : IAppointmentStatus
@@ -227,9 +213,6 @@ namespace DevExpress.XtraScheduler
         {
             _items = items.ToList();
         }
-
-        public int Count => _items.Count;
-        public T this[int index] => _items[index];
 
         protected abstract object IdOf(T item);
 
@@ -294,7 +277,6 @@ namespace DevExpress.XtraScheduler
 
         public DateTime Start { get; }
         public DateTime End { get; }
-        public TimeSpan Duration => End - Start;
 
         /// <summary>Half-open overlap: touching ends do not intersect.</summary>
         public bool IntersectsWith(TimeInterval other) => Start < other.End && other.Start < End;

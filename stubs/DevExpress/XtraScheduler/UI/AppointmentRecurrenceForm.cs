@@ -15,7 +15,6 @@ namespace DevExpress.XtraScheduler.UI
     public class AppointmentRecurrenceForm : XtraForm
     {
         private readonly Appointment _pattern;
-        private readonly AppointmentFormController _controller;
         private readonly DateTimePicker _start = new DateTimePicker { Format = DateTimePickerFormat.Short };
         private readonly RadioButton[] _types = new RadioButton[4];
         private readonly NumericUpDown _periodicity = new NumericUpDown { Minimum = 1, Maximum = 999, Width = 50 };
@@ -33,7 +32,6 @@ namespace DevExpress.XtraScheduler.UI
         public AppointmentRecurrenceForm(Appointment pattern, FirstDayOfWeek firstDayOfWeek, AppointmentFormController controller)
         {
             _pattern = pattern;
-            _controller = controller;
             Text = "Appointment Recurrence";
             FormBorderStyle = FormBorderStyle.FixedDialog;
             MaximizeBox = MinimizeBox = false;
@@ -121,7 +119,7 @@ namespace DevExpress.XtraScheduler.UI
             info.AllDay = _pattern.AllDay;
             info.Type = _types[1].Checked ? RecurrenceType.Weekly : _types[2].Checked ? RecurrenceType.Monthly : _types[3].Checked ? RecurrenceType.Yearly : RecurrenceType.Daily;
             info.Periodicity = (int)_periodicity.Value;
-            info.WeekDays = _weekDays.WeekDays != 0 ? _weekDays.WeekDays : (WeekDays)(1 << (int)start.DayOfWeek);
+            info.WeekDays = _weekDays.WeekDays != 0 ? _weekDays.WeekDays : OccurrenceCalculator.DayFlag(start);
             info.DayNumber = (int)_dayNumber.Value;
             info.Month = _month.SelectedIndex + 1;
             info.WeekOfMonth = WeekOfMonth.None;

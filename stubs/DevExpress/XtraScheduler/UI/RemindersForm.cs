@@ -169,7 +169,7 @@ namespace DevExpress.XtraScheduler.Forms
             base.OnFormClosing(e);
             if (e.Cancel || !HasReminders)
                 return;
-            RemindersFormDefaultActionEventArgs args = new RemindersFormDefaultActionEventArgs(Reminders);
+            RemindersFormDefaultActionEventArgs args = new RemindersFormDefaultActionEventArgs();
             SchedulerControl?.RaiseRemindersFormDefaultAction(args);
             if (!args.Handled)
             {

@@ -82,7 +82,6 @@ namespace PELDEBEX.Client.Access.Cache.Shared
                 Id = contact.ContactId,
                 Name = contact.Name,
                 EmailAddress = contact.EmailAddress,
-                OwnerId = contact.OwnerId,
                 ContactSystemId = systemId
             };
         }
