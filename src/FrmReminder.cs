@@ -83,7 +83,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 				// zero or negative value is taken as an offset before the start time.
 				if (snooze > TimeSpan.Zero) 
 				{
-					beforeStart = (int)(calendarLong.Calendar.StartTime - DateTime.UtcNow - snooze).TotalMinutes;
+					beforeStart = (int)(calendarLong.Calendar.StartTime - DateTime.Now - snooze).TotalMinutes;
 				}
 				else
 				{

@@ -234,7 +234,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
                     "Peter Novak<peter.novak@nordwind.example.com> | Attendee | Accepted",
                     "Maria Lind<maria.lind@nordwind.example.com> | Attendee | Tentative",
                 }, rows);
-            }, server => server.FindCalendar(new Guid("70000000-0000-0000-0000-000000000002")).Calendar.MeetingStatus = MeetingStatus.None);
+            });
         }
 
         [Fact]

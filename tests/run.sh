@@ -5,6 +5,8 @@ cd "$(dirname "$0")/.."
 dotnet build BaseSchedulerControl.sln -c Release -nologo -v q
 runner="$(ls "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)"
 export MONO_IOMAP=all
+# A zone away from UTC, so local calendar times taken as UTC show.
+export TZ=Europe/Berlin
 set +e
 xvfb-run -a -s "-screen 0 1280x1024x24" mono "$runner" tests/bin/Release/net48/PELDEBEX.Library.BaseSchedulerControl.Tests.dll -parallel none -noappdomain -noshadow | tee /tmp/xunit-summary.txt
 rc=${PIPESTATUS[0]}
