@@ -600,6 +600,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			((global::System.Windows.Forms.Control)m_pnlScheduling).Size = new global::System.Drawing.Size(946, 557);
 			((global::System.Windows.Forms.Control)m_pnlScheduling).TabIndex = 40;
 			schedulerControl.EndDate = new global::System.DateTime(2012, 12, 13, 15, 30, 20, 832);
+			((global::System.Windows.Forms.Control)schedulerControl).Dock = global::System.Windows.Forms.DockStyle.Fill;
 			((global::System.Windows.Forms.Control)schedulerControl).Location = new global::System.Drawing.Point(2, 2);
 			((global::System.Windows.Forms.Control)schedulerControl).Name = "OhLPD6BeuV";
 			((global::PELDEBEX.Library.BaseSchedulerControl.CtrlScheduler)schedulerControl).SchedulerManager = null;

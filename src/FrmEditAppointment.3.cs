@@ -326,15 +326,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 		}
 		private void RefreshView()
 		{
-			// Relocalizing refills the three reminder lists, which drops their selection, so the
-			// chosen lead times are selected again afterwards.
-			int emailIndex = EmailReminderCombo.SelectedIndex;
-			int popupIndex = SmsReminderCombo.SelectedIndex;
-			int smsIndex = ownerCombo.SelectedIndex;
 			LocalizeControls();
-			EmailReminderCombo.SelectedIndex = emailIndex;
-			SmsReminderCombo.SelectedIndex = popupIndex;
-			ownerCombo.SelectedIndex = smsIndex;
 		}
 		private void ShowAttendeeForm(object sender, EventArgs e)
 		{

@@ -26,8 +26,8 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
                     Assert.Equal(new TimeSpan(9, 30, 0), edit.TimeOfDay);
 
                     edit.TimeOfDay = new TimeSpan(9, 10, 0);
-                    Assert.Null(edit.SelectedItem);
-                    Assert.Equal(TimeSpan.Zero, edit.TimeOfDay);
+                    Assert.Equal(-1, edit.SelectedIndex);
+                    Assert.Equal(new TimeSpan(9, 10, 0), edit.TimeOfDay);
                 }
             });
         }

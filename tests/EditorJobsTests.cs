@@ -248,6 +248,9 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
 
                 Assert.False(CalendarHost.Field<CheckButton>(editor, "ReminderToggleButton").Checked);
                 CtrlScheduler grid = CalendarHost.Field<CtrlScheduler>(editor, "schedulerControl");
+                // The next-day button at the grid's right edge lies inside the tab page.
+                SimpleButton next = CalendarHost.Field<SimpleButton>(grid, "btnDown");
+                Assert.True(grid.ClientRectangle.Contains(grid.RectangleToClient(next.RectangleToScreen(next.ClientRectangle))));
                 Assert.Equal(new[] { "Anna Berg", "Lukas Meyer", "Sofia Costa" }, CalendarHost.Field<TreeList>(grid, "treeList1").Nodes.Select(n => n.GetDisplayText(0)));
                 // Half-hours from 08:00: Free, Tentative, Busy, Out of office (the items of the three users that day).
                 Dictionary<Guid, AppointmentStatusType[]> statuses = CalendarHost.Field<Dictionary<Guid, AppointmentStatusType[]>>(grid, "dictAttendeesStates");
@@ -321,6 +324,26 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
                 Save(editor);
 
                 Assert.Equal(new[] { (ReminderType.Email, 15), (ReminderType.Popup, 30) }, Reminders(host.Item("Dentist")));
+            });
+        }
+
+        [Fact]
+        public void TypedStartTimeIsTakenOnEnterAndTextThatIsNoTimeIsPutBack()
+        {
+            Run(host =>
+            {
+                FrmEditAppointment editor = host.Open("Dentist");
+                ComboBox start = CalendarHost.Field<ComboBoxEdit>(editor, "startTimeCombo").Controls.OfType<ComboBox>().Single();
+                string typed = SchedulerUtils.ToShortTimeString(new TimeSpan(13, 45, 0));
+                start.Text = typed;
+                Raise(start, "OnKeyDown", new KeyEventArgs(Keys.Enter));
+                start.Text = "25:99";
+                Raise(start, "OnLeave", EventArgs.Empty);
+                Assert.Equal(typed, start.Text);
+                Save(editor);
+
+                Appointment dentist = host.Item("Dentist");
+                Assert.Equal((CalendarHost.Day.AddDays(1).AddHours(13.75), CalendarHost.Day.AddDays(1).AddHours(14.75)), (dentist.Start, dentist.End));
             });
         }
 
