@@ -348,6 +348,24 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
         }
 
         [Fact]
+        public void LabelShowsTheItemsCategory_SaveKeepsItOrStoresThePickedOne()
+        {
+            Run(host =>
+            {
+                Func<string, Guid> category = name => host.Server.CalendarCategories.Single(c => c.Name == name).Id;
+                FrmEditAppointment editor = host.Open("Project status");
+                Assert.Equal("Project", CalendarHost.Field<AppointmentLabelEdit>(editor, "labelEdit").AppointmentLabel.DisplayName);
+                Save(editor);
+                Assert.Equal(category("Project"), CalendarHost.CalendarOf(host.Item("Project status")).Calendar.VisualLabelId);
+
+                editor = host.Open("Project status");
+                CalendarHost.Field<AppointmentLabelEdit>(editor, "labelEdit").AppointmentLabel = host.Scheduler.Storage.Appointments.Labels.Single(l => l.DisplayName == "Business");
+                Save(editor);
+                Assert.Equal(category("Business"), CalendarHost.CalendarOf(host.Item("Project status")).Calendar.VisualLabelId);
+            });
+        }
+
+        [Fact]
         public void RecurrenceFormPatternIsOnTheSavedAppointment()
         {
             Run(host =>

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraScheduler;
@@ -123,8 +124,21 @@ namespace PELDEBEX.Client.Framework
     /// </summary>
     public class CalendarModule : ModuleBase
     {
-        /// <summary>The storage of the calendar shown; the host sets it.</summary>
-        public static SchedulerStorage Storage { get; set; }
+        private static readonly Color[] LabelColors = { Color.FromArgb(168, 213, 255), Color.FromArgb(193, 244, 156), Color.FromArgb(244, 206, 147), Color.FromArgb(224, 207, 233) };
+        private static SchedulerStorage _storage;
+
+        /// <summary>The storage of the calendar shown; the host sets it, and its labels become the server's calendar categories.</summary>
+        public static SchedulerStorage Storage
+        {
+            get { return _storage; }
+            set
+            {
+                _storage = value;
+                ServerCalendar.CalendarCategory[] categories = ServerProvider.Server.CalendarCategoryDB.ReadAll();
+                for (int i = 0; i < categories.Length; i++)
+                    value.Appointments.Labels.Add(LabelColors[i % LabelColors.Length], categories[i].Name);
+            }
+        }
 
         /// <summary>The owner of the calendar shown: the shared calendar's owner, or the login user.</summary>
         public static Guid CalendarOwnerId => ClientGlobal.IsViewingSharedCalendar ? ClientGlobal.SharedCalendarOwnerId : ClientGlobal.LoginUserId;
@@ -153,6 +167,8 @@ namespace PELDEBEX.Client.Framework
             appointment.End = calendar.EndTime;
             appointment.AllDay = calendar.AllDay;
             appointment.StatusKey = calendar.VisualStatusId;
+            string category = ServerProvider.Server.CalendarCategoryDB.ReadAll().FirstOrDefault(c => c.Id == calendar.VisualLabelId)?.Name;
+            appointment.LabelKey = Storage.Appointments.Labels.FirstOrDefault(l => l.DisplayName == category)?.Id ?? 0;
             appointment.CustomFields[ServerCalendar.CalendarConstant.CALENDARITEMCUSTOMFIELD] = calendarLong;
             ServerCalendar.Reminder popup = calendarLong.Reminders?.FirstOrDefault(r => r.ReminderType == ReminderType.Popup);
             if (popup != null)

@@ -216,6 +216,8 @@ namespace DevExpress.XtraScheduler
 
         protected abstract object IdOf(T item);
 
+        protected void AddItem(T item) => _items.Add(item);
+
         public T GetById(object id)
         {
             if (id is Enum || id is IConvertible && !(id is string))
@@ -245,24 +247,14 @@ namespace DevExpress.XtraScheduler
         protected override object IdOf(AppointmentStatus item) => item.Id;
     }
 
+    /// <summary>The labels: "None" (id 0), then those the host adds, numbered in turn.</summary>
     public class AppointmentLabelCollection : IdCollection<IAppointmentLabel>
     {
-        internal AppointmentLabelCollection() : base(new IAppointmentLabel[]
-        {
-            new AppointmentLabel(0, Color.White, "None"),
-            new AppointmentLabel(1, Color.FromArgb(255, 194, 190), "Important"),
-            new AppointmentLabel(2, Color.FromArgb(168, 213, 255), "Business"),
-            new AppointmentLabel(3, Color.FromArgb(193, 244, 156), "Personal"),
-            new AppointmentLabel(4, Color.FromArgb(243, 228, 199), "Vacation"),
-            new AppointmentLabel(5, Color.FromArgb(244, 206, 147), "Must Attend"),
-            new AppointmentLabel(6, Color.FromArgb(199, 244, 255), "Travel Required"),
-            new AppointmentLabel(7, Color.FromArgb(207, 219, 152), "Needs Preparation"),
-            new AppointmentLabel(8, Color.FromArgb(224, 207, 233), "Birthday"),
-            new AppointmentLabel(9, Color.FromArgb(141, 233, 223), "Anniversary"),
-            new AppointmentLabel(10, Color.FromArgb(255, 247, 165), "Phone Call"),
-        })
+        internal AppointmentLabelCollection() : base(new IAppointmentLabel[] { new AppointmentLabel(0, Color.White, "None") })
         {
         }
+
+        public void Add(Color color, string displayName) => AddItem(new AppointmentLabel(this.Count(), color, displayName));
 
         protected override object IdOf(IAppointmentLabel item) => item.Id;
     }
