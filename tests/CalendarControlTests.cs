@@ -8,6 +8,7 @@ using DevExpress.LookAndFeel;
 using DevExpress.Skins;
 using DevExpress.XtraEditors;
 using DevExpress.XtraScheduler;
+using DevExpress.XtraScheduler.Drawing;
 using PELDEBEX.Client.Framework;
 using PELDEBEX.Client.Framework.Calendar.Main.EventArgs;
 using PELDEBEX.Client.Framework.Default.EventArgs;
@@ -235,15 +236,21 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
                 {
                     host.Scheduler.ActiveViewType = SchedulerViewType.Month;
                     host.Scheduler.SelectCell(DateTime.Today.AddDays(1), true);
-                    Ui.DoEvents();
-                    Rectangle box = host.Scheduler.GetAppointmentBounds(host.Item("Project status"));
+                    Rectangle cell = Rectangle.Empty;
+                    host.Scheduler.CustomDrawTimeCell += (sender, e) =>
+                    {
+                        if (((MonthSingleWeekCell)e.ObjectInfo).Date == DateTime.Today)
+                        {
+                            cell = e.Bounds;
+                        }
+                    };
                     Color skin = SchedulerSkins.GetSkin(UserLookAndFeel.Default.ActiveLookAndFeel).Colors["properties.AppointmentShadingBrushColor"];
 
                     Color pixel;
                     using (Bitmap bitmap = new Bitmap(host.Scheduler.Width, host.Scheduler.Height))
                     {
                         host.Scheduler.DrawToBitmap(bitmap, new Rectangle(Point.Empty, bitmap.Size));
-                        pixel = bitmap.GetPixel(box.X - 1, box.Y + box.Height / 2);
+                        pixel = bitmap.GetPixel(cell.X + 1, cell.Y + cell.Height / 2);
                     }
 
                     // The faint fill (alpha 25) of the skin colour over the white day cell.
