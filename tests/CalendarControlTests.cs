@@ -115,9 +115,15 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
             dentist = host.Item("Dentist");
             host.Scheduler.Storage.TriggerReminders(dentist.Start.AddMinutes(-30));
             FrmReminder window = Application.OpenForms.OfType<FrmReminder>().Single();
-            window.SelectedReminder = dentist.Reminder;
+            foreach (ListViewItem item in Listed(window))
+            {
+                item.Selected = item.Text == "Dentist";
+            }
             return window;
         }
+
+        /// <summary>The rows of the reminder window's own list (subject, due in).</summary>
+        private static List<ListViewItem> Listed(FrmReminder window) => window.Controls.OfType<ListView>().Single().Items.Cast<ListViewItem>().ToList();
 
         [Fact]
         public void DueReminderOfOwnedItemShowsReminderWindow_DismissAllEmptiesIt()
@@ -129,7 +135,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
                     FrmReminder window = AlertDentist(host, out Appointment dentist);
 
                     Assert.True(window.Visible);
-                    Assert.Contains(dentist.Reminder, window.Reminders);
+                    Assert.Contains("Dentist", Listed(window).Select(i => i.Text));
 
                     Assert.Empty(Ui.AnswerMessageBoxes(DialogResult.OK, () => Button(window, "Dismiss All").PerformClick()));
                     Assert.False(window.HasReminders);
@@ -156,7 +162,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
 
                     double expected = snoozeMinutes > 0 ? (dentist.Start - DateTime.Now).TotalMinutes - snoozeMinutes : -snoozeMinutes;
                     Assert.InRange(popup.TimeBeforeStart, expected - 1, expected + 1);
-                    Assert.DoesNotContain(dentist.Reminder, window.Reminders);
+                    Assert.DoesNotContain("Dentist", Listed(window).Select(i => i.Text));
                 }
             });
         }
@@ -175,7 +181,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
                     Assert.Empty(Ui.AnswerMessageBoxes(DialogResult.OK, () => Button(window, "Dismiss").PerformClick()));
 
                     Assert.Equal(new[] { ReminderType.Email }, calendar.Reminders.Select(r => r.ReminderType).ToArray());
-                    Assert.DoesNotContain(dentist.Reminder, window.Reminders);
+                    Assert.DoesNotContain("Dentist", Listed(window).Select(i => i.Text));
                 }
             });
         }
@@ -191,14 +197,14 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
                 using (CalendarHost host = new CalendarHost())
                 {
                     FrmReminder window = AlertDentist(host, out Appointment dentist);
-                    int listed = window.Reminders.Count;
+                    int listed = Listed(window).Count;
                     ServerReminder popup = CalendarHost.CalendarOf(dentist).Reminders.Single();
                     ClientGlobal.IsClientConnected = false;
 
                     List<string> texts = Ui.AnswerMessageBoxes(DialogResult.OK, () => Button(window, button).PerformClick());
 
                     Assert.Equal(new[] { warning }, texts);
-                    Assert.Equal(listed, window.Reminders.Count);
+                    Assert.Equal(listed, Listed(window).Count);
                     Assert.Same(popup, CalendarHost.CalendarOf(dentist).Reminders.Single());
                     Assert.Equal(30, popup.TimeBeforeStart);
                     Assert.True(dentist.HasReminder);

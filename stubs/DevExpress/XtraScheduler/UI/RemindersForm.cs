@@ -80,19 +80,7 @@ namespace DevExpress.XtraScheduler.Forms
 
         public bool HasReminders => _reminders.Count > 0;
 
-        /// <summary>The reminders in the list, in order.</summary>
-        public IList<Reminder> Reminders => _reminders.AsReadOnly();
-
-        public Reminder SelectedReminder
-        {
-            get => _list.SelectedItems.Count > 0 ? (Reminder)_list.SelectedItems[0].Tag : null;
-            set
-            {
-                foreach (ListViewItem item in _list.Items)
-                    item.Selected = item.Tag == value;
-                ShowSelection();
-            }
-        }
+        public Reminder SelectedReminder => _list.SelectedItems.Count > 0 ? (Reminder)_list.SelectedItems[0].Tag : null;
 
         /// <summary>Adds the alerted reminders (one per appointment: a newer reminder replaces the listed one) and selects the first.</summary>
         public virtual void OnReminderAlert(ReminderEventArgs e)
