@@ -186,10 +186,27 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
             });
         }
 
+        [Fact]
+        public void OpenItemOpensTheEditorOfTheAlertedItem()
+        {
+            Ui.Run(() =>
+            {
+                using (CalendarHost host = new CalendarHost())
+                {
+                    FrmReminder window = AlertDentist(host, out Appointment dentist);
+
+                    Assert.Empty(Ui.AnswerMessageBoxes(DialogResult.OK, () => Button(window, "Open Item").PerformClick()));
+
+                    Assert.Equal("Dentist", CalendarHost.Field<TextEdit>(CalendarHost.Editors.Single(), "SubjectEdit").Text);
+                }
+            });
+        }
+
         [Theory]
         [InlineData("Snooze", "There is no connection to the server.")]
         [InlineData("Dismiss", "The reminder cannot be removed while there is no connection to the server.")]
         [InlineData("Dismiss All", "The reminder cannot be removed while there is no connection to the server.")]
+        [InlineData("Open Item", "The item cannot be opened while there is no connection to the server.")]
         public void DisconnectedReminderActionWarnsAndChangesNothing(string button, string warning)
         {
             Ui.Run(() =>
@@ -208,6 +225,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
                     Assert.Same(popup, CalendarHost.CalendarOf(dentist).Reminders.Single());
                     Assert.Equal(30, popup.TimeBeforeStart);
                     Assert.True(dentist.HasReminder);
+                    Assert.Empty(CalendarHost.Editors);
                 }
             });
         }
