@@ -1,13 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using DevExpress.XtraTreeList;
 using PELDEBEX.Client.Access.Cache.Shared;
 using PELDEBEX.Client.Access.Proxy;
-using PELDEBEX.Client.Framework;
 using PELDEBEX.Client.Framework.Business;
 using PELDEBEX.Client.Icon;
 using PELDEBEX.ServerCluster.Calendar;
@@ -35,13 +33,12 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
                 bool addAfterwards = true;
                 IList<EntityEmail> chosen = ShowAddressBook(new EntityEmail[0], form =>
                 {
-                    BusinessPanelModule panel = Panel(form);
-                    listed = panel.ListView.Items.Cast<ListViewItem>().Select(i => i.Text).ToList();
+                    listed = PanelList(form).Items.Cast<ListViewItem>().Select(i => i.Text).ToList();
                     addBefore = Find<SimpleButton>(form, "m_btnAdd").Enabled;
 
-                    panel.Select(new[] { Item("Nordwind Trading"), Item("Peter Novak") });
+                    Pick(form, "Nordwind Trading", "Peter Novak");
                     Find<SimpleButton>(form, "m_btnAdd").PerformClick();
-                    panel.Select(new[] { Item("Website relaunch") });
+                    Pick(form, "Website relaunch");
                     Find<SimpleButton>(form, "m_btnAdd").PerformClick();
 
                     added = Participants(form).Nodes.Select(n => (((EntityEmail)n.Tag).Name, n.ImageIndex)).ToList();
@@ -68,7 +65,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
                 List<string> warnings = null;
                 IList<EntityEmail> chosen = ShowAddressBook(new[] { Email("Peter Novak") }, form =>
                 {
-                    Panel(form).Select(new[] { Item("Peter Novak"), Item("Maria Lind") });
+                    Pick(form, "Peter Novak", "Maria Lind");
                     warnings = Ui.AnswerMessageBoxes(DialogResult.OK, () => Find<SimpleButton>(form, "m_btnAdd").PerformClick());
                     Find<SimpleButton>(form, "m_btnOK").PerformClick();
                 });
@@ -201,9 +198,19 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
             return chosen;
         }
 
-        private static BusinessPanelModule Panel(FrmAddressBook form)
+        /// <summary>The business panel's list in the address book.</summary>
+        private static ListView PanelList(FrmAddressBook form)
         {
-            return (BusinessPanelModule)typeof(FrmAddressBook).GetField("m_pBusinessPanelModule", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+            return CalendarHost.Field<Panel>(form, "m_pnlBusinessPanel").Controls.OfType<ListView>().Single();
+        }
+
+        /// <summary>Selects the named entries of the panel's list, as a user does.</summary>
+        private static void Pick(FrmAddressBook form, params string[] names)
+        {
+            foreach (ListViewItem item in PanelList(form).Items)
+            {
+                item.Selected = names.Contains(item.Text);
+            }
         }
 
         private static TreeList Participants(Form form)

@@ -24,14 +24,9 @@ namespace PELDEBEX.Client.Framework
     /// </summary>
     public class BusinessPanelModule : ModuleBase
     {
-        private bool _selecting;
-
-        /// <summary>The list shown by <see cref="ShowUI"/>; each item's Tag is its IEntityItem.</summary>
-        public ListView ListView { get; private set; }
-
         public override void ShowUI(bool option1, Control parent, bool option2)
         {
-            ListView = new ListView
+            ListView list = new ListView
             {
                 View = View.Details,
                 MultiSelect = true,
@@ -40,47 +35,21 @@ namespace PELDEBEX.Client.Framework
                 Dock = DockStyle.Fill,
                 SmallImageList = ControlIconList.ImageList
             };
-            ListView.Columns.Add(LanguageService.GetString("PUB_AddressBook_ColumnName"), 180);
-            ListView.Columns.Add("E-mail", 160);
+            list.Columns.Add(LanguageService.GetString("PUB_AddressBook_ColumnName"), 180);
+            list.Columns.Add("E-mail", 160);
             foreach (IEntityItem item in LoadItems())
             {
                 int image = item.EntityType == EntityType.Company ? ControlIconList.Company : item.EntityType == EntityType.Project ? ControlIconList.Project : ControlIconList.Contact;
-                ListView.Items.Add(new ListViewItem(new[] { item.Name, item.EmailAddress }, image) { Tag = item });
+                list.Items.Add(new ListViewItem(new[] { item.Name, item.EmailAddress }, image) { Tag = item });
             }
-            ListView.SelectedIndexChanged += (sender, e) =>
-            {
-                if (!_selecting)
-                    RaiseSelection();
-            };
-            parent.Controls.Add(ListView);
+            list.SelectedIndexChanged += (sender, e) => RaiseSelection(list);
+            parent.Controls.Add(list);
         }
 
-        /// <summary>Selects the listed entries matching these items (by entity type and id), as a user would.</summary>
-        public void Select(IEnumerable<IEntityItem> items)
-        {
-            HashSet<string> keys = new HashSet<string>();
-            foreach (IEntityItem item in items)
-                keys.Add(item.EntityType + ":" + item.Id);
-            _selecting = true;
-            try
-            {
-                foreach (ListViewItem listItem in ListView.Items)
-                {
-                    IEntityItem item = (IEntityItem)listItem.Tag;
-                    listItem.Selected = keys.Contains(item.EntityType + ":" + item.Id);
-                }
-            }
-            finally
-            {
-                _selecting = false;
-            }
-            RaiseSelection();
-        }
-
-        private void RaiseSelection()
+        private void RaiseSelection(ListView list)
         {
             List<IEntityItem> selected = new List<IEntityItem>();
-            foreach (ListViewItem listItem in ListView.Items)
+            foreach (ListViewItem listItem in list.Items)
             {
                 if (listItem.Selected)
                     selected.Add((IEntityItem)listItem.Tag);
