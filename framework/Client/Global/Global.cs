@@ -37,13 +37,11 @@ namespace PELDEBEX.Client.Global
         public static string TempPath
         {
             get => _tempPath ?? (_tempPath = CreateFolder(Path.Combine(Path.GetTempPath(), "PELDEBEX")));
-            set => _tempPath = value;
         }
 
         public static string OutgoingEmailPath
         {
             get => _outgoingEmailPath ?? (_outgoingEmailPath = CreateFolder(Path.Combine(TempPath, "Outgoing")));
-            set => _outgoingEmailPath = value;
         }
 
         public static bool IsEnabled(ClientFeatureType feature)

@@ -14,8 +14,6 @@ namespace PELDEBEX.Utils.Common
     {
         private static ILoggerFactory _factory;
 
-        public static LogLevel MinimumLevel { get; set; } = LogLevel.Information;
-
         public static ILoggerFactory Factory
         {
             get
@@ -28,7 +26,6 @@ namespace PELDEBEX.Utils.Common
                 }
                 return _factory;
             }
-            set => _factory = value;
         }
 
         public static ILogger CreateLogger(Type type)
@@ -56,7 +53,7 @@ namespace PELDEBEX.Utils.Common
 
             public IDisposable BeginScope<TState>(TState state) => null;
 
-            public bool IsEnabled(LogLevel logLevel) => logLevel != LogLevel.None && logLevel >= MinimumLevel;
+            public bool IsEnabled(LogLevel logLevel) => logLevel != LogLevel.None && logLevel >= LogLevel.Information;
 
             public void Log<TState>(LogLevel logLevel, EventId eventId, TState state, Exception exception, Func<TState, Exception, string> formatter)
             {

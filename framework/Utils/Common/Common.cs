@@ -75,7 +75,7 @@ namespace PELDEBEX.Utils.Common
     /// <summary>Monitor lock with a timeout, released by Dispose.</summary>
     public struct TimedLock : IDisposable
     {
-        public static TimeSpan DefaultTimeout { get; set; } = TimeSpan.FromSeconds(10);
+        public static TimeSpan DefaultTimeout { get; } = TimeSpan.FromSeconds(10);
 
         private object _target;
 
@@ -86,12 +86,7 @@ namespace PELDEBEX.Utils.Common
 
         public static TimedLock Lock(object o)
         {
-            return Lock(o, DefaultTimeout);
-        }
-
-        public static TimedLock Lock(object o, TimeSpan timeout)
-        {
-            if (!Monitor.TryEnter(o, timeout))
+            if (!Monitor.TryEnter(o, DefaultTimeout))
             {
                 throw new LockTimeoutException();
             }

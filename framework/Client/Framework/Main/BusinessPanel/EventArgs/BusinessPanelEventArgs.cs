@@ -11,17 +11,12 @@ namespace PELDEBEX.Client.Framework.Main.BusinessPanel.EventArgs
         public const string MultiSelect = "BusinessPanel.MultiSelect";
     }
 
-    /// <summary>How a business panel is created: five switches and five parameters, kept as given.</summary>
+    /// <summary>How a business panel is created: five switches and five parameters; the default business panel needs none of them.</summary>
     public class LoadOptionsArgs : System.EventArgs
     {
         public LoadOptionsArgs(bool option1, bool option2, bool option3, bool option4, bool option5, object parameter1, object parameter2, object parameter3, object parameter4, object parameter5)
         {
-            Options = new[] { option1, option2, option3, option4, option5 };
-            Parameters = new[] { parameter1, parameter2, parameter3, parameter4, parameter5 };
         }
-
-        public bool[] Options { get; }
-        public object[] Parameters { get; }
     }
 
     /// <summary>The entries selected in a business panel.</summary>
