@@ -5,7 +5,7 @@ using System.Linq;
 
 namespace DevExpress.XtraScheduler
 {
-    /// <summary>Expands a recurrence (daily, weekly, monthly, yearly, hourly, minutely) into occurrences; weeks start on Sunday.</summary>
+    /// <summary>Expands a recurrence (daily, weekly, monthly, yearly) into occurrences; weeks start on Sunday.</summary>
     public class OccurrenceCalculator
     {
         private readonly IRecurrenceInfo _info;
@@ -38,12 +38,11 @@ namespace DevExpress.XtraScheduler
         /// <summary>The starts of the series in order, bounded by its range.</summary>
         private IEnumerable<DateTime> OccurrenceStarts(TimeSpan timeOfDay, DateTime until)
         {
-            bool timeBased = _info.Type == RecurrenceType.Hourly || _info.Type == RecurrenceType.Minutely;
             int count = 0;
             foreach (DateTime start in Candidates(_info.Start.Date + timeOfDay, until))
             {
                 if (_info.Range == RecurrenceRange.OccurrenceCount && count >= _info.OccurrenceCount
-                    || _info.Range == RecurrenceRange.EndByDate && (timeBased ? start > _info.End : start.Date > _info.End.Date))
+                    || _info.Range == RecurrenceRange.EndByDate && start.Date > _info.End.Date)
                     yield break;
                 count++;
                 yield return start;
@@ -60,13 +59,6 @@ namespace DevExpress.XtraScheduler
             {
                 switch (_info.Type)
                 {
-                    case RecurrenceType.Minutely:
-                    case RecurrenceType.Hourly:
-                        DateTime time = first + TimeSpan.FromMinutes((_info.Type == RecurrenceType.Hourly ? 60.0 : 1.0) * period * k);
-                        if (time > until)
-                            yield break;
-                        yield return time;
-                        break;
                     case RecurrenceType.Daily:
                         // "Every weekday" is a daily recurrence on the work days.
                         DateTime day = _info.WeekDays == WeekDays.WorkDays ? firstDay.AddDays(k) : firstDay.AddDays((double)period * k);
