@@ -9,70 +9,63 @@ using DevExpress.XtraEditors.Controls;
 
 namespace DevExpress.XtraScheduler.UI
 {
-    /// <summary>A drop-down of the storage's statuses; the selected item is the AppointmentStatus.</summary>
-    public class AppointmentStatusEdit : ComboBoxEdit
+    /// <summary>A drop-down of one of the storage's lists; the selected item is the edit value.</summary>
+    public abstract class StorageItemEdit<T, TItem> : ComboBoxEdit where T : class where TItem : class, T
     {
         private SchedulerStorage _storage;
 
-        public AppointmentStatusEdit()
+        protected StorageItemEdit()
         {
             Properties.TextEditStyle = TextEditStyles.DisableTextEditor;
         }
 
-        /// <summary>Fills the items with the storage's statuses, keeping the selected one (matched by Id).</summary>
+        /// <summary>Fills the items with the storage's list, keeping the selected one (matched by Id).</summary>
         public SchedulerStorage Storage
         {
             get => _storage;
             set
             {
                 _storage = value;
-                IAppointmentStatus current = AppointmentStatus;
+                T current = EditValue as T;
                 Properties.Items.Clear();
                 if (value != null)
-                    Properties.Items.AddRange(value.Appointments.Statuses.Cast<object>().ToArray());
+                    Properties.Items.AddRange(ItemsOf(value).Cast<object>().ToArray());
                 if (current != null)
-                    AppointmentStatus = value?.Appointments.Statuses.GetById(current.Id) ?? current;
+                    EditValue = value == null ? current : ItemsOf(value).GetById(IdOf(current)) ?? current;
             }
         }
 
+        protected abstract IdCollection<TItem> ItemsOf(SchedulerStorage storage);
+
+        protected abstract object IdOf(T item);
+    }
+
+    /// <summary>A drop-down of the storage's statuses; the selected item is the AppointmentStatus.</summary>
+    public class AppointmentStatusEdit : StorageItemEdit<IAppointmentStatus, AppointmentStatus>
+    {
         public IAppointmentStatus AppointmentStatus
         {
             get => EditValue as IAppointmentStatus;
             set => EditValue = value;
         }
+
+        protected override IdCollection<AppointmentStatus> ItemsOf(SchedulerStorage storage) => storage.Appointments.Statuses;
+
+        protected override object IdOf(IAppointmentStatus item) => item.Id;
     }
 
     /// <summary>A drop-down of the storage's labels; the selected item is the AppointmentLabel.</summary>
-    public class AppointmentLabelEdit : ComboBoxEdit
+    public class AppointmentLabelEdit : StorageItemEdit<IAppointmentLabel, IAppointmentLabel>
     {
-        private SchedulerStorage _storage;
-
-        public AppointmentLabelEdit()
-        {
-            Properties.TextEditStyle = TextEditStyles.DisableTextEditor;
-        }
-
-        /// <summary>Fills the items with the storage's labels, keeping the selected one (matched by Id).</summary>
-        public SchedulerStorage Storage
-        {
-            get => _storage;
-            set
-            {
-                _storage = value;
-                IAppointmentLabel current = AppointmentLabel;
-                Properties.Items.Clear();
-                if (value != null)
-                    Properties.Items.AddRange(value.Appointments.Labels.Cast<object>().ToArray());
-                if (current != null)
-                    AppointmentLabel = value?.Appointments.Labels.GetById(current.Id) ?? current;
-            }
-        }
-
         public IAppointmentLabel AppointmentLabel
         {
             get => EditValue as IAppointmentLabel;
             set => EditValue = value;
         }
+
+        protected override IdCollection<IAppointmentLabel> ItemsOf(SchedulerStorage storage) => storage.Appointments.Labels;
+
+        protected override object IdOf(IAppointmentLabel item) => item.Id;
     }
 
     /// <summary>The resource of an appointment; the storage has no resources, so the list stays empty and the id is kept as set.</summary>
