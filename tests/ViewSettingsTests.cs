@@ -112,6 +112,29 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
             });
         }
 
+        [Fact]
+        public void ACalendarCreatedAfterTheSettingsAreSavedAppliesThem()
+        {
+            Ui.Run(() =>
+            {
+                WriteSettings("DayStartTime=07:30", "DayEndTime=16:00", "WorkWeekDays=Monday, Tuesday", "MonthShowWeekend=False");
+                try
+                {
+                    using (CtrlBaseScheduler scheduler = new CtrlBaseScheduler())
+                    {
+                        Assert.Equal((new TimeSpan(7, 30, 0), new TimeSpan(16, 0, 0)), (scheduler.DayView.WorkTime.Start, scheduler.DayView.WorkTime.End));
+                        Assert.Equal(WeekDays.Monday | WeekDays.Tuesday, scheduler.WorkDays.GetWeekDays());
+                        Assert.False(scheduler.MonthView.ShowWeekend);
+                    }
+                }
+                finally
+                {
+                    // The other tests' calendars expect the default settings.
+                    File.Delete(SettingsPath);
+                }
+            });
+        }
+
         private static DialogResult ShowDialog(Action<Form> act)
         {
             DialogResult result = DialogResult.None;
