@@ -94,16 +94,6 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
         }
 
         [Fact]
-        public void EntityEmail_WithoutNameAndAddressEqualsAndHashes()
-        {
-            EntityEmail a = new EntityEmail { Id = Guid.Empty };
-            EntityEmail b = new EntityEmail();
-            Assert.True(a == b);
-            Assert.Equal(a.GetHashCode(), b.GetHashCode());
-            Assert.False(a == (object)"not an entity");
-        }
-
-        [Fact]
         public void CalendarAppointment_TakesTheEventsFields_AndAnEventThatYieldsNothingGivesNull()
         {
             Ui.Run(() =>

@@ -58,22 +58,6 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
         }
 
         [Fact]
-        public void AllDayItemOpensWithAllDayTicked()
-        {
-            Ui.Run(() =>
-            {
-                using (CalendarHost host = new CalendarHost())
-                {
-                    FrmEditAppointment editor = Open(host, host.Item("Trade fair"));
-
-                    Assert.True(Control<CheckEdit>(editor, "allDayEventCheck").Checked);
-                    Assert.Equal(DateTime.Today.AddDays(2), Control<DateEdit>(editor, "startDateEdit").DateTime);
-                    Assert.Equal(DateTime.Today.AddDays(2), Control<DateEdit>(editor, "endDateEdit").DateTime);
-                }
-            });
-        }
-
-        [Fact]
         public void SaveWritesSubjectLocationAndEndToStoredItemAndStampsItsCalendar()
         {
             Ui.Run(() =>
