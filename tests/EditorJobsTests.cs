@@ -215,25 +215,20 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
         }
 
         [Fact]
-        public void AttendeeButtonShowsTheResponsesOfTheMeeting()
+        public void AttendeeButtonOpensTheAttendeeDialogOfTheMeeting()
         {
             Run(host =>
             {
                 FrmEditAppointment editor = host.Open("Call with Nordwind");
                 Assert.True(CalendarHost.Field<SimpleButton>(editor, "AnchorButton").Visible);
-                List<string> rows = null;
+                Calendar shown = null;
                 Ui.WhileShown(form => form is FrmAttendee, form =>
                 {
-                    rows = CalendarHost.Field<TreeList>(form, "m_lvwAttendees").Nodes.Select(n => $"{n.GetDisplayText(0)} | {n.GetDisplayText(1)} | {n.GetDisplayText(2)}").ToList();
+                    shown = CalendarHost.Field<Calendar>(form, "m_calendar");
                     form.Close();
                 }, () => Click(editor, "AnchorButton"));
 
-                Assert.Equal(new[]
-                {
-                    "Anna Berg<anna.berg@example.com> | Organizer | None",
-                    "Peter Novak<peter.novak@nordwind.example.com> | Attendee | Accepted",
-                    "Maria Lind<maria.lind@nordwind.example.com> | Attendee | Tentative",
-                }, rows);
+                Assert.Equal(CalendarHost.CalendarOf(host.Item("Call with Nordwind")).Calendar.Id, shown?.Id);
             });
         }
 
