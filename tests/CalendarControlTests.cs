@@ -8,6 +8,7 @@ using DevExpress.LookAndFeel;
 using DevExpress.Skins;
 using DevExpress.XtraEditors;
 using DevExpress.XtraScheduler;
+using DevExpress.XtraScheduler.Drawing;
 using PELDEBEX.Client.Framework;
 using PELDEBEX.Client.Framework.Calendar.Main.EventArgs;
 using PELDEBEX.Client.Framework.Default.EventArgs;
@@ -114,9 +115,15 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
             dentist = host.Item("Dentist");
             host.Scheduler.Storage.TriggerReminders(dentist.Start.AddMinutes(-30));
             FrmReminder window = Application.OpenForms.OfType<FrmReminder>().Single();
-            window.SelectedReminder = dentist.Reminder;
+            foreach (ListViewItem item in Listed(window))
+            {
+                item.Selected = item.Text == "Dentist";
+            }
             return window;
         }
+
+        /// <summary>The rows of the reminder window's own list (subject, due in).</summary>
+        private static List<ListViewItem> Listed(FrmReminder window) => window.Controls.OfType<ListView>().Single().Items.Cast<ListViewItem>().ToList();
 
         [Fact]
         public void DueReminderOfOwnedItemShowsReminderWindow_DismissAllEmptiesIt()
@@ -128,7 +135,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
                     FrmReminder window = AlertDentist(host, out Appointment dentist);
 
                     Assert.True(window.Visible);
-                    Assert.Contains(dentist.Reminder, window.Reminders);
+                    Assert.Contains("Dentist", Listed(window).Select(i => i.Text));
 
                     Assert.Empty(Ui.AnswerMessageBoxes(DialogResult.OK, () => Button(window, "Dismiss All").PerformClick()));
                     Assert.False(window.HasReminders);
@@ -155,7 +162,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
 
                     double expected = snoozeMinutes > 0 ? (dentist.Start - DateTime.Now).TotalMinutes - snoozeMinutes : -snoozeMinutes;
                     Assert.InRange(popup.TimeBeforeStart, expected - 1, expected + 1);
-                    Assert.DoesNotContain(dentist.Reminder, window.Reminders);
+                    Assert.DoesNotContain("Dentist", Listed(window).Select(i => i.Text));
                 }
             });
         }
@@ -174,7 +181,23 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
                     Assert.Empty(Ui.AnswerMessageBoxes(DialogResult.OK, () => Button(window, "Dismiss").PerformClick()));
 
                     Assert.Equal(new[] { ReminderType.Email }, calendar.Reminders.Select(r => r.ReminderType).ToArray());
-                    Assert.DoesNotContain(dentist.Reminder, window.Reminders);
+                    Assert.DoesNotContain("Dentist", Listed(window).Select(i => i.Text));
+                }
+            });
+        }
+
+        [Fact]
+        public void OpenItemOpensTheEditorOfTheAlertedItem()
+        {
+            Ui.Run(() =>
+            {
+                using (CalendarHost host = new CalendarHost())
+                {
+                    FrmReminder window = AlertDentist(host, out Appointment dentist);
+
+                    Assert.Empty(Ui.AnswerMessageBoxes(DialogResult.OK, () => Button(window, "Open Item").PerformClick()));
+
+                    Assert.Equal("Dentist", CalendarHost.Field<TextEdit>(CalendarHost.Editors.Single(), "SubjectEdit").Text);
                 }
             });
         }
@@ -183,6 +206,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
         [InlineData("Snooze", "There is no connection to the server.")]
         [InlineData("Dismiss", "The reminder cannot be removed while there is no connection to the server.")]
         [InlineData("Dismiss All", "The reminder cannot be removed while there is no connection to the server.")]
+        [InlineData("Open Item", "The item cannot be opened while there is no connection to the server.")]
         public void DisconnectedReminderActionWarnsAndChangesNothing(string button, string warning)
         {
             Ui.Run(() =>
@@ -190,17 +214,18 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
                 using (CalendarHost host = new CalendarHost())
                 {
                     FrmReminder window = AlertDentist(host, out Appointment dentist);
-                    int listed = window.Reminders.Count;
+                    int listed = Listed(window).Count;
                     ServerReminder popup = CalendarHost.CalendarOf(dentist).Reminders.Single();
                     ClientGlobal.IsClientConnected = false;
 
                     List<string> texts = Ui.AnswerMessageBoxes(DialogResult.OK, () => Button(window, button).PerformClick());
 
                     Assert.Equal(new[] { warning }, texts);
-                    Assert.Equal(listed, window.Reminders.Count);
+                    Assert.Equal(listed, Listed(window).Count);
                     Assert.Same(popup, CalendarHost.CalendarOf(dentist).Reminders.Single());
                     Assert.Equal(30, popup.TimeBeforeStart);
                     Assert.True(dentist.HasReminder);
+                    Assert.Empty(CalendarHost.Editors);
                 }
             });
         }
@@ -235,15 +260,21 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
                 {
                     host.Scheduler.ActiveViewType = SchedulerViewType.Month;
                     host.Scheduler.SelectCell(DateTime.Today.AddDays(1), true);
-                    Ui.DoEvents();
-                    Rectangle box = host.Scheduler.GetAppointmentBounds(host.Item("Project status"));
+                    Rectangle cell = Rectangle.Empty;
+                    host.Scheduler.CustomDrawTimeCell += (sender, e) =>
+                    {
+                        if (((MonthSingleWeekCell)e.ObjectInfo).Date == DateTime.Today)
+                        {
+                            cell = e.Bounds;
+                        }
+                    };
                     Color skin = SchedulerSkins.GetSkin(UserLookAndFeel.Default.ActiveLookAndFeel).Colors["properties.AppointmentShadingBrushColor"];
 
                     Color pixel;
                     using (Bitmap bitmap = new Bitmap(host.Scheduler.Width, host.Scheduler.Height))
                     {
                         host.Scheduler.DrawToBitmap(bitmap, new Rectangle(Point.Empty, bitmap.Size));
-                        pixel = bitmap.GetPixel(box.X - 1, box.Y + box.Height / 2);
+                        pixel = bitmap.GetPixel(cell.X + 1, cell.Y + cell.Height / 2);
                     }
 
                     // The faint fill (alpha 25) of the skin colour over the white day cell.
