@@ -4,6 +4,8 @@ using PELDEBEX.Client.Access.Cache.Shared;
 using PELDEBEX.Client.Access.Proxy;
 using PELDEBEX.Client.Framework;
 using PELDEBEX.Client.Framework.Calendar.Main.EventArgs;
+using PELDEBEX.Client.Framework.Main.BusinessPanel.EventArgs;
+using PELDEBEX.Client.Framework.Main.Shell;
 using PELDEBEX.Library.BaseSchedulerControl;
 using PELDEBEX.Server.StandIn;
 using PELDEBEX.ServerCluster.Calendar;
@@ -48,9 +50,26 @@ namespace PELDEBEX.Example
             {
                 using (FrmViewSettings settings = new FrmViewSettings())
                 {
-                    settings.ShowDialog(mainForm);
+                    if (settings.ShowDialog(mainForm) != DialogResult.OK)
+                    {
+                        return;
+                    }
                 }
+                // The calendar reads the settings when it is created: a new one takes the old one's place.
+                CtrlBaseScheduler old = scheduler;
+                scheduler = new CtrlBaseScheduler { Dock = DockStyle.Fill, Storage = old.Storage, ActiveViewType = old.ActiveViewType };
+                mainForm.Controls.Remove(old);
+                old.Dispose();
+                mainForm.Controls.Add(scheduler);
+                scheduler.BringToFront();
             };
+            // The shell's part when an editor opens a linked entity: here it shows which one.
+            Actions.Register("DevBar_BS_Common", "DevBar_BS_Common_View", (action, sender, e) =>
+            {
+                SelectItemsArgs selected = (SelectItemsArgs)e;
+                MessageBox.Show(mainForm, selected.EntityType + ": " + selected.Items[0].Name, "Open");
+                return null;
+            });
             Panel top = new Panel { Dock = DockStyle.Top, Height = 40 };
             top.Controls.Add(viewSelector);
             top.Controls.Add(settingsButton);

@@ -368,6 +368,11 @@ namespace PELDEBEX.Library.BaseSchedulerControl
             {
                 components.Dispose();
             }
+            // A storage that outlives the calendar, handed on to a new one, no longer alerts this one.
+            if (disposing && this.Storage != null)
+            {
+                this.Storage.ReminderAlert -= new DevExpress.XtraScheduler.ReminderEventHandler(this.ReminderAlert);
+            }
             base.Dispose(disposing);
         }
 

@@ -231,6 +231,28 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
         }
 
         [Fact]
+        public void CalendarReplacedOverTheSameStorageShowsItsRemindersOnce()
+        {
+            Ui.Run(() =>
+            {
+                using (CalendarHost host = new CalendarHost())
+                {
+                    Appointment dentist = host.Item("Dentist");
+                    // What the example does when the settings change: a new calendar takes the old one's place.
+                    CtrlBaseScheduler old = host.Scheduler;
+                    CtrlBaseScheduler renewed = new CtrlBaseScheduler { Dock = DockStyle.Fill, Storage = old.Storage };
+                    host.MainForm.Controls.Remove(old);
+                    old.Dispose();
+                    host.MainForm.Controls.Add(renewed);
+
+                    renewed.Storage.TriggerReminders(dentist.Start.AddMinutes(-30));
+
+                    Assert.Same(renewed, Assert.Single(Application.OpenForms.OfType<FrmReminder>()).SchedulerControl);
+                }
+            });
+        }
+
+        [Fact]
         public void AlertOnCalendarNotOwnedShowsNoWindow()
         {
             Ui.Run(() =>

@@ -207,7 +207,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
 
         public void Dispose()
         {
-            SchedulerStorage storage = Scheduler.Storage;
+            SchedulerStorage storage = CalendarModule.Storage;
             MainForm.Dispose();
             storage.Dispose();
             ClientGlobal.FrmMain = null;
