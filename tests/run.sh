@@ -8,9 +8,19 @@ export MONO_IOMAP=all
 # A zone away from UTC, so local calendar times taken as UTC show.
 export TZ=Europe/Berlin
 summary=tests/bin/xunit-summary.txt
+run_tests() {
+    timeout -k 10 600 xvfb-run -a -s "-screen 0 1280x1024x24" mono "$runner" tests/bin/Release/net48/PELDEBEX.Library.BaseSchedulerControl.Tests.dll -parallel none -noappdomain -noshadow 2>&1 | tee "$summary"
+    return ${PIPESTATUS[0]}
+}
 set +e
-xvfb-run -a -s "-screen 0 1280x1024x24" mono "$runner" tests/bin/Release/net48/PELDEBEX.Library.BaseSchedulerControl.Tests.dll -parallel none -noappdomain -noshadow | tee "$summary"
-rc=${PIPESTATUS[0]}
+run_tests
+rc=$?
+# Mono's GDI+ library now and then aborts the runner natively (it then hangs until the timeout): such a run is tried once more.
+if [ $rc -ge 124 ]; then
+    echo "The test runner stopped abnormally (exit $rc); running the tests once more."
+    run_tests
+    rc=$?
+fi
 set -e
 total=$(grep -oP 'Total: \K[0-9]+' "$summary" | tail -1)
 failed=$(grep -oP 'Failed: \K[0-9]+' "$summary" | tail -1)
