@@ -95,6 +95,7 @@ namespace PELDEBEX.Client.Framework
     {
         private static readonly Color[] LabelColors = { Color.FromArgb(168, 213, 255), Color.FromArgb(193, 244, 156), Color.FromArgb(244, 206, 147), Color.FromArgb(224, 207, 233) };
         private static SchedulerStorage _storage;
+        private static ServerCalendar.CalendarCategory[] _categories;
 
         /// <summary>The storage of the calendar shown; the host sets it, and its labels become the server's calendar categories.</summary>
         public static SchedulerStorage Storage
@@ -103,9 +104,9 @@ namespace PELDEBEX.Client.Framework
             set
             {
                 _storage = value;
-                ServerCalendar.CalendarCategory[] categories = ServerProvider.Server.CalendarCategoryDB.ReadAll();
-                for (int i = 0; i < categories.Length; i++)
-                    value.Appointments.Labels.Add(LabelColors[i % LabelColors.Length], categories[i].Name);
+                _categories = ServerProvider.Server.CalendarCategoryDB.ReadAll();
+                for (int i = 0; i < _categories.Length; i++)
+                    value.Appointments.Labels.Add(LabelColors[i % LabelColors.Length], _categories[i].Name);
             }
         }
 
@@ -136,7 +137,7 @@ namespace PELDEBEX.Client.Framework
             appointment.End = calendar.EndTime;
             appointment.AllDay = calendar.AllDay;
             appointment.StatusKey = calendar.VisualStatusId;
-            string category = ServerProvider.Server.CalendarCategoryDB.ReadAll().FirstOrDefault(c => c.Id == calendar.VisualLabelId)?.Name;
+            string category = _categories.FirstOrDefault(c => c.Id == calendar.VisualLabelId)?.Name;
             appointment.LabelKey = Storage.Appointments.Labels.FirstOrDefault(l => l.DisplayName == category)?.Id ?? 0;
             appointment.CustomFields[ServerCalendar.CalendarConstant.CALENDARITEMCUSTOMFIELD] = calendarLong;
             ServerCalendar.Reminder popup = calendarLong.Reminders?.FirstOrDefault(r => r.ReminderType == ReminderType.Popup);
