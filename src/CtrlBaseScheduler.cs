@@ -286,11 +286,10 @@ namespace PELDEBEX.Library.BaseSchedulerControl
             _noteId = Guid.Empty; // restore to default value
             _taskId = Guid.Empty; // restore to default value
             _phoneId = Guid.Empty; // restore to default value
-            if (calendar != null)
+            if (calendar != null && !_editingAppointmentFormsById.ContainsKey(calendar.Calendar.Id))
             {
-                // Releases the lock this handler took. This line is reached on every path that
-                // stored the lock, because the only early return happens when another user already
-                // holds it.
+                // Releases the lock this handler took when no edit window holds the item; an open
+                // window keeps it until it closes.
                 ServerProvider.Server.CatalogStore.Delete(CatalogType.CalendarLock, calendar.Calendar.Id);
             }
         }
@@ -314,6 +313,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
                 Pen pen = new Pen(e.Cache.GetSolidBrush(borderColor), 1);
                 e.Graphics.FillRectangle(e.Cache.GetSolidBrush(todayColor), r);
                 e.Graphics.DrawRectangle(pen, r);
+                pen.Dispose();
             }
         }
 
@@ -354,6 +354,8 @@ namespace PELDEBEX.Library.BaseSchedulerControl
                 _editingAppointmentForms.TryGetValue(frm, out Guid itemid);
                 _editingAppointmentFormsById.Remove(itemid);
                 _editingAppointmentForms.Remove(frm);
+                // The lock taken when the window opened is released when it closes.
+                if (itemid != Guid.Empty) ServerProvider.Server.CatalogStore.Delete(CatalogType.CalendarLock, itemid);
             }
         }
 
@@ -373,6 +375,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
             {
                 this.Storage.ReminderAlert -= new DevExpress.XtraScheduler.ReminderEventHandler(this.ReminderAlert);
             }
+            if (disposing) UserLookAndFeel.Default.StyleChanged -= DevExpress_LookAndFeel_UserLookAndFeel_Default_StyleChanged;
             base.Dispose(disposing);
         }
 

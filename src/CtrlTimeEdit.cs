@@ -56,8 +56,9 @@ namespace PELDEBEX.Library.BaseSchedulerControl
             this.Properties.TextEditStyle = TextEditStyles.DisableTextEditor;
 
             // The addDay argument is never read; both overloads fill the list the same way, and
-            // each call appends another 48 items without clearing the existing ones.
+            // each call replaces the list with the 48 items.
             ComboBoxItem sdcbItem;
+            this.Properties.Items.Clear();
 
             DateTime dateTemp = DateTime.MinValue;
 

@@ -201,13 +201,13 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 
         private void InitLanguage()
         {
-            // This resets the button text without looking at the current view, so after a language
-            // change the button shows this text until a view is chosen again.
+            // The button then shows the current view's caption in the new language.
             this.ddbCurrentView.Text = LanguageService.GetString("161108_16");
             this.bbiDay.Caption = LanguageService.GetString("161108_46");
             this.bbiWeek.Caption = LanguageService.GetString("161108_50");
             this.bbiWorkWeek.Caption = LanguageService.GetString("161108_56");
             this.bbiMonth.Caption = LanguageService.GetString("161108_61");
+            this.ViewType = _mViewType;
         }
 
         /// <summary>

@@ -298,7 +298,8 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			m_chkMonthShowStartTime.Properties.Caption = LanguageService.GetString(4654);
 			m_chkMonthShowEndTime.Properties.Caption = LanguageService.GetString(4752);
 			// Items are cleared before re-adding so each language change keeps exactly three
-			// entries in the order the status handler expects.
+			// entries in the order the status handler expects; the chosen entry stays chosen.
+			int selectedIndex = m_cboMonthViewAppointmentDisplayOption.SelectedIndex;
 			m_cboMonthViewAppointmentDisplayOption.Properties.Items.Clear();
 			ComboBoxEdit comboBoxEdit = m_cboMonthViewAppointmentDisplayOption;
 			object[] items = new object[3]
@@ -308,6 +309,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 				LanguageService.GetString(5058)
 			};
 			comboBoxEdit.Properties.Items.AddRange(items);
+			comboBoxEdit.SelectedIndex = selectedIndex;
 		}
 
 		protected override void Dispose(bool disposing)

@@ -173,6 +173,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 				// Unsubscribing from the static event stops the language service from keeping a
 				// disposed form alive.
 				LanguageService.LanguageChanged -= new LanguageChangedDlg(LanguageChanged);
+				SchedulerControl.RemindersFormDefaultAction -= SchedulerControl_RemindersFormDefaultAction;
 				if (components != null)
 				{
 					components.Dispose();

@@ -36,7 +36,10 @@ namespace PELDEBEX.Library.BaseSchedulerControl
             if (!File.Exists(tempFile))
                 return null;
 
-            return ParseICSFile(storage, tempFile);
+            // The temporary file is removed once it has been read.
+            Appointment appointment = ParseICSFile(storage, tempFile);
+            File.Delete(tempFile);
+            return appointment;
         }
 
         private static Appointment ParseICSFile(SchedulerStorage storage, string icsFile)

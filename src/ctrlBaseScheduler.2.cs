@@ -173,93 +173,99 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 
 
 
-            Appointment apt = e.Appointment;
-            bool isNewAppointment = Storage.Appointments.IsNewAppointment(apt);
-            // A new appointment that is already recurring is opened read-only.
-            bool isReadOnly = (apt.IsRecurring && isNewAppointment);
+            // The lock taken above is released however the editing ends, even when it throws.
+            try
+            {
+                Appointment apt = e.Appointment;
+                bool isNewAppointment = Storage.Appointments.IsNewAppointment(apt);
+                // A new appointment that is already recurring is opened read-only.
+                bool isReadOnly = (apt.IsRecurring && isNewAppointment);
 
-            PELDEBEX.ServerCluster.Calendar.CalendarLong calendar = (PELDEBEX.ServerCluster.Calendar.CalendarLong)apt.CustomFields["Tag"];
-            if (m_ifCreateWithEntity)
-            {
-                DateTime nowTime = DateTime.UtcNow;
-                // This rounds down to the whole hour and adds one hour, in UTC. For example, 14:37
-                // gives a start of 15:00 and an end of 16:00.
-                apt.Start = new DateTime(nowTime.Year, nowTime.Month, nowTime.Day, nowTime.Hour, 0, 0).AddHours(1);
-                apt.End = apt.Start.Add(new TimeSpan(1, 0, 0));
-                apt.Subject = this.m_subject;
-            }
-            else
-            {
-                if (calendar == null)
+                PELDEBEX.ServerCluster.Calendar.CalendarLong calendar = (PELDEBEX.ServerCluster.Calendar.CalendarLong)apt.CustomFields["Tag"];
+                if (m_ifCreateWithEntity)
                 {
-                    if (!apt.AllDay)
+                    DateTime nowTime = DateTime.Now;
+                    // This rounds down to the whole hour and adds one hour, in local time. For example, 14:37
+                    // gives a start of 15:00 and an end of 16:00.
+                    apt.Start = new DateTime(nowTime.Year, nowTime.Month, nowTime.Day, nowTime.Hour, 0, 0).AddHours(1);
+                    apt.End = apt.Start.Add(new TimeSpan(1, 0, 0));
+                    apt.Subject = this.m_subject;
+                }
+                else
+                {
+                    if (calendar == null)
                     {
-                        TimeSpan datetimespan = apt.End.Subtract(apt.Start);
-                        // A new timed appointment exactly 24 hours long, for example one created
-                        // from a whole-day cell, is shrunk to 08:00–08:30 on its start date.
-                        if (datetimespan.TotalHours == 24)
+                        if (!apt.AllDay)
                         {
-                            apt.Start = new DateTime(apt.Start.Year, apt.Start.Month, apt.Start.Day, 8, 0, 0);
-                            apt.End = new DateTime(apt.Start.Year, apt.Start.Month, apt.Start.Day, 8, 30, 0);
+                            TimeSpan datetimespan = apt.End.Subtract(apt.Start);
+                            // A new timed appointment exactly 24 hours long, for example one created
+                            // from a whole-day cell, is shrunk to 08:00–08:30 on its start date.
+                            if (datetimespan.TotalHours == 24)
+                            {
+                                apt.Start = new DateTime(apt.Start.Year, apt.Start.Month, apt.Start.Day, 8, 0, 0);
+                                apt.End = new DateTime(apt.Start.Year, apt.Start.Month, apt.Start.Day, 8, 30, 0);
+                            }
                         }
                     }
                 }
-            }
 
-            #region download email body file if exists
-            // The body file is fetched only when a body id exists and there is no local copy yet.
-            // If OnDownloadFile has no subscriber, this call throws.
-            if ((calendar != null) && (calendar.Calendar != null) &&
-                (calendar.Calendar.BodyBinaryFileId != Guid.Empty) &&
-                ((calendar.TempLoc == null) || (!File.Exists(calendar.TempLoc))))
-            {
-                OnDownloadFile(this, calendar);
-            }
-            #endregion
-
-            // Related entities from a previous CreateAppointment are kept only for a new
-            // appointment. An existing calendar item with relations gets an empty list.
-            if ((calendar != null && calendar.ItemRelations != null) || m_entities == null)
-            {
-                m_entities = new List<EntityBase>();
-            }
-
-            try
-            {
-                using (frmEditAppointment frm = new frmEditAppointment(this, apt, isReadOnly, m_entities, Global.IsViewingSharedCalendar))
+                #region download email body file if exists
+                // The body file is fetched only when a body id exists and there is no local copy yet.
+                // If OnDownloadFile has no subscriber, this call throws.
+                if ((calendar != null) && (calendar.Calendar != null) &&
+                    (calendar.Calendar.BodyBinaryFileId != Guid.Empty) &&
+                    ((calendar.TempLoc == null) || (!File.Exists(calendar.TempLoc))))
                 {
-                    if (frm.LookAndFeel != null)
+                    OnDownloadFile(this, calendar);
+                }
+                #endregion
+
+                // Related entities from a previous CreateAppointment are kept only for a new
+                // appointment. An existing calendar item with relations gets an empty list.
+                if ((calendar != null && calendar.ItemRelations != null) || m_entities == null)
+                {
+                    m_entities = new List<EntityBase>();
+                }
+
+                try
+                {
+                    using (frmEditAppointment frm = new frmEditAppointment(this, apt, isReadOnly, m_entities, Global.IsViewingSharedCalendar))
                     {
-                        frm.LookAndFeel.ParentLookAndFeel = LookAndFeel.ParentLookAndFeel;
-                        e.DialogResult = frm.ShowDialog();
+                        if (frm.LookAndFeel != null)
+                        {
+                            frm.LookAndFeel.ParentLookAndFeel = LookAndFeel.ParentLookAndFeel;
+                            e.DialogResult = frm.ShowDialog();
+                        }
                     }
                 }
+                catch (System.InvalidOperationException ex)
+                {
+                    m_logger.Error(ex);
+                    PELDEBEXMessageBox.Show(this, ex.Message, PELDEBEX.Client.Language.LanguageService.GetString("Form.Library.BaseSchedulerControl.frmEditAppointment.PermissionDeniedCaption"),
+                       MessageBoxButtons.OK,
+                       MessageBoxIcon.Exclamation);
+                }
+
+                // Handled is set even when the dialog was skipped or failed, so the scheduler's
+                // default form never opens.
+                e.Handled = true;
+
+                // A recurrence pattern is removed from the selection after editing.
+                if ((apt.Type == AppointmentType.Pattern) && SelectedAppointments.Contains(apt))
+                    SelectedAppointments.Remove(apt);
+
+                this.Refresh(); //so when gridentity quits, gridcontrol displays the correct items
+
+                // These are reset so that the next edit does not inherit the subject and entities from
+                // CreateAppointment.
+                m_entities = null;
+                m_ifCreateWithEntity = false;
             }
-            catch (System.InvalidOperationException ex)
+            finally
             {
-                m_logger.Error(ex);
-                PELDEBEXMessageBox.Show(this, ex.Message, PELDEBEX.Client.Language.LanguageService.GetString("Form.Library.BaseSchedulerControl.frmEditAppointment.PermissionDeniedCaption"),
-                   MessageBoxButtons.OK,
-                   MessageBoxIcon.Exclamation);
+                //Unlock the appointment
+                if (calendarLong != null) ServerProvider.Server.CatalogStore.Delete(CatalogType.Calendar,calendarLong.Calendar.Id);
             }
-
-            // Handled is set even when the dialog was skipped or failed, so the scheduler's
-            // default form never opens.
-            e.Handled = true;
-
-            // A recurrence pattern is removed from the selection after editing.
-            if ((apt.Type == AppointmentType.Pattern) && SelectedAppointments.Contains(apt))
-                SelectedAppointments.Remove(apt);
-
-            this.Refresh(); //so when gridentity quits, gridcontrol displays the correct items
-
-            // These are reset so that the next edit does not inherit the subject and entities from
-            // CreateAppointment.
-            m_entities = null;
-            m_ifCreateWithEntity = false;
-
-            //Unlock the appointment
-            if (calendarLong != null) ServerProvider.Server.CatalogStore.Delete(CatalogType.Calendar,calendarLong.Calendar.Id);
             #endregion
         }
         /// <summary>

@@ -7,7 +7,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 {
 	/// <summary>
 	/// Drop-down of times of day in half-hour steps. Each entry's text maps to its position in the
-	/// list, and TimeOfDay reads position i as i × 30 minutes past midnight.
+	/// list, and TimeOfDay reads position i as the list's first time plus i × 30 minutes.
 	/// </summary>
 	public class ctrlTimeEdit : ComboBoxEdit
     {
@@ -16,6 +16,8 @@ namespace PELDEBEX.Library.BaseSchedulerControl
         /// repeated text.
         /// </summary>
         private Dictionary<string, int> m_values = new Dictionary<string, int>();
+        /// <summary>The time of the list's first entry: midnight, or the start given to ReloadControls.</summary>
+        private TimeSpan m_start;
 		/// <summary> 
 		/// Required designer variable.
 		/// </summary>
@@ -42,12 +44,13 @@ namespace PELDEBEX.Library.BaseSchedulerControl
         {
             // Fills a fixed day of 48 entries, from 12:00 AM at index 0 to 11:30 PM at index 47.
             // Each index times 30 gives the clock time, for example index 19 is 570 minutes,
-            // "09:30 AM". Items is not cleared first, so the stored indices only match the list
-            // when it starts empty.
+            // "09:30 AM". Items is cleared first, so the stored indices match the list.
             Properties.TextEditStyle = TextEditStyles.HideTextEditor;
 
-            // A fresh map, so texts from an earlier fill are dropped.
+            // A fresh list and map, so entries from an earlier fill are dropped.
+            Properties.Items.Clear();
             m_values = new Dictionary<string, int>();
+            m_start = TimeSpan.Zero;
             
             ComboBoxItem item = new ComboBoxItem("12:00 AM");
             int index = Properties.Items.Add(item);
@@ -213,6 +216,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 
             Properties.Items.Clear();
             m_values = new Dictionary<string, int>();
+            m_start = start;
 
             ComboBoxItem item;
             int index;
@@ -227,7 +231,9 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 
                 string am_pm = "AM";
                 // 12:00 through 23:30 are PM. Hours above 12 drop 12, so 13:30 shows as "1:30 PM"
-                // while 12:00 stays "12:00 PM".
+                // while 12:00 stays "12:00 PM"; the midnight hour shows as 12, "12:30 AM".
+                if (start.Hours == 0)
+                    hours = "12";
                 if (start.Hours >= 12)
                     am_pm = "PM";
 
@@ -256,8 +262,9 @@ namespace PELDEBEX.Library.BaseSchedulerControl
                 // KeyNotFoundException for a text that is not in m_values.
                 if (SelectedItem != null)
                 {
-                    // Index times 30 minutes: index 3 gives 90 minutes, which is 1:30 AM.
-                    TimeSpan span = new TimeSpan(0, (m_values[SelectedItem as string] * 30), 0);
+                    // Index times 30 minutes past the first entry: index 3 of a list from midnight
+                    // gives 90 minutes, which is 1:30 AM.
+                    TimeSpan span = m_start + new TimeSpan(0, (m_values[SelectedItem as string] * 30), 0);
                     return span;
                 }
                 else
@@ -267,10 +274,10 @@ namespace PELDEBEX.Library.BaseSchedulerControl
             {
                 TimeSpan span = value;
                 // The cast is applied before the division, so this is integer division and rounds
-                // down to the half hour. For example, 9:45 is 585 minutes, and 585 / 30 = 19,
-                // which is "09:30 AM". A full day of 1440 minutes selects index 48, the "+1 day"
-                // entry.
-                int index = (int)span.TotalMinutes / 30;
+                // down to the half hour past the first entry. For example, in a list from midnight
+                // 9:45 is 585 minutes, and 585 / 30 = 19, which is "09:30 AM". A full day of 1440
+                // minutes selects index 48, the "+1 day" entry.
+                int index = (int)(span - m_start).TotalMinutes / 30;
                 SelectedIndex = index;
             }
         }

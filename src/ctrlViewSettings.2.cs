@@ -158,7 +158,8 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 
         /// <summary>
         /// Loads the stored configuration into the controls; the field values follow because each
-        /// control change raises its handler, so events must be hooked first.
+        /// control change raises its handler, so events must be hooked first. A control already
+        /// holding the stored value raises nothing, so the fields are also taken from the controls.
         /// </summary>
         public void Init()
         {
@@ -194,6 +195,12 @@ namespace PELDEBEX.Library.BaseSchedulerControl
             // Compress weekend only applies when weekends are shown, so it follows the
             // show-weekend state.
             m_chkCompressWeekend.Enabled = m_chkShowWeekend.Checked;
+            DayShowWorkTimeOnly = m_chkShowWorkTimeOnly.Checked;
+            DayStartTime = m_ctrlTimeStart.TimeOfDay;
+            DayEndTime = m_ctrlTimeEnd.TimeOfDay;
+            WeekShowStartTime = m_chkShowStartTime.Checked;
+            WeekShowEndTime = m_chkShowEndTime.Checked;
+            MonthShowWeekend = m_chkShowWeekend.Checked;
         }
 
         internal void SaveToConfig()

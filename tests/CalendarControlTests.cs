@@ -31,7 +31,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
         private static SimpleButton Button(Form form, string text) => form.Controls.OfType<SimpleButton>().Single(b => b.Text == text);
 
         [Fact]
-        public void ItemLockedByAnotherUserWarnsWithHisNameAndOpensNothing_OwnLockOpens()
+        public void ItemLockedByAnotherUserWarnsWithHisNameAndOpensNothing_OwnLockOpensAndHoldsItUntilClosed()
         {
             Ui.Run(() =>
             {
@@ -53,6 +53,10 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
 
                     Assert.Empty(texts);
                     Assert.Equal("Dentist", CalendarHost.Field<TextEdit>(CalendarHost.Editors.Single(), "SubjectEdit").Text);
+                    // The open editor keeps the lock; closing it releases it.
+                    Assert.Equal(ClientGlobal.LoginUserId, host.Server.CatalogLocks[(CatalogType.CalendarLock, id)]);
+                    CalendarHost.Editors.Single().Close();
+                    Assert.False(host.Server.CatalogLocks.ContainsKey((CatalogType.CalendarLock, id)));
                 }
             });
         }
