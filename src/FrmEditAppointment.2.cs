@@ -124,7 +124,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
                 }
 
                 // Field values are written to the appointment only when its conflict check passes;
-                // otherwise nothing below runs, yet the dialog still closes with OK.
+                // otherwise the dialog stays open with the edits.
                 if (controller.IsConflictResolved())
                 {
                     controller.Subject = SubjectEdit.Text;
@@ -183,6 +183,10 @@ namespace PELDEBEX.Library.BaseSchedulerControl
                     baseScheduler.IfMeetingRequest = detailsVisible;
                     baseScheduler.SendInvitation = flag;
                     controller.ApplyChanges();
+                }
+                else
+                {
+                    return;
                 }
 
                 DialogResult = DialogResult.OK;

@@ -423,7 +423,11 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 		private void CaptureDescription(object sender, EventArgs e)
 		{
 			refreshTimer.Enabled = false;
-			descriptionHtml = this.descriptionEditor.Html;
+			// A later activation keeps the body first captured as the baseline.
+			if (descriptionHtml == null)
+			{
+				descriptionHtml = this.descriptionEditor.Html;
+			}
 		}
 		private void ToggleDetailsClicked(object sender, EventArgs e)
 		{
@@ -643,8 +647,11 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 				{
 					Guid guid = ServerProvider.Server.ContactDB.ReadContactIdFromUserId(Global.LoginUserId, entityEmail.Id);
 					IEntityItem entityItem = CommonDB.GetEntityItem(new Entity(EntityType.Contact, guid));
-					// This assumes the user has a linked contact. If GetEntityItem returns null,
-					// this line throws.
+					// A user without a readable contact stays the user entry.
+					if (entityItem == null)
+					{
+						continue;
+					}
 					entityEmail.Id = entityItem.Id;
 					entityEmail.EntityType = entityItem.EntityType;
 					entityEmail.EmailAddress = entityItem.EmailAddress;

@@ -300,7 +300,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 								if (entityRelation.RightId == relation.LeftId)
 								{
 									item = CommonDB.GetEntityItem(new Entity(relation.LeftType, entityRelation.LeftId));
-									if (item.IfSystem)
+									if (item != null && item.IfSystem)
 									{
 										break;
 									}
@@ -473,6 +473,13 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 		/// </summary>
 		private void RebuildRecipientLabels()
 		{
+			// The old labels and their fonts are released before the list is rebuilt.
+			while (m_pnlTo.Controls.Count > 0)
+			{
+				LabelControl old = (LabelControl)m_pnlTo.Controls[0];
+				old.Dispose();
+				old.Appearance.Font.Dispose();
+			}
 			m_pnlTo.Controls.Clear();
 			int left = 3;
 			foreach (EntityEmail email in LinkedEmails)

@@ -187,7 +187,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
                     result = string.Empty;
                     break;
                 case ParticipantStatus.Proposed:
-                    result = LanguageService.GetString("Enum.ParticipantStatus..Proposed");
+                    result = LanguageService.GetString("Enum.ParticipantStatus.Proposed");
                     break;
                 case ParticipantStatus.Tentative:
                     result = LanguageService.GetString("Enum.ParticipantStatus.Tentative");

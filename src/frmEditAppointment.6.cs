@@ -1154,7 +1154,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
                                     {
                                         item = CommonDB.GetEntityItem(new EntityBase(relation.LeftType, relations[i].LeftId));
                                         //判断权限
-                                        if (item.IfSystem)
+                                        if (item != null && item.IfSystem)
                                         {
                                             break;
                                         }
@@ -1503,10 +1503,9 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 
                 foreach (EmailAddressItem item in items)
                 {
-                    // The stored organizer is lowered before comparing, so it matches only items
-                    // whose Address is already lower case. Without a stored organizer the default
-                    // account is selected.
-                    m_cboOrganizer.Properties.Items.Add(item); if (emailAddress != null && emailAddress.ToLower() == item.Address) m_cboOrganizer.SelectedItem = item;
+                    // The stored organizer matches an item's Address without regard to case.
+                    // Without a stored organizer the default account is selected.
+                    m_cboOrganizer.Properties.Items.Add(item); if (emailAddress != null && string.Compare(emailAddress, item.Address, StringComparison.OrdinalIgnoreCase) == 0) m_cboOrganizer.SelectedItem = item;
                     if (emailAddress == null && item.IsDefault) m_cboOrganizer.SelectedItem = item;
                 }
             }
@@ -1658,6 +1657,13 @@ namespace PELDEBEX.Library.BaseSchedulerControl
         /// </summary>
         private void SetParticipantText()
         {
+            // The old labels and their fonts are released before the list is rebuilt.
+            while (m_pnlTo.Controls.Count > 0)
+            {
+                LabelControl old = (LabelControl)m_pnlTo.Controls[0];
+                old.Dispose();
+                old.Appearance.Font.Dispose();
+            }
             m_pnlTo.Controls.Clear();
 
             // Attendee links flow left to right with 3 px gaps. A label's width is known only
@@ -1719,10 +1725,10 @@ namespace PELDEBEX.Library.BaseSchedulerControl
                 if (result == DialogResult.Cancel)
                     return;
 
-                // Yes saves, and Save closes the form itself. No closes without saving. In both
-                // cases the selected entity is opened once FormClosed runs.
+                // Yes saves, without sending invitations, and Save closes the form itself. No closes
+                // without saving. In both cases the selected entity is opened once FormClosed runs.
                 if (result == DialogResult.Yes)
-                    Save(true);
+                    Save(false);
 
                 EntityEmail entityEmail = (sender as LabelControl).Tag as EntityEmail;
                 if (entityEmail == null)
@@ -2046,9 +2052,10 @@ namespace PELDEBEX.Library.BaseSchedulerControl
         private void m_timer_Tick(object sender, EventArgs e)
         {
             // One-shot. It fires once, 1000 ms after activation, and records the loaded body as
-            // the baseline for the change marker.
+            // the baseline for the change marker; a later activation keeps the first baseline.
             m_timer.Enabled = false;
-            m_oldBodyText = m_ctrlDescription.Html;
+            if (m_oldBodyText == null)
+                m_oldBodyText = m_ctrlDescription.Html;
 
         }
         #endregion
@@ -2249,8 +2256,8 @@ namespace PELDEBEX.Library.BaseSchedulerControl
                 if (m_oldBodyText != m_newBodyText)
                     m_aptController.Description = string.Format(BodyChangeMarker, DateTime.UtcNow.ToShortTimeString(), GetSubString(m_ctrlDescription.Html, 100));
 
-                // When the conflict is not resolved, nothing is written to the controller, yet the
-                // form still closes with OK.
+                // When the conflict is not resolved, nothing is written to the controller and the
+                // form stays open with the edits.
                 if (m_aptController.IsConflictResolved())
                 {
                     m_aptController.Subject = m_txtSubject.Text;
@@ -2292,6 +2299,8 @@ namespace PELDEBEX.Library.BaseSchedulerControl
                     m_aptController.ApplyChanges();
                 
                 }
+                else
+                    return;
 
                 DialogResult = DialogResult.OK;
                 Close();
@@ -2792,9 +2801,9 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 
         private void m_cboReminder_SelectedIndexChanged(object sender, EventArgs e)
         {
-            m_chkReminder.CheckedChanged -= new EventHandler(m_chkReminder_CheckStateChanged);
+            m_chkReminder.CheckStateChanged -= new EventHandler(m_chkReminder_CheckStateChanged);
             m_chkReminder.Checked = true;
-            m_chkReminder.CheckedChanged += new EventHandler(m_chkReminder_CheckStateChanged);
+            m_chkReminder.CheckStateChanged += new EventHandler(m_chkReminder_CheckStateChanged);
         }
 
         private void m_chkReminder_CheckStateChanged(object sender, EventArgs e)

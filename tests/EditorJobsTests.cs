@@ -215,6 +215,34 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
         }
 
         [Fact]
+        public void UserWithoutAContactStaysAUserInTheAddressBook()
+        {
+            Run(host =>
+            {
+                FrmEditAppointment editor = host.OpenNew(Eleven, new Entity(EntityType.User, SofiaUser));
+                Assert.Equal(new[] { "Sofia Costa" }, AnswerAddressBook(() => Click(editor, "calendarButton")));
+            }, server => server.Users[2].ContactId = Guid.Empty);
+        }
+
+        [Fact]
+        public void LinkedGroupThatCannotBeReadWarnsAndOpensNothing()
+        {
+            Guid group = Guid.NewGuid();
+            Run(host =>
+            {
+                List<string> texts = Ui.AnswerMessageBoxes(DialogResult.OK, () => host.Scheduler.ShowEditAppointmentForm(host.Item("Project status")));
+                Assert.Equal(new[] { "The appointment could not be opened." }, texts);
+                Assert.Empty(CalendarHost.Editors);
+            }, server =>
+            {
+                // Neither the group nor its parent group can be read.
+                ItemRelation relation = server.Calendars.Single(c => c.Calendar.Subject == "Project status").ItemRelations.Single();
+                (relation.LeftType, relation.LeftId) = (EntityType.Group, group);
+                server.EntityRelations.Add(new EntityRelation { LeftType = EntityType.Group, LeftId = Guid.NewGuid(), RightType = EntityType.Group, RightId = group, RelationType = EntityRelationType.Parent });
+            });
+        }
+
+        [Fact]
         public void AttendeeButtonOpensTheAttendeeDialogOfTheMeeting()
         {
             Run(host =>
