@@ -468,7 +468,13 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 		{
 			// An end date earlier than the start date is rejected before it is committed.
 			// Otherwise, the duration is recomputed from the proposed date and the current end
-			// time so that the Changed handler can derive the start day from it.
+			// time so that the Changed handler can derive the start day from it. A cleared date is
+			// rejected.
+			if (e.NewValue == null)
+			{
+				e.Cancel = true;
+				return;
+			}
 			DateTime dt = (DateTime)e.NewValue;
 			if (dt.Date < this.dateEnd.DateTime.Date)
 			{
@@ -533,6 +539,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			if (this._scheduleRange.StartDateTime != this.dateEnd.DateTime.Date)
 			{
 				this._scheduleRange.StartDateTime = this.dateEnd.DateTime.Date;
+				this._scheduleRange.EndDateTime = this.EndDate;
 				this.InitData();
 			}
 

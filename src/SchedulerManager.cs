@@ -180,10 +180,10 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 							// Single events are applied first and occurrences of recurring series
 							// after them; a slot that is already Busy is never changed.
 							if (ListStatuses != null)
-								SetUserStatusBitmap(ref userStatus, ListStatuses);
+								SetUserStatusBitmap(ref userStatus, ListStatuses, start.Date);
 
 							if (ListRecurrences != null)
-								SetUserStatusBitmap(ref userStatus, ListRecurrences);
+								SetUserStatusBitmap(ref userStatus, ListRecurrences, start.Date);
 						}
 					}
 					statusesByUser.Add(contactId, userStatus);
@@ -287,11 +287,12 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 		}
 
 		/// <summary>
-		/// Maps each status onto the 30-minute slots from 08:00. For example, 09:15 to 10:00 gives
-		/// slots 2 to 3 (end excluded), so only slot 2 is set. Severity only rises to Busy;
-		/// Tentative and OutOfOffice can overwrite each other, whichever comes last.
+		/// Maps each status onto the 30-minute slots of the given day from 08:00; a slot the status
+		/// covers in part counts. For example, 09:15 to 10:10 gives slots 2 to 5 (end excluded), so
+		/// slots 2 to 4 are set. Severity only rises to Busy; Tentative and OutOfOffice can
+		/// overwrite each other, whichever comes last.
 		/// </summary>
-		private void SetUserStatusBitmap(ref AppointmentStatusType[] userFind, IList<ServerCluster.Calendar.CalendarStatus> statusList)
+		private void SetUserStatusBitmap(ref AppointmentStatusType[] userFind, IList<ServerCluster.Calendar.CalendarStatus> statusList, DateTime day)
 		{
 			foreach (ServerCluster.Calendar.CalendarStatus status in statusList)
 			{
@@ -300,11 +301,16 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 				TimeSpan ts1 = status.StartTime.TimeOfDay - new TimeSpan(8, 0, 0);
 				TimeSpan ts2 = status.EndTime.TimeOfDay - new TimeSpan(8, 0, 0);
 				int rectStart = (int)ts1.TotalMinutes / 30;
-				int rectEnd = (int)ts2.TotalMinutes / 30;
+				int rectEnd = (int)Math.Ceiling(ts2.TotalMinutes / 30);
 
+                // A status that began on an earlier day starts at the first slot.
+                if (status.StartTime.Date < day)
+                {
+					rectStart = 0;
+                }
                 // A status that runs into the next day is extended to the last slot, since its
                 // time of day alone would give a small end value.
-                if (status.EndTime.Date > status.StartTime.Date)
+                if (status.EndTime.Date > day)
                 {
 					rectEnd = StatusSlotCount;
                 }

@@ -283,7 +283,12 @@ namespace PELDEBEX.Library.BaseSchedulerControl
         {
             // This is a Changing handler, so setting Cancel keeps the old date in the editor. An
             // end date earlier than the start date is refused with a message. The same day with an
-            // earlier time passes here.
+            // earlier time passes here. A cleared date is refused.
+            if (e.NewValue == null)
+            {
+                e.Cancel = true;
+                return;
+            }
             DateTime newDate = (DateTime)e.NewValue;
 
             if (newDate.Date < m_dtStart.DateTime.Date)
@@ -344,6 +349,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
             if (m_range.StartDateTime != this.m_dtStart.DateTime.Date)
             {
                 m_range.StartDateTime = this.m_dtStart.DateTime.Date;
+                m_range.EndDateTime = m_workingEndDate;
                 InitWithData();
             }
 

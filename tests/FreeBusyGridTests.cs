@@ -140,7 +140,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
         }
 
         [Fact]
-        public void AnEndDateBeforeTheStartDateIsRefused()
+        public void AnEndDateBeforeTheStartDateOrNoneIsRefused()
         {
             Ui.Run(() =>
             {
@@ -152,6 +152,9 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
                 Assert.Equal(new[] { "The end date cannot be earlier than the start date." }, messages);
                 Assert.Equal(Today, endDate.DateTime);
                 Assert.Equal(Today.AddHours(10), grid.EndDate);
+
+                endDate.EditValue = null;
+                Assert.Equal(Today, endDate.DateTime);
                 Assert.Empty(changes);
             });
         }

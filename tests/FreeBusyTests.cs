@@ -54,6 +54,17 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
             Assert.Equal(Slots((0, 0, Tentative), (18, 19, Busy)), statuses);
         }
 
+        [Fact]
+        public void Statuses_PartlyCoveredSlotsAndItemsFromThePreviousDayCount()
+        {
+            AppointmentStatusType[] statuses = StatusesOf(new[] { LukasContact },
+                Item(-2, 9.25, Tentative),
+                Item(12.1, 12.3, Busy),
+                Item(14.5, 15.2, Tentative))[LukasContact];
+
+            Assert.Equal(Slots((0, 2, Tentative), (8, 8, Busy), (13, 14, Tentative)), statuses);
+        }
+
         private static Dictionary<Guid, AppointmentStatusType[]> StatusesOf(Guid[] contactIds, params CalendarLong[] items)
         {
             Dictionary<Guid, AppointmentStatusType[]> result = null;
