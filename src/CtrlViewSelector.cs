@@ -201,7 +201,8 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 
         private void InitLanguage()
         {
-            // The button then shows the current view's caption in the new language.
+            // The button ends up showing the current view's caption in the new language; this
+            // generic text stays only for a view type the selector has no item for.
             this.ddbCurrentView.Text = LanguageService.GetString("161108_16");
             this.bbiDay.Caption = LanguageService.GetString("161108_46");
             this.bbiWeek.Caption = LanguageService.GetString("161108_50");
