@@ -775,8 +775,8 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 		/// </summary>
 		private void InitData()
 		{
-			// Failures while loading attendees or statuses are logged and swallowed, and the
-			// finally block always restores the cursor.
+			// Failures while loading attendees or statuses are logged and swallowed, the old
+			// statuses and rows are cleared, and the finally block always restores the cursor.
 			this.Cursor = Cursors.WaitCursor;
 
 			try
@@ -818,6 +818,8 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			catch(Exception ex)
 			{
 				logger.LogError(ex, "日程安排时，处理与会者时间表失败，因");
+				this.dictAttendeesStates = null;
+				this.dtData.Clear();
 			}
 			finally
 			{

@@ -379,13 +379,8 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 					}
 					else if (item.EntityType == EntityType.Company)
 					{
-						// A company that is not a system entry gets no image index here, unlike
-						// companies added through AddItems.
-						if (item.IfSystem)
-						{
-							node.ImageIndex = ControlIconList.Company;
-							node.SelectImageIndex = ControlIconList.Company;
-						}
+						node.ImageIndex = ControlIconList.Company;
+						node.SelectImageIndex = ControlIconList.Company;
 					}
                     else if (item.EntityType == EntityType.Project)
                     {

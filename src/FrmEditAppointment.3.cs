@@ -464,6 +464,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			bool allDay = this.controller.AllDay;
 			DateTime start1 = this.controller.Start;
 			DateTime end1 = this.controller.End;
+			string timeZoneId1 = this.controller.TimeZoneId;
 			DevExpress.XtraScheduler.Appointment editedAppointmentCopy1 = this.controller.EditedAppointmentCopy;
 			// An all-day series stored in another time zone is made timed and moved into that zone
 			// before editing. Start and End are assigned again so they keep their wall-clock
@@ -486,12 +487,20 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			{
 				appointmentRecurrenceForm.LookAndFeel.ParentLookAndFeel = base.LookAndFeel.ParentLookAndFeel;
 				DialogResult dialogResult = appointmentRecurrenceForm.ShowDialog(this);
-				// Abort removes the recurrence and unlocks the date editors. Any other result
-				// except OK restores the all-day values saved before editing began.
+				// Abort removes the recurrence and unlocks the date editors. Abort and any other
+				// result except OK restore the all-day values and time zone saved before editing began.
 				if (dialogResult == DialogResult.Abort)
 				{
 					this.controller.RemoveRecurrence();
 					isRecurring = false;
+					if (allDay)
+					{
+						this.controller.TimeZoneId = timeZoneId1;
+						this.controller.AllDay = true;
+						this.controller.Start = start1;
+						this.controller.End = end1.AddDays(-1.0);
+						this.controller.End = end1;
+					}
 				}
 				else
 				{
@@ -499,6 +508,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 					{
 						if (allDay)
 						{
+							this.controller.TimeZoneId = timeZoneId1;
 							this.controller.AllDay = true;
 							this.controller.Start = start1;
 							// End is set one day early and then to its real value, so the second

@@ -711,6 +711,8 @@ namespace PELDEBEX.Library.BaseSchedulerControl
             catch (Exception exc)
             {
                 m_logger.ErrorFormat("Error in ctrlScheduler.InitWithData, message={0}, stack trace={1}", exc.Message, exc.StackTrace);
+                this.m_statuses = null;
+                this.dtHours.Clear();
             }
             finally
             {
