@@ -73,7 +73,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 				return;
 			}
 
-			CalendarLong calendarLong = reminder.Appointment.CustomFields[ConstCustomFields.Calendar] as CalendarLong;
+			CalendarLong calendarLong = reminder.Appointment.CustomFields[CalendarConstant.CALENDARITEMCUSTOMFIELD] as CalendarLong;
 			if(calendarLong != null && calendarLong.Reminders != null)
 			{
 				TimeSpan snooze = (TimeSpan)cbSnooze.EditValue;
@@ -112,7 +112,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 				return;
 			}
 
-			CalendarLong calendarLong = reminder.Appointment.CustomFields[ConstCustomFields.Calendar] as CalendarLong;
+			CalendarLong calendarLong = reminder.Appointment.CustomFields[CalendarConstant.CALENDARITEMCUSTOMFIELD] as CalendarLong;
 			if (calendarLong != null && calendarLong.Reminders != null)
 			{
 				// Dismissing removes only the Popup reminders from the stored event and keeps the

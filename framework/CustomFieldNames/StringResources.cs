@@ -1,7 +1,7 @@
 namespace CustomFieldNames
 {
     /// <summary>
-    /// The string table of the obfuscated build is not part of this code: an id stands for itself.
+    /// The string table is not part of this code: an id stands for itself.
     /// </summary>
     public static class StringResources
     {

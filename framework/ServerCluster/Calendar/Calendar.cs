@@ -41,11 +41,6 @@ namespace PELDEBEX.ServerCluster.Calendar
         public const string CALENDARITEMCUSTOMFIELD = "CalendarLong";
     }
 
-    public static class ConstCustomFields
-    {
-        public const string Calendar = CalendarConstant.CALENDARITEMCUSTOMFIELD;
-    }
-
     public class Calendar : OwnerItem
     {
         public Calendar()
