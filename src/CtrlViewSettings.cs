@@ -24,11 +24,11 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 
 		public WorkDaysCollection WorkWeekDays;
 
-		public bool WeekShowStartTime;
+		public bool MonthShowStartTime;
 
-		public bool WeekShowEndTime;
+		public bool MonthShowEndTime;
 
-		public AppointmentStatusDisplayType WeekStatusDisplayType;
+		public AppointmentStatusDisplayType MonthStatusDisplayType;
 
 		public bool MonthShowWeekend;
 
@@ -71,9 +71,9 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			DayShowWorkTimeOnly = true;
 			DayStartTime = new TimeSpan(8, 0, 0);
 			DayEndTime = new TimeSpan(18, 0, 0);
-			WeekShowStartTime = true;
-			WeekShowEndTime = true;
-			WeekStatusDisplayType = AppointmentStatusDisplayType.Bounds;
+			MonthShowStartTime = true;
+			MonthShowEndTime = true;
+			MonthStatusDisplayType = AppointmentStatusDisplayType.Bounds;
 			MonthShowWeekend = true;
 			InitializeComponent();
 			InitData();
@@ -116,16 +116,15 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 		/// </summary>
 		public bool IsIntervalValid()
 		{
-			TimeSpan timeOfDay = m_cboDayStartTime.TimeOfDay;
-			return m_cboDayEndTime.TimeOfDay >= timeOfDay;
+			return m_cboDayEndTime.TimeOfDay >= m_cboDayStartTime.TimeOfDay;
 		}
 
-		private void OnDayStartTimeChanged(object o, EventArgs r)
+		private void OnDayStartTimeChanged(object sender, EventArgs e)
 		{
 			DayStartTime = m_cboDayStartTime.TimeOfDay;
 		}
 
-		private void OnDayEndTimeChanged(object o, EventArgs r)
+		private void OnDayEndTimeChanged(object sender, EventArgs e)
 		{
 			DayEndTime = m_cboDayEndTime.TimeOfDay;
 		}
@@ -134,54 +133,53 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 		/// A selection of no days leaves the collection empty rather than holding a zero-day entry;
 		/// BeginUpdate/EndUpdate batch the clear and add into one change.
 		/// </summary>
-		private void OnWorkWeekDaysChanged(object o, EventArgs r)
+		private void OnWorkWeekDaysChanged(object sender, EventArgs e)
 		{
-			WorkDaysCollection workWeekDays = WorkWeekDays;
-			workWeekDays.BeginUpdate();
-			workWeekDays.Clear();
+			WorkWeekDays.BeginUpdate();
+			WorkWeekDays.Clear();
 			if (m_chkBoxWorkWeek.WeekDays != 0)
 			{
-				workWeekDays.Add(new WeekDaysWorkDay(m_chkBoxWorkWeek.WeekDays));
+				WorkWeekDays.Add(new WeekDaysWorkDay(m_chkBoxWorkWeek.WeekDays));
 			}
-			workWeekDays.EndUpdate();
+			WorkWeekDays.EndUpdate();
 		}
 
 		/// <summary>
 		/// Index order must match the items added in LoadLanguage: 0 = Bounds, 1 = Time, 2 = Never.
 		/// Any other index, such as -1 with nothing selected, leaves the value unchanged.
 		/// </summary>
-		private void OnStatusDisplayChanged(object o, EventArgs r)
+		private void OnStatusDisplayChanged(object sender, EventArgs e)
 		{
 			if (m_cboMonthViewAppointmentDisplayOption.SelectedIndex == 0)
 			{
-				WeekStatusDisplayType = AppointmentStatusDisplayType.Bounds;
+				MonthStatusDisplayType = AppointmentStatusDisplayType.Bounds;
 			}
 			else if (m_cboMonthViewAppointmentDisplayOption.SelectedIndex == 1)
 			{
-				WeekStatusDisplayType = AppointmentStatusDisplayType.Time;
+				MonthStatusDisplayType = AppointmentStatusDisplayType.Time;
 			}
 			else if (m_cboMonthViewAppointmentDisplayOption.SelectedIndex == 2)
 			{
-				WeekStatusDisplayType = AppointmentStatusDisplayType.Never;
+				MonthStatusDisplayType = AppointmentStatusDisplayType.Never;
 			}
 		}
 
-		private void OnShowEndTimeChanged(object o, EventArgs r)
+		private void OnShowEndTimeChanged(object sender, EventArgs e)
 		{
-			WeekShowEndTime = m_chkMonthShowEndTime.Checked;
+			MonthShowEndTime = m_chkMonthShowEndTime.Checked;
 		}
 
-		private void OnShowStartTimeChanged(object o, EventArgs r)
+		private void OnShowStartTimeChanged(object sender, EventArgs e)
 		{
-			WeekShowStartTime = m_chkMonthShowStartTime.Checked;
+			MonthShowStartTime = m_chkMonthShowStartTime.Checked;
 		}
 
-		private void OnCompressWeekendChanged(object o, EventArgs r)
+		private void OnCompressWeekendChanged(object sender, EventArgs e)
 		{
 			MonthCompressWeekend = m_chkMonthCompressWeekend.Checked;
 		}
 
-		private void OnShowWeekendChanged(object o, EventArgs r)
+		private void OnShowWeekendChanged(object sender, EventArgs e)
 		{
 			MonthShowWeekend = m_chkMonthShowWeekend.Checked;
 			// Compressing the weekend only makes sense when the weekend is shown, so the option is
@@ -189,7 +187,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			m_chkMonthCompressWeekend.Enabled = m_chkMonthShowWeekend.Checked;
 		}
 
-		private void OnDayWorkTimeChanged(object o, EventArgs r)
+		private void OnDayWorkTimeChanged(object sender, EventArgs e)
 		{
 			m_cboDayStartTime.Enabled = m_chkDayWorkTime.Checked;
 			m_cboDayEndTime.Enabled = m_chkDayWorkTime.Checked;
@@ -213,8 +211,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 				m_cboDayStartTime.Enabled = false;
 				m_cboDayEndTime.Enabled = false;
 			}
-			WorkDaysCollection workWeekDays = calendarConfig.WorkWeekDays;
-			m_chkBoxWorkWeek.WeekDays = workWeekDays.GetWeekDays();
+			m_chkBoxWorkWeek.WeekDays = calendarConfig.WorkWeekDays.GetWeekDays();
 			m_chkMonthShowWeekend.Checked = calendarConfig.MonthShowWeekend;
 			m_chkMonthCompressWeekend.Checked = calendarConfig.MonthCompressWeekend;
 			m_chkMonthCompressWeekend.Enabled = m_chkMonthShowWeekend.Checked;
@@ -242,9 +239,9 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			OnWorkWeekDaysChanged(this, EventArgs.Empty);
 			MonthShowWeekend = calendarConfig.MonthShowWeekend;
 			MonthCompressWeekend = calendarConfig.MonthCompressWeekend;
-			WeekShowStartTime = calendarConfig.MonthShowStartTime;
-			WeekShowEndTime = calendarConfig.MonthShowEndTime;
-			WeekStatusDisplayType = monthStatusDisplayType;
+			MonthShowStartTime = calendarConfig.MonthShowStartTime;
+			MonthShowEndTime = calendarConfig.MonthShowEndTime;
+			MonthStatusDisplayType = monthStatusDisplayType;
 		}
 
 		/// <summary>
@@ -262,18 +259,16 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			calendarConfig.WorkWeekDays = WorkWeekDays;
 			calendarConfig.MonthShowWeekend = MonthShowWeekend;
 			calendarConfig.MonthCompressWeekend = MonthCompressWeekend;
-			// The Week* fields hold the month view's options and are stored under the Month*
-			// config keys.
-			calendarConfig.MonthShowStartTime = WeekShowStartTime;
-			calendarConfig.MonthShowEndTime = WeekShowEndTime;
-			calendarConfig.MonthStatusDisplayType = WeekStatusDisplayType;
+			calendarConfig.MonthShowStartTime = MonthShowStartTime;
+			calendarConfig.MonthShowEndTime = MonthShowEndTime;
+			calendarConfig.MonthStatusDisplayType = MonthStatusDisplayType;
 			calendarConfig.SaveConfig();
 		}
 
 		/// <summary>
 		/// The language event can be raised off the UI thread, so relabelling is posted back to it.
 		/// </summary>
-		private void OnLanguageChanged(object o, string r)
+		private void OnLanguageChanged(object sender, string language)
 		{
 			if (InvokeRequired)
 			{
@@ -301,15 +296,13 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			// entries in the order the status handler expects; the chosen entry stays chosen.
 			int selectedIndex = m_cboMonthViewAppointmentDisplayOption.SelectedIndex;
 			m_cboMonthViewAppointmentDisplayOption.Properties.Items.Clear();
-			ComboBoxEdit comboBoxEdit = m_cboMonthViewAppointmentDisplayOption;
-			object[] items = new object[3]
+			m_cboMonthViewAppointmentDisplayOption.Properties.Items.AddRange(new object[]
 			{
 				LanguageService.GetString(4846),
 				LanguageService.GetString(4954),
 				LanguageService.GetString(5058)
-			};
-			comboBoxEdit.Properties.Items.AddRange(items);
-			comboBoxEdit.SelectedIndex = selectedIndex;
+			});
+			m_cboMonthViewAppointmentDisplayOption.SelectedIndex = selectedIndex;
 		}
 
 		protected override void Dispose(bool disposing)
@@ -370,7 +363,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			m_grpDayView.TabIndex = 0;
 			m_grpDayView.Text = "Ngày làm việc khi xem theo ngày";
 			m_lblTo.Location = new Point(265, 38);
-			m_lblTo.Name = "labelControl3";
+			m_lblTo.Name = "m_lblTo";
 			m_lblTo.Size = new Size(12, 13);
 			m_lblTo.TabIndex = 5;
 			m_lblTo.Text = "Đến";
@@ -435,7 +428,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			m_grpMonthView.TabIndex = 3;
 			m_grpMonthView.Text = "Lịch tháng";
 			m_lblStatusDisplay.Location = new Point(13, 97);
-			m_lblStatusDisplay.Name = "labelControl2";
+			m_lblStatusDisplay.Name = "m_lblStatusDisplay";
 			m_lblStatusDisplay.Size = new Size(139, 13);
 			m_lblStatusDisplay.TabIndex = 3;
 			m_lblStatusDisplay.Text = "Hiển thị trạng thái lịch hẹn:";
