@@ -26,7 +26,7 @@ namespace PELDEBEX.Example
             ServerStandIn server = ServerStandIn.Load(args.Length > 0 ? args[0] : null);
             ServerProvider.Server = server;
 
-            UserItemLogIn(server.Users[0].Id);
+            LogIn(server.Users[0].Id);
 
             Form mainForm = new Form { Text = "Calendar", Width = 1100, Height = 750 };
             ClientGlobal.FrmMain = mainForm;
@@ -79,7 +79,7 @@ namespace PELDEBEX.Example
         }
 
         /// <summary>What the client does at log-in: the user, the user's contact and the connection flag.</summary>
-        private static void UserItemLogIn(Guid userId)
+        private static void LogIn(Guid userId)
         {
             ClientGlobal.LoginUserId = userId;
             ClientGlobal.LoginContactId = UserDB.UserFromUserId(userId).ContactId;

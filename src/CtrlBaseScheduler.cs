@@ -42,12 +42,10 @@ namespace PELDEBEX.Library.BaseSchedulerControl
         private Guid _phoneId;
         private string _subject;
         private Guid _taskId;
-        private bool _IfMeetingRequest;
-        private bool _SendInvitation;
         private IContainer components;
 
-        public bool IfMeetingRequest { get => _IfMeetingRequest; set => _IfMeetingRequest = value; }
-        public bool SendInvitation { get => _SendInvitation; set => _SendInvitation = value; }
+        public bool IfMeetingRequest { get; set; }
+        public bool SendInvitation { get; set; }
 
         public CtrlBaseScheduler()
         {
@@ -93,7 +91,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
         {
             EditAppointmentFormShowing += SchedulerControl_EditAppointmentFormShowing;
             RemindersFormShowing += SchedulerControl_RemindersFormShowing;
-            CustomDrawTimeCell += SchedulerControl_CustomDrawTimeBackground;
+            CustomDrawTimeCell += SchedulerControl_CustomDrawTimeCell;
             StorageChanged += CtrlBaseScheduler_StorageChanged;
             UserLookAndFeel.Default.StyleChanged += DevExpress_LookAndFeel_UserLookAndFeel_Default_StyleChanged;
         }
@@ -200,7 +198,6 @@ namespace PELDEBEX.Library.BaseSchedulerControl
                 }
             }
 
-            var calendarCustomFields = (CalendarLong)appointment.CustomFields[CalendarConstant.CALENDARITEMCUSTOMFIELD];
             // The values from CreateAppointment are one-shot. They apply only to the next form
             // opened and are reset at the end of this handler.
             if (_useNewAppointmentArgs)
@@ -213,21 +210,21 @@ namespace PELDEBEX.Library.BaseSchedulerControl
                 if (start.HasValue) appointment.Start = start.Value;
                 if (end.HasValue) appointment.End = end.Value;
             }
-            if (calendarCustomFields != null &&
-                calendarCustomFields.Calendar != null &&
-                calendarCustomFields.Calendar.BodyBinaryFileId != Guid.Empty)
+            if (calendar != null &&
+                calendar.Calendar != null &&
+                calendar.Calendar.BodyBinaryFileId != Guid.Empty)
             {
                 // The body file is fetched only when it has no local copy yet, or the temporary
                 // copy has been deleted.
-                if (calendarCustomFields.TempLoc == null || !File.Exists(calendarCustomFields.TempLoc))
+                if (calendar.TempLoc == null || !File.Exists(calendar.TempLoc))
                 {
-                    OnDownloadFile?.Invoke(this, calendarCustomFields);
+                    OnDownloadFile?.Invoke(this, calendar);
                 }
             }
             // A fresh list replaces any leftover list when the item carries its own relations.
             // That way entities passed in through CreateAppointment are not mixed into an existing
             // appointment.
-            if ((calendarCustomFields != null && calendarCustomFields.ItemRelations != null) || _entities == null)
+            if ((calendar != null && calendar.ItemRelations != null) || _entities == null)
             { _entities = new List<Entity>(); }
             try
             {
@@ -235,7 +232,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
                 {
                     // Only one edit window is allowed per calendar item. A second request moves
                     // the open window to the front instead of creating another.
-                    if (calendarCustomFields != null && calendarCustomFields.Calendar != null && _editingAppointmentFormsById.TryGetValue(calendarCustomFields.Calendar.Id, out var frm))
+                    if (calendar != null && calendar.Calendar != null && _editingAppointmentFormsById.TryGetValue(calendar.Calendar.Id, out var frm))
                     {
                         Common.CenterFormStartPosition(frm, Global.FrmMain);
                         frm.BringToFront();
@@ -247,12 +244,12 @@ namespace PELDEBEX.Library.BaseSchedulerControl
                             frmEditAppointment.LookAndFeel.ParentLookAndFeel = this.LookAndFeel.ParentLookAndFeel;
                         // New items with an empty id are not tracked. So several unsaved new
                         // appointments can each have their own window.
-                        if (calendarCustomFields != null && calendarCustomFields.Calendar != null && calendarCustomFields.Calendar.Id != Guid.Empty)
+                        if (calendar != null && calendar.Calendar != null && calendar.Calendar.Id != Guid.Empty)
                         {
                             // Both maps must change together. The Closed handler uses the
                             // form-to-id map to find the entry to remove from the id-to-form map.
-                            _editingAppointmentFormsById[calendarCustomFields.Calendar.Id] = frmEditAppointment;
-                            _editingAppointmentForms[frmEditAppointment] = calendarCustomFields.Calendar.Id;
+                            _editingAppointmentFormsById[calendar.Calendar.Id] = frmEditAppointment;
+                            _editingAppointmentForms[frmEditAppointment] = calendar.Calendar.Id;
                             frmEditAppointment.Closed += frmEditAppointment_Closed;
                         }
                         Common.CenterFormStartPosition(frmEditAppointment, Global.FrmMain);
@@ -294,7 +291,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
             }
         }
 
-        private void SchedulerControl_CustomDrawTimeBackground(object sender, CustomDrawObjectEventArgs e)
+        private void SchedulerControl_CustomDrawTimeCell(object sender, CustomDrawObjectEventArgs e)
         {
             // The default cell is drawn first, and the today highlight is layered on top of it.
             e.DrawDefault();

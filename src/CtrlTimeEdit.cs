@@ -57,7 +57,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 
             // The addDay argument is never read; both overloads fill the list the same way, and
             // each call replaces the list with the 48 items.
-            ComboBoxItem sdcbItem;
+            ComboBoxItem item;
             this.Properties.Items.Clear();
 
             DateTime dateTemp = DateTime.MinValue;
@@ -68,10 +68,10 @@ namespace PELDEBEX.Library.BaseSchedulerControl
                 // Starting from DateTime.MinValue, i = 3 gives 01:30; the text uses the current
                 // culture's short time pattern, so the items match what TimeOfDay's setter
                 // produces.
-                sdcbItem = new ComboBoxItem(dateTemp.AddMinutes(30 * i).ToShortTimeString());
+                item = new ComboBoxItem(dateTemp.AddMinutes(30 * i).ToShortTimeString());
 
                 // TimeEdit 에 추가함
-                this.Properties.Items.Add(sdcbItem);
+                this.Properties.Items.Add(item);
             }
         }
 
@@ -106,14 +106,13 @@ namespace PELDEBEX.Library.BaseSchedulerControl
             }
             set
             {
-                TimeSpan dTimeVal = value;
                 // Adding to DateTime.MinValue turns the span into a time of day; a span of 24
                 // hours or more rolls over to a later day, and a negative span throws.
-                DateTime dDateOnly = DateTime.MinValue + dTimeVal;
+                DateTime dateTime = DateTime.MinValue + value;
 
                 // Selection works by matching text, so only spans that land on a half-hour step
                 // match an item in the list.
-                this.SelectedItem = dDateOnly.ToShortTimeString();
+                this.SelectedItem = dateTime.ToShortTimeString();
             }
         }
 

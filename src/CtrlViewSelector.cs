@@ -15,7 +15,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
         /// other callers attached.
         /// </summary>
         public EventHandler OnViewChanged = null;
-        private SchedulerViewType _mViewType = SchedulerViewType.Day;
+        private SchedulerViewType _viewType = SchedulerViewType.Day;
 
         private System.ComponentModel.IContainer components;
         private DevExpress.XtraEditors.DropDownButton ddbCurrentView;
@@ -111,33 +111,33 @@ namespace PELDEBEX.Library.BaseSchedulerControl
         /// </summary>
         public SchedulerViewType ViewType
         {
-            get { return _mViewType; }
+            get { return _viewType; }
             set
             {
                 // Setting ViewType does not raise OnViewChanged; only a menu click does.
-                _mViewType = value;
+                _viewType = value;
                 // A view type other than these four is stored, but the button text and image stay
                 // as they were.
-                switch (_mViewType)
+                switch (_viewType)
                 {
                     case SchedulerViewType.Day:
                         this.ddbCurrentView.Text = this.bbiDay.Caption;
-                        _mViewType = SchedulerViewType.Day;
+                        _viewType = SchedulerViewType.Day;
                         this.ddbCurrentView.ImageIndex = this.bbiDay.ImageIndex;
                         break;
                     case SchedulerViewType.Month:
                         this.ddbCurrentView.Text = bbiMonth.Caption;
-                        _mViewType = SchedulerViewType.Month;
+                        _viewType = SchedulerViewType.Month;
                         this.ddbCurrentView.ImageIndex = bbiMonth.ImageIndex;
                         break;
                     case SchedulerViewType.Week:
                         this.ddbCurrentView.Text = bbiWeek.Caption;
-                        _mViewType = SchedulerViewType.Week;
+                        _viewType = SchedulerViewType.Week;
                         this.ddbCurrentView.ImageIndex = bbiWeek.ImageIndex;
                         break;
                     case SchedulerViewType.WorkWeek:
                         this.ddbCurrentView.Text = bbiWorkWeek.Caption;
-                        _mViewType = SchedulerViewType.WorkWeek;
+                        _viewType = SchedulerViewType.WorkWeek;
                         this.ddbCurrentView.ImageIndex = bbiWorkWeek.ImageIndex;
                         break;
                 }
@@ -155,25 +155,25 @@ namespace PELDEBEX.Library.BaseSchedulerControl
             if (e.Item == this.bbiDay)
             {
                 this.ddbCurrentView.Text = this.bbiDay.Caption;
-                _mViewType = SchedulerViewType.Day;
+                _viewType = SchedulerViewType.Day;
                 this.ddbCurrentView.ImageIndex = this.bbiDay.ImageIndex;
             }
             else if (e.Item == this.bbiMonth)
             {
                 this.ddbCurrentView.Text = this.bbiMonth.Caption;
-                _mViewType = SchedulerViewType.Month;
+                _viewType = SchedulerViewType.Month;
                 this.ddbCurrentView.ImageIndex = this.bbiMonth.ImageIndex;
             }
             else if (e.Item == this.bbiWeek)
             {
                 this.ddbCurrentView.Text = this.bbiWeek.Caption;
-                _mViewType = SchedulerViewType.Week;
+                _viewType = SchedulerViewType.Week;
                 this.ddbCurrentView.ImageIndex = this.bbiWeek.ImageIndex;
             }
             else if (e.Item == this.bbiWorkWeek)
             {
                 this.ddbCurrentView.Text = this.bbiWorkWeek.Caption;
-                _mViewType = SchedulerViewType.WorkWeek;
+                _viewType = SchedulerViewType.WorkWeek;
                 this.ddbCurrentView.ImageIndex = this.bbiWorkWeek.ImageIndex;
             }
 
@@ -185,7 +185,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
             }
         }
 
-        private void LanguageService_LanguageChanged(object item, string oldLanguage)
+        private void LanguageService_LanguageChanged(object sender, string language)
         {
             // LanguageChanged may be raised on a worker thread, and the captions can only be
             // changed on the UI thread.
@@ -208,7 +208,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
             this.bbiWeek.Caption = LanguageService.GetString("161108_50");
             this.bbiWorkWeek.Caption = LanguageService.GetString("161108_56");
             this.bbiMonth.Caption = LanguageService.GetString("161108_61");
-            this.ViewType = _mViewType;
+            this.ViewType = _viewType;
         }
 
         /// <summary>

@@ -157,10 +157,10 @@ namespace PELDEBEX.Client.Framework
                 info.Periodicity = recurrence.Periodicity;
                 info.WeekDays = recurrence.DayOfWeek;
                 info.WeekOfMonth = recurrence.WeekOfMonth;
-                info.DayNumber = Convert.ToInt32(recurrence.DayOfMonth);
-                info.Month = Convert.ToInt32(recurrence.MonthOfYear);
-                if (Convert.ToInt32(recurrence.OccurrenceCount) != 0)
-                    info.OccurrenceCount = Convert.ToInt32(recurrence.OccurrenceCount);
+                info.DayNumber = recurrence.DayOfMonth;
+                info.Month = recurrence.MonthOfYear;
+                if (recurrence.OccurrenceCount != 0)
+                    info.OccurrenceCount = recurrence.OccurrenceCount;
             }
             Storage.Appointments.Add(appointment);
             return appointment;
