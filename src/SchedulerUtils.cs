@@ -19,7 +19,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
         /// Static holder shared by every import: it is reset before each import, so a call whose
         /// file yields no appointment returns null.
         /// </summary>
-        private static Appointment navigationChannel;
+        private static Appointment importedAppointment;
 
         /// <summary>
         /// Lấy ra 1 đối tượng Calendar từ 1 sự kiện trong MailBox
@@ -44,7 +44,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 
         private static Appointment ParseICSFile(SchedulerStorage storage, string icsFile)
         {
-            navigationChannel = null;
+            importedAppointment = null;
             iCalendarImporter importer = new iCalendarImporter(storage);
             importer.AppointmentImporting += Importer_AppointmentImporting;
             importer.OnException += Importer_OnException;
@@ -52,12 +52,12 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 
             // Holds the last appointment raised during this import, or null when there was none or
             // the import failed.
-            return navigationChannel;
+            return importedAppointment;
         }
 
         private static void Importer_OnException(object sender, ExchangeExceptionEventArgs e)
         {
-            navigationChannel = null;
+            importedAppointment = null;
             // Marking the exception handled keeps it from propagating out of Import; the caller
             // then sees null.
             e.Handled = true;
@@ -65,7 +65,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 
         private static void Importer_AppointmentImporting(object sender, AppointmentImportingEventArgs e)
         {
-            navigationChannel = e.Appointment;
+            importedAppointment = e.Appointment;
         }
 
         /// <summary>
