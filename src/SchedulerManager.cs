@@ -95,7 +95,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			Dictionary<Guid, AppointmentStatusType[]> statusesByUser = new Dictionary<Guid, AppointmentStatusType[]>();
 
 			// Maps a contact's system id to the user id that the calendar store is keyed by.
-			Dictionary<Guid, Guid> statusesMat = new Dictionary<Guid, Guid>();
+			Dictionary<Guid, Guid> userIdsByContactId = new Dictionary<Guid, Guid>();
 
 			try
 			{
@@ -109,7 +109,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 						{
 							if (user.ContactId == contact.ContactSystemId)
 							{
-								statusesMat[user.ContactId] = user.Id;
+								userIdsByContactId[user.ContactId] = user.Id;
 								break;
 							}
 						}
@@ -118,9 +118,9 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 
 				// Statuses for the whole selected day; their times are converted to local time
 				// before they are mapped onto slots.
-				IDictionary<Guid, IList<ServerCluster.Calendar.CalendarStatus>> dic = _server.CalendarDB.GetStatusFromUsers(new List<Guid>(statusesMat.Values).ToArray(), start.Date, start.Date.AddDays(1));
+				IDictionary<Guid, IList<ServerCluster.Calendar.CalendarStatus>> statusesByUserId = _server.CalendarDB.GetStatusFromUsers(new List<Guid>(userIdsByContactId.Values).ToArray(), start.Date, start.Date.AddDays(1));
 
-				foreach(IList<CalendarStatus> statuses in dic.Values)
+				foreach(IList<CalendarStatus> statuses in statusesByUserId.Values)
 				{
 					foreach(CalendarStatus status in statuses)
 					{
@@ -129,11 +129,11 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 					}
 				}
 				
-				IDictionary<Guid, IList<CalendarLong>> dicRecurrences = _server.CalendarDB.GetRecurrences(new List<Guid>(statusesMat.Values).ToArray());
+				IDictionary<Guid, IList<CalendarLong>> recurrencesByUserId = _server.CalendarDB.GetRecurrences(new List<Guid>(userIdsByContactId.Values).ToArray());
 
 				// Recurring series are expanded only up to 23:59 of the selected day, so
 				// occurrences on later days are never produced.
-				IDictionary<Guid, IList<CalendarStatus>> readyDicRecurrences = GetEvents(dicRecurrences, start.Date, start.Date.AddMinutes(23 * 60 + 59));
+				IDictionary<Guid, IList<CalendarStatus>> occurrencesByUserId = GetEvents(recurrencesByUserId, start.Date, start.Date.AddMinutes(23 * 60 + 59));
 
 				//.AddMinutes(1439) je pouzito za recurrences za koje se nelogicno prikazuje mnogo dana unapred u odnosu na datum izabranog izgleda planiranja
 				//posto ce se svakako nakon filterovanja po opsegu prikazati nam sala, nema smisla racunati za citav dan ili za mnogo dana unapred u tom slucaju
@@ -147,7 +147,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 					}
 
 					ContactItem contact = ContactDB.ContactFromContactId(contactId);
-					if (!statusesMat.ContainsKey(contact.ContactSystemId))
+					if (!userIdsByContactId.ContainsKey(contact.ContactSystemId))
 					{
 						for (int index = 0; index < StatusSlotCount; index++)
 						{
@@ -156,11 +156,11 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 					}
 					else
 					{
-						Guid idUser = statusesMat[contact.ContactSystemId];
+						Guid idUser = userIdsByContactId[contact.ContactSystemId];
 
 						// Having a user but no status entry is treated the same as having no user:
 						// every slot is marked Custom.
-						if (!dic.ContainsKey(idUser))
+						if (!statusesByUserId.ContainsKey(idUser))
 						{
 							for (int index = 0; index < StatusSlotCount; index++)
 							{
@@ -170,12 +170,12 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 						else
 						{
 							IList<ServerCluster.Calendar.CalendarStatus> ListStatuses = null;
-							if (dic.ContainsKey(idUser))
-								ListStatuses = dic[idUser];
+							if (statusesByUserId.ContainsKey(idUser))
+								ListStatuses = statusesByUserId[idUser];
 
 							IList<ServerCluster.Calendar.CalendarStatus> ListRecurrences = null;
-							if (readyDicRecurrences.ContainsKey(idUser))
-								ListRecurrences = readyDicRecurrences[idUser];
+							if (occurrencesByUserId.ContainsKey(idUser))
+								ListRecurrences = occurrencesByUserId[idUser];
 
 							// Single events are applied first and occurrences of recurring series
 							// after them; a slot that is already Busy is never changed.
@@ -207,12 +207,12 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 		/// dateEnd]. Events that are not recurring are skipped. On an exception, the users
 		/// processed so far are returned.
 		/// </summary>
-		private IDictionary<Guid, IList<ServerCluster.Calendar.CalendarStatus>> GetEvents(IDictionary<Guid, IList<CalendarLong>> event_, DateTime dateStart, DateTime dateEnd)
+		private IDictionary<Guid, IList<ServerCluster.Calendar.CalendarStatus>> GetEvents(IDictionary<Guid, IList<CalendarLong>> recurrencesByUserId, DateTime dateStart, DateTime dateEnd)
 		{
 			IDictionary<Guid, IList<ServerCluster.Calendar.CalendarStatus>> returnDictionary = new Dictionary<Guid, IList<CalendarStatus>>();
 			try
 			{
-				foreach (KeyValuePair<Guid, IList<CalendarLong>> pair in event_)
+				foreach (KeyValuePair<Guid, IList<CalendarLong>> pair in recurrencesByUserId)
 				{
 					IList<CalendarLong> lstCalendarLongs = pair.Value;
 
@@ -292,7 +292,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 		/// slots 2 to 4 are set. Severity only rises to Busy; Tentative and OutOfOffice can
 		/// overwrite each other, whichever comes last.
 		/// </summary>
-		private void SetUserStatusBitmap(ref AppointmentStatusType[] userFind, IList<ServerCluster.Calendar.CalendarStatus> statusList, DateTime day)
+		private void SetUserStatusBitmap(ref AppointmentStatusType[] userStatus, IList<ServerCluster.Calendar.CalendarStatus> statusList, DateTime day)
 		{
 			foreach (ServerCluster.Calendar.CalendarStatus status in statusList)
 			{
@@ -328,7 +328,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 
 				for (int index = rectStart; index < rectEnd; index++)
 				{
-					if (userFind[index] != AppointmentStatusType.Busy)
+					if (userStatus[index] != AppointmentStatusType.Busy)
 					{
 						switch (status.VisualStatusId)
 						{
@@ -338,17 +338,17 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 								}
 							case (int)AppointmentStatusType.Tentative:
 								{
-									userFind[index] = AppointmentStatusType.Tentative;
+									userStatus[index] = AppointmentStatusType.Tentative;
 									break;
 								}
 							case (int)AppointmentStatusType.Busy:
 								{
-									userFind[index] = AppointmentStatusType.Busy;
+									userStatus[index] = AppointmentStatusType.Busy;
 									break;
 								}
 							case (int)AppointmentStatusType.OutOfOffice:
 								{
-									userFind[index] = AppointmentStatusType.OutOfOffice;
+									userStatus[index] = AppointmentStatusType.OutOfOffice;
 									break;
 								}
 						}
