@@ -145,21 +145,21 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			this.InitData();
 
 			// 为各控件绑定不触发改变的值
+			this.dateStart.EditValueChanged -= new EventHandler(dateStart_EditValueChanged);
 			this.dateEnd.EditValueChanged -= new EventHandler(dateEnd_EditValueChanged);
-			this.dateArr.EditValueChanged -= new EventHandler(dateArr_EditValueChanged);
-			this.dateArr.EditValueChanging -= new DevExpress.XtraEditors.Controls.ChangingEventHandler(dateArr_EditValueChanging);
+			this.dateEnd.EditValueChanging -= new DevExpress.XtraEditors.Controls.ChangingEventHandler(dateEnd_EditValueChanging);
 			this.ctrlTimeEnd.EditValueChanged -= new EventHandler(ctrlTimeEnd_EditValueChanged);
-			this.ctrlTimeArr.EditValueChanged -= new EventHandler(ctrlTimeArr_EditValueChanged);
+			this.ctrlTimeStart.EditValueChanged -= new EventHandler(ctrlTimeStart_EditValueChanged);
 			this.trackBoxEnd.EditValueChanged -= new EventHandler(trackBoxEnd_EditValueChanged);
 			this.trackBoxArr.EditValueChanged -= new EventHandler(trackBoxArr_EditValueChanged);
 
-			this.dateEnd.EditValue = this._scheduleRange.StartDateTime.Date;
-			this.ctrlTimeArr.TimeOfDay = this._scheduleRange.StartDateTime.TimeOfDay;
-			this.dateArr.EditValue = this._scheduleRange.EndDateTime.Date;
+			this.dateStart.EditValue = this._scheduleRange.StartDateTime.Date;
+			this.ctrlTimeStart.TimeOfDay = this._scheduleRange.StartDateTime.TimeOfDay;
+			this.dateEnd.EditValue = this._scheduleRange.EndDateTime.Date;
 			this.ctrlTimeEnd.TimeOfDay = this._scheduleRange.EndDateTime.TimeOfDay;
 
 			// 设置开始时间、结束时间与滚动条的值
-			this.StartDate = this.dateEnd.DateTime.Date + this.ctrlTimeArr.TimeOfDay;
+			this.StartDate = this.dateStart.DateTime.Date + this.ctrlTimeStart.TimeOfDay;
 			// The end is derived from the range's duration rather than read back from the end
 			// editors.
 			this.EndDate = this.StartDate + this._duration;
@@ -167,7 +167,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			// The grid's slot index is the number of half hours since 8:00 on the start day. For
 			// example, a start of 9:45 is 105 minutes past 8:00, so the start slot sm is 3. A 90
 			// minute duration adds 3 more slots, so the end slot em is 6.
-			TimeSpan ts = (this.ctrlTimeArr.TimeOfDay - (new DateTime(this.dateEnd.DateTime.Year, this.dateEnd.DateTime.Month, this.dateEnd.DateTime.Day, 8, 00, 00).TimeOfDay));
+			TimeSpan ts = (this.ctrlTimeStart.TimeOfDay - (new DateTime(this.dateStart.DateTime.Year, this.dateStart.DateTime.Month, this.dateStart.DateTime.Day, 8, 00, 00).TimeOfDay));
 
 			int sm = (int)ts.TotalMinutes / 30;
 			int em = sm + (int)(this._duration.TotalMinutes / 30.00);
@@ -179,11 +179,11 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			this.trackBoxArr.EditValue = new DevExpress.XtraEditors.Repository.TrackBarRange(((sm < 0) ? 0 : sm), ((em > 20) ? 20 : em));
 
 			// 绑定不触发改变的值
+			this.dateStart.EditValueChanged += new EventHandler(dateStart_EditValueChanged);
 			this.dateEnd.EditValueChanged += new EventHandler(dateEnd_EditValueChanged);
-			this.dateArr.EditValueChanged += new EventHandler(dateArr_EditValueChanged);
-			this.dateArr.EditValueChanging += new DevExpress.XtraEditors.Controls.ChangingEventHandler(dateArr_EditValueChanging);
+			this.dateEnd.EditValueChanging += new DevExpress.XtraEditors.Controls.ChangingEventHandler(dateEnd_EditValueChanging);
 			this.ctrlTimeEnd.EditValueChanged += new EventHandler(ctrlTimeEnd_EditValueChanged);
-			this.ctrlTimeArr.EditValueChanged += new EventHandler(ctrlTimeArr_EditValueChanged);
+			this.ctrlTimeStart.EditValueChanged += new EventHandler(ctrlTimeStart_EditValueChanged);
 			this.trackBoxEnd.EditValueChanged += new EventHandler(trackBoxEnd_EditValueChanged);
 			this.trackBoxArr.EditValueChanged += new EventHandler(trackBoxArr_EditValueChanged);
 		}
@@ -237,10 +237,10 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 
 			this.m_grvMain.MouseDown += new MouseEventHandler(gridView1_MouseDown);
 
+			this.dateStart.EditValueChanged += new EventHandler(dateStart_EditValueChanged);
+			this.dateEnd.EditValueChanging += new DevExpress.XtraEditors.Controls.ChangingEventHandler(dateEnd_EditValueChanging);
 			this.dateEnd.EditValueChanged += new EventHandler(dateEnd_EditValueChanged);
-			this.dateArr.EditValueChanging += new DevExpress.XtraEditors.Controls.ChangingEventHandler(dateArr_EditValueChanging);
-			this.dateArr.EditValueChanged += new EventHandler(dateArr_EditValueChanged);
-			this.ctrlTimeArr.EditValueChanged += new EventHandler(ctrlTimeArr_EditValueChanged);
+			this.ctrlTimeStart.EditValueChanged += new EventHandler(ctrlTimeStart_EditValueChanged);
 			this.ctrlTimeEnd.EditValueChanged += new EventHandler(ctrlTimeEnd_EditValueChanged);
 
 			this.btnUp.Click += new EventHandler(btnUp_Click);
@@ -254,9 +254,9 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 		/// </summary>
 		public void ChangeRecurrence(bool isRecurrence)
 		{
+			this.dateStart.Enabled = !isRecurrence;
 			this.dateEnd.Enabled = !isRecurrence;
-			this.dateArr.Enabled = !isRecurrence;
-			this.ctrlTimeArr.Enabled = !isRecurrence;
+			this.ctrlTimeStart.Enabled = !isRecurrence;
 			this.ctrlTimeEnd.Enabled = !isRecurrence;
 			this.trackBoxArr.Enabled = !isRecurrence;
 			this.trackBoxEnd.Enabled = !isRecurrence;
@@ -267,8 +267,8 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 
 		private void RefreshArr()
 		{
-			this.StartDate = this.dateEnd.DateTime.Date + this.ctrlTimeArr.TimeOfDay;
-			this.EndDate = this.dateArr.DateTime.Date + this.ctrlTimeEnd.TimeOfDay;
+			this.StartDate = this.dateStart.DateTime.Date + this.ctrlTimeStart.TimeOfDay;
+			this.EndDate = this.dateEnd.DateTime.Date + this.ctrlTimeEnd.TimeOfDay;
 			// The duration is always recomputed from the four editors here, so it reflects any
 			// date or time change made just before.
 			this._duration = this.EndDate - this.StartDate;
@@ -331,7 +331,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			this.dtData.Columns.Add("col18");
 			this.dtData.Columns.Add("col19");
 
-			this.ctrlTimeArr.LoadControls();
+			this.ctrlTimeStart.LoadControls();
 			this.ctrlTimeEnd.LoadControls();
 
 			#region 多语言
@@ -351,7 +351,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 		/// </summary>
 		/// <param name="sender">参数</param>
 		/// <param name="e">参数</param>
-		private void ctrlTimeArr_EditValueChanged(object sender, EventArgs e)
+		private void ctrlTimeStart_EditValueChanged(object sender, EventArgs e)
 		{
 			// Every handler that writes to the other editors first detaches their change handlers
 			// and reattaches them afterwards. Without this, each assignment would fire the other
@@ -360,7 +360,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			this.trackBoxEnd.EditValueChanged -= new EventHandler(trackBoxEnd_EditValueChanged);
 			this.ctrlTimeEnd.EditValueChanged -= new EventHandler(ctrlTimeEnd_EditValueChanged);
 
-			TimeSpan ts = (this.ctrlTimeArr.TimeOfDay - (new DateTime(this.dateEnd.DateTime.Year, this.dateEnd.DateTime.Month, this.dateEnd.DateTime.Day, 8, 00, 00).TimeOfDay));
+			TimeSpan ts = (this.ctrlTimeStart.TimeOfDay - (new DateTime(this.dateStart.DateTime.Year, this.dateStart.DateTime.Month, this.dateStart.DateTime.Day, 8, 00, 00).TimeOfDay));
 			int sm = (int)ts.TotalMinutes / 30;
 			int em = sm + (int)(this._duration.TotalMinutes / 30.00);
 
@@ -369,7 +369,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 
 			this.ctrlTimeEnd_CharMove(this.trackBoxEnd.Value.Minimum, this.trackBoxEnd.Value.Maximum);
 
-			this.StartDate = this.dateEnd.DateTime.Date + this.ctrlTimeArr.TimeOfDay;
+			this.StartDate = this.dateStart.DateTime.Date + this.ctrlTimeStart.TimeOfDay;
 			this.EndDate = this.StartDate + this._duration;
 
 			this.ctrlTimeEnd.TimeOfDay = this.EndDate.TimeOfDay;
@@ -391,9 +391,9 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 		/// <param name="e">参数</param>
 		private void btnDown_Click(object sender, EventArgs e)
 		{
-			// Assigning the date fires dateEnd_EditValueChanged, which moves the end by the same
+			// Assigning the date fires dateStart_EditValueChanged, which moves the end by the same
 			// amount and reloads the day's data.
-			this.dateEnd.EditValue = dateEnd.DateTime.Date.AddDays(1);
+			this.dateStart.EditValue = dateStart.DateTime.Date.AddDays(1);
 		}
 
 		/// <summary>
@@ -403,7 +403,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 		/// <param name="e">参数</param>
 		private void btnUp_Click(object sender, EventArgs e)
 		{
-			this.dateEnd.EditValue = dateEnd.DateTime.Date.AddDays(-1);
+			this.dateStart.EditValue = dateStart.DateTime.Date.AddDays(-1);
 		}
 		#endregion
 
@@ -416,9 +416,9 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 		{
 			this.trackBoxArr.EditValueChanged -= new EventHandler(trackBoxArr_EditValueChanged);
 			this.trackBoxEnd.EditValueChanged -= new EventHandler(trackBoxEnd_EditValueChanged);
-			this.ctrlTimeArr.EditValueChanged -= new EventHandler(ctrlTimeArr_EditValueChanged);
+			this.ctrlTimeStart.EditValueChanged -= new EventHandler(ctrlTimeStart_EditValueChanged);
 
-			TimeSpan ts = this.ctrlTimeArr.TimeOfDay;
+			TimeSpan ts = this.ctrlTimeStart.TimeOfDay;
 			TimeSpan te = this.ctrlTimeEnd.TimeOfDay;
 
 			// When the end time is not after the start time, the duration is kept and the start is
@@ -427,14 +427,14 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			if (te <= ts)
 			{
 				ts = te - this._duration;
-				this.ctrlTimeArr.TimeOfDay = ts;
+				this.ctrlTimeStart.TimeOfDay = ts;
 			}
 			else
 			{
 				this._duration = te - ts;
 			}
 
-			DateTime dt = new DateTime(this.dateEnd.DateTime.Year, this.dateEnd.DateTime.Month, this.dateEnd.DateTime.Day, 8, 00, 00);
+			DateTime dt = new DateTime(this.dateStart.DateTime.Year, this.dateStart.DateTime.Month, this.dateStart.DateTime.Day, 8, 00, 00);
 
 			TimeSpan tsnewts = (ts - dt.TimeOfDay);
 			TimeSpan tsnewte = (te - dt.TimeOfDay);
@@ -452,7 +452,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 
 			this.trackBoxEnd.EditValueChanged += new EventHandler(trackBoxEnd_EditValueChanged);
 			this.trackBoxArr.EditValueChanged += new EventHandler(trackBoxArr_EditValueChanged);
-			this.ctrlTimeArr.EditValueChanged += new EventHandler(ctrlTimeArr_EditValueChanged);
+			this.ctrlTimeStart.EditValueChanged += new EventHandler(ctrlTimeStart_EditValueChanged);
 
 			this.RefreshArr();
 
@@ -464,7 +464,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 		/// </summary>
 		/// <param name="sender">参数</param>
 		/// <param name="e">参数</param>
-		private void dateArr_EditValueChanging(object sender, DevExpress.XtraEditors.Controls.ChangingEventArgs e)
+		private void dateEnd_EditValueChanging(object sender, DevExpress.XtraEditors.Controls.ChangingEventArgs e)
 		{
 			// An end date earlier than the start date is rejected before it is committed.
 			// Otherwise, the duration is recomputed from the proposed date and the current end
@@ -476,7 +476,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 				return;
 			}
 			DateTime dt = (DateTime)e.NewValue;
-			if (dt.Date < this.dateEnd.DateTime.Date)
+			if (dt.Date < this.dateStart.DateTime.Date)
 			{
 				e.Cancel = true;
 				PELDEBEX.Library.FormLibrary.PELDEBEXMessageBox.Show(LanguageService.GetString("MSG_SCHEDULER_ERROR1"), LanguageService.GetString("MSG_CAPTION_ERROR"), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -490,22 +490,22 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 		/// </summary>
 		/// <param name="sender">参数</param>
 		/// <param name="e">参数</param>
-		private void dateArr_EditValueChanged(object sender, EventArgs e)
+		private void dateEnd_EditValueChanged(object sender, EventArgs e)
 		{
 
-			this.EndDate = this.dateArr.DateTime.Date + this.ctrlTimeEnd.TimeOfDay;
+			this.EndDate = this.dateEnd.DateTime.Date + this.ctrlTimeEnd.TimeOfDay;
 
-			this.dateEnd.EditValueChanged -= new EventHandler(dateEnd_EditValueChanged);
+			this.dateStart.EditValueChanged -= new EventHandler(dateStart_EditValueChanged);
 			// The start day is recalculated as the end minus the duration, with its own handler
 			// detached so that this back-propagation does not trigger another round of updates.
-			this.dateEnd.EditValue = (this.EndDate - this._duration).Date;
-			this.dateEnd.EditValueChanged += new EventHandler(dateEnd_EditValueChanged);
+			this.dateStart.EditValue = (this.EndDate - this._duration).Date;
+			this.dateStart.EditValueChanged += new EventHandler(dateStart_EditValueChanged);
 
 			// Attendee data is reloaded only when the start day actually changes. This avoids a
 			// call to the scheduler manager for changes within the same day.
-			if (this._scheduleRange.StartDateTime != this.dateEnd.DateTime.Date)
+			if (this._scheduleRange.StartDateTime != this.dateStart.DateTime.Date)
 			{
-				this._scheduleRange.StartDateTime = this.dateEnd.DateTime.Date;
+				this._scheduleRange.StartDateTime = this.dateStart.DateTime.Date;
 				this._scheduleRange.EndDateTime = this.EndDate;
 
 				this.InitData();
@@ -522,23 +522,23 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 		/// </summary>
 		/// <param name="sender">参数</param>
 		/// <param name="e">参数</param>
-		private void dateEnd_EditValueChanged(object sender, EventArgs e)
+		private void dateStart_EditValueChanged(object sender, EventArgs e)
 		{
 			// The group panel shows the newly selected start day.
-			this.m_grvMain.GroupPanelText = this.dateEnd.DateTime.Date.ToString("yyyy/MM/dd");
+			this.m_grvMain.GroupPanelText = this.dateStart.DateTime.Date.ToString("yyyy/MM/dd");
 
-			this.StartDate = this.dateEnd.DateTime.Date + this.ctrlTimeArr.TimeOfDay;
+			this.StartDate = this.dateStart.DateTime.Date + this.ctrlTimeStart.TimeOfDay;
 			this.EndDate = this.StartDate + this._duration;
 
-			this.dateArr.EditValueChanged -= new EventHandler(dateArr_EditValueChanged);
-			this.dateArr.EditValueChanging -= new DevExpress.XtraEditors.Controls.ChangingEventHandler(dateArr_EditValueChanging);
-			this.dateArr.DateTime = this.EndDate.Date;
-			this.dateArr.EditValueChanged += new EventHandler(dateArr_EditValueChanged);
-			this.dateArr.EditValueChanging += new DevExpress.XtraEditors.Controls.ChangingEventHandler(dateArr_EditValueChanging);
+			this.dateEnd.EditValueChanged -= new EventHandler(dateEnd_EditValueChanged);
+			this.dateEnd.EditValueChanging -= new DevExpress.XtraEditors.Controls.ChangingEventHandler(dateEnd_EditValueChanging);
+			this.dateEnd.DateTime = this.EndDate.Date;
+			this.dateEnd.EditValueChanged += new EventHandler(dateEnd_EditValueChanged);
+			this.dateEnd.EditValueChanging += new DevExpress.XtraEditors.Controls.ChangingEventHandler(dateEnd_EditValueChanging);
 
-			if (this._scheduleRange.StartDateTime != this.dateEnd.DateTime.Date)
+			if (this._scheduleRange.StartDateTime != this.dateStart.DateTime.Date)
 			{
-				this._scheduleRange.StartDateTime = this.dateEnd.DateTime.Date;
+				this._scheduleRange.StartDateTime = this.dateStart.DateTime.Date;
 				this._scheduleRange.EndDateTime = this.EndDate;
 				this.InitData();
 			}
@@ -555,7 +555,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 		/// <param name="e">参数</param>
 		private void trackBoxEnd_EditValueChanged(object sender, EventArgs e)
 		{
-			this.ctrlTimeArr.EditValueChanged -= new EventHandler(ctrlTimeArr_EditValueChanged);
+			this.ctrlTimeStart.EditValueChanged -= new EventHandler(ctrlTimeStart_EditValueChanged);
 			this.ctrlTimeEnd.EditValueChanged -= new EventHandler(ctrlTimeEnd_EditValueChanged);
 			this.trackBoxArr.EditValueChanged -= new EventHandler(trackBoxArr_EditValueChanged);
 
@@ -567,14 +567,14 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			// which is 10:30, and a maximum of 20 gives 18:00. Slider positions can therefore only
 			// produce half-hour boundaries between 8:00 and 18:00.
 			TimeSpan ts = new TimeSpan(8, trackBoxEnd.Value.Minimum * 30, 0);
-			this.ctrlTimeArr.TimeOfDay = ts;
+			this.ctrlTimeStart.TimeOfDay = ts;
 			TimeSpan te = new TimeSpan(8, trackBoxEnd.Value.Maximum * 30, 0);
 			this.ctrlTimeEnd.TimeOfDay = te;
 
 			this._duration = te - ts;
 
 			this.trackBoxArr.EditValueChanged += new EventHandler(trackBoxArr_EditValueChanged);
-			this.ctrlTimeArr.EditValueChanged += new EventHandler(ctrlTimeArr_EditValueChanged);
+			this.ctrlTimeStart.EditValueChanged += new EventHandler(ctrlTimeStart_EditValueChanged);
 			this.ctrlTimeEnd.EditValueChanged += new EventHandler(ctrlTimeEnd_EditValueChanged);
 
 
@@ -592,21 +592,21 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 		/// <param name="e">参数</param>
 		private void trackBoxArr_EditValueChanged(object sender, EventArgs e)
 		{
-			this.ctrlTimeArr.EditValueChanged -= new EventHandler(ctrlTimeArr_EditValueChanged);
+			this.ctrlTimeStart.EditValueChanged -= new EventHandler(ctrlTimeStart_EditValueChanged);
 			this.ctrlTimeEnd.EditValueChanged -= new EventHandler(ctrlTimeEnd_EditValueChanged);
 			this.trackBoxEnd.EditValueChanged -= new EventHandler(trackBoxEnd_EditValueChanged);
 
 			this.trackBoxEnd.EditValue = this.trackBoxArr.EditValue;
 
 			TimeSpan ts = new TimeSpan(8, trackBoxArr.Value.Minimum * 30, 0);
-			this.ctrlTimeArr.TimeOfDay = ts;
+			this.ctrlTimeStart.TimeOfDay = ts;
 			TimeSpan te = new TimeSpan(8, trackBoxArr.Value.Maximum * 30, 0);
 			this.ctrlTimeEnd.TimeOfDay = te;
 
 			this._duration = te - ts;
 
 			this.trackBoxEnd.EditValueChanged += new EventHandler(trackBoxEnd_EditValueChanged);
-			this.ctrlTimeArr.EditValueChanged += new EventHandler(ctrlTimeArr_EditValueChanged);
+			this.ctrlTimeStart.EditValueChanged += new EventHandler(ctrlTimeStart_EditValueChanged);
 			this.ctrlTimeEnd.EditValueChanged += new EventHandler(ctrlTimeEnd_EditValueChanged);
 
 
@@ -733,7 +733,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 
 					this.trackBoxArr.EditValueChanged -= new EventHandler(trackBoxArr_EditValueChanged);
 					this.trackBoxEnd.EditValueChanged -= new EventHandler(trackBoxEnd_EditValueChanged);
-					this.ctrlTimeArr.EditValueChanged -= new EventHandler(ctrlTimeArr_EditValueChanged);
+					this.ctrlTimeStart.EditValueChanged -= new EventHandler(ctrlTimeStart_EditValueChanged);
 					this.ctrlTimeEnd.EditValueChanged -= new EventHandler(ctrlTimeEnd_EditValueChanged);
 
 					// A click on a column selects exactly that one half-hour slot and sets a
@@ -742,7 +742,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 					this.trackBoxEnd.EditValue = new DevExpress.XtraEditors.Repository.TrackBarRange(cIndex, cIndex + 1);
 
 					TimeSpan ts = new TimeSpan(8, trackBoxEnd.Value.Minimum * 30, 0);
-					this.ctrlTimeArr.TimeOfDay = ts;
+					this.ctrlTimeStart.TimeOfDay = ts;
 					TimeSpan te = new TimeSpan(8, trackBoxEnd.Value.Maximum * 30, 0);
 					this.ctrlTimeEnd.TimeOfDay = te;
 
@@ -752,7 +752,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 
 					this.trackBoxEnd.EditValueChanged += new EventHandler(trackBoxEnd_EditValueChanged);
 					this.trackBoxArr.EditValueChanged += new EventHandler(trackBoxArr_EditValueChanged);
-					this.ctrlTimeArr.EditValueChanged += new EventHandler(ctrlTimeArr_EditValueChanged);
+					this.ctrlTimeStart.EditValueChanged += new EventHandler(ctrlTimeStart_EditValueChanged);
 					this.ctrlTimeEnd.EditValueChanged += new EventHandler(ctrlTimeEnd_EditValueChanged);
 				}
 			}
@@ -852,8 +852,8 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 		{
 			this.treeList1.Columns[0].Caption = LanguageService.GetString("TL_SCHEDULER_ATTENDEES");
 			this.btnSend.Text = LanguageService.GetString("TL_SCHEDULER_SENDEMAIL");
-			this.lblEndDate.Text = LanguageService.GetString("TL_SCHEDULER_ENDSTART");
-			this.lblStartDate.Text = LanguageService.GetString("TL_SCHEDULER_STARTDATE");
+			this.lblStartDate.Text = LanguageService.GetString("TL_SCHEDULER_ENDSTART");
+			this.lblEndDate.Text = LanguageService.GetString("TL_SCHEDULER_STARTDATE");
 			this.lblFreeArea.Text = LanguageService.GetString("TL_SCHEDULER_CONFLICT");
 			this.lblConflictArea.Text = LanguageService.GetString("TL_SCHEDULER_BUSY");
 			this.lblTentativeArea.Text = LanguageService.GetString("TL_SCHEDULER_TENTATIVE");
@@ -913,10 +913,10 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 		private DevExpress.XtraGrid.Columns.GridColumn colTime17;
 		private DevExpress.XtraGrid.Columns.GridColumn colTime18;
 		private DevExpress.XtraGrid.Columns.GridColumn colTime19;
-		private DevExpress.XtraEditors.DateEdit dateArr;
 		private DevExpress.XtraEditors.DateEdit dateEnd;
-		private System.Windows.Forms.Label lblStartDate;
+		private DevExpress.XtraEditors.DateEdit dateStart;
 		private System.Windows.Forms.Label lblEndDate;
+		private System.Windows.Forms.Label lblStartDate;
 		private DevExpress.XtraEditors.GroupControl groupControl1;
 		private DevExpress.XtraEditors.LabelControl lblGoldArea;
 		private System.Windows.Forms.PictureBox picFreeArea;
@@ -927,7 +927,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 		private DevExpress.XtraEditors.LabelControl lblTentativeArea;
 		private System.Windows.Forms.PictureBox picGoldArea;
 		private CtrlTimeEdit ctrlTimeEnd;
-		private CtrlTimeEdit ctrlTimeArr;
+		private CtrlTimeEdit ctrlTimeStart;
 		private DevExpress.XtraEditors.SimpleButton btnSend;
 
 		private void InitializeComponent()
@@ -941,7 +941,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			this.xtraScrollableControl1 = new DevExpress.XtraEditors.XtraScrollableControl();
 			this.btnSend = new DevExpress.XtraEditors.SimpleButton();
 			this.ctrlTimeEnd = new CtrlTimeEdit();
-			this.ctrlTimeArr = new CtrlTimeEdit();
+			this.ctrlTimeStart = new CtrlTimeEdit();
 			this.picFreeArea = new System.Windows.Forms.PictureBox();
 			this.lblFreeArea = new DevExpress.XtraEditors.LabelControl();
 			this.picConflictArea = new System.Windows.Forms.PictureBox();
@@ -951,10 +951,10 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			this.picGoldArea = new System.Windows.Forms.PictureBox();
 			this.lblGoldArea = new DevExpress.XtraEditors.LabelControl();
 			this.groupControl1 = new DevExpress.XtraEditors.GroupControl();
-			this.dateArr = new DevExpress.XtraEditors.DateEdit();
 			this.dateEnd = new DevExpress.XtraEditors.DateEdit();
-			this.lblStartDate = new System.Windows.Forms.Label();
+			this.dateStart = new DevExpress.XtraEditors.DateEdit();
 			this.lblEndDate = new System.Windows.Forms.Label();
+			this.lblStartDate = new System.Windows.Forms.Label();
 			this.btnDown = new DevExpress.XtraEditors.SimpleButton();
 			this.btnUp = new DevExpress.XtraEditors.SimpleButton();
 			this.gridControl = new DevExpress.XtraGrid.GridControl();
@@ -984,16 +984,16 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			((System.ComponentModel.ISupportInitialize)(this.treeList1)).BeginInit();
 			this.xtraScrollableControl1.SuspendLayout();
 			((System.ComponentModel.ISupportInitialize)(this.ctrlTimeEnd.Properties)).BeginInit();
-			((System.ComponentModel.ISupportInitialize)(this.ctrlTimeArr.Properties)).BeginInit();
+			((System.ComponentModel.ISupportInitialize)(this.ctrlTimeStart.Properties)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.picFreeArea)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.picConflictArea)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.picTentativeArea)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.picGoldArea)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.groupControl1)).BeginInit();
-			((System.ComponentModel.ISupportInitialize)(this.dateArr.Properties.VistaTimeProperties)).BeginInit();
-			((System.ComponentModel.ISupportInitialize)(this.dateArr.Properties)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.dateEnd.Properties.VistaTimeProperties)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.dateEnd.Properties)).BeginInit();
+			((System.ComponentModel.ISupportInitialize)(this.dateStart.Properties.VistaTimeProperties)).BeginInit();
+			((System.ComponentModel.ISupportInitialize)(this.dateStart.Properties)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.gridControl)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.m_grvMain)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.trackBoxEnd)).BeginInit();
@@ -1030,7 +1030,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			this.xtraScrollableControl1.AutoScroll = false;
 			this.xtraScrollableControl1.Controls.Add(this.btnSend);
 			this.xtraScrollableControl1.Controls.Add(this.ctrlTimeEnd);
-			this.xtraScrollableControl1.Controls.Add(this.ctrlTimeArr);
+			this.xtraScrollableControl1.Controls.Add(this.ctrlTimeStart);
 			this.xtraScrollableControl1.Controls.Add(this.picFreeArea);
 			this.xtraScrollableControl1.Controls.Add(this.lblFreeArea);
 			this.xtraScrollableControl1.Controls.Add(this.picConflictArea);
@@ -1040,10 +1040,10 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			this.xtraScrollableControl1.Controls.Add(this.picGoldArea);
 			this.xtraScrollableControl1.Controls.Add(this.lblGoldArea);
 			this.xtraScrollableControl1.Controls.Add(this.groupControl1);
-			this.xtraScrollableControl1.Controls.Add(this.dateArr);
 			this.xtraScrollableControl1.Controls.Add(this.dateEnd);
-			this.xtraScrollableControl1.Controls.Add(this.lblStartDate);
+			this.xtraScrollableControl1.Controls.Add(this.dateStart);
 			this.xtraScrollableControl1.Controls.Add(this.lblEndDate);
+			this.xtraScrollableControl1.Controls.Add(this.lblStartDate);
 			this.xtraScrollableControl1.Controls.Add(this.btnDown);
 			this.xtraScrollableControl1.Controls.Add(this.btnUp);
 			this.xtraScrollableControl1.Controls.Add(this.gridControl);
@@ -1074,15 +1074,15 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			this.ctrlTimeEnd.Size = new System.Drawing.Size(80, 20);
 			this.ctrlTimeEnd.TabIndex = 33;
 			// 
-			// ctrlTimeArr
+			// ctrlTimeStart
 			// 
-			this.ctrlTimeArr.Location = new System.Drawing.Point(293, 456);
-			this.ctrlTimeArr.Name = "ctrlTimeArr";
-			this.ctrlTimeArr.Properties.Buttons.AddRange(new DevExpress.XtraEditors.Controls.EditorButton[] {
+			this.ctrlTimeStart.Location = new System.Drawing.Point(293, 456);
+			this.ctrlTimeStart.Name = "ctrlTimeStart";
+			this.ctrlTimeStart.Properties.Buttons.AddRange(new DevExpress.XtraEditors.Controls.EditorButton[] {
 			new DevExpress.XtraEditors.Controls.EditorButton(DevExpress.XtraEditors.Controls.ButtonPredefines.Combo)});
-			this.ctrlTimeArr.Properties.TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.HideTextEditor;
-			this.ctrlTimeArr.Size = new System.Drawing.Size(80, 20);
-			this.ctrlTimeArr.TabIndex = 32;
+			this.ctrlTimeStart.Properties.TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.HideTextEditor;
+			this.ctrlTimeStart.Size = new System.Drawing.Size(80, 20);
+			this.ctrlTimeStart.TabIndex = 32;
 			// 
 			// picFreeArea
 			// 
@@ -1156,23 +1156,10 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			this.groupControl1.Size = new System.Drawing.Size(942, 2);
 			this.groupControl1.TabIndex = 21;
 			// 
-			// dateArr
-			// 
-			this.dateArr.EditValue = new System.DateTime(2011, 5, 20, 0, 0, 0, 0);
-			this.dateArr.Location = new System.Drawing.Point(177, 480);
-			this.dateArr.Name = "dateArr";
-			this.dateArr.Properties.Buttons.AddRange(new DevExpress.XtraEditors.Controls.EditorButton[] {
-			new DevExpress.XtraEditors.Controls.EditorButton(DevExpress.XtraEditors.Controls.ButtonPredefines.Combo)});
-			this.dateArr.Properties.DisplayFormat.FormatType = DevExpress.Utils.FormatType.DateTime;
-			this.dateArr.Properties.VistaTimeProperties.Buttons.AddRange(new DevExpress.XtraEditors.Controls.EditorButton[] {
-			new DevExpress.XtraEditors.Controls.EditorButton()});
-			this.dateArr.Size = new System.Drawing.Size(111, 20);
-			this.dateArr.TabIndex = 17;
-			// 
 			// dateEnd
 			// 
-			this.dateEnd.EditValue = new System.DateTime(2010, 6, 27, 0, 0, 0, 0);
-			this.dateEnd.Location = new System.Drawing.Point(177, 456);
+			this.dateEnd.EditValue = new System.DateTime(2011, 5, 20, 0, 0, 0, 0);
+			this.dateEnd.Location = new System.Drawing.Point(177, 480);
 			this.dateEnd.Name = "dateEnd";
 			this.dateEnd.Properties.Buttons.AddRange(new DevExpress.XtraEditors.Controls.EditorButton[] {
 			new DevExpress.XtraEditors.Controls.EditorButton(DevExpress.XtraEditors.Controls.ButtonPredefines.Combo)});
@@ -1180,23 +1167,36 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			this.dateEnd.Properties.VistaTimeProperties.Buttons.AddRange(new DevExpress.XtraEditors.Controls.EditorButton[] {
 			new DevExpress.XtraEditors.Controls.EditorButton()});
 			this.dateEnd.Size = new System.Drawing.Size(111, 20);
-			this.dateEnd.TabIndex = 15;
+			this.dateEnd.TabIndex = 17;
 			// 
-			// lblStartDate
+			// dateStart
 			// 
-			this.lblStartDate.Location = new System.Drawing.Point(93, 482);
-			this.lblStartDate.Name = "lblStartDate";
-			this.lblStartDate.Size = new System.Drawing.Size(82, 18);
-			this.lblStartDate.TabIndex = 20;
-			this.lblStartDate.TextAlign = System.Drawing.ContentAlignment.TopRight;
+			this.dateStart.EditValue = new System.DateTime(2010, 6, 27, 0, 0, 0, 0);
+			this.dateStart.Location = new System.Drawing.Point(177, 456);
+			this.dateStart.Name = "dateStart";
+			this.dateStart.Properties.Buttons.AddRange(new DevExpress.XtraEditors.Controls.EditorButton[] {
+			new DevExpress.XtraEditors.Controls.EditorButton(DevExpress.XtraEditors.Controls.ButtonPredefines.Combo)});
+			this.dateStart.Properties.DisplayFormat.FormatType = DevExpress.Utils.FormatType.DateTime;
+			this.dateStart.Properties.VistaTimeProperties.Buttons.AddRange(new DevExpress.XtraEditors.Controls.EditorButton[] {
+			new DevExpress.XtraEditors.Controls.EditorButton()});
+			this.dateStart.Size = new System.Drawing.Size(111, 20);
+			this.dateStart.TabIndex = 15;
 			// 
 			// lblEndDate
 			// 
-			this.lblEndDate.Location = new System.Drawing.Point(93, 458);
+			this.lblEndDate.Location = new System.Drawing.Point(93, 482);
 			this.lblEndDate.Name = "lblEndDate";
 			this.lblEndDate.Size = new System.Drawing.Size(82, 18);
-			this.lblEndDate.TabIndex = 19;
+			this.lblEndDate.TabIndex = 20;
 			this.lblEndDate.TextAlign = System.Drawing.ContentAlignment.TopRight;
+			// 
+			// lblStartDate
+			// 
+			this.lblStartDate.Location = new System.Drawing.Point(93, 458);
+			this.lblStartDate.Name = "lblStartDate";
+			this.lblStartDate.Size = new System.Drawing.Size(82, 18);
+			this.lblStartDate.TabIndex = 19;
+			this.lblStartDate.TextAlign = System.Drawing.ContentAlignment.TopRight;
 			// 
 			// btnDown
 			// 
@@ -1507,16 +1507,16 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			this.xtraScrollableControl1.ResumeLayout(false);
 			this.xtraScrollableControl1.PerformLayout();
 			((System.ComponentModel.ISupportInitialize)(this.ctrlTimeEnd.Properties)).EndInit();
-			((System.ComponentModel.ISupportInitialize)(this.ctrlTimeArr.Properties)).EndInit();
+			((System.ComponentModel.ISupportInitialize)(this.ctrlTimeStart.Properties)).EndInit();
 			((System.ComponentModel.ISupportInitialize)(this.picFreeArea)).EndInit();
 			((System.ComponentModel.ISupportInitialize)(this.picConflictArea)).EndInit();
 			((System.ComponentModel.ISupportInitialize)(this.picTentativeArea)).EndInit();
 			((System.ComponentModel.ISupportInitialize)(this.picGoldArea)).EndInit();
 			((System.ComponentModel.ISupportInitialize)(this.groupControl1)).EndInit();
-			((System.ComponentModel.ISupportInitialize)(this.dateArr.Properties.VistaTimeProperties)).EndInit();
-			((System.ComponentModel.ISupportInitialize)(this.dateArr.Properties)).EndInit();
 			((System.ComponentModel.ISupportInitialize)(this.dateEnd.Properties.VistaTimeProperties)).EndInit();
 			((System.ComponentModel.ISupportInitialize)(this.dateEnd.Properties)).EndInit();
+			((System.ComponentModel.ISupportInitialize)(this.dateStart.Properties.VistaTimeProperties)).EndInit();
+			((System.ComponentModel.ISupportInitialize)(this.dateStart.Properties)).EndInit();
 			((System.ComponentModel.ISupportInitialize)(this.gridControl)).EndInit();
 			((System.ComponentModel.ISupportInitialize)(this.m_grvMain)).EndInit();
 			((System.ComponentModel.ISupportInitialize)(this.trackBoxEnd.Properties)).EndInit();

@@ -86,7 +86,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
             Ui.Run(() =>
             {
                 CtrlScheduler grid = Open(out List<EventArgs> changes);
-                CtrlTimeEdit start = Find<CtrlTimeEdit>(grid, "ctrlTimeArr");
+                CtrlTimeEdit start = Find<CtrlTimeEdit>(grid, "ctrlTimeStart");
                 CtrlTimeEdit end = Find<CtrlTimeEdit>(grid, "ctrlTimeEnd");
                 RangeTrackBarControl track = Find<RangeTrackBarControl>(grid, "trackBoxArr");
 
@@ -145,7 +145,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
             Ui.Run(() =>
             {
                 CtrlScheduler grid = Open(out List<EventArgs> changes);
-                DateEdit endDate = Find<DateEdit>(grid, "dateArr");
+                DateEdit endDate = Find<DateEdit>(grid, "dateEnd");
 
                 List<string> messages = Ui.AnswerMessageBoxes(DialogResult.OK, () => endDate.DateTime = Today.AddDays(-1));
 
