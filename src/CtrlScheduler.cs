@@ -150,8 +150,8 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			this.dateEnd.EditValueChanging -= new DevExpress.XtraEditors.Controls.ChangingEventHandler(dateEnd_EditValueChanging);
 			this.ctrlTimeEnd.EditValueChanged -= new EventHandler(ctrlTimeEnd_EditValueChanged);
 			this.ctrlTimeStart.EditValueChanged -= new EventHandler(ctrlTimeStart_EditValueChanged);
-			this.trackBoxEnd.EditValueChanged -= new EventHandler(trackBoxEnd_EditValueChanged);
-			this.trackBoxArr.EditValueChanged -= new EventHandler(trackBoxArr_EditValueChanged);
+			this.trackBarUpper.EditValueChanged -= new EventHandler(trackBarUpper_EditValueChanged);
+			this.trackBarLower.EditValueChanged -= new EventHandler(trackBarLower_EditValueChanged);
 
 			this.dateStart.EditValue = this._scheduleRange.StartDateTime.Date;
 			this.ctrlTimeStart.TimeOfDay = this._scheduleRange.StartDateTime.TimeOfDay;
@@ -175,8 +175,8 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			// Both sliders are clamped to 0..20 because the grid has 20 half-hour columns (8:00 to
 			// 18:00). A start before 8:00 or an end after 18:00 is therefore shown cut off at the
 			// edge.
-			this.trackBoxEnd.EditValue = new DevExpress.XtraEditors.Repository.TrackBarRange(((sm < 0) ? 0 : sm), ((em > 20) ? 20 : em));
-			this.trackBoxArr.EditValue = new DevExpress.XtraEditors.Repository.TrackBarRange(((sm < 0) ? 0 : sm), ((em > 20) ? 20 : em));
+			this.trackBarUpper.EditValue = new DevExpress.XtraEditors.Repository.TrackBarRange(((sm < 0) ? 0 : sm), ((em > 20) ? 20 : em));
+			this.trackBarLower.EditValue = new DevExpress.XtraEditors.Repository.TrackBarRange(((sm < 0) ? 0 : sm), ((em > 20) ? 20 : em));
 
 			// 绑定不触发改变的值
 			this.dateStart.EditValueChanged += new EventHandler(dateStart_EditValueChanged);
@@ -184,8 +184,8 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			this.dateEnd.EditValueChanging += new DevExpress.XtraEditors.Controls.ChangingEventHandler(dateEnd_EditValueChanging);
 			this.ctrlTimeEnd.EditValueChanged += new EventHandler(ctrlTimeEnd_EditValueChanged);
 			this.ctrlTimeStart.EditValueChanged += new EventHandler(ctrlTimeStart_EditValueChanged);
-			this.trackBoxEnd.EditValueChanged += new EventHandler(trackBoxEnd_EditValueChanged);
-			this.trackBoxArr.EditValueChanged += new EventHandler(trackBoxArr_EditValueChanged);
+			this.trackBarUpper.EditValueChanged += new EventHandler(trackBarUpper_EditValueChanged);
+			this.trackBarLower.EditValueChanged += new EventHandler(trackBarLower_EditValueChanged);
 		}
 
 		#region Constructor
@@ -232,8 +232,8 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 		{
 			this.m_grvMain.RowCellStyle += new DevExpress.XtraGrid.Views.Grid.RowCellStyleEventHandler(gridView1_RowCellStyle);
 
-			this.trackBoxEnd.EditValueChanged += new EventHandler(trackBoxEnd_EditValueChanged);
-			this.trackBoxArr.EditValueChanged += new EventHandler(trackBoxArr_EditValueChanged);
+			this.trackBarUpper.EditValueChanged += new EventHandler(trackBarUpper_EditValueChanged);
+			this.trackBarLower.EditValueChanged += new EventHandler(trackBarLower_EditValueChanged);
 
 			this.m_grvMain.MouseDown += new MouseEventHandler(gridView1_MouseDown);
 
@@ -258,8 +258,8 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			this.dateEnd.Enabled = !isRecurrence;
 			this.ctrlTimeStart.Enabled = !isRecurrence;
 			this.ctrlTimeEnd.Enabled = !isRecurrence;
-			this.trackBoxArr.Enabled = !isRecurrence;
-			this.trackBoxEnd.Enabled = !isRecurrence;
+			this.trackBarLower.Enabled = !isRecurrence;
+			this.trackBarUpper.Enabled = !isRecurrence;
 			this.gridControl.Enabled = !isRecurrence;
 			this.btnDown.Enabled = !isRecurrence;
 			this.btnUp.Enabled = !isRecurrence;
@@ -356,26 +356,26 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			// Every handler that writes to the other editors first detaches their change handlers
 			// and reattaches them afterwards. Without this, each assignment would fire the other
 			// handler and the editors would keep updating each other recursively.
-			this.trackBoxArr.EditValueChanged -= new EventHandler(trackBoxArr_EditValueChanged);
-			this.trackBoxEnd.EditValueChanged -= new EventHandler(trackBoxEnd_EditValueChanged);
+			this.trackBarLower.EditValueChanged -= new EventHandler(trackBarLower_EditValueChanged);
+			this.trackBarUpper.EditValueChanged -= new EventHandler(trackBarUpper_EditValueChanged);
 			this.ctrlTimeEnd.EditValueChanged -= new EventHandler(ctrlTimeEnd_EditValueChanged);
 
 			TimeSpan ts = (this.ctrlTimeStart.TimeOfDay - (new DateTime(this.dateStart.DateTime.Year, this.dateStart.DateTime.Month, this.dateStart.DateTime.Day, 8, 00, 00).TimeOfDay));
 			int sm = (int)ts.TotalMinutes / 30;
 			int em = sm + (int)(this._duration.TotalMinutes / 30.00);
 
-			this.trackBoxEnd.EditValue = new DevExpress.XtraEditors.Repository.TrackBarRange(((sm < 0) ? 0 : sm), ((em > 20) ? 20 : em));
-			this.trackBoxArr.EditValue = new DevExpress.XtraEditors.Repository.TrackBarRange(((sm < 0) ? 0 : sm), ((em > 20) ? 20 : em));
+			this.trackBarUpper.EditValue = new DevExpress.XtraEditors.Repository.TrackBarRange(((sm < 0) ? 0 : sm), ((em > 20) ? 20 : em));
+			this.trackBarLower.EditValue = new DevExpress.XtraEditors.Repository.TrackBarRange(((sm < 0) ? 0 : sm), ((em > 20) ? 20 : em));
 
-			this.ctrlTimeEnd_CharMove(this.trackBoxEnd.Value.Minimum, this.trackBoxEnd.Value.Maximum);
+			this.ctrlTimeEnd_CharMove(this.trackBarUpper.Value.Minimum, this.trackBarUpper.Value.Maximum);
 
 			this.StartDate = this.dateStart.DateTime.Date + this.ctrlTimeStart.TimeOfDay;
 			this.EndDate = this.StartDate + this._duration;
 
 			this.ctrlTimeEnd.TimeOfDay = this.EndDate.TimeOfDay;
 
-			this.trackBoxEnd.EditValueChanged += new EventHandler(trackBoxEnd_EditValueChanged);
-			this.trackBoxArr.EditValueChanged += new EventHandler(trackBoxArr_EditValueChanged);
+			this.trackBarUpper.EditValueChanged += new EventHandler(trackBarUpper_EditValueChanged);
+			this.trackBarLower.EditValueChanged += new EventHandler(trackBarLower_EditValueChanged);
 			this.ctrlTimeEnd.EditValueChanged += new EventHandler(ctrlTimeEnd_EditValueChanged);
 
 			this.RefreshArr();
@@ -414,8 +414,8 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 		/// <param name="e">参数</param>
 		private void ctrlTimeEnd_EditValueChanged(object sender, EventArgs e)
 		{
-			this.trackBoxArr.EditValueChanged -= new EventHandler(trackBoxArr_EditValueChanged);
-			this.trackBoxEnd.EditValueChanged -= new EventHandler(trackBoxEnd_EditValueChanged);
+			this.trackBarLower.EditValueChanged -= new EventHandler(trackBarLower_EditValueChanged);
+			this.trackBarUpper.EditValueChanged -= new EventHandler(trackBarUpper_EditValueChanged);
 			this.ctrlTimeStart.EditValueChanged -= new EventHandler(ctrlTimeStart_EditValueChanged);
 
 			TimeSpan ts = this.ctrlTimeStart.TimeOfDay;
@@ -445,13 +445,13 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			// to zero width when the end falls in the same half hour as the start.
 			int em = (nte / 30) > sm ? (nte / 30) : sm + 1;
 
-			this.trackBoxEnd.EditValue = new DevExpress.XtraEditors.Repository.TrackBarRange(((sm < 0) ? 0 : sm), ((em > 20) ? 20 : em));
-			this.trackBoxArr.EditValue = new DevExpress.XtraEditors.Repository.TrackBarRange(((sm < 0) ? 0 : sm), ((em > 20) ? 20 : em));
+			this.trackBarUpper.EditValue = new DevExpress.XtraEditors.Repository.TrackBarRange(((sm < 0) ? 0 : sm), ((em > 20) ? 20 : em));
+			this.trackBarLower.EditValue = new DevExpress.XtraEditors.Repository.TrackBarRange(((sm < 0) ? 0 : sm), ((em > 20) ? 20 : em));
 
-			this.ctrlTimeEnd_CharMove(this.trackBoxEnd.Value.Minimum, this.trackBoxEnd.Value.Maximum);
+			this.ctrlTimeEnd_CharMove(this.trackBarUpper.Value.Minimum, this.trackBarUpper.Value.Maximum);
 
-			this.trackBoxEnd.EditValueChanged += new EventHandler(trackBoxEnd_EditValueChanged);
-			this.trackBoxArr.EditValueChanged += new EventHandler(trackBoxArr_EditValueChanged);
+			this.trackBarUpper.EditValueChanged += new EventHandler(trackBarUpper_EditValueChanged);
+			this.trackBarLower.EditValueChanged += new EventHandler(trackBarLower_EditValueChanged);
 			this.ctrlTimeStart.EditValueChanged += new EventHandler(ctrlTimeStart_EditValueChanged);
 
 			this.RefreshArr();
@@ -553,32 +553,32 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 		/// </summary>
 		/// <param name="sender">参数</param>
 		/// <param name="e">参数</param>
-		private void trackBoxEnd_EditValueChanged(object sender, EventArgs e)
+		private void trackBarUpper_EditValueChanged(object sender, EventArgs e)
 		{
 			this.ctrlTimeStart.EditValueChanged -= new EventHandler(ctrlTimeStart_EditValueChanged);
 			this.ctrlTimeEnd.EditValueChanged -= new EventHandler(ctrlTimeEnd_EditValueChanged);
-			this.trackBoxArr.EditValueChanged -= new EventHandler(trackBoxArr_EditValueChanged);
+			this.trackBarLower.EditValueChanged -= new EventHandler(trackBarLower_EditValueChanged);
 
 			// The two sliders mirror each other, and the other slider is updated with its handler
 			// detached.
-			this.trackBoxArr.EditValue = this.trackBoxEnd.EditValue;
+			this.trackBarLower.EditValue = this.trackBarUpper.EditValue;
 
 			// TimeSpan normalises the overflowing minutes. A slider minimum of 5 gives 8h + 150m,
 			// which is 10:30, and a maximum of 20 gives 18:00. Slider positions can therefore only
 			// produce half-hour boundaries between 8:00 and 18:00.
-			TimeSpan ts = new TimeSpan(8, trackBoxEnd.Value.Minimum * 30, 0);
+			TimeSpan ts = new TimeSpan(8, trackBarUpper.Value.Minimum * 30, 0);
 			this.ctrlTimeStart.TimeOfDay = ts;
-			TimeSpan te = new TimeSpan(8, trackBoxEnd.Value.Maximum * 30, 0);
+			TimeSpan te = new TimeSpan(8, trackBarUpper.Value.Maximum * 30, 0);
 			this.ctrlTimeEnd.TimeOfDay = te;
 
 			this._duration = te - ts;
 
-			this.trackBoxArr.EditValueChanged += new EventHandler(trackBoxArr_EditValueChanged);
+			this.trackBarLower.EditValueChanged += new EventHandler(trackBarLower_EditValueChanged);
 			this.ctrlTimeStart.EditValueChanged += new EventHandler(ctrlTimeStart_EditValueChanged);
 			this.ctrlTimeEnd.EditValueChanged += new EventHandler(ctrlTimeEnd_EditValueChanged);
 
 
-			this.ctrlTimeEnd_CharMove(trackBoxEnd.Value.Minimum, trackBoxEnd.Value.Maximum);
+			this.ctrlTimeEnd_CharMove(trackBarUpper.Value.Minimum, trackBarUpper.Value.Maximum);
 
 			this.RefreshArr();
 
@@ -590,27 +590,27 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 		/// </summary>
 		/// <param name="sender">参数</param>
 		/// <param name="e">参数</param>
-		private void trackBoxArr_EditValueChanged(object sender, EventArgs e)
+		private void trackBarLower_EditValueChanged(object sender, EventArgs e)
 		{
 			this.ctrlTimeStart.EditValueChanged -= new EventHandler(ctrlTimeStart_EditValueChanged);
 			this.ctrlTimeEnd.EditValueChanged -= new EventHandler(ctrlTimeEnd_EditValueChanged);
-			this.trackBoxEnd.EditValueChanged -= new EventHandler(trackBoxEnd_EditValueChanged);
+			this.trackBarUpper.EditValueChanged -= new EventHandler(trackBarUpper_EditValueChanged);
 
-			this.trackBoxEnd.EditValue = this.trackBoxArr.EditValue;
+			this.trackBarUpper.EditValue = this.trackBarLower.EditValue;
 
-			TimeSpan ts = new TimeSpan(8, trackBoxArr.Value.Minimum * 30, 0);
+			TimeSpan ts = new TimeSpan(8, trackBarLower.Value.Minimum * 30, 0);
 			this.ctrlTimeStart.TimeOfDay = ts;
-			TimeSpan te = new TimeSpan(8, trackBoxArr.Value.Maximum * 30, 0);
+			TimeSpan te = new TimeSpan(8, trackBarLower.Value.Maximum * 30, 0);
 			this.ctrlTimeEnd.TimeOfDay = te;
 
 			this._duration = te - ts;
 
-			this.trackBoxEnd.EditValueChanged += new EventHandler(trackBoxEnd_EditValueChanged);
+			this.trackBarUpper.EditValueChanged += new EventHandler(trackBarUpper_EditValueChanged);
 			this.ctrlTimeStart.EditValueChanged += new EventHandler(ctrlTimeStart_EditValueChanged);
 			this.ctrlTimeEnd.EditValueChanged += new EventHandler(ctrlTimeEnd_EditValueChanged);
 
 
-			this.ctrlTimeEnd_CharMove(trackBoxArr.Value.Minimum, trackBoxArr.Value.Maximum);
+			this.ctrlTimeEnd_CharMove(trackBarLower.Value.Minimum, trackBarLower.Value.Maximum);
 
 			this.RefreshArr();
 
@@ -691,8 +691,8 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 					#region 根据滚动条变更时的选择框指示颜色
 					try
 					{
-						int index1 = trackBoxArr.Value.Minimum;
-						int index2 = trackBoxArr.Value.Maximum;
+						int index1 = trackBarLower.Value.Minimum;
+						int index2 = trackBarLower.Value.Maximum;
 						int index3 = (int)(e.Column.Tag);
 
 						// The selection is half-open, [Minimum, Maximum), so a range of 3..6
@@ -731,27 +731,27 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 				{
 					int cIndex = (int)(info.Column.Tag);
 
-					this.trackBoxArr.EditValueChanged -= new EventHandler(trackBoxArr_EditValueChanged);
-					this.trackBoxEnd.EditValueChanged -= new EventHandler(trackBoxEnd_EditValueChanged);
+					this.trackBarLower.EditValueChanged -= new EventHandler(trackBarLower_EditValueChanged);
+					this.trackBarUpper.EditValueChanged -= new EventHandler(trackBarUpper_EditValueChanged);
 					this.ctrlTimeStart.EditValueChanged -= new EventHandler(ctrlTimeStart_EditValueChanged);
 					this.ctrlTimeEnd.EditValueChanged -= new EventHandler(ctrlTimeEnd_EditValueChanged);
 
 					// A click on a column selects exactly that one half-hour slot and sets a
 					// duration of 30 minutes.
-					this.trackBoxArr.EditValue = new DevExpress.XtraEditors.Repository.TrackBarRange(cIndex, cIndex + 1);
-					this.trackBoxEnd.EditValue = new DevExpress.XtraEditors.Repository.TrackBarRange(cIndex, cIndex + 1);
+					this.trackBarLower.EditValue = new DevExpress.XtraEditors.Repository.TrackBarRange(cIndex, cIndex + 1);
+					this.trackBarUpper.EditValue = new DevExpress.XtraEditors.Repository.TrackBarRange(cIndex, cIndex + 1);
 
-					TimeSpan ts = new TimeSpan(8, trackBoxEnd.Value.Minimum * 30, 0);
+					TimeSpan ts = new TimeSpan(8, trackBarUpper.Value.Minimum * 30, 0);
 					this.ctrlTimeStart.TimeOfDay = ts;
-					TimeSpan te = new TimeSpan(8, trackBoxEnd.Value.Maximum * 30, 0);
+					TimeSpan te = new TimeSpan(8, trackBarUpper.Value.Maximum * 30, 0);
 					this.ctrlTimeEnd.TimeOfDay = te;
 
 					this._duration = te - ts;
 
 
 
-					this.trackBoxEnd.EditValueChanged += new EventHandler(trackBoxEnd_EditValueChanged);
-					this.trackBoxArr.EditValueChanged += new EventHandler(trackBoxArr_EditValueChanged);
+					this.trackBarUpper.EditValueChanged += new EventHandler(trackBarUpper_EditValueChanged);
+					this.trackBarLower.EditValueChanged += new EventHandler(trackBarLower_EditValueChanged);
 					this.ctrlTimeStart.EditValueChanged += new EventHandler(ctrlTimeStart_EditValueChanged);
 					this.ctrlTimeEnd.EditValueChanged += new EventHandler(ctrlTimeEnd_EditValueChanged);
 				}
@@ -889,8 +889,8 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 		private DevExpress.XtraEditors.XtraScrollableControl xtraScrollableControl1;
 		private DevExpress.XtraEditors.SimpleButton btnDown;
 		private DevExpress.XtraEditors.SimpleButton btnUp;
-		private DevExpress.XtraEditors.RangeTrackBarControl trackBoxEnd;
-		private DevExpress.XtraEditors.RangeTrackBarControl trackBoxArr;
+		private DevExpress.XtraEditors.RangeTrackBarControl trackBarUpper;
+		private DevExpress.XtraEditors.RangeTrackBarControl trackBarLower;
 		private DevExpress.XtraGrid.GridControl gridControl;
 		private DevExpress.XtraGrid.Views.Grid.GridView m_grvMain;
 		private DevExpress.XtraGrid.Columns.GridColumn colTime0;
@@ -979,8 +979,8 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			this.colTime17 = new DevExpress.XtraGrid.Columns.GridColumn();
 			this.colTime18 = new DevExpress.XtraGrid.Columns.GridColumn();
 			this.colTime19 = new DevExpress.XtraGrid.Columns.GridColumn();
-			this.trackBoxEnd = new DevExpress.XtraEditors.RangeTrackBarControl();
-			this.trackBoxArr = new DevExpress.XtraEditors.RangeTrackBarControl();
+			this.trackBarUpper = new DevExpress.XtraEditors.RangeTrackBarControl();
+			this.trackBarLower = new DevExpress.XtraEditors.RangeTrackBarControl();
 			((System.ComponentModel.ISupportInitialize)(this.treeList1)).BeginInit();
 			this.xtraScrollableControl1.SuspendLayout();
 			((System.ComponentModel.ISupportInitialize)(this.ctrlTimeEnd.Properties)).BeginInit();
@@ -996,10 +996,10 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			((System.ComponentModel.ISupportInitialize)(this.dateStart.Properties)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.gridControl)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.m_grvMain)).BeginInit();
-			((System.ComponentModel.ISupportInitialize)(this.trackBoxEnd)).BeginInit();
-			((System.ComponentModel.ISupportInitialize)(this.trackBoxEnd.Properties)).BeginInit();
-			((System.ComponentModel.ISupportInitialize)(this.trackBoxArr)).BeginInit();
-			((System.ComponentModel.ISupportInitialize)(this.trackBoxArr.Properties)).BeginInit();
+			((System.ComponentModel.ISupportInitialize)(this.trackBarUpper)).BeginInit();
+			((System.ComponentModel.ISupportInitialize)(this.trackBarUpper.Properties)).BeginInit();
+			((System.ComponentModel.ISupportInitialize)(this.trackBarLower)).BeginInit();
+			((System.ComponentModel.ISupportInitialize)(this.trackBarLower.Properties)).BeginInit();
 			this.SuspendLayout();
 			// 
 			// treeList1
@@ -1048,8 +1048,8 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			this.xtraScrollableControl1.Controls.Add(this.btnUp);
 			this.xtraScrollableControl1.Controls.Add(this.gridControl);
 			this.xtraScrollableControl1.Controls.Add(this.treeList1);
-			this.xtraScrollableControl1.Controls.Add(this.trackBoxEnd);
-			this.xtraScrollableControl1.Controls.Add(this.trackBoxArr);
+			this.xtraScrollableControl1.Controls.Add(this.trackBarUpper);
+			this.xtraScrollableControl1.Controls.Add(this.trackBarLower);
 			this.xtraScrollableControl1.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.xtraScrollableControl1.Location = new System.Drawing.Point(0, 0);
 			this.xtraScrollableControl1.Name = "xtraScrollableControl1";
@@ -1469,32 +1469,32 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			this.colTime19.VisibleIndex = 19;
 			this.colTime19.Width = 31;
 			// 
-			// trackBoxEnd
+			// trackBarUpper
 			// 
-			this.trackBoxEnd.EditValue = new DevExpress.XtraEditors.Repository.TrackBarRange(2, 3);
-			this.trackBoxEnd.Location = new System.Drawing.Point(165, 20);
-			this.trackBoxEnd.Name = "trackBoxEnd";
-			this.trackBoxEnd.Properties.AllowFocused = false;
-			this.trackBoxEnd.Properties.Maximum = 20;
-			this.trackBoxEnd.Properties.TickStyle = System.Windows.Forms.TickStyle.None;
-			this.trackBoxEnd.Properties.UseParentBackground = true;
-			this.trackBoxEnd.Size = new System.Drawing.Size(784, 45);
-			this.trackBoxEnd.TabIndex = 11;
-			this.trackBoxEnd.TabStop = false;
-			this.trackBoxEnd.Value = new DevExpress.XtraEditors.Repository.TrackBarRange(2, 3);
+			this.trackBarUpper.EditValue = new DevExpress.XtraEditors.Repository.TrackBarRange(2, 3);
+			this.trackBarUpper.Location = new System.Drawing.Point(165, 20);
+			this.trackBarUpper.Name = "trackBarUpper";
+			this.trackBarUpper.Properties.AllowFocused = false;
+			this.trackBarUpper.Properties.Maximum = 20;
+			this.trackBarUpper.Properties.TickStyle = System.Windows.Forms.TickStyle.None;
+			this.trackBarUpper.Properties.UseParentBackground = true;
+			this.trackBarUpper.Size = new System.Drawing.Size(784, 45);
+			this.trackBarUpper.TabIndex = 11;
+			this.trackBarUpper.TabStop = false;
+			this.trackBarUpper.Value = new DevExpress.XtraEditors.Repository.TrackBarRange(2, 3);
 			// 
-			// trackBoxArr
+			// trackBarLower
 			// 
-			this.trackBoxArr.EditValue = new DevExpress.XtraEditors.Repository.TrackBarRange(2, 3);
-			this.trackBoxArr.Location = new System.Drawing.Point(165, 405);
-			this.trackBoxArr.Name = "trackBoxArr";
-			this.trackBoxArr.Properties.AllowFocused = false;
-			this.trackBoxArr.Properties.Maximum = 20;
-			this.trackBoxArr.Properties.TickStyle = System.Windows.Forms.TickStyle.TopLeft;
-			this.trackBoxArr.Size = new System.Drawing.Size(784, 45);
-			this.trackBoxArr.TabIndex = 12;
-			this.trackBoxArr.TabStop = false;
-			this.trackBoxArr.Value = new DevExpress.XtraEditors.Repository.TrackBarRange(2, 3);
+			this.trackBarLower.EditValue = new DevExpress.XtraEditors.Repository.TrackBarRange(2, 3);
+			this.trackBarLower.Location = new System.Drawing.Point(165, 405);
+			this.trackBarLower.Name = "trackBarLower";
+			this.trackBarLower.Properties.AllowFocused = false;
+			this.trackBarLower.Properties.Maximum = 20;
+			this.trackBarLower.Properties.TickStyle = System.Windows.Forms.TickStyle.TopLeft;
+			this.trackBarLower.Size = new System.Drawing.Size(784, 45);
+			this.trackBarLower.TabIndex = 12;
+			this.trackBarLower.TabStop = false;
+			this.trackBarLower.Value = new DevExpress.XtraEditors.Repository.TrackBarRange(2, 3);
 			// 
 			// CtrlScheduler
 			// 
@@ -1519,10 +1519,10 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			((System.ComponentModel.ISupportInitialize)(this.dateStart.Properties)).EndInit();
 			((System.ComponentModel.ISupportInitialize)(this.gridControl)).EndInit();
 			((System.ComponentModel.ISupportInitialize)(this.m_grvMain)).EndInit();
-			((System.ComponentModel.ISupportInitialize)(this.trackBoxEnd.Properties)).EndInit();
-			((System.ComponentModel.ISupportInitialize)(this.trackBoxEnd)).EndInit();
-			((System.ComponentModel.ISupportInitialize)(this.trackBoxArr.Properties)).EndInit();
-			((System.ComponentModel.ISupportInitialize)(this.trackBoxArr)).EndInit();
+			((System.ComponentModel.ISupportInitialize)(this.trackBarUpper.Properties)).EndInit();
+			((System.ComponentModel.ISupportInitialize)(this.trackBarUpper)).EndInit();
+			((System.ComponentModel.ISupportInitialize)(this.trackBarLower.Properties)).EndInit();
+			((System.ComponentModel.ISupportInitialize)(this.trackBarLower)).EndInit();
 			this.ResumeLayout(false);
 		}
 

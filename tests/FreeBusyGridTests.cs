@@ -88,7 +88,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
                 CtrlScheduler grid = Open(out List<EventArgs> changes);
                 CtrlTimeEdit start = Find<CtrlTimeEdit>(grid, "ctrlTimeStart");
                 CtrlTimeEdit end = Find<CtrlTimeEdit>(grid, "ctrlTimeEnd");
-                RangeTrackBarControl track = Find<RangeTrackBarControl>(grid, "trackBoxArr");
+                RangeTrackBarControl track = Find<RangeTrackBarControl>(grid, "trackBarLower");
 
                 // A new start keeps the length of the meeting.
                 start.TimeOfDay = new TimeSpan(12, 0, 0);
