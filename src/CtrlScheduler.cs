@@ -54,7 +54,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 		private AppointmentStatusCollection _statuses;
 		private Color _statusBusyColor = Color.RoyalBlue;
 		private Color _statusTentativeColor = Color.LightSteelBlue;
-		private Color _statusConflictColor = Color.IndianRed;
+		private Color _statusOutOfOfficeColor = Color.IndianRed;
 
 		private bool _isMeeting = false;
 
@@ -137,7 +137,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 				}
 				else if(status.Type == AppointmentStatusType.OutOfOffice)
 				{
-					this._statusConflictColor = c;
+					this._statusOutOfOfficeColor = c;
 				}
 			}
 
@@ -265,7 +265,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			this.btnUp.Enabled = !isRecurrence;
 		}
 
-		private void RefreshArr()
+		private void RefreshDates()
 		{
 			this.StartDate = this.dateStart.DateTime.Date + this.ctrlTimeStart.TimeOfDay;
 			this.EndDate = this.dateEnd.DateTime.Date + this.ctrlTimeEnd.TimeOfDay;
@@ -367,7 +367,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			this.trackBarUpper.EditValue = new DevExpress.XtraEditors.Repository.TrackBarRange(((sm < 0) ? 0 : sm), ((em > 20) ? 20 : em));
 			this.trackBarLower.EditValue = new DevExpress.XtraEditors.Repository.TrackBarRange(((sm < 0) ? 0 : sm), ((em > 20) ? 20 : em));
 
-			this.ctrlTimeEnd_CharMove(this.trackBarUpper.Value.Minimum, this.trackBarUpper.Value.Maximum);
+			this.RepaintSelection(this.trackBarUpper.Value.Minimum, this.trackBarUpper.Value.Maximum);
 
 			this.StartDate = this.dateStart.DateTime.Date + this.ctrlTimeStart.TimeOfDay;
 			this.EndDate = this.StartDate + this._duration;
@@ -378,7 +378,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			this.trackBarLower.EditValueChanged += new EventHandler(trackBarLower_EditValueChanged);
 			this.ctrlTimeEnd.EditValueChanged += new EventHandler(ctrlTimeEnd_EditValueChanged);
 
-			this.RefreshArr();
+			this.RefreshDates();
 
 			this.OnChange?.Invoke(sender, e);
 		}
@@ -448,13 +448,13 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			this.trackBarUpper.EditValue = new DevExpress.XtraEditors.Repository.TrackBarRange(((sm < 0) ? 0 : sm), ((em > 20) ? 20 : em));
 			this.trackBarLower.EditValue = new DevExpress.XtraEditors.Repository.TrackBarRange(((sm < 0) ? 0 : sm), ((em > 20) ? 20 : em));
 
-			this.ctrlTimeEnd_CharMove(this.trackBarUpper.Value.Minimum, this.trackBarUpper.Value.Maximum);
+			this.RepaintSelection(this.trackBarUpper.Value.Minimum, this.trackBarUpper.Value.Maximum);
 
 			this.trackBarUpper.EditValueChanged += new EventHandler(trackBarUpper_EditValueChanged);
 			this.trackBarLower.EditValueChanged += new EventHandler(trackBarLower_EditValueChanged);
 			this.ctrlTimeStart.EditValueChanged += new EventHandler(ctrlTimeStart_EditValueChanged);
 
-			this.RefreshArr();
+			this.RefreshDates();
 
 			this.OnChange?.Invoke(sender, e);
 		}
@@ -511,7 +511,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 				this.InitData();
 			}
 
-			this.RefreshArr();
+			this.RefreshDates();
 
 			this.OnChange?.Invoke(sender, e);
 		}
@@ -543,7 +543,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 				this.InitData();
 			}
 
-			this.RefreshArr();
+			this.RefreshDates();
 
 			this.OnChange?.Invoke(sender, e);
 		}
@@ -578,9 +578,9 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			this.ctrlTimeEnd.EditValueChanged += new EventHandler(ctrlTimeEnd_EditValueChanged);
 
 
-			this.ctrlTimeEnd_CharMove(trackBarUpper.Value.Minimum, trackBarUpper.Value.Maximum);
+			this.RepaintSelection(trackBarUpper.Value.Minimum, trackBarUpper.Value.Maximum);
 
-			this.RefreshArr();
+			this.RefreshDates();
 
 			this.OnChange?.Invoke(sender, e);
 		}
@@ -610,9 +610,9 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			this.ctrlTimeEnd.EditValueChanged += new EventHandler(ctrlTimeEnd_EditValueChanged);
 
 
-			this.ctrlTimeEnd_CharMove(trackBarLower.Value.Minimum, trackBarLower.Value.Maximum);
+			this.RepaintSelection(trackBarLower.Value.Minimum, trackBarLower.Value.Maximum);
 
-			this.RefreshArr();
+			this.RefreshDates();
 
 			this.OnChange?.Invoke(sender, e);
 		}
@@ -621,7 +621,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 		/// Every cell is refreshed so that RowCellStyle runs again and redraws the highlight for
 		/// the current slider range. Exceptions are logged, not thrown.
 		/// </summary>
-		private void ctrlTimeEnd_CharMove(int si, int ei)
+		private void RepaintSelection(int si, int ei)
 		{
 			try
 			{
@@ -676,7 +676,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 				}
 				else if (this.dictAttendeesStates[id][colHandle] == AppointmentStatusType.OutOfOffice)
 				{
-					e.Appearance.BackColor = this._statusConflictColor;
+					e.Appearance.BackColor = this._statusOutOfOfficeColor;
 				}
 				else if (this.dictAttendeesStates[id][colHandle] == AppointmentStatusType.Tentative)
 				{
@@ -691,14 +691,14 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 					#region 根据滚动条变更时的选择框指示颜色
 					try
 					{
-						int index1 = trackBarLower.Value.Minimum;
-						int index2 = trackBarLower.Value.Maximum;
-						int index3 = (int)(e.Column.Tag);
+						int selectionStart = trackBarLower.Value.Minimum;
+						int selectionEnd = trackBarLower.Value.Maximum;
+						int slot = (int)(e.Column.Tag);
 
 						// The selection is half-open, [Minimum, Maximum), so a range of 3..6
 						// highlights slots 3, 4 and 5. Cells that already carry an attendee status
 						// keep their status colour instead of the highlight.
-						if (index3 < index2 && index3 >= index1)
+						if (slot < selectionEnd && slot >= selectionStart)
 						{
 							e.Appearance.BackColor = dataGridSelectColor;
 						}
@@ -763,7 +763,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 
 			// These calls run even when the click was outside a column, so OnChange is raised on
 			// every mouse press in the grid.
-			this.RefreshArr();
+			this.RefreshDates();
 
 			this.OnChange?.Invoke(sender, e);
 		}
