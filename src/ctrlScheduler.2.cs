@@ -626,7 +626,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 
 
 
-        #region Properties Code2
+        #region Properties
 
         /// <summary>
         /// The setters store the value without updating the editors. The next editor change
@@ -701,7 +701,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 
                     // The cells hold no data. Each row exists only so that RowCellStyle can colour
                     // its 20 slots.
-                    System.Data.DataRow row = this.dtHours.Rows.Add("", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "");
+                    this.dtHours.Rows.Add("", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "");
 
 
                 }
