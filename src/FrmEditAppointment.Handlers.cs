@@ -402,7 +402,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			}
 			catch (Exception e)
 			{
-				logger.LogError(e, CustomFieldNames.StringResources.hRiNj6lTOn(11720));
+				logger.LogError(e, CustomFieldNames.StringResources.Get(11720));
 			}
 		}
 		private void SchedulingTabChanged(object sender, EventArgs e)
@@ -434,9 +434,9 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			if (!detailsVisible)
 			{
 				EditEmailButton.Visible = true;
-				this.calendarButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.hRiNj6lTOn(11768));
+				this.calendarButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(11768));
 				detailsVisible = true;
-				this.AddEmailButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.hRiNj6lTOn(11804));
+				this.AddEmailButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(11804));
 				this.AddEmailButton.ImageIndex = 0;
 				LayoutControls();
 				if (!this.ReminderToggleButton.Checked)
@@ -448,9 +448,9 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			else
 			{
 				EditEmailButton.Visible = false;
-				this.calendarButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.hRiNj6lTOn(11878));
+				this.calendarButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(11878));
 				detailsVisible = false;
-				this.AddEmailButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.hRiNj6lTOn(9348));
+				this.AddEmailButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(9348));
 				this.AddEmailButton.ImageIndex = 2;
 				LayoutControls();
 			}
@@ -592,7 +592,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 				IEntityItem entityItem = CommonDB.GetEntityItem(entity);
 				if (entityItem == null)
 				{
-					PELDEBEXMessageBox.Show(LanguageService.GetString(CustomFieldNames.StringResources.hRiNj6lTOn(11918)), LanguageService.GetString(CustomFieldNames.StringResources.hRiNj6lTOn(12012)), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+					PELDEBEXMessageBox.Show(LanguageService.GetString(CustomFieldNames.StringResources.Get(11918)), LanguageService.GetString(CustomFieldNames.StringResources.Get(12012)), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 					return;
 				}
 				NavBarItemType navBarItemType;
@@ -619,12 +619,12 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 					return;
 				}
 				SelectItemsArgs selectItemsArgs = new SelectItemsArgs(entity.EntityType, new IEntityItem[] { entityItem });
-				Actions.PerformAction(CustomFieldNames.StringResources.hRiNj6lTOn(12098), CustomFieldNames.StringResources.hRiNj6lTOn(12154), Global.FrmMain, new ShowNavBarItemArgs(navBarItemType));
+				Actions.PerformAction(CustomFieldNames.StringResources.Get(12098), CustomFieldNames.StringResources.Get(12154), Global.FrmMain, new ShowNavBarItemArgs(navBarItemType));
 				Actions.PerformAction("DevBar_BS_Common", "DevBar_BS_Common_View", this, selectItemsArgs);
 			}
 			catch (Exception e)
 			{
-				logger.LogError(e, CustomFieldNames.StringResources.hRiNj6lTOn(12328));
+				logger.LogError(e, CustomFieldNames.StringResources.Get(12328));
 			}
 		}
 		private bool IsEndAfterStart()

@@ -18,96 +18,96 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 		{
 			// The title joins two translated parts around a middle piece that is not passed
 			// through the language service, so that middle piece stays the same in every language.
-			Text = LanguageService.GetString(CustomFieldNames.StringResources.hRiNj6lTOn(9992)) + CustomFieldNames.StringResources.hRiNj6lTOn(9982) + LanguageService.GetString(CustomFieldNames.StringResources.hRiNj6lTOn(9940));
-			calendarLabel.Text = LanguageService.GetString(CustomFieldNames.StringResources.hRiNj6lTOn(12378));
-			endTimeLabel.Text = LanguageService.GetString(CustomFieldNames.StringResources.hRiNj6lTOn(12426));
-			locationLabel.Text = LanguageService.GetString(CustomFieldNames.StringResources.hRiNj6lTOn(12470));
-			subjectLabel.Text = LanguageService.GetString(CustomFieldNames.StringResources.hRiNj6lTOn(12516));
-			startLabel.Text = LanguageService.GetString(CustomFieldNames.StringResources.hRiNj6lTOn(1658));
-			dateLabel.Text = LanguageService.GetString(CustomFieldNames.StringResources.hRiNj6lTOn(1706));
-			ReminderLabel.Text = LanguageService.GetString(CustomFieldNames.StringResources.hRiNj6lTOn(12566));
-			ownerLabel.Text = LanguageService.GetString(CustomFieldNames.StringResources.hRiNj6lTOn(12634));
-			ConflictLabel.Text = LanguageService.GetString(CustomFieldNames.StringResources.hRiNj6lTOn(12680));
-			cancelButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.hRiNj6lTOn(12728));
+			Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(9992)) + CustomFieldNames.StringResources.Get(9982) + LanguageService.GetString(CustomFieldNames.StringResources.Get(9940));
+			calendarLabel.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(12378));
+			endTimeLabel.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(12426));
+			locationLabel.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(12470));
+			subjectLabel.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(12516));
+			startLabel.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(1658));
+			dateLabel.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(1706));
+			ReminderLabel.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(12566));
+			ownerLabel.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(12634));
+			ConflictLabel.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(12680));
+			cancelButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(12728));
 			// The caption depends on HasCalendar at the moment this runs. If HasCalendar changes
 			// while the form is open, this method has to run again or the button keeps the old
 			// text.
-			EditEmailButton.Text = (HasCalendar ? LanguageService.GetString(CustomFieldNames.StringResources.hRiNj6lTOn(12804)) : LanguageService.GetString(CustomFieldNames.StringResources.hRiNj6lTOn(1618)));
-			PopupReminderButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.hRiNj6lTOn(12856));
-			AnchorButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.hRiNj6lTOn(12908));
-			AddEmailButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.hRiNj6lTOn(9348));
-			helpButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.hRiNj6lTOn(7208));
-			deleteButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.hRiNj6lTOn(12956));
-			recurrenceButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.hRiNj6lTOn(9114));
-			ReminderToggleButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.hRiNj6lTOn(9886));
+			EditEmailButton.Text = (HasCalendar ? LanguageService.GetString(CustomFieldNames.StringResources.Get(12804)) : LanguageService.GetString(CustomFieldNames.StringResources.Get(1618)));
+			PopupReminderButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(12856));
+			AnchorButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(12908));
+			AddEmailButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(9348));
+			helpButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(7208));
+			deleteButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(12956));
+			recurrenceButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(9114));
+			ReminderToggleButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(9886));
 			// The caption follows detailsVisible when this runs, so toggling the details pane
 			// needs a fresh call here to keep the text in step.
-			calendarButton.Text = LanguageService.GetString(detailsVisible ? CustomFieldNames.StringResources.hRiNj6lTOn(11768) : CustomFieldNames.StringResources.hRiNj6lTOn(11878));
-			allDayEventCheck.Text = LanguageService.GetString(CustomFieldNames.StringResources.hRiNj6lTOn(13000));
-			privateCheck.Text = LanguageService.GetString(CustomFieldNames.StringResources.hRiNj6lTOn(13070));
-			EmailReminderEnabled.Text = LanguageService.GetString(CustomFieldNames.StringResources.hRiNj6lTOn(13154));
-			popupReminderCheck.Text = LanguageService.GetString(CustomFieldNames.StringResources.hRiNj6lTOn(13196));
-			allDayCheck.Text = LanguageService.GetString(CustomFieldNames.StringResources.hRiNj6lTOn(13236));
-			busyCheck.Text = LanguageService.GetString(CustomFieldNames.StringResources.hRiNj6lTOn(13312));
-			m_grpReminder.Text = LanguageService.GetString(CustomFieldNames.StringResources.hRiNj6lTOn(13350));
-			m_grpDetails.Text = LanguageService.GetString(CustomFieldNames.StringResources.hRiNj6lTOn(13398));
+			calendarButton.Text = LanguageService.GetString(detailsVisible ? CustomFieldNames.StringResources.Get(11768) : CustomFieldNames.StringResources.Get(11878));
+			allDayEventCheck.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(13000));
+			privateCheck.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(13070));
+			EmailReminderEnabled.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(13154));
+			popupReminderCheck.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(13196));
+			allDayCheck.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(13236));
+			busyCheck.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(13312));
+			m_grpReminder.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(13350));
+			m_grpDetails.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(13398));
 			// Clearing first lets this method run again on every language change without stacking
 			// a second set of entries. The thirteen options run from zero minutes up to seven
 			// days, in ascending order.
 			EmailReminderCombo.Properties.Items.Clear();
 			EmailReminderCombo.Properties.Items.AddRange(new object[13]
 			{
-				new ReminderOption(CustomFieldNames.StringResources.hRiNj6lTOn(13442), TimeSpan.FromMinutes(0.0)),
-				new ReminderOption(CustomFieldNames.StringResources.hRiNj6lTOn(13524), TimeSpan.FromMinutes(5.0)),
-				new ReminderOption(CustomFieldNames.StringResources.hRiNj6lTOn(13618), TimeSpan.FromMinutes(15.0)),
-				new ReminderOption(CustomFieldNames.StringResources.hRiNj6lTOn(13718), TimeSpan.FromMinutes(30.0)),
-				new ReminderOption(CustomFieldNames.StringResources.hRiNj6lTOn(13816), TimeSpan.FromHours(1.0)),
-				new ReminderOption(CustomFieldNames.StringResources.hRiNj6lTOn(13902), TimeSpan.FromHours(2.0)),
-				new ReminderOption(CustomFieldNames.StringResources.hRiNj6lTOn(13990), TimeSpan.FromHours(4.0)),
-				new ReminderOption(CustomFieldNames.StringResources.hRiNj6lTOn(14080), TimeSpan.FromHours(8.0)),
-				new ReminderOption(CustomFieldNames.StringResources.hRiNj6lTOn(14172), TimeSpan.FromHours(12.0)),
-				new ReminderOption(CustomFieldNames.StringResources.hRiNj6lTOn(14266), TimeSpan.FromHours(18.0)),
-				new ReminderOption(CustomFieldNames.StringResources.hRiNj6lTOn(14364), TimeSpan.FromDays(1.0)),
-				new ReminderOption(CustomFieldNames.StringResources.hRiNj6lTOn(14448), TimeSpan.FromDays(2.0)),
-				new ReminderOption(CustomFieldNames.StringResources.hRiNj6lTOn(14534), TimeSpan.FromDays(7.0)),
+				new ReminderOption(CustomFieldNames.StringResources.Get(13442), TimeSpan.FromMinutes(0.0)),
+				new ReminderOption(CustomFieldNames.StringResources.Get(13524), TimeSpan.FromMinutes(5.0)),
+				new ReminderOption(CustomFieldNames.StringResources.Get(13618), TimeSpan.FromMinutes(15.0)),
+				new ReminderOption(CustomFieldNames.StringResources.Get(13718), TimeSpan.FromMinutes(30.0)),
+				new ReminderOption(CustomFieldNames.StringResources.Get(13816), TimeSpan.FromHours(1.0)),
+				new ReminderOption(CustomFieldNames.StringResources.Get(13902), TimeSpan.FromHours(2.0)),
+				new ReminderOption(CustomFieldNames.StringResources.Get(13990), TimeSpan.FromHours(4.0)),
+				new ReminderOption(CustomFieldNames.StringResources.Get(14080), TimeSpan.FromHours(8.0)),
+				new ReminderOption(CustomFieldNames.StringResources.Get(14172), TimeSpan.FromHours(12.0)),
+				new ReminderOption(CustomFieldNames.StringResources.Get(14266), TimeSpan.FromHours(18.0)),
+				new ReminderOption(CustomFieldNames.StringResources.Get(14364), TimeSpan.FromDays(1.0)),
+				new ReminderOption(CustomFieldNames.StringResources.Get(14448), TimeSpan.FromDays(2.0)),
+				new ReminderOption(CustomFieldNames.StringResources.Get(14534), TimeSpan.FromDays(7.0)),
 			});
 			// Same clear-then-fill as the e-mail picker, with an identical list of thirteen lead
 			// times, so that list and this one must be edited together.
 			SmsReminderCombo.Properties.Items.Clear();
 			SmsReminderCombo.Properties.Items.AddRange(new object[13]
 			{
-				new ReminderOption(CustomFieldNames.StringResources.hRiNj6lTOn(13442), TimeSpan.FromMinutes(0.0)),
-				new ReminderOption(CustomFieldNames.StringResources.hRiNj6lTOn(13524), TimeSpan.FromMinutes(5.0)),
-				new ReminderOption(CustomFieldNames.StringResources.hRiNj6lTOn(13618), TimeSpan.FromMinutes(15.0)),
-				new ReminderOption(CustomFieldNames.StringResources.hRiNj6lTOn(13718), TimeSpan.FromMinutes(30.0)),
-				new ReminderOption(CustomFieldNames.StringResources.hRiNj6lTOn(13816), TimeSpan.FromHours(1.0)),
-				new ReminderOption(CustomFieldNames.StringResources.hRiNj6lTOn(13902), TimeSpan.FromHours(2.0)),
-				new ReminderOption(CustomFieldNames.StringResources.hRiNj6lTOn(13990), TimeSpan.FromHours(4.0)),
-				new ReminderOption(CustomFieldNames.StringResources.hRiNj6lTOn(14080), TimeSpan.FromHours(8.0)),
-				new ReminderOption(CustomFieldNames.StringResources.hRiNj6lTOn(14172), TimeSpan.FromHours(12.0)),
-				new ReminderOption(CustomFieldNames.StringResources.hRiNj6lTOn(14266), TimeSpan.FromHours(18.0)),
-				new ReminderOption(CustomFieldNames.StringResources.hRiNj6lTOn(14364), TimeSpan.FromDays(1.0)),
-				new ReminderOption(CustomFieldNames.StringResources.hRiNj6lTOn(14448), TimeSpan.FromDays(2.0)),
-				new ReminderOption(CustomFieldNames.StringResources.hRiNj6lTOn(14534), TimeSpan.FromDays(7.0)),
+				new ReminderOption(CustomFieldNames.StringResources.Get(13442), TimeSpan.FromMinutes(0.0)),
+				new ReminderOption(CustomFieldNames.StringResources.Get(13524), TimeSpan.FromMinutes(5.0)),
+				new ReminderOption(CustomFieldNames.StringResources.Get(13618), TimeSpan.FromMinutes(15.0)),
+				new ReminderOption(CustomFieldNames.StringResources.Get(13718), TimeSpan.FromMinutes(30.0)),
+				new ReminderOption(CustomFieldNames.StringResources.Get(13816), TimeSpan.FromHours(1.0)),
+				new ReminderOption(CustomFieldNames.StringResources.Get(13902), TimeSpan.FromHours(2.0)),
+				new ReminderOption(CustomFieldNames.StringResources.Get(13990), TimeSpan.FromHours(4.0)),
+				new ReminderOption(CustomFieldNames.StringResources.Get(14080), TimeSpan.FromHours(8.0)),
+				new ReminderOption(CustomFieldNames.StringResources.Get(14172), TimeSpan.FromHours(12.0)),
+				new ReminderOption(CustomFieldNames.StringResources.Get(14266), TimeSpan.FromHours(18.0)),
+				new ReminderOption(CustomFieldNames.StringResources.Get(14364), TimeSpan.FromDays(1.0)),
+				new ReminderOption(CustomFieldNames.StringResources.Get(14448), TimeSpan.FromDays(2.0)),
+				new ReminderOption(CustomFieldNames.StringResources.Get(14534), TimeSpan.FromDays(7.0)),
 			});
 			// This picker gets the same thirteen reminder entries as the other two. Any change to
 			// the lead times belongs in all three lists.
 			ownerCombo.Properties.Items.Clear();
 			ownerCombo.Properties.Items.AddRange(new object[13]
 			{
-				new ReminderOption(CustomFieldNames.StringResources.hRiNj6lTOn(13442), TimeSpan.FromMinutes(0.0)),
-				new ReminderOption(CustomFieldNames.StringResources.hRiNj6lTOn(13524), TimeSpan.FromMinutes(5.0)),
-				new ReminderOption(CustomFieldNames.StringResources.hRiNj6lTOn(13618), TimeSpan.FromMinutes(15.0)),
-				new ReminderOption(CustomFieldNames.StringResources.hRiNj6lTOn(13718), TimeSpan.FromMinutes(30.0)),
-				new ReminderOption(CustomFieldNames.StringResources.hRiNj6lTOn(13816), TimeSpan.FromHours(1.0)),
-				new ReminderOption(CustomFieldNames.StringResources.hRiNj6lTOn(13902), TimeSpan.FromHours(2.0)),
-				new ReminderOption(CustomFieldNames.StringResources.hRiNj6lTOn(13990), TimeSpan.FromHours(4.0)),
-				new ReminderOption(CustomFieldNames.StringResources.hRiNj6lTOn(14080), TimeSpan.FromHours(8.0)),
-				new ReminderOption(CustomFieldNames.StringResources.hRiNj6lTOn(14172), TimeSpan.FromHours(12.0)),
-				new ReminderOption(CustomFieldNames.StringResources.hRiNj6lTOn(14266), TimeSpan.FromHours(18.0)),
-				new ReminderOption(CustomFieldNames.StringResources.hRiNj6lTOn(14364), TimeSpan.FromDays(1.0)),
-				new ReminderOption(CustomFieldNames.StringResources.hRiNj6lTOn(14448), TimeSpan.FromDays(2.0)),
-				new ReminderOption(CustomFieldNames.StringResources.hRiNj6lTOn(14534), TimeSpan.FromDays(7.0)),
+				new ReminderOption(CustomFieldNames.StringResources.Get(13442), TimeSpan.FromMinutes(0.0)),
+				new ReminderOption(CustomFieldNames.StringResources.Get(13524), TimeSpan.FromMinutes(5.0)),
+				new ReminderOption(CustomFieldNames.StringResources.Get(13618), TimeSpan.FromMinutes(15.0)),
+				new ReminderOption(CustomFieldNames.StringResources.Get(13718), TimeSpan.FromMinutes(30.0)),
+				new ReminderOption(CustomFieldNames.StringResources.Get(13816), TimeSpan.FromHours(1.0)),
+				new ReminderOption(CustomFieldNames.StringResources.Get(13902), TimeSpan.FromHours(2.0)),
+				new ReminderOption(CustomFieldNames.StringResources.Get(13990), TimeSpan.FromHours(4.0)),
+				new ReminderOption(CustomFieldNames.StringResources.Get(14080), TimeSpan.FromHours(8.0)),
+				new ReminderOption(CustomFieldNames.StringResources.Get(14172), TimeSpan.FromHours(12.0)),
+				new ReminderOption(CustomFieldNames.StringResources.Get(14266), TimeSpan.FromHours(18.0)),
+				new ReminderOption(CustomFieldNames.StringResources.Get(14364), TimeSpan.FromDays(1.0)),
+				new ReminderOption(CustomFieldNames.StringResources.Get(14448), TimeSpan.FromDays(2.0)),
+				new ReminderOption(CustomFieldNames.StringResources.Get(14534), TimeSpan.FromDays(7.0)),
 			});
 		}
 

@@ -1,16 +1,11 @@
 namespace CustomFieldNames
 {
     /// <summary>
-    /// The string table of the obfuscated build is not part of this code: an id stands for itself.
+    /// The string table is not part of this code: an id stands for itself.
     /// </summary>
     public static class StringResources
     {
         public static string Get(int id)
-        {
-            return id.ToString();
-        }
-
-        public static string hRiNj6lTOn(int id)
         {
             return id.ToString();
         }
