@@ -113,13 +113,13 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			((global::DevExpress.Utils.AppearanceObject)calendarLabel.Appearance).BackColor = global::System.Drawing.Color.Transparent;
 			((global::DevExpress.Utils.AppearanceOptions)calendarLabel.Appearance.Options).UseBackColor = true;
 			((global::System.Windows.Forms.Control)calendarLabel).Location = new global::System.Drawing.Point(92, 29);
-			((global::System.Windows.Forms.Control)calendarLabel).Name = "cneiRKIPWu";
+			calendarLabel.Name = "calendarLabel";
 			((global::System.Windows.Forms.Control)calendarLabel).Size = new global::System.Drawing.Size(28, 13);
 			((global::System.Windows.Forms.Control)calendarLabel).TabIndex = 42;
-			((global::System.Windows.Forms.Control)calendarLabel).Text = "jF2Foh6vrv";
+			calendarLabel.Text = "calendarLabel";
 			((global::System.Windows.Forms.Control)calendarCombo).Anchor = global::System.Windows.Forms.AnchorStyles.Top | global::System.Windows.Forms.AnchorStyles.Left | global::System.Windows.Forms.AnchorStyles.Right;
 			((global::System.Windows.Forms.Control)calendarCombo).Location = new global::System.Drawing.Point(166, 24);
-			((global::System.Windows.Forms.Control)calendarCombo).Name = "B7dfr8ltVo";
+			calendarCombo.Name = "calendarCombo";
 			((global::DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit)calendarCombo.Properties).Buttons.AddRange(new global::DevExpress.XtraEditors.Controls.EditorButton[1]
 			{
 				new global::DevExpress.XtraEditors.Controls.EditorButton(global::DevExpress.XtraEditors.Controls.ButtonPredefines.Combo)
@@ -128,14 +128,14 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			((global::System.Windows.Forms.Control)calendarCombo).Size = new global::System.Drawing.Size(768, 20);
 			((global::System.Windows.Forms.Control)calendarCombo).TabIndex = 2;
 			((global::System.Windows.Forms.Control)m_grpReminder).Location = new global::System.Drawing.Point(148, 502);
-			((global::System.Windows.Forms.Control)m_grpReminder).Name = "z1CcXfq3Kf";
+			m_grpReminder.Name = "m_grpReminder";
 			((global::System.Windows.Forms.Control)m_grpReminder).Size = new global::System.Drawing.Size(53, 48);
 			((global::System.Windows.Forms.Control)m_grpReminder).TabIndex = 40;
-			((global::System.Windows.Forms.Control)m_grpReminder).Text = "j0bsjxX7UB";
+			m_grpReminder.Text = "m_grpReminder";
 			((global::System.Windows.Forms.Control)m_grpReminder).Visible = false;
 			((global::System.Windows.Forms.Control)EmailReminderCombo).Anchor = global::System.Windows.Forms.AnchorStyles.Left;
 			((global::System.Windows.Forms.Control)EmailReminderCombo).Location = new global::System.Drawing.Point(494, 34);
-			((global::System.Windows.Forms.Control)EmailReminderCombo).Name = "l4DvXfOB19";
+			EmailReminderCombo.Name = "EmailReminderCombo";
 			((global::DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit)EmailReminderCombo.Properties).Buttons.AddRange(new global::DevExpress.XtraEditors.Controls.EditorButton[1]
 			{
 				new global::DevExpress.XtraEditors.Controls.EditorButton(global::DevExpress.XtraEditors.Controls.ButtonPredefines.Combo)
@@ -145,7 +145,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			((global::System.Windows.Forms.Control)EmailReminderCombo).TabIndex = 13;
 			((global::System.Windows.Forms.Control)SmsReminderCombo).Anchor = global::System.Windows.Forms.AnchorStyles.Left;
 			((global::System.Windows.Forms.Control)SmsReminderCombo).Location = new global::System.Drawing.Point(494, 4);
-			((global::System.Windows.Forms.Control)SmsReminderCombo).Name = "E0fU2fW4Dc";
+			SmsReminderCombo.Name = "SmsReminderCombo";
 			((global::DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit)SmsReminderCombo.Properties).Buttons.AddRange(new global::DevExpress.XtraEditors.Controls.EditorButton[1]
 			{
 				new global::DevExpress.XtraEditors.Controls.EditorButton(global::DevExpress.XtraEditors.Controls.ButtonPredefines.Combo)
@@ -155,25 +155,25 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			((global::System.Windows.Forms.Control)SmsReminderCombo).TabIndex = 11;
 			((global::System.Windows.Forms.Control)EmailReminderEnabled).Anchor = global::System.Windows.Forms.AnchorStyles.Left;
 			((global::System.Windows.Forms.Control)EmailReminderEnabled).Location = new global::System.Drawing.Point(435, 34);
-			((global::System.Windows.Forms.Control)EmailReminderEnabled).Name = "uo3KlD4FTh";
+			EmailReminderEnabled.Name = "EmailReminderEnabled";
 			((global::DevExpress.XtraEditors.Repository.BaseRepositoryItemCheckEdit)EmailReminderEnabled.Properties).AutoWidth = true;
-			((global::DevExpress.XtraEditors.Repository.BaseRepositoryItemCheckEdit)EmailReminderEnabled.Properties).Caption = "GvG0FQ3tjo";
+			EmailReminderEnabled.Properties.Caption = "EmailReminderEnabled";
 			((global::System.Windows.Forms.Control)EmailReminderEnabled).Size = new global::System.Drawing.Size(47, 20);
 			((global::System.Windows.Forms.Control)EmailReminderEnabled).TabIndex = 12;
 			((global::System.Windows.Forms.Control)popupReminderCheck).Anchor = global::System.Windows.Forms.AnchorStyles.Left;
 			((global::System.Windows.Forms.Control)popupReminderCheck).Location = new global::System.Drawing.Point(435, 4);
-			((global::System.Windows.Forms.Control)popupReminderCheck).Name = "bWVJCCk0rm";
+			popupReminderCheck.Name = "popupReminderCheck";
 			((global::DevExpress.XtraEditors.Repository.BaseRepositoryItemCheckEdit)popupReminderCheck.Properties).AutoWidth = true;
-			((global::DevExpress.XtraEditors.Repository.BaseRepositoryItemCheckEdit)popupReminderCheck.Properties).Caption = "kwX00bCVze";
+			popupReminderCheck.Properties.Caption = "popupReminderCheck";
 			((global::System.Windows.Forms.Control)popupReminderCheck).Size = new global::System.Drawing.Size(53, 20);
 			((global::System.Windows.Forms.Control)popupReminderCheck).TabIndex = 10;
 			((global::System.Windows.Forms.Control)m_grpDetails).Anchor = global::System.Windows.Forms.AnchorStyles.Top | global::System.Windows.Forms.AnchorStyles.Left | global::System.Windows.Forms.AnchorStyles.Right;
 			((global::System.Windows.Forms.Control)m_grpDetails).Controls.Add(layoutPanel);
 			((global::System.Windows.Forms.Control)m_grpDetails).Location = new global::System.Drawing.Point(8, 128);
-			((global::System.Windows.Forms.Control)m_grpDetails).Name = "cp07NYUS2f";
+			m_grpDetails.Name = "m_grpDetails";
 			((global::System.Windows.Forms.Control)m_grpDetails).Size = new global::System.Drawing.Size(926, 96);
 			((global::System.Windows.Forms.Control)m_grpDetails).TabIndex = 4;
-			((global::System.Windows.Forms.Control)m_grpDetails).Text = "w34hoxOE4x";
+			m_grpDetails.Text = "m_grpDetails";
 			layoutPanel.ColumnCount = 6;
 			layoutPanel.ColumnStyles.Add(new global::System.Windows.Forms.ColumnStyle());
 			layoutPanel.ColumnStyles.Add(new global::System.Windows.Forms.ColumnStyle());
@@ -194,7 +194,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			layoutPanel.Controls.Add(startDateEdit, 1, 0);
 			layoutPanel.Controls.Add(startTimeCombo, 2, 0);
 			layoutPanel.Location = new global::System.Drawing.Point(19, 32);
-			layoutPanel.Name = "jWqIApt8Um";
+			layoutPanel.Name = "layoutPanel";
 			layoutPanel.RowCount = 2;
 			layoutPanel.RowStyles.Add(new global::System.Windows.Forms.RowStyle(global::System.Windows.Forms.SizeType.Percent, 50f));
 			layoutPanel.RowStyles.Add(new global::System.Windows.Forms.RowStyle(global::System.Windows.Forms.SizeType.Percent, 50f));
@@ -203,7 +203,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			((global::System.Windows.Forms.Control)endTimeCombo).Anchor = global::System.Windows.Forms.AnchorStyles.Left;
 			((global::DevExpress.XtraEditors.BaseEdit)endTimeCombo).EditValue = new global::System.DateTime(2008, 4, 28, 0, 0, 0, 0);
 			((global::System.Windows.Forms.Control)endTimeCombo).Location = new global::System.Drawing.Point(214, 34);
-			((global::System.Windows.Forms.Control)endTimeCombo).Name = "j18K3F9rGG";
+			endTimeCombo.Name = "endTimeCombo";
 			((global::DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit)endTimeCombo.Properties).Buttons.AddRange(new global::DevExpress.XtraEditors.Controls.EditorButton[1]
 			{
 				new global::DevExpress.XtraEditors.Controls.EditorButton(global::DevExpress.XtraEditors.Controls.ButtonPredefines.Combo)
@@ -212,16 +212,16 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			((global::System.Windows.Forms.Control)endTimeCombo).TabIndex = 5;
 			((global::System.Windows.Forms.Control)privateCheck).Anchor = global::System.Windows.Forms.AnchorStyles.Left;
 			((global::System.Windows.Forms.Control)privateCheck).Location = new global::System.Drawing.Point(308, 34);
-			((global::System.Windows.Forms.Control)privateCheck).Name = "TYk3OJTIai";
+			privateCheck.Name = "privateCheck";
 			((global::DevExpress.XtraEditors.Repository.BaseRepositoryItemCheckEdit)privateCheck.Properties).AutoWidth = true;
-			((global::DevExpress.XtraEditors.Repository.BaseRepositoryItemCheckEdit)privateCheck.Properties).Caption = "yqJzDgJ60V";
+			privateCheck.Properties.Caption = "privateCheck";
 			((global::System.Windows.Forms.Control)privateCheck).Size = new global::System.Drawing.Size(121, 20);
 			((global::System.Windows.Forms.Control)privateCheck).TabIndex = 7;
 			((global::System.Windows.Forms.Control)allDayEventCheck).Anchor = global::System.Windows.Forms.AnchorStyles.Left;
 			((global::System.Windows.Forms.Control)allDayEventCheck).Location = new global::System.Drawing.Point(308, 4);
-			((global::System.Windows.Forms.Control)allDayEventCheck).Name = "HmYFmioFMb";
+			allDayEventCheck.Name = "allDayEventCheck";
 			((global::DevExpress.XtraEditors.Repository.BaseRepositoryItemCheckEdit)allDayEventCheck.Properties).AutoWidth = true;
-			((global::DevExpress.XtraEditors.Repository.BaseRepositoryItemCheckEdit)allDayEventCheck.Properties).Caption = "tGa6fTrGTT";
+			allDayEventCheck.Properties.Caption = "allDayEventCheck";
 			((global::System.Windows.Forms.Control)allDayEventCheck).Size = new global::System.Drawing.Size(87, 20);
 			((global::System.Windows.Forms.Control)allDayEventCheck).TabIndex = 6;
 			((global::System.Windows.Forms.Control)startLabel).AllowDrop = true;
@@ -229,14 +229,14 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			((global::DevExpress.Utils.AppearanceObject)startLabel.Appearance).BackColor = global::System.Drawing.Color.Transparent;
 			((global::DevExpress.Utils.AppearanceOptions)startLabel.Appearance.Options).UseBackColor = true;
 			((global::System.Windows.Forms.Control)startLabel).Location = new global::System.Drawing.Point(3, 8);
-			((global::System.Windows.Forms.Control)startLabel).Name = "tol3IMX3P5";
+			startLabel.Name = "startLabel";
 			((global::System.Windows.Forms.Control)startLabel).Size = new global::System.Drawing.Size(51, 13);
 			((global::System.Windows.Forms.Control)startLabel).TabIndex = 0;
-			((global::System.Windows.Forms.Control)startLabel).Text = "VX8IWBzzBK";
+			startLabel.Text = "startLabel";
 			((global::System.Windows.Forms.Control)endDateEdit).Anchor = global::System.Windows.Forms.AnchorStyles.Left;
 			((global::DevExpress.XtraEditors.BaseEdit)endDateEdit).EditValue = null;
 			((global::System.Windows.Forms.Control)endDateEdit).Location = new global::System.Drawing.Point(60, 34);
-			((global::System.Windows.Forms.Control)endDateEdit).Name = "PoABFgDv8x";
+			endDateEdit.Name = "endDateEdit";
 			((global::DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit)endDateEdit.Properties).Buttons.AddRange(new global::DevExpress.XtraEditors.Controls.EditorButton[1]
 			{
 				new global::DevExpress.XtraEditors.Controls.EditorButton(global::DevExpress.XtraEditors.Controls.ButtonPredefines.Combo)
@@ -252,14 +252,14 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			((global::DevExpress.Utils.AppearanceObject)dateLabel.Appearance).BackColor = global::System.Drawing.Color.Transparent;
 			((global::DevExpress.Utils.AppearanceOptions)dateLabel.Appearance.Options).UseBackColor = true;
 			((global::System.Windows.Forms.Control)dateLabel).Location = new global::System.Drawing.Point(3, 37);
-			((global::System.Windows.Forms.Control)dateLabel).Name = "FWaITB1lrq";
+			dateLabel.Name = "dateLabel";
 			((global::System.Windows.Forms.Control)dateLabel).Size = new global::System.Drawing.Size(45, 13);
 			((global::System.Windows.Forms.Control)dateLabel).TabIndex = 3;
-			((global::System.Windows.Forms.Control)dateLabel).Text = "FC8bIfN4dg";
+			dateLabel.Text = "dateLabel";
 			((global::System.Windows.Forms.Control)startDateEdit).Anchor = global::System.Windows.Forms.AnchorStyles.Left;
 			((global::DevExpress.XtraEditors.BaseEdit)startDateEdit).EditValue = null;
 			((global::System.Windows.Forms.Control)startDateEdit).Location = new global::System.Drawing.Point(60, 4);
-			((global::System.Windows.Forms.Control)startDateEdit).Name = "zssYPqSiFL";
+			startDateEdit.Name = "startDateEdit";
 			((global::DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit)startDateEdit.Properties).Buttons.AddRange(new global::DevExpress.XtraEditors.Controls.EditorButton[1]
 			{
 				new global::DevExpress.XtraEditors.Controls.EditorButton(global::DevExpress.XtraEditors.Controls.ButtonPredefines.Combo)
@@ -273,7 +273,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			((global::System.Windows.Forms.Control)startTimeCombo).Anchor = global::System.Windows.Forms.AnchorStyles.Left;
 			((global::DevExpress.XtraEditors.BaseEdit)startTimeCombo).EditValue = new global::System.DateTime(2008, 4, 28, 0, 0, 0, 0);
 			((global::System.Windows.Forms.Control)startTimeCombo).Location = new global::System.Drawing.Point(214, 4);
-			((global::System.Windows.Forms.Control)startTimeCombo).Name = "fqNMO3g81q";
+			startTimeCombo.Name = "startTimeCombo";
 			((global::DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit)startTimeCombo.Properties).Buttons.AddRange(new global::DevExpress.XtraEditors.Controls.EditorButton[1]
 			{
 				new global::DevExpress.XtraEditors.Controls.EditorButton(global::DevExpress.XtraEditors.Controls.ButtonPredefines.Combo)
@@ -284,12 +284,12 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			((global::DevExpress.Utils.AppearanceObject)ReminderLabel.Appearance).BackColor = global::System.Drawing.Color.Transparent;
 			((global::DevExpress.Utils.AppearanceOptions)ReminderLabel.Appearance.Options).UseBackColor = true;
 			((global::System.Windows.Forms.Control)ReminderLabel).Location = new global::System.Drawing.Point(490, 12);
-			((global::System.Windows.Forms.Control)ReminderLabel).Name = "KCZeUhgJgK";
+			ReminderLabel.Name = "ReminderLabel";
 			((global::System.Windows.Forms.Control)ReminderLabel).Size = new global::System.Drawing.Size(67, 13);
 			((global::System.Windows.Forms.Control)ReminderLabel).TabIndex = 8;
-			((global::System.Windows.Forms.Control)ReminderLabel).Text = "GMobdUdSqH";
+			ReminderLabel.Text = "ReminderLabel";
 			((global::System.Windows.Forms.Control)statusEdit).Location = new global::System.Drawing.Point(580, 9);
-			((global::System.Windows.Forms.Control)statusEdit).Name = "NQoJOWygqV";
+			statusEdit.Name = "statusEdit";
 			((global::DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit)statusEdit.Properties).Buttons.AddRange(new global::DevExpress.XtraEditors.Controls.EditorButton[1]
 			{
 				new global::DevExpress.XtraEditors.Controls.EditorButton(global::DevExpress.XtraEditors.Controls.ButtonPredefines.Combo)
@@ -303,10 +303,10 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			((global::DevExpress.XtraEditors.SimpleButton)recurrenceButton).ImageOptions.ImageList = iconList;
 			((global::DevExpress.XtraEditors.SimpleButton)recurrenceButton).ImageOptions.Location = global::DevExpress.XtraEditors.ImageLocation.TopCenter;
 			((global::System.Windows.Forms.Control)recurrenceButton).Location = new global::System.Drawing.Point(242, 3);
-			((global::System.Windows.Forms.Control)recurrenceButton).Name = "rjLWn7HBMp";
+			recurrenceButton.Name = "recurrenceButton";
 			((global::System.Windows.Forms.Control)recurrenceButton).Size = new global::System.Drawing.Size(63, 67);
 			((global::System.Windows.Forms.Control)recurrenceButton).TabIndex = 4;
-			((global::System.Windows.Forms.Control)recurrenceButton).Text = "OAlwXTx7Zi";
+			recurrenceButton.Text = "recurrenceButton";
 			iconList.ImageStream = (global::System.Windows.Forms.ImageListStreamer)componentResourceManager.GetObject("imageList.ImageStream");
 			iconList.TransparentColor = global::System.Drawing.Color.Transparent;
 			iconList.Images.SetKeyName(0, "1.gif");
@@ -342,20 +342,20 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			((global::System.Windows.Forms.Control)m_pnlMain).Controls.Add(allDayCheck);
 			((global::System.Windows.Forms.Control)m_pnlMain).Controls.Add(m_pnlTo);
 			((global::System.Windows.Forms.Control)m_pnlMain).Location = new global::System.Drawing.Point(0, 76);
-			((global::System.Windows.Forms.Control)m_pnlMain).Name = "hdREr6GavL";
+			m_pnlMain.Name = "m_pnlMain";
 			((global::System.Windows.Forms.Control)m_pnlMain).Size = new global::System.Drawing.Size(946, 556);
 			((global::System.Windows.Forms.Control)m_pnlMain).TabIndex = 0;
 			((global::System.Windows.Forms.Control)ConflictLabel).Anchor = global::System.Windows.Forms.AnchorStyles.Top | global::System.Windows.Forms.AnchorStyles.Left | global::System.Windows.Forms.AnchorStyles.Right;
 			ConflictLabel.AutoSizeMode = global::DevExpress.XtraEditors.LabelAutoSizeMode.Vertical;
 			((global::System.Windows.Forms.Control)ConflictLabel).Location = new global::System.Drawing.Point(8, 5);
-			((global::System.Windows.Forms.Control)ConflictLabel).Name = "tnY5cPvnlI";
+			ConflictLabel.Name = "ConflictLabel";
 			((global::System.Windows.Forms.Control)ConflictLabel).Size = new global::System.Drawing.Size(918, 13);
 			((global::System.Windows.Forms.Control)ConflictLabel).TabIndex = 0;
-			((global::System.Windows.Forms.Control)ConflictLabel).Text = "w34hoxOE4x";
+			ConflictLabel.Text = "ConflictLabel";
 			((global::System.Windows.Forms.Control)descriptionEditor).Anchor = global::System.Windows.Forms.AnchorStyles.Top | global::System.Windows.Forms.AnchorStyles.Bottom | global::System.Windows.Forms.AnchorStyles.Left | global::System.Windows.Forms.AnchorStyles.Right;
 			descriptionEditor.Html = componentResourceManager.GetString("htmlEditor.Html");
 			((global::System.Windows.Forms.Control)descriptionEditor).Location = new global::System.Drawing.Point(8, 230);
-			((global::System.Windows.Forms.Control)descriptionEditor).Name = "rEuvpEdXOw";
+			descriptionEditor.Name = "descriptionEditor";
 			descriptionEditor.ReadOnly = false;
 			((global::System.Windows.Forms.Control)descriptionEditor).Size = new global::System.Drawing.Size(926, 326);
 			((global::System.Windows.Forms.Control)descriptionEditor).TabIndex = 5;
@@ -364,16 +364,16 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			((global::DevExpress.XtraEditors.BaseButton)calendarButton).ButtonStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.HotFlat;
 			((global::System.Windows.Forms.Control)calendarButton).Location = new global::System.Drawing.Point(91, 50);
 			((global::System.Windows.Forms.Control)calendarButton).Margin = new global::System.Windows.Forms.Padding(3, 6, 3, 3);
-			((global::System.Windows.Forms.Control)calendarButton).Name = "BzprAFwy0p";
+			calendarButton.Name = "calendarButton";
 			((global::System.Windows.Forms.Control)calendarButton).Size = new global::System.Drawing.Size(60, 20);
 			((global::System.Windows.Forms.Control)calendarButton).TabIndex = 30;
-			((global::System.Windows.Forms.Control)calendarButton).Text = "kIWmhS27PG";
+			calendarButton.Text = "calendarButton";
 			((global::System.Windows.Forms.Control)helpButton).Anchor = global::System.Windows.Forms.AnchorStyles.Bottom | global::System.Windows.Forms.AnchorStyles.Left;
 			((global::System.Windows.Forms.Control)helpButton).Location = new global::System.Drawing.Point(383, 515);
-			((global::System.Windows.Forms.Control)helpButton).Name = "llZNrqVmx2";
+			helpButton.Name = "helpButton";
 			((global::System.Windows.Forms.Control)helpButton).Size = new global::System.Drawing.Size(75, 23);
 			((global::System.Windows.Forms.Control)helpButton).TabIndex = 21;
-			((global::System.Windows.Forms.Control)helpButton).Text = "yukHW2R3Dx";
+			helpButton.Text = "helpButton";
 			((global::System.Windows.Forms.Control)helpButton).Visible = false;
 			((global::DevExpress.XtraEditors.BaseStyleControl)EditEmailButton).Appearance.Options.UseTextOptions = true;
 			((global::DevExpress.XtraEditors.BaseStyleControl)EditEmailButton).Appearance.TextOptions.WordWrap = global::DevExpress.Utils.WordWrap.NoWrap;
@@ -381,10 +381,10 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			((global::DevExpress.XtraEditors.SimpleButton)EditEmailButton).ImageOptions.ImageList = iconList;
 			((global::DevExpress.XtraEditors.SimpleButton)EditEmailButton).ImageOptions.Location = global::DevExpress.XtraEditors.ImageLocation.TopCenter;
 			((global::System.Windows.Forms.Control)EditEmailButton).Location = new global::System.Drawing.Point(8, 29);
-			((global::System.Windows.Forms.Control)EditEmailButton).Name = "oBpIbh8Np4";
+			EditEmailButton.Name = "EditEmailButton";
 			((global::System.Windows.Forms.Control)EditEmailButton).Size = new global::System.Drawing.Size(63, 81);
 			((global::System.Windows.Forms.Control)EditEmailButton).TabIndex = 0;
-			((global::System.Windows.Forms.Control)EditEmailButton).Text = "wuDDu3e21Q";
+			EditEmailButton.Text = "EditEmailButton";
 			((global::System.Windows.Forms.Control)EditEmailButton).Visible = false;
 			((global::System.Windows.Forms.Control)EditEmailButton).Click += OnConfirmClick;
 			((global::System.Windows.Forms.Control)locationLabel).AllowDrop = true;
@@ -392,26 +392,26 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			((global::DevExpress.Utils.AppearanceOptions)locationLabel.Appearance.Options).UseBackColor = true;
 			locationLabel.AutoSizeMode = global::DevExpress.XtraEditors.LabelAutoSizeMode.Vertical;
 			((global::System.Windows.Forms.Control)locationLabel).Location = new global::System.Drawing.Point(92, 105);
-			((global::System.Windows.Forms.Control)locationLabel).Name = "S75QZ8bO3l";
+			locationLabel.Name = "locationLabel";
 			((global::System.Windows.Forms.Control)locationLabel).Size = new global::System.Drawing.Size(59, 13);
 			((global::System.Windows.Forms.Control)locationLabel).TabIndex = 2;
-			((global::System.Windows.Forms.Control)locationLabel).Text = "EJEfyHKtLf";
+			locationLabel.Text = "locationLabel";
 			((global::DevExpress.Utils.AppearanceObject)endTimeLabel.Appearance).BackColor = global::System.Drawing.Color.Transparent;
 			((global::DevExpress.Utils.AppearanceOptions)endTimeLabel.Appearance.Options).UseBackColor = true;
 			endTimeLabel.AutoSizeMode = global::DevExpress.XtraEditors.LabelAutoSizeMode.Vertical;
 			((global::System.Windows.Forms.Control)endTimeLabel).Location = new global::System.Drawing.Point(92, 79);
-			((global::System.Windows.Forms.Control)endTimeLabel).Name = "Y6IX1atGUl";
+			endTimeLabel.Name = "endTimeLabel";
 			((global::System.Windows.Forms.Control)endTimeLabel).Size = new global::System.Drawing.Size(59, 13);
 			((global::System.Windows.Forms.Control)endTimeLabel).TabIndex = 0;
-			((global::System.Windows.Forms.Control)endTimeLabel).Text = "V0UvmM8bcS";
+			endTimeLabel.Text = "endTimeLabel";
 			((global::System.Windows.Forms.Control)LocationEdit).Anchor = global::System.Windows.Forms.AnchorStyles.Top | global::System.Windows.Forms.AnchorStyles.Left | global::System.Windows.Forms.AnchorStyles.Right;
 			((global::System.Windows.Forms.Control)LocationEdit).Location = new global::System.Drawing.Point(166, 102);
-			((global::System.Windows.Forms.Control)LocationEdit).Name = "Pr5XiF3Tmy";
+			LocationEdit.Name = "LocationEdit";
 			((global::System.Windows.Forms.Control)LocationEdit).Size = new global::System.Drawing.Size(768, 20);
 			((global::System.Windows.Forms.Control)LocationEdit).TabIndex = 1;
 			((global::System.Windows.Forms.Control)SubjectEdit).Anchor = global::System.Windows.Forms.AnchorStyles.Top | global::System.Windows.Forms.AnchorStyles.Left | global::System.Windows.Forms.AnchorStyles.Right;
 			((global::System.Windows.Forms.Control)SubjectEdit).Location = new global::System.Drawing.Point(166, 76);
-			((global::System.Windows.Forms.Control)SubjectEdit).Name = "ELrEbhGCiR";
+			SubjectEdit.Name = "SubjectEdit";
 			((global::System.Windows.Forms.Control)SubjectEdit).Size = new global::System.Drawing.Size(768, 20);
 			((global::System.Windows.Forms.Control)SubjectEdit).TabIndex = 0;
 			((global::System.Windows.Forms.Control)ownerLabel).AllowDrop = true;
@@ -419,14 +419,14 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			((global::DevExpress.Utils.AppearanceObject)ownerLabel.Appearance).BackColor = global::System.Drawing.Color.Transparent;
 			((global::DevExpress.Utils.AppearanceOptions)ownerLabel.Appearance.Options).UseBackColor = true;
 			((global::System.Windows.Forms.Control)ownerLabel).Location = new global::System.Drawing.Point(761, 527);
-			((global::System.Windows.Forms.Control)ownerLabel).Name = "vnyaVnCCik";
+			ownerLabel.Name = "ownerLabel";
 			((global::System.Windows.Forms.Control)ownerLabel).Size = new global::System.Drawing.Size(49, 13);
 			((global::System.Windows.Forms.Control)ownerLabel).TabIndex = 15;
-			((global::System.Windows.Forms.Control)ownerLabel).Text = "QgV5tuUAxY";
+			ownerLabel.Text = "ownerLabel";
 			((global::System.Windows.Forms.Control)ownerLabel).Visible = false;
 			((global::System.Windows.Forms.Control)resourceEdit).Anchor = global::System.Windows.Forms.AnchorStyles.Bottom | global::System.Windows.Forms.AnchorStyles.Right;
 			((global::System.Windows.Forms.Control)resourceEdit).Location = new global::System.Drawing.Point(822, 524);
-			((global::System.Windows.Forms.Control)resourceEdit).Name = "PC4YqzqpZo";
+			resourceEdit.Name = "resourceEdit";
 			((global::DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit)resourceEdit.Properties).Buttons.AddRange(new global::DevExpress.XtraEditors.Controls.EditorButton[1]
 			{
 				new global::DevExpress.XtraEditors.Controls.EditorButton(global::DevExpress.XtraEditors.Controls.ButtonPredefines.Combo)
@@ -436,7 +436,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			((global::System.Windows.Forms.Control)resourceEdit).Visible = false;
 			((global::System.Windows.Forms.Control)ownerCombo).Anchor = global::System.Windows.Forms.AnchorStyles.Bottom | global::System.Windows.Forms.AnchorStyles.Right;
 			((global::System.Windows.Forms.Control)ownerCombo).Location = new global::System.Drawing.Point(822, 498);
-			((global::System.Windows.Forms.Control)ownerCombo).Name = "HF4oxJpPHB";
+			ownerCombo.Name = "ownerCombo";
 			((global::DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit)ownerCombo.Properties).Buttons.AddRange(new global::DevExpress.XtraEditors.Controls.EditorButton[1]
 			{
 				new global::DevExpress.XtraEditors.Controls.EditorButton(global::DevExpress.XtraEditors.Controls.ButtonPredefines.Combo)
@@ -447,31 +447,31 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			((global::System.Windows.Forms.Control)ownerCombo).Visible = false;
 			((global::System.Windows.Forms.Control)busyCheck).Anchor = global::System.Windows.Forms.AnchorStyles.Bottom | global::System.Windows.Forms.AnchorStyles.Right;
 			((global::System.Windows.Forms.Control)busyCheck).Location = new global::System.Drawing.Point(760, 500);
-			((global::System.Windows.Forms.Control)busyCheck).Name = "cmBBdiWxiU";
-			((global::DevExpress.XtraEditors.Repository.BaseRepositoryItemCheckEdit)busyCheck.Properties).Caption = "sJ8oS2dTs6";
+			busyCheck.Name = "busyCheck";
+			busyCheck.Properties.Caption = "busyCheck";
 			((global::System.Windows.Forms.Control)busyCheck).Size = new global::System.Drawing.Size(50, 20);
 			((global::System.Windows.Forms.Control)busyCheck).TabIndex = 37;
 			((global::System.Windows.Forms.Control)busyCheck).Visible = false;
 			((global::System.Windows.Forms.Control)OrganizerEdit).Anchor = global::System.Windows.Forms.AnchorStyles.Top | global::System.Windows.Forms.AnchorStyles.Left | global::System.Windows.Forms.AnchorStyles.Right;
 			((global::System.Windows.Forms.Control)OrganizerEdit).Location = new global::System.Drawing.Point(166, 24);
-			((global::System.Windows.Forms.Control)OrganizerEdit).Name = "MA5cRmWJNQ";
+			OrganizerEdit.Name = "OrganizerEdit";
 			OrganizerEdit.Properties.ReadOnly = true;
 			((global::System.Windows.Forms.Control)OrganizerEdit).Size = new global::System.Drawing.Size(768, 20);
 			((global::System.Windows.Forms.Control)OrganizerEdit).TabIndex = 1;
 			((global::System.Windows.Forms.Control)allDayCheck).Anchor = global::System.Windows.Forms.AnchorStyles.Top | global::System.Windows.Forms.AnchorStyles.Right;
 			((global::System.Windows.Forms.Control)allDayCheck).Location = new global::System.Drawing.Point(202, 516);
-			((global::System.Windows.Forms.Control)allDayCheck).Name = "bMZBu1LlwP";
-			((global::DevExpress.XtraEditors.Repository.BaseRepositoryItemCheckEdit)allDayCheck.Properties).Caption = "eaGW83SLuq";
+			allDayCheck.Name = "allDayCheck";
+			allDayCheck.Properties.Caption = "allDayCheck";
 			((global::System.Windows.Forms.Control)allDayCheck).Size = new global::System.Drawing.Size(104, 20);
 			((global::System.Windows.Forms.Control)allDayCheck).TabIndex = 31;
 			((global::System.Windows.Forms.Control)allDayCheck).Visible = false;
 			((global::System.Windows.Forms.Control)m_pnlTo).Anchor = global::System.Windows.Forms.AnchorStyles.Top | global::System.Windows.Forms.AnchorStyles.Left | global::System.Windows.Forms.AnchorStyles.Right;
 			((global::System.Windows.Forms.Control)m_pnlTo).Location = new global::System.Drawing.Point(166, 50);
-			((global::System.Windows.Forms.Control)m_pnlTo).Name = "SFW53gOvbx";
+			m_pnlTo.Name = "m_pnlTo";
 			((global::System.Windows.Forms.Control)m_pnlTo).Size = new global::System.Drawing.Size(768, 20);
 			((global::System.Windows.Forms.Control)m_pnlTo).TabIndex = 3;
 			((global::System.Windows.Forms.Control)labelEdit).Location = new global::System.Drawing.Point(580, 44);
-			((global::System.Windows.Forms.Control)labelEdit).Name = "DH2sZvgBSl";
+			labelEdit.Name = "labelEdit";
 			((global::DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit)labelEdit.Properties).Buttons.AddRange(new global::DevExpress.XtraEditors.Controls.EditorButton[1]
 			{
 				new global::DevExpress.XtraEditors.Controls.EditorButton(global::DevExpress.XtraEditors.Controls.ButtonPredefines.Combo)
@@ -485,10 +485,10 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			((global::DevExpress.XtraEditors.SimpleButton)deleteButton).ImageOptions.ImageList = iconList;
 			((global::DevExpress.XtraEditors.SimpleButton)deleteButton).ImageOptions.Location = global::DevExpress.XtraEditors.ImageLocation.TopCenter;
 			((global::System.Windows.Forms.Control)deleteButton).Location = new global::System.Drawing.Point(77, 3);
-			((global::System.Windows.Forms.Control)deleteButton).Name = "Tresqrtj3Y";
+			deleteButton.Name = "deleteButton";
 			((global::System.Windows.Forms.Control)deleteButton).Size = new global::System.Drawing.Size(63, 67);
 			((global::System.Windows.Forms.Control)deleteButton).TabIndex = 2;
-			((global::System.Windows.Forms.Control)deleteButton).Text = "kwQiL6CYY4";
+			deleteButton.Text = "deleteButton";
 			((global::System.Windows.Forms.Control)cancelButton).Anchor = global::System.Windows.Forms.AnchorStyles.Bottom | global::System.Windows.Forms.AnchorStyles.Left;
 			((global::DevExpress.XtraEditors.BaseStyleControl)cancelButton).Appearance.Options.UseTextOptions = true;
 			((global::DevExpress.XtraEditors.BaseStyleControl)cancelButton).Appearance.TextOptions.WordWrap = global::DevExpress.Utils.WordWrap.NoWrap;
@@ -496,18 +496,18 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			((global::DevExpress.XtraEditors.SimpleButton)cancelButton).ImageOptions.ImageList = iconList;
 			((global::DevExpress.XtraEditors.SimpleButton)cancelButton).ImageOptions.Location = global::DevExpress.XtraEditors.ImageLocation.TopCenter;
 			((global::System.Windows.Forms.Control)cancelButton).Location = new global::System.Drawing.Point(8, 3);
-			((global::System.Windows.Forms.Control)cancelButton).Name = "GcBfENNpUw";
+			cancelButton.Name = "cancelButton";
 			((global::System.Windows.Forms.Control)cancelButton).Size = new global::System.Drawing.Size(63, 67);
 			((global::System.Windows.Forms.Control)cancelButton).TabIndex = 1;
-			((global::System.Windows.Forms.Control)cancelButton).Text = "QyLMLJlWB4";
+			cancelButton.Text = "cancelButton";
 			((global::System.Windows.Forms.Control)subjectLabel).AllowDrop = true;
 			((global::DevExpress.Utils.AppearanceObject)subjectLabel.Appearance).BackColor = global::System.Drawing.Color.Transparent;
 			((global::DevExpress.Utils.AppearanceOptions)subjectLabel.Appearance.Options).UseBackColor = true;
 			((global::System.Windows.Forms.Control)subjectLabel).Location = new global::System.Drawing.Point(501, 47);
-			((global::System.Windows.Forms.Control)subjectLabel).Name = "llXwvMfu4N";
+			subjectLabel.Name = "subjectLabel";
 			((global::System.Windows.Forms.Control)subjectLabel).Size = new global::System.Drawing.Size(56, 13);
 			((global::System.Windows.Forms.Control)subjectLabel).TabIndex = 10;
-			((global::System.Windows.Forms.Control)subjectLabel).Text = "NSqfqGDkuG";
+			subjectLabel.Text = "subjectLabel";
 			((global::System.Windows.Forms.Control)m_pnlStatus).Controls.Add(statusEdit);
 			((global::System.Windows.Forms.Control)m_pnlStatus).Controls.Add(PopupReminderButton);
 			((global::System.Windows.Forms.Control)m_pnlStatus).Controls.Add(ReminderToggleButton);
@@ -526,7 +526,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			((global::System.Windows.Forms.Control)m_pnlStatus).Controls.Add(labelEdit);
 			((global::System.Windows.Forms.Control)m_pnlStatus).Dock = global::System.Windows.Forms.DockStyle.Top;
 			((global::System.Windows.Forms.Control)m_pnlStatus).Location = new global::System.Drawing.Point(0, 0);
-			((global::System.Windows.Forms.Control)m_pnlStatus).Name = "YDP4ZkIA0q";
+			m_pnlStatus.Name = "m_pnlStatus";
 			((global::System.Windows.Forms.Control)m_pnlStatus).Size = new global::System.Drawing.Size(946, 75);
 			((global::System.Windows.Forms.Control)m_pnlStatus).TabIndex = 1;
 			((global::System.Windows.Forms.Control)PopupReminderButton).Anchor = global::System.Windows.Forms.AnchorStyles.Bottom | global::System.Windows.Forms.AnchorStyles.Left;
@@ -536,10 +536,10 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			((global::DevExpress.XtraEditors.SimpleButton)PopupReminderButton).ImageOptions.ImageList = iconList;
 			((global::DevExpress.XtraEditors.SimpleButton)PopupReminderButton).ImageOptions.Location = global::DevExpress.XtraEditors.ImageLocation.TopCenter;
 			((global::System.Windows.Forms.Control)PopupReminderButton).Location = new global::System.Drawing.Point(397, 3);
-			((global::System.Windows.Forms.Control)PopupReminderButton).Name = "YJfkTaYTeD";
+			PopupReminderButton.Name = "PopupReminderButton";
 			((global::System.Windows.Forms.Control)PopupReminderButton).Size = new global::System.Drawing.Size(69, 67);
 			((global::System.Windows.Forms.Control)PopupReminderButton).TabIndex = 6;
-			((global::System.Windows.Forms.Control)PopupReminderButton).Text = "TclShJ8Pfr";
+			PopupReminderButton.Text = "PopupReminderButton";
 			((global::System.Windows.Forms.Control)ReminderToggleButton).Anchor = global::System.Windows.Forms.AnchorStyles.Bottom | global::System.Windows.Forms.AnchorStyles.Left;
 			((global::DevExpress.XtraEditors.BaseStyleControl)ReminderToggleButton).Appearance.Options.UseTextOptions = true;
 			((global::DevExpress.XtraEditors.BaseStyleControl)ReminderToggleButton).Appearance.TextOptions.WordWrap = global::DevExpress.Utils.WordWrap.NoWrap;
@@ -547,12 +547,12 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			((global::DevExpress.XtraEditors.SimpleButton)ReminderToggleButton).ImageOptions.ImageList = iconList;
 			((global::DevExpress.XtraEditors.SimpleButton)ReminderToggleButton).ImageOptions.Location = global::DevExpress.XtraEditors.ImageLocation.TopCenter;
 			((global::System.Windows.Forms.Control)ReminderToggleButton).Location = new global::System.Drawing.Point(323, 3);
-			((global::System.Windows.Forms.Control)ReminderToggleButton).Name = "JylesvhA2a";
+			ReminderToggleButton.Name = "ReminderToggleButton";
 			((global::System.Windows.Forms.Control)ReminderToggleButton).Size = new global::System.Drawing.Size(69, 67);
 			((global::System.Windows.Forms.Control)ReminderToggleButton).TabIndex = 5;
-			((global::System.Windows.Forms.Control)ReminderToggleButton).Text = "uYG662KFXv";
+			ReminderToggleButton.Text = "ReminderToggleButton";
 			((global::System.Windows.Forms.Control)SeparatorPanel5).Location = new global::System.Drawing.Point(473, 0);
-			((global::System.Windows.Forms.Control)SeparatorPanel5).Name = "InqovdkSUG";
+			SeparatorPanel5.Name = "SeparatorPanel5";
 			((global::System.Windows.Forms.Control)SeparatorPanel5).Size = new global::System.Drawing.Size(2, 75);
 			((global::System.Windows.Forms.Control)SeparatorPanel5).TabIndex = 7;
 			((global::DevExpress.XtraEditors.BaseStyleControl)AnchorButton).Appearance.Options.UseTextOptions = true;
@@ -561,21 +561,21 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			((global::DevExpress.XtraEditors.SimpleButton)AnchorButton).ImageOptions.ImageList = iconList;
 			((global::DevExpress.XtraEditors.SimpleButton)AnchorButton).ImageOptions.Location = global::DevExpress.XtraEditors.ImageLocation.TopCenter;
 			((global::System.Windows.Forms.Control)AnchorButton).Location = new global::System.Drawing.Point(160, 3);
-			((global::System.Windows.Forms.Control)AnchorButton).Name = "MetRImOf4u";
+			AnchorButton.Name = "AnchorButton";
 			((global::System.Windows.Forms.Control)AnchorButton).Size = new global::System.Drawing.Size(63, 67);
 			((global::System.Windows.Forms.Control)AnchorButton).TabIndex = 3;
-			((global::System.Windows.Forms.Control)AnchorButton).Text = "X6IiwOXjFf";
+			AnchorButton.Text = "AnchorButton";
 			((global::System.Windows.Forms.Control)AnchorButton).Visible = false;
 			((global::System.Windows.Forms.Control)SeparatorPanel4).Location = new global::System.Drawing.Point(707, 0);
-			((global::System.Windows.Forms.Control)SeparatorPanel4).Name = "LpKwt4WMLv";
+			SeparatorPanel4.Name = "SeparatorPanel4";
 			((global::System.Windows.Forms.Control)SeparatorPanel4).Size = new global::System.Drawing.Size(2, 75);
 			((global::System.Windows.Forms.Control)SeparatorPanel4).TabIndex = 12;
 			((global::System.Windows.Forms.Control)SeparatorPanel3).Location = new global::System.Drawing.Point(315, 0);
-			((global::System.Windows.Forms.Control)SeparatorPanel3).Name = "XyD6AfPLcg";
+			SeparatorPanel3.Name = "SeparatorPanel3";
 			((global::System.Windows.Forms.Control)SeparatorPanel3).Size = new global::System.Drawing.Size(2, 75);
 			((global::System.Windows.Forms.Control)SeparatorPanel3).TabIndex = 50;
 			((global::System.Windows.Forms.Control)SeparatorPanel2).Location = new global::System.Drawing.Point(232, 0);
-			((global::System.Windows.Forms.Control)SeparatorPanel2).Name = "CpwRyg82mP";
+			SeparatorPanel2.Name = "SeparatorPanel2";
 			((global::System.Windows.Forms.Control)SeparatorPanel2).Size = new global::System.Drawing.Size(2, 75);
 			((global::System.Windows.Forms.Control)SeparatorPanel2).TabIndex = 48;
 			((global::DevExpress.XtraEditors.BaseStyleControl)AddEmailButton).Appearance.Options.UseTextOptions = true;
@@ -584,25 +584,25 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			((global::DevExpress.XtraEditors.SimpleButton)AddEmailButton).ImageOptions.ImageList = iconList;
 			((global::DevExpress.XtraEditors.SimpleButton)AddEmailButton).ImageOptions.Location = global::DevExpress.XtraEditors.ImageLocation.TopCenter;
 			((global::System.Windows.Forms.Control)AddEmailButton).Location = new global::System.Drawing.Point(160, 3);
-			((global::System.Windows.Forms.Control)AddEmailButton).Name = "LCZzrL6O55";
+			AddEmailButton.Name = "AddEmailButton";
 			((global::System.Windows.Forms.Control)AddEmailButton).Size = new global::System.Drawing.Size(63, 67);
 			((global::System.Windows.Forms.Control)AddEmailButton).TabIndex = 47;
-			((global::System.Windows.Forms.Control)AddEmailButton).Text = "fufkhblGtx";
+			AddEmailButton.Text = "AddEmailButton";
 			((global::System.Windows.Forms.Control)m_pnlSep1).Location = new global::System.Drawing.Point(150, 0);
-			((global::System.Windows.Forms.Control)m_pnlSep1).Name = "oFiffBgEGF";
+			m_pnlSep1.Name = "m_pnlSep1";
 			((global::System.Windows.Forms.Control)m_pnlSep1).Size = new global::System.Drawing.Size(2, 75);
 			((global::System.Windows.Forms.Control)m_pnlSep1).TabIndex = 45;
 			refreshTimer.Interval = 1000;
 			((global::System.Windows.Forms.Control)m_pnlScheduling).Controls.Add(schedulerControl);
 			((global::System.Windows.Forms.Control)m_pnlScheduling).Dock = global::System.Windows.Forms.DockStyle.Fill;
 			((global::System.Windows.Forms.Control)m_pnlScheduling).Location = new global::System.Drawing.Point(0, 75);
-			((global::System.Windows.Forms.Control)m_pnlScheduling).Name = "TH7K7CQKPP";
+			m_pnlScheduling.Name = "m_pnlScheduling";
 			((global::System.Windows.Forms.Control)m_pnlScheduling).Size = new global::System.Drawing.Size(946, 557);
 			((global::System.Windows.Forms.Control)m_pnlScheduling).TabIndex = 40;
 			schedulerControl.EndDate = new global::System.DateTime(2012, 12, 13, 15, 30, 20, 832);
 			((global::System.Windows.Forms.Control)schedulerControl).Dock = global::System.Windows.Forms.DockStyle.Fill;
 			((global::System.Windows.Forms.Control)schedulerControl).Location = new global::System.Drawing.Point(2, 2);
-			((global::System.Windows.Forms.Control)schedulerControl).Name = "OhLPD6BeuV";
+			schedulerControl.Name = "schedulerControl";
 			((global::PELDEBEX.Library.BaseSchedulerControl.CtrlScheduler)schedulerControl).SchedulerManager = null;
 			((global::System.Windows.Forms.Control)schedulerControl).Size = new global::System.Drawing.Size(942, 552);
 			((global::PELDEBEX.Library.BaseSchedulerControl.CtrlScheduler)schedulerControl).StartDate = new global::System.DateTime(2012, 12, 13, 15, 30, 20, 832);
@@ -616,9 +616,9 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			((global::System.Windows.Forms.Control)this).Controls.Add(m_pnlStatus);
 			((global::DevExpress.XtraEditors.BaseFormIconOptions)this.IconOptions).Icon = (global::System.Drawing.Icon)componentResourceManager.GetObject("$this.Icon");
 			((global::System.Windows.Forms.Form)this).MinimumSize = new global::System.Drawing.Size(536, 464);
-			((global::System.Windows.Forms.Control)this).Name = "c1O80pPPix";
+			this.Name = "FrmEditAppointment";
 			((global::System.Windows.Forms.Form)this).StartPosition = global::System.Windows.Forms.FormStartPosition.CenterParent;
-			((global::System.Windows.Forms.Form)this).Text = "trjtZBlzQ5";
+			this.Text = "FrmEditAppointment";
 			((global::System.ComponentModel.ISupportInitialize)calendarCombo.Properties).EndInit();
 			((global::System.ComponentModel.ISupportInitialize)m_grpReminder).EndInit();
 			((global::System.ComponentModel.ISupportInitialize)EmailReminderCombo.Properties).EndInit();
