@@ -28,7 +28,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			ReminderLabel.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(12566));
 			ownerLabel.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(12634));
 			ConflictLabel.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(12680));
-			cancelButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(12728));
+			saveButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(12728));
 			// The caption depends on HasCalendar at the moment this runs. If HasCalendar changes
 			// while the form is open, this method has to run again or the button keeps the old
 			// text.
@@ -36,7 +36,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			PopupReminderButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(12856));
 			AnchorButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(12908));
 			AddEmailButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(9348));
-			helpButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(7208));
+			cancelButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(7208));
 			deleteButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(12956));
 			recurrenceButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(9114));
 			ReminderToggleButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(9886));

@@ -142,9 +142,9 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 
 		private SimpleButton deleteButton;
 
-		private SimpleButton helpButton;
-
 		private SimpleButton cancelButton;
+
+		private SimpleButton saveButton;
 
 		private LabelControl subjectLabel;
 
@@ -442,8 +442,8 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			Load += OnShownFocus;
 			Activated += OnActivated;
 			FormClosed += OnFormClosed;
-			helpButton.Click += OnCancelClick;
-			cancelButton.Click += OnSaveClick;
+			cancelButton.Click += OnCancelClick;
+			saveButton.Click += OnSaveClick;
 			deleteButton.Click += OnDeleteClick;
 			recurrenceButton.Click += OnRefreshClick;
 			recurrenceButton.CheckedChanged += OnLoad;

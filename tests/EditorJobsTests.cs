@@ -77,7 +77,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
 
         private static void Click(FrmEditAppointment editor, string button) => CalendarHost.Field<SimpleButton>(editor, button).PerformClick();
 
-        private static void Save(FrmEditAppointment editor) => Click(editor, "cancelButton");
+        private static void Save(FrmEditAppointment editor) => Click(editor, "saveButton");
 
         private static List<LabelControl> Labels(FrmEditAppointment editor) => CalendarHost.Field<PanelControl>(editor, "m_pnlTo").Controls.OfType<LabelControl>().ToList();
 

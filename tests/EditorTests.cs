@@ -71,7 +71,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
                     Control<TextEdit>(editor, "LocationEdit").Text = "Room 5";
                     Control<ComboBoxEdit>(editor, "endTimeCombo").EditValue = Time(10, 30);
 
-                    Press(editor, "cancelButton");
+                    Press(editor, "saveButton");
 
                     Assert.Contains(item, host.Scheduler.Storage.Appointments.Items);
                     Assert.Equal("Project review", item.Subject);
@@ -102,7 +102,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
                     FrmEditAppointment editor = CalendarHost.Editors.Single();
                     Control<TextEdit>(editor, "SubjectEdit").Text = "Kick-off";
 
-                    Press(editor, "cancelButton");
+                    Press(editor, "saveButton");
 
                     Assert.Equal(count + 1, host.Scheduler.Storage.Appointments.Items.Count);
                     Appointment created = host.Item("Kick-off");
@@ -131,7 +131,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
                     Control<TextEdit>(editor, "SubjectEdit").Text = "Changed";
                     Control<ComboBoxEdit>(editor, "endTimeCombo").EditValue = Time(12);
 
-                    Press(editor, "helpButton");
+                    Press(editor, "cancelButton");
 
                     Assert.True(editor.IsDisposed);
                     Assert.Equal("Dentist", dentist.Subject);
@@ -164,7 +164,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
                     Assert.Equal("Untitled | Event", editor.Text);
                     Assert.Equal(Time(11), Control<ComboBoxEdit>(editor, "endTimeCombo").EditValue);
 
-                    Press(editor, "cancelButton");
+                    Press(editor, "saveButton");
 
                     Assert.Equal("", dentist.Subject);
                     Assert.Equal(DateTime.Today.AddDays(1).AddHours(11), dentist.End);
