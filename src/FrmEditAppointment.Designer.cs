@@ -20,7 +20,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			calendarCombo = new global::DevExpress.XtraEditors.ComboBoxEdit();
 			m_grpReminder = new global::DevExpress.XtraEditors.GroupControl();
 			EmailReminderCombo = new global::DevExpress.XtraEditors.ComboBoxEdit();
-			SmsReminderCombo = new global::DevExpress.XtraEditors.ComboBoxEdit();
+			popupReminderCombo = new global::DevExpress.XtraEditors.ComboBoxEdit();
 			EmailReminderEnabled = new global::DevExpress.XtraEditors.CheckEdit();
 			popupReminderCheck = new global::DevExpress.XtraEditors.CheckEdit();
 			m_grpDetails = new global::DevExpress.XtraEditors.GroupControl();
@@ -49,8 +49,8 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			SubjectEdit = new global::DevExpress.XtraEditors.TextEdit();
 			ownerLabel = new global::DevExpress.XtraEditors.LabelControl();
 			resourceEdit = new global::DevExpress.XtraScheduler.UI.AppointmentResourceEdit();
-			ownerCombo = new global::DevExpress.XtraEditors.ComboBoxEdit();
-			busyCheck = new global::DevExpress.XtraEditors.CheckEdit();
+			smsReminderCombo = new global::DevExpress.XtraEditors.ComboBoxEdit();
+			smsReminderCheck = new global::DevExpress.XtraEditors.CheckEdit();
 			OrganizerEdit = new global::DevExpress.XtraEditors.TextEdit();
 			allDayCheck = new global::DevExpress.XtraEditors.CheckEdit();
 			m_pnlTo = new global::DevExpress.XtraEditors.PanelControl();
@@ -74,7 +74,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			((global::System.ComponentModel.ISupportInitialize)calendarCombo.Properties).BeginInit();
 			((global::System.ComponentModel.ISupportInitialize)m_grpReminder).BeginInit();
 			((global::System.ComponentModel.ISupportInitialize)EmailReminderCombo.Properties).BeginInit();
-			((global::System.ComponentModel.ISupportInitialize)SmsReminderCombo.Properties).BeginInit();
+			((global::System.ComponentModel.ISupportInitialize)popupReminderCombo.Properties).BeginInit();
 			((global::System.ComponentModel.ISupportInitialize)EmailReminderEnabled.Properties).BeginInit();
 			((global::System.ComponentModel.ISupportInitialize)popupReminderCheck.Properties).BeginInit();
 			((global::System.ComponentModel.ISupportInitialize)m_grpDetails).BeginInit();
@@ -94,8 +94,8 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			((global::System.ComponentModel.ISupportInitialize)LocationEdit.Properties).BeginInit();
 			((global::System.ComponentModel.ISupportInitialize)SubjectEdit.Properties).BeginInit();
 			((global::System.ComponentModel.ISupportInitialize)resourceEdit.Properties).BeginInit();
-			((global::System.ComponentModel.ISupportInitialize)ownerCombo.Properties).BeginInit();
-			((global::System.ComponentModel.ISupportInitialize)busyCheck.Properties).BeginInit();
+			((global::System.ComponentModel.ISupportInitialize)smsReminderCombo.Properties).BeginInit();
+			((global::System.ComponentModel.ISupportInitialize)smsReminderCheck.Properties).BeginInit();
 			((global::System.ComponentModel.ISupportInitialize)OrganizerEdit.Properties).BeginInit();
 			((global::System.ComponentModel.ISupportInitialize)allDayCheck.Properties).BeginInit();
 			((global::System.ComponentModel.ISupportInitialize)m_pnlTo).BeginInit();
@@ -143,16 +143,16 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			((global::DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit)EmailReminderCombo.Properties).TextEditStyle = global::DevExpress.XtraEditors.Controls.TextEditStyles.HideTextEditor;
 			((global::System.Windows.Forms.Control)EmailReminderCombo).Size = new global::System.Drawing.Size(112, 20);
 			((global::System.Windows.Forms.Control)EmailReminderCombo).TabIndex = 13;
-			((global::System.Windows.Forms.Control)SmsReminderCombo).Anchor = global::System.Windows.Forms.AnchorStyles.Left;
-			((global::System.Windows.Forms.Control)SmsReminderCombo).Location = new global::System.Drawing.Point(494, 4);
-			SmsReminderCombo.Name = "SmsReminderCombo";
-			((global::DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit)SmsReminderCombo.Properties).Buttons.AddRange(new global::DevExpress.XtraEditors.Controls.EditorButton[1]
+			((global::System.Windows.Forms.Control)popupReminderCombo).Anchor = global::System.Windows.Forms.AnchorStyles.Left;
+			((global::System.Windows.Forms.Control)popupReminderCombo).Location = new global::System.Drawing.Point(494, 4);
+			popupReminderCombo.Name = "popupReminderCombo";
+			((global::DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit)popupReminderCombo.Properties).Buttons.AddRange(new global::DevExpress.XtraEditors.Controls.EditorButton[1]
 			{
 				new global::DevExpress.XtraEditors.Controls.EditorButton(global::DevExpress.XtraEditors.Controls.ButtonPredefines.Combo)
 			});
-			((global::DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit)SmsReminderCombo.Properties).TextEditStyle = global::DevExpress.XtraEditors.Controls.TextEditStyles.HideTextEditor;
-			((global::System.Windows.Forms.Control)SmsReminderCombo).Size = new global::System.Drawing.Size(112, 20);
-			((global::System.Windows.Forms.Control)SmsReminderCombo).TabIndex = 11;
+			((global::DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit)popupReminderCombo.Properties).TextEditStyle = global::DevExpress.XtraEditors.Controls.TextEditStyles.HideTextEditor;
+			((global::System.Windows.Forms.Control)popupReminderCombo).Size = new global::System.Drawing.Size(112, 20);
+			((global::System.Windows.Forms.Control)popupReminderCombo).TabIndex = 11;
 			((global::System.Windows.Forms.Control)EmailReminderEnabled).Anchor = global::System.Windows.Forms.AnchorStyles.Left;
 			((global::System.Windows.Forms.Control)EmailReminderEnabled).Location = new global::System.Drawing.Point(435, 34);
 			EmailReminderEnabled.Name = "EmailReminderEnabled";
@@ -183,7 +183,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			layoutPanel.ColumnStyles.Add(new global::System.Windows.Forms.ColumnStyle());
 			layoutPanel.Controls.Add(EmailReminderCombo, 5, 1);
 			layoutPanel.Controls.Add(endTimeCombo, 2, 1);
-			layoutPanel.Controls.Add(SmsReminderCombo, 5, 0);
+			layoutPanel.Controls.Add(popupReminderCombo, 5, 0);
 			layoutPanel.Controls.Add(privateCheck, 3, 1);
 			layoutPanel.Controls.Add(allDayEventCheck, 3, 0);
 			layoutPanel.Controls.Add(EmailReminderEnabled, 4, 1);
@@ -336,8 +336,8 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			((global::System.Windows.Forms.Control)m_pnlMain).Controls.Add(SubjectEdit);
 			((global::System.Windows.Forms.Control)m_pnlMain).Controls.Add(ownerLabel);
 			((global::System.Windows.Forms.Control)m_pnlMain).Controls.Add(resourceEdit);
-			((global::System.Windows.Forms.Control)m_pnlMain).Controls.Add(ownerCombo);
-			((global::System.Windows.Forms.Control)m_pnlMain).Controls.Add(busyCheck);
+			((global::System.Windows.Forms.Control)m_pnlMain).Controls.Add(smsReminderCombo);
+			((global::System.Windows.Forms.Control)m_pnlMain).Controls.Add(smsReminderCheck);
 			((global::System.Windows.Forms.Control)m_pnlMain).Controls.Add(OrganizerEdit);
 			((global::System.Windows.Forms.Control)m_pnlMain).Controls.Add(allDayCheck);
 			((global::System.Windows.Forms.Control)m_pnlMain).Controls.Add(m_pnlTo);
@@ -434,24 +434,24 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			((global::System.Windows.Forms.Control)resourceEdit).Size = new global::System.Drawing.Size(112, 20);
 			((global::System.Windows.Forms.Control)resourceEdit).TabIndex = 25;
 			((global::System.Windows.Forms.Control)resourceEdit).Visible = false;
-			((global::System.Windows.Forms.Control)ownerCombo).Anchor = global::System.Windows.Forms.AnchorStyles.Bottom | global::System.Windows.Forms.AnchorStyles.Right;
-			((global::System.Windows.Forms.Control)ownerCombo).Location = new global::System.Drawing.Point(822, 498);
-			ownerCombo.Name = "ownerCombo";
-			((global::DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit)ownerCombo.Properties).Buttons.AddRange(new global::DevExpress.XtraEditors.Controls.EditorButton[1]
+			((global::System.Windows.Forms.Control)smsReminderCombo).Anchor = global::System.Windows.Forms.AnchorStyles.Bottom | global::System.Windows.Forms.AnchorStyles.Right;
+			((global::System.Windows.Forms.Control)smsReminderCombo).Location = new global::System.Drawing.Point(822, 498);
+			smsReminderCombo.Name = "smsReminderCombo";
+			((global::DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit)smsReminderCombo.Properties).Buttons.AddRange(new global::DevExpress.XtraEditors.Controls.EditorButton[1]
 			{
 				new global::DevExpress.XtraEditors.Controls.EditorButton(global::DevExpress.XtraEditors.Controls.ButtonPredefines.Combo)
 			});
-			((global::DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit)ownerCombo.Properties).TextEditStyle = global::DevExpress.XtraEditors.Controls.TextEditStyles.HideTextEditor;
-			((global::System.Windows.Forms.Control)ownerCombo).Size = new global::System.Drawing.Size(112, 20);
-			((global::System.Windows.Forms.Control)ownerCombo).TabIndex = 38;
-			((global::System.Windows.Forms.Control)ownerCombo).Visible = false;
-			((global::System.Windows.Forms.Control)busyCheck).Anchor = global::System.Windows.Forms.AnchorStyles.Bottom | global::System.Windows.Forms.AnchorStyles.Right;
-			((global::System.Windows.Forms.Control)busyCheck).Location = new global::System.Drawing.Point(760, 500);
-			busyCheck.Name = "busyCheck";
-			busyCheck.Properties.Caption = "busyCheck";
-			((global::System.Windows.Forms.Control)busyCheck).Size = new global::System.Drawing.Size(50, 20);
-			((global::System.Windows.Forms.Control)busyCheck).TabIndex = 37;
-			((global::System.Windows.Forms.Control)busyCheck).Visible = false;
+			((global::DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit)smsReminderCombo.Properties).TextEditStyle = global::DevExpress.XtraEditors.Controls.TextEditStyles.HideTextEditor;
+			((global::System.Windows.Forms.Control)smsReminderCombo).Size = new global::System.Drawing.Size(112, 20);
+			((global::System.Windows.Forms.Control)smsReminderCombo).TabIndex = 38;
+			((global::System.Windows.Forms.Control)smsReminderCombo).Visible = false;
+			((global::System.Windows.Forms.Control)smsReminderCheck).Anchor = global::System.Windows.Forms.AnchorStyles.Bottom | global::System.Windows.Forms.AnchorStyles.Right;
+			((global::System.Windows.Forms.Control)smsReminderCheck).Location = new global::System.Drawing.Point(760, 500);
+			smsReminderCheck.Name = "smsReminderCheck";
+			smsReminderCheck.Properties.Caption = "smsReminderCheck";
+			((global::System.Windows.Forms.Control)smsReminderCheck).Size = new global::System.Drawing.Size(50, 20);
+			((global::System.Windows.Forms.Control)smsReminderCheck).TabIndex = 37;
+			((global::System.Windows.Forms.Control)smsReminderCheck).Visible = false;
 			((global::System.Windows.Forms.Control)OrganizerEdit).Anchor = global::System.Windows.Forms.AnchorStyles.Top | global::System.Windows.Forms.AnchorStyles.Left | global::System.Windows.Forms.AnchorStyles.Right;
 			((global::System.Windows.Forms.Control)OrganizerEdit).Location = new global::System.Drawing.Point(166, 24);
 			OrganizerEdit.Name = "OrganizerEdit";
@@ -622,7 +622,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			((global::System.ComponentModel.ISupportInitialize)calendarCombo.Properties).EndInit();
 			((global::System.ComponentModel.ISupportInitialize)m_grpReminder).EndInit();
 			((global::System.ComponentModel.ISupportInitialize)EmailReminderCombo.Properties).EndInit();
-			((global::System.ComponentModel.ISupportInitialize)SmsReminderCombo.Properties).EndInit();
+			((global::System.ComponentModel.ISupportInitialize)popupReminderCombo.Properties).EndInit();
 			((global::System.ComponentModel.ISupportInitialize)EmailReminderEnabled.Properties).EndInit();
 			((global::System.ComponentModel.ISupportInitialize)popupReminderCheck.Properties).EndInit();
 			((global::System.ComponentModel.ISupportInitialize)m_grpDetails).EndInit();
@@ -644,8 +644,8 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			((global::System.ComponentModel.ISupportInitialize)LocationEdit.Properties).EndInit();
 			((global::System.ComponentModel.ISupportInitialize)SubjectEdit.Properties).EndInit();
 			((global::System.ComponentModel.ISupportInitialize)resourceEdit.Properties).EndInit();
-			((global::System.ComponentModel.ISupportInitialize)ownerCombo.Properties).EndInit();
-			((global::System.ComponentModel.ISupportInitialize)busyCheck.Properties).EndInit();
+			((global::System.ComponentModel.ISupportInitialize)smsReminderCombo.Properties).EndInit();
+			((global::System.ComponentModel.ISupportInitialize)smsReminderCheck.Properties).EndInit();
 			((global::System.ComponentModel.ISupportInitialize)OrganizerEdit.Properties).EndInit();
 			((global::System.ComponentModel.ISupportInitialize)allDayCheck.Properties).EndInit();
 			((global::System.ComponentModel.ISupportInitialize)m_pnlTo).EndInit();

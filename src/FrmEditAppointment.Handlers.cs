@@ -86,28 +86,28 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			{
 				if (value == -1)
 				{
-					busyCheck.Checked = false;
-					ownerCombo.Enabled = false;
-					ownerCombo.SelectedItem = null;
+					smsReminderCheck.Checked = false;
+					smsReminderCombo.Enabled = false;
+					smsReminderCombo.SelectedItem = null;
 					endIndex = -1;
 				}
 				else
 				{
-					busyCheck.Checked = true;
-					ownerCombo.Enabled = true;
-					ownerCombo.SelectedItem = null;
+					smsReminderCheck.Checked = true;
+					smsReminderCombo.Enabled = true;
+					smsReminderCombo.SelectedItem = null;
 					TimeSpan timeSpan = TimeSpan.FromMinutes(value);
-					foreach (ReminderOption timeBeforeStart in ownerCombo.Properties.Items)
+					foreach (ReminderOption timeBeforeStart in smsReminderCombo.Properties.Items)
 					{
 						if (timeSpan <= timeBeforeStart.GetDuration())
 						{
-							ownerCombo.SelectedItem = timeBeforeStart;
+							smsReminderCombo.SelectedItem = timeBeforeStart;
 							break;
 						}
 					}
-					if (ownerCombo.SelectedItem != null)
+					if (smsReminderCombo.SelectedItem != null)
 					{
-						endIndex = (int)((ReminderOption)ownerCombo.SelectedItem).GetDuration().TotalMinutes;
+						endIndex = (int)((ReminderOption)smsReminderCombo.SelectedItem).GetDuration().TotalMinutes;
 					}
 				}
 			}
@@ -126,27 +126,27 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 				if (value == -1)
 				{
 					popupReminderCheck.Checked = false;
-					SmsReminderCombo.Enabled = false;
-					SmsReminderCombo.SelectedItem = null;
+					popupReminderCombo.Enabled = false;
+					popupReminderCombo.SelectedItem = null;
 					durationIndex = -1;
 				}
 				else
 				{
 					popupReminderCheck.Checked = true;
-					SmsReminderCombo.Enabled = true;
-					SmsReminderCombo.SelectedItem = null;
+					popupReminderCombo.Enabled = true;
+					popupReminderCombo.SelectedItem = null;
 					TimeSpan timeSpan = TimeSpan.FromMinutes(value);
-					foreach (ReminderOption timeBeforeStart in SmsReminderCombo.Properties.Items)
+					foreach (ReminderOption timeBeforeStart in popupReminderCombo.Properties.Items)
 					{
 						if (timeSpan <= timeBeforeStart.GetDuration())
 						{
-							SmsReminderCombo.SelectedItem = timeBeforeStart;
+							popupReminderCombo.SelectedItem = timeBeforeStart;
 							break;
 						}
 					}
-					if (SmsReminderCombo.SelectedItem != null)
+					if (popupReminderCombo.SelectedItem != null)
 					{
-						durationIndex = (int)((ReminderOption)SmsReminderCombo.SelectedItem).GetDuration().TotalMinutes;
+						durationIndex = (int)((ReminderOption)popupReminderCombo.SelectedItem).GetDuration().TotalMinutes;
 					}
 				}
 			}
@@ -200,23 +200,23 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 		{
 			if (this.popupReminderCheck.Checked)
 			{
-				this.SmsReminderCombo.Enabled = true;
-				foreach (ReminderOption timeBeforeStart in this.SmsReminderCombo.Properties.Items)
+				this.popupReminderCombo.Enabled = true;
+				foreach (ReminderOption timeBeforeStart in this.popupReminderCombo.Properties.Items)
 				{
 					// Index 2 is the fallback when no option equals the global reminder time. The
 					// loop replaces it when a match is found.
-					this.SmsReminderCombo.SelectedIndex = 2;
+					this.popupReminderCombo.SelectedIndex = 2;
 					TimeSpan timeSpan = TimeSpan.FromMinutes((double)Global.ReminderTime);
 					if (timeBeforeStart.GetDuration() == timeSpan)
 					{
-						this.SmsReminderCombo.SelectedItem = timeBeforeStart;
+						this.popupReminderCombo.SelectedItem = timeBeforeStart;
 						return;
 					}
 				}
 				return;
 			}
-			this.SmsReminderCombo.Enabled = false;
-			this.SmsReminderCombo.SelectedIndex = -1;
+			this.popupReminderCombo.Enabled = false;
+			this.popupReminderCombo.SelectedIndex = -1;
 		}
 		private void StartTimeChanged(object sender, EventArgs e)
 		{
@@ -364,20 +364,20 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 		}
 		private void SmsReminderCheckedChanged(object sender, EventArgs e)
 		{
-			ownerCombo.Enabled = busyCheck.Checked;
-			if (busyCheck.Checked)
+			smsReminderCombo.Enabled = smsReminderCheck.Checked;
+			if (smsReminderCheck.Checked)
 			{
-				if (ownerCombo.SelectedIndex == -1)
+				if (smsReminderCombo.SelectedIndex == -1)
 				{
 					// Unlike the other reminders, this one defaults to index 1 and doesn't check
 					// the global reminder time.
-					ownerCombo.SelectedIndex = 1;
+					smsReminderCombo.SelectedIndex = 1;
 					return;
 				}
 			}
 			else
 			{
-				ownerCombo.SelectedIndex = -1;
+				smsReminderCombo.SelectedIndex = -1;
 			}
 		}
 		private void ShowDefaultCursor(object sender, EventArgs e)

@@ -237,7 +237,7 @@ public partial class FrmEditAppointment : XtraForm
 		labelEdit.Location = new Point(labelEdit.Location.X - num, labelEdit.Location.Y);
 		popupReminderCheck.Location = new Point(popupReminderCheck.Location.X - num, popupReminderCheck.Location.Y);
 		EmailReminderEnabled.Location = new Point(EmailReminderEnabled.Location.X - num, EmailReminderEnabled.Location.Y);
-		SmsReminderCombo.Location = new Point(SmsReminderCombo.Location.X - num, SmsReminderCombo.Location.Y);
+		popupReminderCombo.Location = new Point(popupReminderCombo.Location.X - num, popupReminderCombo.Location.Y);
 		EmailReminderCombo.Location = new Point(EmailReminderCombo.Location.X - num, EmailReminderCombo.Location.Y);
 		subjectLabel.Location = new Point(subjectLabel.Location.X - num, subjectLabel.Location.Y);
 		ReminderToggleButton.Location = new Point(ReminderToggleButton.Location.X - num, ReminderToggleButton.Location.Y);

@@ -48,7 +48,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			EmailReminderEnabled.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(13154));
 			popupReminderCheck.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(13196));
 			allDayCheck.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(13236));
-			busyCheck.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(13312));
+			smsReminderCheck.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(13312));
 			m_grpReminder.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(13350));
 			m_grpDetails.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(13398));
 			// Clearing first lets this method run again on every language change without stacking
@@ -73,8 +73,8 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			});
 			// Same clear-then-fill as the e-mail picker, with an identical list of thirteen lead
 			// times, so that list and this one must be edited together.
-			SmsReminderCombo.Properties.Items.Clear();
-			SmsReminderCombo.Properties.Items.AddRange(new object[13]
+			popupReminderCombo.Properties.Items.Clear();
+			popupReminderCombo.Properties.Items.AddRange(new object[13]
 			{
 				new ReminderOption(CustomFieldNames.StringResources.Get(13442), TimeSpan.FromMinutes(0.0)),
 				new ReminderOption(CustomFieldNames.StringResources.Get(13524), TimeSpan.FromMinutes(5.0)),
@@ -92,8 +92,8 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			});
 			// This picker gets the same thirteen reminder entries as the other two. Any change to
 			// the lead times belongs in all three lists.
-			ownerCombo.Properties.Items.Clear();
-			ownerCombo.Properties.Items.AddRange(new object[13]
+			smsReminderCombo.Properties.Items.Clear();
+			smsReminderCombo.Properties.Items.AddRange(new object[13]
 			{
 				new ReminderOption(CustomFieldNames.StringResources.Get(13442), TimeSpan.FromMinutes(0.0)),
 				new ReminderOption(CustomFieldNames.StringResources.Get(13524), TimeSpan.FromMinutes(5.0)),

@@ -149,9 +149,9 @@ namespace PELDEBEX.Library.BaseSchedulerControl
                     controller.HasReminder = popupReminderCheck.Checked;
                     if (popupReminderCheck.Checked)
                     {
-                        // The popup lead time is read from SmsReminderCombo, the same control
+                        // The popup lead time is read from popupReminderCombo, the same control
                         // UpdateReminders uses for the Popup reminder, so the two stay in step.
-                        controller.ReminderTimeBeforeStart = ((ReminderOption)SmsReminderCombo.SelectedItem).GetDuration();
+                        controller.ReminderTimeBeforeStart = ((ReminderOption)popupReminderCombo.SelectedItem).GetDuration();
                     }
 
                     controller.ResourceId = resourceEdit.ResourceId;
@@ -318,7 +318,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
         {
             // A calendar is created only when an e-mail or SMS reminder is ticked. With none and
             // no calendar, nothing is stored.
-            if (CurrentCalendar == null && (EmailReminderEnabled.Checked || busyCheck.Checked))
+            if (CurrentCalendar == null && (EmailReminderEnabled.Checked || smsReminderCheck.Checked))
             {
                 CurrentCalendar = new CalendarLong();
             }
@@ -349,7 +349,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
                 }
 
                 reminder = FindReminder(CurrentCalendar, ReminderType.Sms);
-                if (busyCheck.Checked)
+                if (smsReminderCheck.Checked)
                 {
                     if (reminder == null)
                     {
@@ -361,7 +361,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
                         reminder.CalendarId = CurrentCalendar.Calendar.Id;
                     }
 
-                    TimeSpan timeSpan2 = ((ReminderOption)ownerCombo.SelectedItem).GetDuration();
+                    TimeSpan timeSpan2 = ((ReminderOption)smsReminderCombo.SelectedItem).GetDuration();
                     endIndex = (int)timeSpan2.TotalMinutes;
                     reminder.ReminderType = ReminderType.Sms;
                     reminder.TimeBeforeStart = endIndex;
@@ -385,12 +385,12 @@ namespace PELDEBEX.Library.BaseSchedulerControl
                             reminder.CalendarId = CurrentCalendar.Calendar.Id;
                         }
 
-                        TimeSpan timeSpan3 = ((ReminderOption)SmsReminderCombo.SelectedItem).GetDuration();
+                        TimeSpan timeSpan3 = ((ReminderOption)popupReminderCombo.SelectedItem).GetDuration();
                         reminder.ReminderType = ReminderType.Popup;
                         reminder.TimeBeforeStart = (int)timeSpan3.TotalMinutes;
                         list.Add(reminder);
                         controller.HasReminder = true;
-                        controller.ReminderTimeBeforeStart = ((ReminderOption)SmsReminderCombo.SelectedItem).GetDuration();
+                        controller.ReminderTimeBeforeStart = ((ReminderOption)popupReminderCombo.SelectedItem).GetDuration();
                     }
 
                     CurrentCalendar.Reminders = list;
@@ -411,10 +411,10 @@ namespace PELDEBEX.Library.BaseSchedulerControl
                         }
 
                         reminder.ReminderType = ReminderType.Popup;
-                        reminder.TimeBeforeStart = (int)((ReminderOption)SmsReminderCombo.SelectedItem).GetDuration().TotalMinutes;
+                        reminder.TimeBeforeStart = (int)((ReminderOption)popupReminderCombo.SelectedItem).GetDuration().TotalMinutes;
                         list.Add(reminder);
                         controller.HasReminder = true;
-                        controller.ReminderTimeBeforeStart = ((ReminderOption)SmsReminderCombo.SelectedItem).GetDuration();
+                        controller.ReminderTimeBeforeStart = ((ReminderOption)popupReminderCombo.SelectedItem).GetDuration();
                     }
 
                     CurrentCalendar.Reminders = list;

@@ -102,7 +102,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 
 		private ComboBoxEdit EmailReminderCombo;
 
-		private ComboBoxEdit SmsReminderCombo;
+		private ComboBoxEdit popupReminderCombo;
 
 		private CheckEdit EmailReminderEnabled;
 
@@ -160,9 +160,9 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 
 		private AppointmentResourceEdit resourceEdit;
 
-		private ComboBoxEdit ownerCombo;
+		private ComboBoxEdit smsReminderCombo;
 
-		private CheckEdit busyCheck;
+		private CheckEdit smsReminderCheck;
 
 		private PanelControl m_pnlStatus;
 
@@ -339,7 +339,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 
 			RebuildRecipientLabels();
 
-			// Defaults for a new appointment: the popup reminder is on, and the SMS reminder
+			// Defaults for a new appointment: the popup reminder is on, and its lead time
 			// starts at index 2. It is then moved to the option whose duration equals
 			// Global.ReminderTime, if one matches.
 			if (CurrentCalendar == null)
@@ -349,12 +349,12 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 				// margin.
 				m_pnlTo.Width = m_pnlMain.Width - m_pnlTo.Left - 12;
 				popupReminderCheck.Checked = true;
-				SmsReminderCombo.SelectedIndex = 2;
-				foreach (ReminderOption option in SmsReminderCombo.Properties.Items)
+				popupReminderCombo.SelectedIndex = 2;
+				foreach (ReminderOption option in popupReminderCombo.Properties.Items)
 				{
 					if (option.GetDuration() == TimeSpan.FromMinutes(Global.ReminderTime))
 					{
-						SmsReminderCombo.SelectedItem = option;
+						popupReminderCombo.SelectedItem = option;
 						break;
 					}
 				}
@@ -453,7 +453,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			ReminderToggleButton.CheckedChanged += MainTabChanged;
 			PopupReminderButton.CheckedChanged += SchedulingTabChanged;
 			EmailReminderEnabled.CheckedChanged += EmailReminderCheckedChanged;
-			busyCheck.CheckedChanged += SmsReminderCheckedChanged;
+			smsReminderCheck.CheckedChanged += SmsReminderCheckedChanged;
 			popupReminderCheck.CheckStateChanged += PopupReminderCheckedChanged;
 			SubjectEdit.TextChanged += OnRecalculate;
 			allDayEventCheck.CheckedChanged += AllDayCheckedChanged;

@@ -314,8 +314,8 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
                 // "Dentist" has a 30-minute popup reminder.
                 FrmEditAppointment editor = host.Open("Dentist");
                 CalendarHost.Field<CheckEdit>(editor, "EmailReminderEnabled").Checked = true;
-                CalendarHost.Field<CheckEdit>(editor, "busyCheck").Checked = true;
-                CalendarHost.Field<ComboBoxEdit>(editor, "SmsReminderCombo").SelectedIndex = 4;
+                CalendarHost.Field<CheckEdit>(editor, "smsReminderCheck").Checked = true;
+                CalendarHost.Field<ComboBoxEdit>(editor, "popupReminderCombo").SelectedIndex = 4;
                 Save(editor);
 
                 Appointment dentist = host.Item("Dentist");
@@ -324,7 +324,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
 
                 editor = host.Open(dentist);
                 Assert.Equal((15, 5, 60), (editor.EmailTimeBeforeStart, editor.SMSTimeBeforeStart, editor.PopupTimeBeforeStart));
-                foreach (string check in new[] { "EmailReminderEnabled", "busyCheck", "popupReminderCheck" })
+                foreach (string check in new[] { "EmailReminderEnabled", "smsReminderCheck", "popupReminderCheck" })
                 {
                     Assert.True(CalendarHost.Field<CheckEdit>(editor, check).Checked);
                     CalendarHost.Field<CheckEdit>(editor, check).Checked = false;
