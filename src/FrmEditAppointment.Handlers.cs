@@ -297,15 +297,15 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 		}
 		private void MainTabChanged(object sender, EventArgs e)
 		{
-			if (PopupReminderButton.Checked)
+			if (schedulingTabButton.Checked)
 			{
 				// The handler is detached around the uncheck so the two toggle buttons don't fire
 				// each other's handlers in turn.
-				PopupReminderButton.CheckedChanged -= SchedulingTabChanged;
-				PopupReminderButton.Checked = false;
-				PopupReminderButton.CheckedChanged += SchedulingTabChanged;
+				schedulingTabButton.CheckedChanged -= SchedulingTabChanged;
+				schedulingTabButton.Checked = false;
+				schedulingTabButton.CheckedChanged += SchedulingTabChanged;
 			}
-			ReminderToggleButton.Checked = true;
+			mainTabButton.Checked = true;
 			m_pnlMain.BringToFront();
 			m_pnlScheduling.SendToBack();
 		}
@@ -407,15 +407,15 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 		}
 		private void SchedulingTabChanged(object sender, EventArgs e)
 		{
-			if (ReminderToggleButton.Checked)
+			if (mainTabButton.Checked)
 			{
 				// Detached for the same reason as in MainTabChanged, which prevents a loop between
 				// the toggles.
-				ReminderToggleButton.CheckedChanged -= MainTabChanged;
-				ReminderToggleButton.Checked = false;
-				ReminderToggleButton.CheckedChanged += MainTabChanged;
+				mainTabButton.CheckedChanged -= MainTabChanged;
+				mainTabButton.Checked = false;
+				mainTabButton.CheckedChanged += MainTabChanged;
 			}
-			PopupReminderButton.Checked = true;
+			schedulingTabButton.Checked = true;
 			RefreshSchedulePreview();
 			m_pnlMain.SendToBack();
 			m_pnlScheduling.BringToFront();
@@ -439,9 +439,9 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 				this.AddEmailButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(11804));
 				this.AddEmailButton.ImageIndex = 0;
 				LayoutControls();
-				if (!this.ReminderToggleButton.Checked)
+				if (!this.mainTabButton.Checked)
 				{
-					this.ReminderToggleButton.Checked = true;
+					this.mainTabButton.Checked = true;
 					return;
 				}
 			}

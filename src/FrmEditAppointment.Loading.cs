@@ -240,8 +240,8 @@ public partial class FrmEditAppointment : XtraForm
 		popupReminderCombo.Location = new Point(popupReminderCombo.Location.X - num, popupReminderCombo.Location.Y);
 		EmailReminderCombo.Location = new Point(EmailReminderCombo.Location.X - num, EmailReminderCombo.Location.Y);
 		subjectLabel.Location = new Point(subjectLabel.Location.X - num, subjectLabel.Location.Y);
-		ReminderToggleButton.Location = new Point(ReminderToggleButton.Location.X - num, ReminderToggleButton.Location.Y);
-		PopupReminderButton.Location = new Point(PopupReminderButton.Location.X - num, PopupReminderButton.Location.Y);
+		mainTabButton.Location = new Point(mainTabButton.Location.X - num, mainTabButton.Location.Y);
+		schedulingTabButton.Location = new Point(schedulingTabButton.Location.X - num, schedulingTabButton.Location.Y);
 		SeparatorPanel5.Location = new Point(SeparatorPanel5.Location.X - num, SeparatorPanel5.Location.Y);
 	}
 

@@ -33,13 +33,13 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			// while the form is open, this method has to run again or the button keeps the old
 			// text.
 			EditEmailButton.Text = (HasCalendar ? LanguageService.GetString(CustomFieldNames.StringResources.Get(12804)) : LanguageService.GetString(CustomFieldNames.StringResources.Get(1618)));
-			PopupReminderButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(12856));
+			schedulingTabButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(12856));
 			AnchorButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(12908));
 			AddEmailButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(9348));
 			cancelButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(7208));
 			deleteButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(12956));
 			recurrenceButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(9114));
-			ReminderToggleButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(9886));
+			mainTabButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(9886));
 			// The caption follows detailsVisible when this runs, so toggling the details pane
 			// needs a fresh call here to keep the text in step.
 			calendarButton.Text = LanguageService.GetString(detailsVisible ? CustomFieldNames.StringResources.Get(11768) : CustomFieldNames.StringResources.Get(11878));

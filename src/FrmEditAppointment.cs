@@ -192,9 +192,9 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 
 		private PanelControl SeparatorPanel5;
 
-		private CheckButton PopupReminderButton;
+		private CheckButton schedulingTabButton;
 
-		private CheckButton ReminderToggleButton;
+		private CheckButton mainTabButton;
 
 		private PanelControl m_pnlTo;
 
@@ -254,7 +254,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			if ((controller.IsNewAppointment && !PermissionDB.IsAuthorized(new OwnerItem(ItemType.Calendar, Global.LoginUserId), AccessRight.Create))
 				|| (!controller.IsNewAppointment && !PermissionDB.IsAuthorized(CurrentCalendar.Calendar, AccessRight.Write)))
 			{
-				Common.SetReadOnly(this, new List<Component> { deleteButton, PopupReminderButton, ReminderToggleButton });
+				Common.SetReadOnly(this, new List<Component> { deleteButton, schedulingTabButton, mainTabButton });
 			}
 
 			// Deleting is only possible for a saved item whose calendar grants Delete, independent
@@ -425,7 +425,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			UpdateConflictText();
 			PopulateOrganizers();
 			LoadBody();
-			ReminderToggleButton.Checked = true;
+			mainTabButton.Checked = true;
 			m_pnlScheduling.SendToBack();
 			m_pnlMain.BringToFront();
 		}
@@ -450,8 +450,8 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			calendarButton.Click += SelectAttendees;
 			AddEmailButton.Click += ToggleDetailsClicked;
 			AnchorButton.Click += ShowAttendeeForm;
-			ReminderToggleButton.CheckedChanged += MainTabChanged;
-			PopupReminderButton.CheckedChanged += SchedulingTabChanged;
+			mainTabButton.CheckedChanged += MainTabChanged;
+			schedulingTabButton.CheckedChanged += SchedulingTabChanged;
 			EmailReminderEnabled.CheckedChanged += EmailReminderCheckedChanged;
 			smsReminderCheck.CheckedChanged += SmsReminderCheckedChanged;
 			popupReminderCheck.CheckStateChanged += PopupReminderCheckedChanged;

@@ -267,9 +267,9 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
             {
                 FrmEditAppointment editor = host.OpenNew(Eleven, new Entity(EntityType.Contact, LukasContact), new Entity(EntityType.User, SofiaUser));
                 Click(editor, "AddEmailButton");
-                Click(editor, "PopupReminderButton");
+                Click(editor, "schedulingTabButton");
 
-                Assert.False(CalendarHost.Field<CheckButton>(editor, "ReminderToggleButton").Checked);
+                Assert.False(CalendarHost.Field<CheckButton>(editor, "mainTabButton").Checked);
                 CtrlScheduler grid = CalendarHost.Field<CtrlScheduler>(editor, "schedulerControl");
                 // The next-day button at the grid's right edge lies inside the tab page.
                 SimpleButton next = CalendarHost.Field<SimpleButton>(grid, "btnDown");
@@ -289,7 +289,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
             {
                 FrmEditAppointment editor = host.OpenNew(Eleven, new Entity(EntityType.Contact, PeterContact));
                 Click(editor, "AddEmailButton");
-                Click(editor, "PopupReminderButton");
+                Click(editor, "schedulingTabButton");
                 CtrlScheduler scheduling = CalendarHost.Field<CtrlScheduler>(editor, "schedulerControl");
 
                 // A mouse press on the first row in the 15:00 column (half hour 14 from 08:00).
