@@ -232,14 +232,14 @@ public partial class FrmEditAppointment : XtraForm
 		SeparatorPanel3.Location = new Point(SeparatorPanel3.Location.X - num, SeparatorPanel3.Location.Y);
 		SeparatorPanel4.Location = new Point(SeparatorPanel4.Location.X - num, SeparatorPanel4.Location.Y);
 		recurrenceButton.Location = new Point(recurrenceButton.Location.X - num, recurrenceButton.Location.Y);
-		ReminderLabel.Location = new Point(ReminderLabel.Location.X - num, ReminderLabel.Location.Y);
+		statusLabel.Location = new Point(statusLabel.Location.X - num, statusLabel.Location.Y);
 		statusEdit.Location = new Point(statusEdit.Location.X - num, statusEdit.Location.Y);
 		labelEdit.Location = new Point(labelEdit.Location.X - num, labelEdit.Location.Y);
 		popupReminderCheck.Location = new Point(popupReminderCheck.Location.X - num, popupReminderCheck.Location.Y);
 		EmailReminderEnabled.Location = new Point(EmailReminderEnabled.Location.X - num, EmailReminderEnabled.Location.Y);
 		popupReminderCombo.Location = new Point(popupReminderCombo.Location.X - num, popupReminderCombo.Location.Y);
 		EmailReminderCombo.Location = new Point(EmailReminderCombo.Location.X - num, EmailReminderCombo.Location.Y);
-		subjectLabel.Location = new Point(subjectLabel.Location.X - num, subjectLabel.Location.Y);
+		categoryLabel.Location = new Point(categoryLabel.Location.X - num, categoryLabel.Location.Y);
 		mainTabButton.Location = new Point(mainTabButton.Location.X - num, mainTabButton.Location.Y);
 		schedulingTabButton.Location = new Point(schedulingTabButton.Location.X - num, schedulingTabButton.Location.Y);
 		SeparatorPanel5.Location = new Point(SeparatorPanel5.Location.X - num, SeparatorPanel5.Location.Y);

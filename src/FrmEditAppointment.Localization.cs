@@ -20,12 +20,12 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			// through the language service, so that middle piece stays the same in every language.
 			Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(9992)) + CustomFieldNames.StringResources.Get(9982) + LanguageService.GetString(CustomFieldNames.StringResources.Get(9940));
 			calendarLabel.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(12378));
-			endTimeLabel.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(12426));
+			subjectLabel.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(12426));
 			locationLabel.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(12470));
-			subjectLabel.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(12516));
+			categoryLabel.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(12516));
 			startLabel.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(1658));
 			dateLabel.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(1706));
-			ReminderLabel.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(12566));
+			statusLabel.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(12566));
 			ownerLabel.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(12634));
 			ConflictLabel.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(12680));
 			saveButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(12728));

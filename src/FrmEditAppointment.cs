@@ -112,7 +112,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 
 		private LabelControl startLabel;
 
-		private LabelControl ReminderLabel;
+		private LabelControl statusLabel;
 
 		private ComboBoxEdit endTimeCombo;
 
@@ -146,11 +146,11 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 
 		private SimpleButton saveButton;
 
-		private LabelControl subjectLabel;
+		private LabelControl categoryLabel;
 
 		private LabelControl locationLabel;
 
-		private LabelControl endTimeLabel;
+		private LabelControl subjectLabel;
 
 		private TextEdit LocationEdit;
 
@@ -548,7 +548,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 				m_pnlTo.Width += growth;
 				OrganizerEdit.Location = new Point(fieldLeft + offset, OrganizerEdit.Location.Y);
 				OrganizerEdit.Width += growth;
-				endTimeLabel.Location = new Point(labelLeft + offset, endTimeLabel.Location.Y);
+				subjectLabel.Location = new Point(labelLeft + offset, subjectLabel.Location.Y);
 				SubjectEdit.Location = new Point(fieldLeft + offset, SubjectEdit.Location.Y);
 				SubjectEdit.Width += growth;
 				locationLabel.Location = new Point(labelLeft + offset, locationLabel.Location.Y);
@@ -565,7 +565,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 				m_pnlTo.Width = fieldWidth;
 				OrganizerEdit.Location = new Point(fieldLeft, OrganizerEdit.Location.Y);
 				OrganizerEdit.Width = fieldWidth;
-				endTimeLabel.Location = new Point(labelLeft, endTimeLabel.Location.Y);
+				subjectLabel.Location = new Point(labelLeft, subjectLabel.Location.Y);
 				SubjectEdit.Location = new Point(fieldLeft, SubjectEdit.Location.Y);
 				SubjectEdit.Width = fieldWidth;
 				locationLabel.Location = new Point(labelLeft, locationLabel.Location.Y);

@@ -341,9 +341,9 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
             {
                 FrmEditAppointment editor = host.Open("Dentist");
                 CalendarHost.Field<CheckEdit>(editor, "EmailReminderEnabled").Checked = true;
-                CalendarHost.Field<LabelControl>(editor, "subjectLabel").Text = "";
+                CalendarHost.Field<LabelControl>(editor, "categoryLabel").Text = "";
                 LanguageService.Language = "English";
-                Assert.Equal("12516", CalendarHost.Field<LabelControl>(editor, "subjectLabel").Text);
+                Assert.Equal("12516", CalendarHost.Field<LabelControl>(editor, "categoryLabel").Text);
                 Save(editor);
 
                 Assert.Equal(new[] { (ReminderType.Email, 15), (ReminderType.Popup, 30) }, Reminders(host.Item("Dentist")));
