@@ -16,8 +16,8 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 		{
 			components = new Container();
 			global::System.ComponentModel.ComponentResourceManager componentResourceManager = new global::System.ComponentModel.ComponentResourceManager(typeof(global::PELDEBEX.Library.BaseSchedulerControl.FrmEditAppointment));
-			calendarLabel = new global::DevExpress.XtraEditors.LabelControl();
-			calendarCombo = new global::DevExpress.XtraEditors.ComboBoxEdit();
+			organizerLabel = new global::DevExpress.XtraEditors.LabelControl();
+			organizerCombo = new global::DevExpress.XtraEditors.ComboBoxEdit();
 			m_grpReminder = new global::DevExpress.XtraEditors.GroupControl();
 			EmailReminderCombo = new global::DevExpress.XtraEditors.ComboBoxEdit();
 			popupReminderCombo = new global::DevExpress.XtraEditors.ComboBoxEdit();
@@ -40,7 +40,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			m_pnlMain = new global::DevExpress.XtraEditors.PanelControl();
 			ConflictLabel = new global::DevExpress.XtraEditors.LabelControl();
 			descriptionEditor = new global::PELDEBEX.Library.FormLibrary.SimpleEditor();
-			calendarButton = new global::DevExpress.XtraEditors.SimpleButton();
+			toButton = new global::DevExpress.XtraEditors.SimpleButton();
 			cancelButton = new global::DevExpress.XtraEditors.SimpleButton();
 			EditEmailButton = new global::DevExpress.XtraEditors.SimpleButton();
 			locationLabel = new global::DevExpress.XtraEditors.LabelControl();
@@ -71,7 +71,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			refreshTimer = new global::System.Windows.Forms.Timer(components);
 			m_pnlScheduling = new global::DevExpress.XtraEditors.PanelControl();
 			schedulerControl = new global::PELDEBEX.Library.BaseSchedulerControl.CtrlScheduler();
-			((global::System.ComponentModel.ISupportInitialize)calendarCombo.Properties).BeginInit();
+			((global::System.ComponentModel.ISupportInitialize)organizerCombo.Properties).BeginInit();
 			((global::System.ComponentModel.ISupportInitialize)m_grpReminder).BeginInit();
 			((global::System.ComponentModel.ISupportInitialize)EmailReminderCombo.Properties).BeginInit();
 			((global::System.ComponentModel.ISupportInitialize)popupReminderCombo.Properties).BeginInit();
@@ -110,23 +110,23 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			((global::System.ComponentModel.ISupportInitialize)m_pnlScheduling).BeginInit();
 			((global::System.Windows.Forms.Control)m_pnlScheduling).SuspendLayout();
 			SuspendLayout();
-			((global::DevExpress.Utils.AppearanceObject)calendarLabel.Appearance).BackColor = global::System.Drawing.Color.Transparent;
-			((global::DevExpress.Utils.AppearanceOptions)calendarLabel.Appearance.Options).UseBackColor = true;
-			((global::System.Windows.Forms.Control)calendarLabel).Location = new global::System.Drawing.Point(92, 29);
-			calendarLabel.Name = "calendarLabel";
-			((global::System.Windows.Forms.Control)calendarLabel).Size = new global::System.Drawing.Size(28, 13);
-			((global::System.Windows.Forms.Control)calendarLabel).TabIndex = 42;
-			calendarLabel.Text = "calendarLabel";
-			((global::System.Windows.Forms.Control)calendarCombo).Anchor = global::System.Windows.Forms.AnchorStyles.Top | global::System.Windows.Forms.AnchorStyles.Left | global::System.Windows.Forms.AnchorStyles.Right;
-			((global::System.Windows.Forms.Control)calendarCombo).Location = new global::System.Drawing.Point(166, 24);
-			calendarCombo.Name = "calendarCombo";
-			((global::DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit)calendarCombo.Properties).Buttons.AddRange(new global::DevExpress.XtraEditors.Controls.EditorButton[1]
+			((global::DevExpress.Utils.AppearanceObject)organizerLabel.Appearance).BackColor = global::System.Drawing.Color.Transparent;
+			((global::DevExpress.Utils.AppearanceOptions)organizerLabel.Appearance.Options).UseBackColor = true;
+			((global::System.Windows.Forms.Control)organizerLabel).Location = new global::System.Drawing.Point(92, 29);
+			organizerLabel.Name = "organizerLabel";
+			((global::System.Windows.Forms.Control)organizerLabel).Size = new global::System.Drawing.Size(28, 13);
+			((global::System.Windows.Forms.Control)organizerLabel).TabIndex = 42;
+			organizerLabel.Text = "organizerLabel";
+			((global::System.Windows.Forms.Control)organizerCombo).Anchor = global::System.Windows.Forms.AnchorStyles.Top | global::System.Windows.Forms.AnchorStyles.Left | global::System.Windows.Forms.AnchorStyles.Right;
+			((global::System.Windows.Forms.Control)organizerCombo).Location = new global::System.Drawing.Point(166, 24);
+			organizerCombo.Name = "organizerCombo";
+			((global::DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit)organizerCombo.Properties).Buttons.AddRange(new global::DevExpress.XtraEditors.Controls.EditorButton[1]
 			{
 				new global::DevExpress.XtraEditors.Controls.EditorButton(global::DevExpress.XtraEditors.Controls.ButtonPredefines.Combo)
 			});
-			((global::DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit)calendarCombo.Properties).TextEditStyle = global::DevExpress.XtraEditors.Controls.TextEditStyles.HideTextEditor;
-			((global::System.Windows.Forms.Control)calendarCombo).Size = new global::System.Drawing.Size(768, 20);
-			((global::System.Windows.Forms.Control)calendarCombo).TabIndex = 2;
+			((global::DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit)organizerCombo.Properties).TextEditStyle = global::DevExpress.XtraEditors.Controls.TextEditStyles.HideTextEditor;
+			((global::System.Windows.Forms.Control)organizerCombo).Size = new global::System.Drawing.Size(768, 20);
+			((global::System.Windows.Forms.Control)organizerCombo).TabIndex = 2;
 			((global::System.Windows.Forms.Control)m_grpReminder).Location = new global::System.Drawing.Point(148, 502);
 			m_grpReminder.Name = "m_grpReminder";
 			((global::System.Windows.Forms.Control)m_grpReminder).Size = new global::System.Drawing.Size(53, 48);
@@ -324,10 +324,10 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			((global::System.Windows.Forms.Control)m_pnlMain).Controls.Add(m_grpDetails);
 			((global::System.Windows.Forms.Control)m_pnlMain).Controls.Add(ConflictLabel);
 			((global::System.Windows.Forms.Control)m_pnlMain).Controls.Add(descriptionEditor);
-			((global::System.Windows.Forms.Control)m_pnlMain).Controls.Add(calendarLabel);
-			((global::System.Windows.Forms.Control)m_pnlMain).Controls.Add(calendarCombo);
+			((global::System.Windows.Forms.Control)m_pnlMain).Controls.Add(organizerLabel);
+			((global::System.Windows.Forms.Control)m_pnlMain).Controls.Add(organizerCombo);
 			((global::System.Windows.Forms.Control)m_pnlMain).Controls.Add(m_grpReminder);
-			((global::System.Windows.Forms.Control)m_pnlMain).Controls.Add(calendarButton);
+			((global::System.Windows.Forms.Control)m_pnlMain).Controls.Add(toButton);
 			((global::System.Windows.Forms.Control)m_pnlMain).Controls.Add(cancelButton);
 			((global::System.Windows.Forms.Control)m_pnlMain).Controls.Add(EditEmailButton);
 			((global::System.Windows.Forms.Control)m_pnlMain).Controls.Add(locationLabel);
@@ -359,15 +359,15 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			descriptionEditor.ReadOnly = false;
 			((global::System.Windows.Forms.Control)descriptionEditor).Size = new global::System.Drawing.Size(926, 326);
 			((global::System.Windows.Forms.Control)descriptionEditor).TabIndex = 5;
-			((global::DevExpress.XtraEditors.BaseStyleControl)calendarButton).Appearance.BackColor = global::System.Drawing.Color.Transparent;
-			((global::DevExpress.XtraEditors.BaseStyleControl)calendarButton).Appearance.Options.UseBackColor = true;
-			((global::DevExpress.XtraEditors.BaseButton)calendarButton).ButtonStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.HotFlat;
-			((global::System.Windows.Forms.Control)calendarButton).Location = new global::System.Drawing.Point(91, 50);
-			((global::System.Windows.Forms.Control)calendarButton).Margin = new global::System.Windows.Forms.Padding(3, 6, 3, 3);
-			calendarButton.Name = "calendarButton";
-			((global::System.Windows.Forms.Control)calendarButton).Size = new global::System.Drawing.Size(60, 20);
-			((global::System.Windows.Forms.Control)calendarButton).TabIndex = 30;
-			calendarButton.Text = "calendarButton";
+			((global::DevExpress.XtraEditors.BaseStyleControl)toButton).Appearance.BackColor = global::System.Drawing.Color.Transparent;
+			((global::DevExpress.XtraEditors.BaseStyleControl)toButton).Appearance.Options.UseBackColor = true;
+			((global::DevExpress.XtraEditors.BaseButton)toButton).ButtonStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.HotFlat;
+			((global::System.Windows.Forms.Control)toButton).Location = new global::System.Drawing.Point(91, 50);
+			((global::System.Windows.Forms.Control)toButton).Margin = new global::System.Windows.Forms.Padding(3, 6, 3, 3);
+			toButton.Name = "toButton";
+			((global::System.Windows.Forms.Control)toButton).Size = new global::System.Drawing.Size(60, 20);
+			((global::System.Windows.Forms.Control)toButton).TabIndex = 30;
+			toButton.Text = "toButton";
 			((global::System.Windows.Forms.Control)cancelButton).Anchor = global::System.Windows.Forms.AnchorStyles.Bottom | global::System.Windows.Forms.AnchorStyles.Left;
 			((global::System.Windows.Forms.Control)cancelButton).Location = new global::System.Drawing.Point(383, 515);
 			cancelButton.Name = "cancelButton";
@@ -619,7 +619,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			this.Name = "FrmEditAppointment";
 			((global::System.Windows.Forms.Form)this).StartPosition = global::System.Windows.Forms.FormStartPosition.CenterParent;
 			this.Text = "FrmEditAppointment";
-			((global::System.ComponentModel.ISupportInitialize)calendarCombo.Properties).EndInit();
+			((global::System.ComponentModel.ISupportInitialize)organizerCombo.Properties).EndInit();
 			((global::System.ComponentModel.ISupportInitialize)m_grpReminder).EndInit();
 			((global::System.ComponentModel.ISupportInitialize)EmailReminderCombo.Properties).EndInit();
 			((global::System.ComponentModel.ISupportInitialize)popupReminderCombo.Properties).EndInit();

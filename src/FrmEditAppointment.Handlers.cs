@@ -434,7 +434,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			if (!detailsVisible)
 			{
 				EditEmailButton.Visible = true;
-				this.calendarButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(11768));
+				this.toButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(11768));
 				detailsVisible = true;
 				this.AddEmailButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(11804));
 				this.AddEmailButton.ImageIndex = 0;
@@ -448,7 +448,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			else
 			{
 				EditEmailButton.Visible = false;
-				this.calendarButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(11878));
+				this.toButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(11878));
 				detailsVisible = false;
 				this.AddEmailButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(9348));
 				this.AddEmailButton.ImageIndex = 2;

@@ -108,7 +108,7 @@ public partial class FrmEditAppointment : XtraForm
 			EditEmailButton.Enabled = false;
 			OrganizerEdit.Visible = true;
 			OrganizerEdit.Text = (string.IsNullOrEmpty(text) ? PELDEBEX.Client.Global.Global.LoginContact.EmailAddress : text);
-			calendarCombo.Visible = false;
+			organizerCombo.Visible = false;
 			return;
 		}
 		string text2 = null;
@@ -125,23 +125,23 @@ public partial class FrmEditAppointment : XtraForm
 		if (flag)
 		{
 			OrganizerEdit.Visible = true;
-			calendarCombo.Visible = false;
+			organizerCombo.Visible = false;
 			OrganizerEdit.Text = text2;
 			return;
 		}
 		OrganizerEdit.Visible = false;
-		calendarCombo.Visible = true;
-		calendarCombo.Properties.Items.Clear();
+		organizerCombo.Visible = true;
+		organizerCombo.Properties.Items.Clear();
 		foreach (PELDEBEX.Client.Framework.Business.EmailAddressItem item in source)
 		{
-			calendarCombo.Properties.Items.Add(item);
+			organizerCombo.Properties.Items.Add(item);
 			if (text2 != null && string.Compare(text2, item.Address, System.StringComparison.OrdinalIgnoreCase) == 0)
 			{
-				calendarCombo.SelectedItem = item;
+				organizerCombo.SelectedItem = item;
 			}
 			if (text2 == null && item.IsDefault)
 			{
-				calendarCombo.SelectedItem = item;
+				organizerCombo.SelectedItem = item;
 			}
 		}
 	}
@@ -211,11 +211,11 @@ public partial class FrmEditAppointment : XtraForm
 
 	private string GetSelectedSignatureHtml()
 	{
-		if (calendarCombo.SelectedItem == null)
+		if (organizerCombo.SelectedItem == null)
 		{
 			return null;
 		}
-		PELDEBEX.Client.Framework.Business.EmailAddressItem emailAddressItem = (PELDEBEX.Client.Framework.Business.EmailAddressItem)calendarCombo.SelectedItem;
+		PELDEBEX.Client.Framework.Business.EmailAddressItem emailAddressItem = (PELDEBEX.Client.Framework.Business.EmailAddressItem)organizerCombo.SelectedItem;
 		string result = null;
 		PELDEBEX.Utils.Common.ServerFile signature = emailAddressItem.Signature;
 		if (signature?.FileFullPath != null && System.IO.File.Exists(signature.FileFullPath))

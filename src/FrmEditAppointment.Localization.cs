@@ -19,7 +19,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			// The title joins two translated parts around a middle piece that is not passed
 			// through the language service, so that middle piece stays the same in every language.
 			Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(9992)) + CustomFieldNames.StringResources.Get(9982) + LanguageService.GetString(CustomFieldNames.StringResources.Get(9940));
-			calendarLabel.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(12378));
+			organizerLabel.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(12378));
 			subjectLabel.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(12426));
 			locationLabel.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(12470));
 			categoryLabel.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(12516));
@@ -42,7 +42,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			mainTabButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(9886));
 			// The caption follows detailsVisible when this runs, so toggling the details pane
 			// needs a fresh call here to keep the text in step.
-			calendarButton.Text = LanguageService.GetString(detailsVisible ? CustomFieldNames.StringResources.Get(11768) : CustomFieldNames.StringResources.Get(11878));
+			toButton.Text = LanguageService.GetString(detailsVisible ? CustomFieldNames.StringResources.Get(11768) : CustomFieldNames.StringResources.Get(11878));
 			allDayEventCheck.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(13000));
 			privateCheck.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(13070));
 			EmailReminderEnabled.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(13154));

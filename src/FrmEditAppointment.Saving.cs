@@ -73,10 +73,10 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 
                 // A chosen organizer address wins; otherwise the logged-in contact's address is
                 // used with whatever text the organizer box shows.
-                if (calendarCombo.EditValue != null)
+                if (organizerCombo.EditValue != null)
                 {
-                    CurrentCalendar.Calendar.Organizer = ((EmailAddressItem)calendarCombo.EditValue).Address;
-                    CurrentCalendar.Calendar.OrganizerName = ((EmailAddressItem)calendarCombo.EditValue).Name;
+                    CurrentCalendar.Calendar.Organizer = ((EmailAddressItem)organizerCombo.EditValue).Address;
+                    CurrentCalendar.Calendar.OrganizerName = ((EmailAddressItem)organizerCombo.EditValue).Name;
                 }
                 else
                 {

@@ -94,9 +94,9 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 		
 		private IContainer components;
 
-		private LabelControl calendarLabel;
+		private LabelControl organizerLabel;
 
-		private ComboBoxEdit calendarCombo;
+		private ComboBoxEdit organizerCombo;
 
 		private GroupControl m_grpReminder;
 
@@ -136,7 +136,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 
 		private CheckEdit allDayCheck;
 
-		private SimpleButton calendarButton;
+		private SimpleButton toButton;
 
 		private AppointmentLabelEdit labelEdit;
 
@@ -215,9 +215,9 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			module = ModuleInfoCollection.InstanceOf()[CustomFieldNames.StringResources.Get(6344)].PrimaryModule;
 			// Captures the designer positions and width once; LayoutControls shifts controls
 			// relative to these, so they must be read before any layout change.
-			labelLeft = calendarLabel.Location.X;
+			labelLeft = organizerLabel.Location.X;
 			fieldLeft = OrganizerEdit.Location.X;
-			fieldWidth = calendarCombo.Width;
+			fieldWidth = organizerCombo.Width;
 			HasExtendedSubject = isShared;
 			this.opportunityId = opportunityId;
 			this.noteId = noteId;
@@ -447,7 +447,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			deleteButton.Click += OnDeleteClick;
 			recurrenceButton.Click += OnRefreshClick;
 			recurrenceButton.CheckedChanged += OnLoad;
-			calendarButton.Click += SelectAttendees;
+			toButton.Click += SelectAttendees;
 			AddEmailButton.Click += ToggleDetailsClicked;
 			AnchorButton.Click += ShowAttendeeForm;
 			mainTabButton.CheckedChanged += MainTabChanged;
@@ -490,9 +490,9 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 				label.MouseLeave += ShowDefaultCursor;
 				label.AutoSizeMode = LabelAutoSizeMode.Horizontal;
 				label.Appearance.BackColor = Color.Transparent;
-				// A new underlined font is built on calendarLabel's family and size, so the links
+				// A new underlined font is built on organizerLabel's family and size, so the links
 				// match the form's label font.
-				label.Appearance.Font = new Font(calendarLabel.Font.FontFamily.Name, calendarLabel.Font.Size, FontStyle.Underline, GraphicsUnit.Point, 0);
+				label.Appearance.Font = new Font(organizerLabel.Font.FontFamily.Name, organizerLabel.Font.Size, FontStyle.Underline, GraphicsUnit.Point, 0);
 				label.Appearance.ForeColor = Color.DarkBlue;
 				label.Appearance.Options.UseBackColor = true;
 				label.Appearance.Options.UseFont = true;
@@ -540,10 +540,10 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			{
 				int offset = -(EditEmailButton.Width + 21);
 				int growth = -offset;
-				calendarLabel.Location = new Point(labelLeft + offset, calendarLabel.Location.Y);
-				calendarCombo.Location = new Point(fieldLeft + offset, calendarCombo.Location.Y);
-				calendarCombo.Width += growth;
-				calendarButton.Location = new Point(labelLeft + offset, calendarButton.Location.Y);
+				organizerLabel.Location = new Point(labelLeft + offset, organizerLabel.Location.Y);
+				organizerCombo.Location = new Point(fieldLeft + offset, organizerCombo.Location.Y);
+				organizerCombo.Width += growth;
+				toButton.Location = new Point(labelLeft + offset, toButton.Location.Y);
 				m_pnlTo.Location = new Point(fieldLeft + offset, m_pnlTo.Location.Y);
 				m_pnlTo.Width += growth;
 				OrganizerEdit.Location = new Point(fieldLeft + offset, OrganizerEdit.Location.Y);
@@ -557,10 +557,10 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			}
 			else
 			{
-				calendarLabel.Location = new Point(labelLeft, calendarLabel.Location.Y);
-				calendarCombo.Location = new Point(fieldLeft, calendarCombo.Location.Y);
-				calendarCombo.Width = fieldWidth;
-				calendarButton.Location = new Point(labelLeft, calendarButton.Location.Y);
+				organizerLabel.Location = new Point(labelLeft, organizerLabel.Location.Y);
+				organizerCombo.Location = new Point(fieldLeft, organizerCombo.Location.Y);
+				organizerCombo.Width = fieldWidth;
+				toButton.Location = new Point(labelLeft, toButton.Location.Y);
 				m_pnlTo.Location = new Point(fieldLeft, m_pnlTo.Location.Y);
 				m_pnlTo.Width = fieldWidth;
 				OrganizerEdit.Location = new Point(fieldLeft, OrganizerEdit.Location.Y);

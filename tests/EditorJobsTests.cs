@@ -131,9 +131,9 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
                 Assert.False(send.Visible);
 
                 Click(editor, "AddEmailButton");
-                Assert.True(send.Visible && CalendarHost.Field<SimpleButton>(editor, "calendarButton").Visible && CalendarHost.Field<PanelControl>(editor, "m_pnlTo").Visible);
+                Assert.True(send.Visible && CalendarHost.Field<SimpleButton>(editor, "toButton").Visible && CalendarHost.Field<PanelControl>(editor, "m_pnlTo").Visible);
 
-                Assert.Equal(new[] { "Website relaunch" }, AnswerAddressBook(() => Click(editor, "calendarButton"), "Peter Novak", "Maria Lind"));
+                Assert.Equal(new[] { "Website relaunch" }, AnswerAddressBook(() => Click(editor, "toButton"), "Peter Novak", "Maria Lind"));
                 List<LabelControl> labels = Labels(editor);
                 Assert.Equal(new[] { "Website relaunch", "Peter Novak", "Maria Lind" }, labels.Select(l => l.Text));
                 Assert.Equal(new[] { Website, PeterContact, MariaContact }, labels.Select(l => ((EntityEmail)l.Tag).Id));
@@ -205,7 +205,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
             {
                 // "Project status" is linked to the project.
                 FrmEditAppointment editor = host.Open("Project status");
-                Assert.Equal(new[] { "Website relaunch" }, AnswerAddressBook(() => Click(editor, "calendarButton")));
+                Assert.Equal(new[] { "Website relaunch" }, AnswerAddressBook(() => Click(editor, "toButton")));
                 Assert.Empty(Labels(editor));
                 Save(editor);
 
@@ -220,7 +220,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
             Run(host =>
             {
                 FrmEditAppointment editor = host.OpenNew(Eleven, new Entity(EntityType.User, SofiaUser));
-                Assert.Equal(new[] { "Sofia Costa" }, AnswerAddressBook(() => Click(editor, "calendarButton")));
+                Assert.Equal(new[] { "Sofia Costa" }, AnswerAddressBook(() => Click(editor, "toButton")));
             }, server => server.Users[2].ContactId = Guid.Empty);
         }
 
@@ -471,7 +471,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
             Run(host =>
             {
                 FrmEditAppointment editor = host.Open("Review notes");
-                ComboBoxEdit organizers = CalendarHost.Field<ComboBoxEdit>(editor, "calendarCombo");
+                ComboBoxEdit organizers = CalendarHost.Field<ComboBoxEdit>(editor, "organizerCombo");
                 Assert.Equal(new[] { "anna.berg@example.com", "anna@berg.example.org" }, organizers.Properties.Items.Cast<EmailAddressItem>().Select(a => a.Address));
                 organizers.SelectedIndex = 1;
                 CalendarHost.Field<SimpleEditor>(editor, "descriptionEditor").Controls.OfType<TextBox>().Single().Text = "Agenda\r\nBudget & plan";
