@@ -433,7 +433,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 		{
 			if (!detailsVisible)
 			{
-				EditEmailButton.Visible = true;
+				sendButton.Visible = true;
 				this.toButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(11768));
 				detailsVisible = true;
 				this.AddEmailButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(11804));
@@ -447,7 +447,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			}
 			else
 			{
-				EditEmailButton.Visible = false;
+				sendButton.Visible = false;
 				this.toButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(11878));
 				detailsVisible = false;
 				this.AddEmailButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(9348));

@@ -105,7 +105,7 @@ public partial class FrmEditAppointment : XtraForm
 		{
 			string text = ((CurrentCalendar != null && CurrentCalendar.Calendar != null) ? CurrentCalendar.Calendar.Organizer : ((!PELDEBEX.Client.Global.Global.IsViewingSharedCalendar) ? PELDEBEX.Client.Global.Global.LoginContact.EmailAddress : PELDEBEX.Client.Access.Cache.Shared.UserDB.UserFromUserId(GetOwnerId()).EmailAddress));
 			AddEmailButton.Enabled = false;
-			EditEmailButton.Enabled = false;
+			sendButton.Enabled = false;
 			OrganizerEdit.Visible = true;
 			OrganizerEdit.Text = (string.IsNullOrEmpty(text) ? PELDEBEX.Client.Global.Global.LoginContact.EmailAddress : text);
 			organizerCombo.Visible = false;
@@ -202,7 +202,7 @@ public partial class FrmEditAppointment : XtraForm
 			}
 		}
 		ScheduleRange scheduleRange2 = new ScheduleRange(start, end, dictionary);
-		schedulerControl.Reset(scheduleRange2, GetAppointmentStorage().Statuses, EditEmailButton.Visible);
+		schedulerControl.Reset(scheduleRange2, GetAppointmentStorage().Statuses, sendButton.Visible);
 		if (recurrenceButton.Checked)
 		{
 			schedulerControl.ChangeRecurrence(recurrenceButton.Checked);
@@ -228,7 +228,7 @@ public partial class FrmEditAppointment : XtraForm
 	private void AlignControlsAfterSeparatorHide()
 	{
 		SeparatorPanel2.Visible = false;
-		int num = OriginalButtonX - AnchorButton.Location.X;
+		int num = OriginalButtonX - trackingButton.Location.X;
 		SeparatorPanel3.Location = new Point(SeparatorPanel3.Location.X - num, SeparatorPanel3.Location.Y);
 		SeparatorPanel4.Location = new Point(SeparatorPanel4.Location.X - num, SeparatorPanel4.Location.Y);
 		recurrenceButton.Location = new Point(recurrenceButton.Location.X - num, recurrenceButton.Location.Y);

@@ -32,9 +32,9 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			// The caption depends on HasCalendar at the moment this runs. If HasCalendar changes
 			// while the form is open, this method has to run again or the button keeps the old
 			// text.
-			EditEmailButton.Text = (HasCalendar ? LanguageService.GetString(CustomFieldNames.StringResources.Get(12804)) : LanguageService.GetString(CustomFieldNames.StringResources.Get(1618)));
+			sendButton.Text = (HasCalendar ? LanguageService.GetString(CustomFieldNames.StringResources.Get(12804)) : LanguageService.GetString(CustomFieldNames.StringResources.Get(1618)));
 			schedulingTabButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(12856));
-			AnchorButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(12908));
+			trackingButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(12908));
 			AddEmailButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(9348));
 			cancelButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(7208));
 			deleteButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(12956));

@@ -172,7 +172,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 		
 		private TextEdit OrganizerEdit;
 
-		private SimpleButton EditEmailButton;
+		private SimpleButton sendButton;
 
 		private SimpleEditor descriptionEditor;
 
@@ -186,7 +186,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 
 		private PanelControl SeparatorPanel3;
 
-		private SimpleButton AnchorButton;
+		private SimpleButton trackingButton;
 
 		private ImageList iconList;
 
@@ -373,14 +373,14 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 				{
 					detailsVisible = true;
 					AddEmailButton.Visible = false;
-					AnchorButton.Visible = true;
+					trackingButton.Visible = true;
 					AddEmailButton.SendToBack();
 				}
 				else
 				{
 					AddEmailButton.Visible = false;
 					AddEmailButton.SendToBack();
-					AnchorButton.Visible = false;
+					trackingButton.Visible = false;
 					AlignControlsAfterSeparatorHide();
 					SubjectEdit.Width = m_pnlMain.Width - SubjectEdit.Left - 12;
 					m_pnlTo.Width = m_pnlMain.Width - m_pnlTo.Left - 12;
@@ -404,7 +404,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			}
 
 			privateCheck.Visible = !Global.IsViewingSharedCalendar;
-			EditEmailButton.Visible = detailsVisible;
+			sendButton.Visible = detailsVisible;
 
 			// Fills both time lists with quarter-hour entries for one day, starting at midnight of
 			// DateTime.MinValue. That makes 96 items, from 00:00 to 23:45, and the loop stops once
@@ -449,7 +449,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			recurrenceButton.CheckedChanged += OnLoad;
 			toButton.Click += SelectAttendees;
 			AddEmailButton.Click += ToggleDetailsClicked;
-			AnchorButton.Click += ShowAttendeeForm;
+			trackingButton.Click += ShowAttendeeForm;
 			mainTabButton.CheckedChanged += MainTabChanged;
 			schedulingTabButton.CheckedChanged += SchedulingTabChanged;
 			EmailReminderEnabled.CheckedChanged += EmailReminderCheckedChanged;
@@ -529,7 +529,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 		}
 
 		/// <summary>
-		/// Without details, labels and fields move left by the edit button's width plus 21 pixels,
+		/// Without details, labels and fields move left by the send button's width plus 21 pixels,
 		/// and fields grow by the same amount. With a 75-pixel button, each field moves 96 pixels
 		/// left and widens by 96. The widths are added to, not set, so this branch must run only
 		/// once per form. The other branch restores the captured designer values.
@@ -538,7 +538,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 		{
 			if (!detailsVisible)
 			{
-				int offset = -(EditEmailButton.Width + 21);
+				int offset = -(sendButton.Width + 21);
 				int growth = -offset;
 				organizerLabel.Location = new Point(labelLeft + offset, organizerLabel.Location.Y);
 				organizerCombo.Location = new Point(fieldLeft + offset, organizerCombo.Location.Y);

@@ -127,7 +127,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
             Run(host =>
             {
                 FrmEditAppointment editor = host.OpenNew(Eleven, new Entity(EntityType.Project, Website));
-                SimpleButton send = CalendarHost.Field<SimpleButton>(editor, "EditEmailButton");
+                SimpleButton send = CalendarHost.Field<SimpleButton>(editor, "sendButton");
                 Assert.False(send.Visible);
 
                 Click(editor, "AddEmailButton");
@@ -147,7 +147,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
             {
                 FrmEditAppointment editor = host.OpenNew(Eleven, new Entity(EntityType.Contact, PeterContact));
                 Click(editor, "AddEmailButton");
-                Click(editor, "EditEmailButton");
+                Click(editor, "sendButton");
 
                 Assert.True(editor.IsDisposed && host.Scheduler.IfMeetingRequest && host.Scheduler.SendInvitation);
                 CalendarLong saved = CalendarHost.CalendarOf(Saved(host, Eleven));
@@ -166,7 +166,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
                 Click(editor, "AddEmailButton");
 
                 // The question is hidden string 11380: its id is what the box shows.
-                Assert.Equal(new[] { "11380" }, Ui.AnswerMessageBoxes(DialogResult.Yes, () => Click(editor, "EditEmailButton")));
+                Assert.Equal(new[] { "11380" }, Ui.AnswerMessageBoxes(DialogResult.Yes, () => Click(editor, "sendButton")));
                 Assert.Equal((true, false), (host.Scheduler.IfMeetingRequest, host.Scheduler.SendInvitation));
                 Assert.Equal(Website, CalendarHost.CalendarOf(Saved(host, Eleven)).ItemRelations.Single().LeftId);
             });
@@ -180,7 +180,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
                 FrmEditAppointment editor = host.OpenNew(Eleven, new Entity(EntityType.User, SofiaUser));
                 Click(editor, "AddEmailButton");
 
-                Assert.Equal(new[] { "11150" }, Ui.AnswerMessageBoxes(DialogResult.OK, () => Click(editor, "EditEmailButton")));
+                Assert.Equal(new[] { "11150" }, Ui.AnswerMessageBoxes(DialogResult.OK, () => Click(editor, "sendButton")));
                 Assert.False(editor.IsDisposed);
                 Assert.DoesNotContain(host.Scheduler.Storage.Appointments.Items, a => a.Start == Eleven);
             }, server => server.Users[2].EmailAddresses.Clear());
@@ -248,13 +248,13 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
             Run(host =>
             {
                 FrmEditAppointment editor = host.Open("Call with Nordwind");
-                Assert.True(CalendarHost.Field<SimpleButton>(editor, "AnchorButton").Visible);
+                Assert.True(CalendarHost.Field<SimpleButton>(editor, "trackingButton").Visible);
                 Calendar shown = null;
                 Ui.WhileShown(form => form is FrmAttendee, form =>
                 {
                     shown = CalendarHost.Field<Calendar>(form, "m_calendar");
                     form.Close();
-                }, () => Click(editor, "AnchorButton"));
+                }, () => Click(editor, "trackingButton"));
 
                 Assert.Equal(CalendarHost.CalendarOf(host.Item("Call with Nordwind")).Calendar.Id, shown?.Id);
             });
