@@ -35,7 +35,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 		{
 			get
 			{
-				return startIndex;
+				return emailTimeBeforeStart;
 			}
 			set
 			{
@@ -44,7 +44,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 					EmailReminderEnabled.Checked = false;
 					EmailReminderCombo.Enabled = false;
 					EmailReminderCombo.SelectedItem = null;
-					startIndex = -1;
+					emailTimeBeforeStart = -1;
 				}
 				else
 				{
@@ -67,7 +67,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 					// combo is left empty.
 					if (EmailReminderCombo.SelectedItem != null)
 					{
-						startIndex = (int)((ReminderOption)EmailReminderCombo.SelectedItem).GetDuration().TotalMinutes;
+						emailTimeBeforeStart = (int)((ReminderOption)EmailReminderCombo.SelectedItem).GetDuration().TotalMinutes;
 					}
 				}
 			}
@@ -80,7 +80,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 		{
 			get
 			{
-				return endIndex;
+				return smsTimeBeforeStart;
 			}
 			set
 			{
@@ -89,7 +89,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 					smsReminderCheck.Checked = false;
 					smsReminderCombo.Enabled = false;
 					smsReminderCombo.SelectedItem = null;
-					endIndex = -1;
+					smsTimeBeforeStart = -1;
 				}
 				else
 				{
@@ -107,7 +107,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 					}
 					if (smsReminderCombo.SelectedItem != null)
 					{
-						endIndex = (int)((ReminderOption)smsReminderCombo.SelectedItem).GetDuration().TotalMinutes;
+						smsTimeBeforeStart = (int)((ReminderOption)smsReminderCombo.SelectedItem).GetDuration().TotalMinutes;
 					}
 				}
 			}
@@ -119,7 +119,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 		{
 			get
 			{
-				return durationIndex;
+				return popupTimeBeforeStart;
 			}
 			set
 			{
@@ -128,7 +128,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 					popupReminderCheck.Checked = false;
 					popupReminderCombo.Enabled = false;
 					popupReminderCombo.SelectedItem = null;
-					durationIndex = -1;
+					popupTimeBeforeStart = -1;
 				}
 				else
 				{
@@ -146,7 +146,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 					}
 					if (popupReminderCombo.SelectedItem != null)
 					{
-						durationIndex = (int)((ReminderOption)popupReminderCombo.SelectedItem).GetDuration().TotalMinutes;
+						popupTimeBeforeStart = (int)((ReminderOption)popupReminderCombo.SelectedItem).GetDuration().TotalMinutes;
 					}
 				}
 			}

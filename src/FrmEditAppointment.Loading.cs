@@ -253,7 +253,7 @@ public partial class FrmEditAppointment : XtraForm
 			@string = LanguageService.GetString("Modules.Calendar.Item.TaskReminder");
 		}
 		string text = ((!string.IsNullOrEmpty(SubjectEdit.Text)) ? (SubjectEdit.Text + " | " + @string) : (LanguageService.GetString("Common.Untitled") + " | " + @string));
-		if (HasExtendedSubject)
+		if (isShared)
 		{
 			PELDEBEX.Client.Framework.Default.EventArgs.ParameterEventArgs<string> parameterEventArgs = (PELDEBEX.Client.Framework.Default.EventArgs.ParameterEventArgs<string>)PELDEBEX.Client.Framework.ModuleInfoCollection.InstanceOf()["Calendar"].PrimaryModule.PerformAction("GetGoogleCalendar", this, null);
 			text = LanguageService.GetString("Modules.Calendar.Appointment.Form.GoogleCalendar", text, parameterEventArgs.Value);

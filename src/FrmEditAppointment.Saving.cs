@@ -94,9 +94,9 @@ namespace PELDEBEX.Library.BaseSchedulerControl
                 CurrentCalendar.Calendar.IsPrivate = privateCheck.Checked;
                 if (isNew)
                 {
-                    // With HasExtendedSubject the owner comes from the module action and may
+                    // In a shared calendar the owner comes from the module action and may
                     // differ from the logged-in user.
-                    if (HasExtendedSubject)
+                    if (isShared)
                     {
                         ParameterEventArgs<Guid> parameterEventArgs = (ParameterEventArgs<Guid>)module.PerformAction(StringResources.Get(6406), this, null);
                         CurrentCalendar.Calendar.OwnerId = parameterEventArgs.Value;
@@ -340,11 +340,11 @@ namespace PELDEBEX.Library.BaseSchedulerControl
                     }
 
                     TimeSpan timeSpan = ((ReminderOption)EmailReminderCombo.SelectedItem).GetDuration();
-                    // The e-mail lead time is also kept in startIndex, and the SMS lead time below
-                    // in endIndex.
-                    startIndex = (int)timeSpan.TotalMinutes;
+                    // The e-mail lead time is also kept in emailTimeBeforeStart, and the SMS lead
+                    // time below in smsTimeBeforeStart.
+                    emailTimeBeforeStart = (int)timeSpan.TotalMinutes;
                     reminder.ReminderType = ReminderType.Email;
-                    reminder.TimeBeforeStart = startIndex;
+                    reminder.TimeBeforeStart = emailTimeBeforeStart;
                     list.Add(reminder);
                 }
 
@@ -362,9 +362,9 @@ namespace PELDEBEX.Library.BaseSchedulerControl
                     }
 
                     TimeSpan timeSpan2 = ((ReminderOption)smsReminderCombo.SelectedItem).GetDuration();
-                    endIndex = (int)timeSpan2.TotalMinutes;
+                    smsTimeBeforeStart = (int)timeSpan2.TotalMinutes;
                     reminder.ReminderType = ReminderType.Sms;
-                    reminder.TimeBeforeStart = endIndex;
+                    reminder.TimeBeforeStart = smsTimeBeforeStart;
                     list.Add(reminder);
                 }
 
@@ -510,7 +510,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
         private IList<EmailAddressItem> GetEmailAddresses()
         {
             // Loaded once and cached; later owner changes do not refresh it.
-            return emailAddresses ?? (emailAddresses = (HasExtendedSubject ? UserDB.GetEmailAddressListFromUserId(GetOwnerId()) : UserDB.CurrentUserAddressList()));
+            return emailAddresses ?? (emailAddresses = (isShared ? UserDB.GetEmailAddressListFromUserId(GetOwnerId()) : UserDB.CurrentUserAddressList()));
         }
 
         private Guid GetOwnerId()

@@ -68,7 +68,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 
 		private readonly int fieldWidth;
 
-		private readonly bool HasExtendedSubject;
+		private readonly bool isShared;
 
 		private readonly Guid opportunityId;
 
@@ -84,13 +84,13 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 
 		private readonly IModule module;
 
-		private int startIndex = -1;
+		private int emailTimeBeforeStart = -1;
 
 		private IList<EntityEmail> LinkedEmails = new List<EntityEmail>();
 
-		private int endIndex = -1;
+		private int smsTimeBeforeStart = -1;
 
-		private int durationIndex = -1;
+		private int popupTimeBeforeStart = -1;
 		
 		private IContainer components;
 
@@ -218,7 +218,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			labelLeft = organizerLabel.Location.X;
 			fieldLeft = OrganizerEdit.Location.X;
 			fieldWidth = organizerCombo.Width;
-			HasExtendedSubject = isShared;
+			this.isShared = isShared;
 			this.opportunityId = opportunityId;
 			this.noteId = noteId;
 			this.taskId = taskId;
@@ -270,9 +270,9 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 				: LanguageService.GetString(CustomFieldNames.StringResources.Get(9114));
 			schedulerControl.ChangeRecurrence(recurrenceButton.Checked);
 
-			// Fills the reminder combos and reports the indexes used later for start, end and
-			// duration; all stay -1 until this runs.
-			LoadReminderTimes(out startIndex, out endIndex, out durationIndex);
+			// Reads the e-mail, SMS and popup lead times of the stored reminders and selects them
+			// in the combos; all stay -1 until this runs.
+			LoadReminderTimes(out emailTimeBeforeStart, out smsTimeBeforeStart, out popupTimeBeforeStart);
 
 			// Rebuilds the attendee list from the stored relations, skipping removed ones. Every
 			// relation that survives must resolve to an entity item or the form refuses to open.
