@@ -386,7 +386,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			((global::System.Windows.Forms.Control)sendButton).TabIndex = 0;
 			sendButton.Text = "sendButton";
 			((global::System.Windows.Forms.Control)sendButton).Visible = false;
-			((global::System.Windows.Forms.Control)sendButton).Click += OnConfirmClick;
+			((global::System.Windows.Forms.Control)sendButton).Click += OnSendClick;
 			((global::System.Windows.Forms.Control)locationLabel).AllowDrop = true;
 			((global::DevExpress.Utils.AppearanceObject)locationLabel.Appearance).BackColor = global::System.Drawing.Color.Transparent;
 			((global::DevExpress.Utils.AppearanceOptions)locationLabel.Appearance.Options).UseBackColor = true;

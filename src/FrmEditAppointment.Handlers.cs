@@ -309,11 +309,11 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			m_pnlMain.BringToFront();
 			m_pnlScheduling.SendToBack();
 		}
-		private void ShowScheduling(object sender, EventArgs e)
+		private void OnSchedulingSend(object sender, EventArgs e)
 		{
 			SaveAppointment(true);
 		}
-		private void RunOnUiThread(object sender, string text)
+		private void OnLanguageChanged(object sender, string language)
 		{
 			// The event may fire on another thread, so relocalizing is posted back to the UI
 			// thread.

@@ -121,7 +121,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 				// The language service's event holds a delegate to this form. Without this
 				// removal, a later language change would call back into a disposed form and keep
 				// it from being collected.
-				LanguageService.LanguageChanged -= RunOnUiThread;
+				LanguageService.LanguageChanged -= OnLanguageChanged;
 				if (components != null)
 				{
 					components.Dispose();

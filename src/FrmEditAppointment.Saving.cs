@@ -38,7 +38,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
     {
         /// <summary>
         /// Saves the dialog into CurrentCalendar and the appointment, then closes with OK. flag is
-        /// passed to baseScheduler.SendInvitation, so true only from OnConfirmClick with at least
+        /// passed to baseScheduler.SendInvitation, so true only from OnSendClick with at least
         /// one linked e-mail address. Any failure is logged and reported rather than thrown, and
         /// the dialog stays open.
         /// </summary>
@@ -543,7 +543,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
         /// Invitations go out only when some linked entry has an e-mail address. With none, a
         /// linked user just gets a warning; otherwise the user may save without sending.
         /// </summary>
-        private void OnConfirmClick(object o, EventArgs e)
+        private void OnSendClick(object o, EventArgs e)
         {
             bool flag = false;
             bool flag2 = false;
@@ -620,19 +620,19 @@ namespace PELDEBEX.Library.BaseSchedulerControl
             Close();
         }
 
-        private void OnRefreshClick(object o, EventArgs e)
+        private void OnRecurrenceClick(object o, EventArgs e)
         {
             EditRecurrence();
         }
 
-        private void OnLoad(object o, EventArgs e)
+        private void OnRecurrenceCheckedChanged(object o, EventArgs e)
         {
             recurrenceButton.Checked = isRecurring;
             recurrenceButton.Text = (isRecurring ? LanguageService.GetString(StringResources.Get(9166)) : LanguageService.GetString(StringResources.Get(9114)));
             schedulerControl.ChangeRecurrence(recurrenceButton.Checked);
         }
 
-        private void OnRecalculate(object o, EventArgs e)
+        private void OnSubjectChanged(object o, EventArgs e)
         {
             UpdateTitle();
         }

@@ -437,16 +437,16 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 		/// </summary>
 		private void SubscribeEvents()
 		{
-			LanguageService.LanguageChanged -= RunOnUiThread;
-			LanguageService.LanguageChanged += RunOnUiThread;
+			LanguageService.LanguageChanged -= OnLanguageChanged;
+			LanguageService.LanguageChanged += OnLanguageChanged;
 			Load += OnShownFocus;
 			Activated += OnActivated;
 			FormClosed += OnFormClosed;
 			cancelButton.Click += OnCancelClick;
 			saveButton.Click += OnSaveClick;
 			deleteButton.Click += OnDeleteClick;
-			recurrenceButton.Click += OnRefreshClick;
-			recurrenceButton.CheckedChanged += OnLoad;
+			recurrenceButton.Click += OnRecurrenceClick;
+			recurrenceButton.CheckedChanged += OnRecurrenceCheckedChanged;
 			toButton.Click += SelectAttendees;
 			AddEmailButton.Click += ToggleDetailsClicked;
 			trackingButton.Click += ShowAttendeeForm;
@@ -455,7 +455,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			EmailReminderEnabled.CheckedChanged += EmailReminderCheckedChanged;
 			smsReminderCheck.CheckedChanged += SmsReminderCheckedChanged;
 			popupReminderCheck.CheckStateChanged += PopupReminderCheckedChanged;
-			SubjectEdit.TextChanged += OnRecalculate;
+			SubjectEdit.TextChanged += OnSubjectChanged;
 			allDayEventCheck.CheckedChanged += AllDayCheckedChanged;
 			startDateEdit.EditValueChanged += StartDateChanged;
 			endDateEdit.EditValueChanged += EndDateChanged;
@@ -463,7 +463,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			endTimeCombo.EditValueChanged += EndTimeChanged;
 			refreshTimer.Tick += CaptureDescription;
 			schedulerControl.OnChange += LoadFromScheduler;
-			schedulerControl.OnSend += ShowScheduling;
+			schedulerControl.OnSend += OnSchedulingSend;
 		}
 
 		/// <summary>
