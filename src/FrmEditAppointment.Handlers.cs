@@ -157,7 +157,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 		/// </summary>
 		private void AllDayCheckedChanged(object sender, EventArgs e)
 		{
-			if (HasActiveItems())
+			if (IsUpdating())
 			{
 				return;
 			}
@@ -189,7 +189,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 				EndUpdate();
 			}
 			// The status is recomputed only once the update count is back to zero.
-			if (!HasActiveItems())
+			if (!IsUpdating())
 			{
 				setAppointmentStatus();
 			}
@@ -220,7 +220,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 		}
 		private void StartTimeChanged(object sender, EventArgs e)
 		{
-			if (!HasActiveItems())
+			if (!IsUpdating())
 			{
 				// Only Start is assigned here. End is read back afterwards to pick up whatever the
 				// controller set.
@@ -233,7 +233,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 		}
 		private void EndTimeChanged(object sender, EventArgs e)
 		{
-			if (HasActiveItems())
+			if (IsUpdating())
 			{
 				return;
 			}
@@ -252,7 +252,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 		}
 		private void StartDateChanged(object sender, EventArgs e)
 		{
-			if (!HasActiveItems())
+			if (!IsUpdating())
 			{
 				this.controller.Start = this.startDateEdit.DateTime.Date + SchedulerUtils.ToTimeSpan(this.startTimeCombo);
 				StartTime = this.controller.Start;
@@ -263,7 +263,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 		}
 		private void EndDateChanged(object sender, EventArgs e)
 		{
-			if (HasActiveItems())
+			if (IsUpdating())
 			{
 				return;
 			}
@@ -570,19 +570,19 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			this.endTimeCombo.Enabled = !this.controller.AllDay;
 		}
 		/// <summary>
-		/// A nesting counter. HasActiveItems is presumably checked against it to ignore change
+		/// A nesting counter. While above zero, IsUpdating is true and handlers ignore change
 		/// events raised by code.
 		/// </summary>
 		private void BeginUpdate()
 		{
-			this.activeCount++;
+			this.updateCount++;
 		}
 		private void EndUpdate()
 		{
 			// Never goes below zero, so an unmatched EndUpdate has no effect.
-			if (this.activeCount > 0)
+			if (this.updateCount > 0)
 			{
-				this.activeCount--;
+				this.updateCount--;
 			}
 		}
 		private void OpenEntity(Entity entity)

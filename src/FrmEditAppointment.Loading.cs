@@ -290,7 +290,7 @@ public partial class FrmEditAppointment : XtraForm
 
 	private void LoadDateTimeEditors()
 	{
-		if (HasActiveItems())
+		if (IsUpdating())
 		{
 			return;
 		}

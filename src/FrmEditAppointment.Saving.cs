@@ -523,9 +523,9 @@ namespace PELDEBEX.Library.BaseSchedulerControl
             return baseScheduler.Storage.Appointments;
         }
 
-        private bool HasActiveItems()
+        private bool IsUpdating()
         {
-            return activeCount > 0;
+            return updateCount > 0;
         }
 
         private void OnCancelClick(object o, EventArgs e)

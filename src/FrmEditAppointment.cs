@@ -56,7 +56,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 
 		private bool isRecurring;
 
-		private int activeCount;
+		private int updateCount;
 
 		private bool detailsVisible;
 
