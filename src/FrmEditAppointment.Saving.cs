@@ -37,12 +37,12 @@ namespace PELDEBEX.Library.BaseSchedulerControl
     public partial class FrmEditAppointment : XtraForm
     {
         /// <summary>
-        /// Saves the dialog into CurrentCalendar and the appointment, then closes with OK. flag is
+        /// Saves the dialog into CurrentCalendar and the appointment, then closes with OK. sendInvitation is
         /// passed to baseScheduler.SendInvitation, so true only from OnSendClick with at least
         /// one linked e-mail address. Any failure is logged and reported rather than thrown, and
         /// the dialog stays open.
         /// </summary>
-        private void SaveAppointment(bool flag)
+        private void SaveAppointment(bool sendInvitation)
         {
             try
             {
@@ -181,7 +181,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
                     // which hands the edit to the scheduler.
                     controller.EditedCalendar = CurrentCalendar;
                     baseScheduler.IfMeetingRequest = detailsVisible;
-                    baseScheduler.SendInvitation = flag;
+                    baseScheduler.SendInvitation = sendInvitation;
                     controller.ApplyChanges();
                 }
                 else
@@ -213,9 +213,9 @@ namespace PELDEBEX.Library.BaseSchedulerControl
                     DialogResult = DialogResult.Cancel;
                 }
             }
-            catch (Exception ex2)
+            catch (Exception ex)
             {
-                logger.LogError(ex2, StringResources.Get(10860));
+                logger.LogError(ex, StringResources.Get(10860));
                 ShowSaveFailedMessage();
                 DialogResult = DialogResult.Cancel;
             }
@@ -536,7 +536,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 
         private void OnSaveClick(object o, EventArgs e)
         {
-            SaveAppointment(flag: false);
+            SaveAppointment(sendInvitation: false);
         }
 
         /// <summary>
@@ -545,24 +545,24 @@ namespace PELDEBEX.Library.BaseSchedulerControl
         /// </summary>
         private void OnSendClick(object o, EventArgs e)
         {
-            bool flag = false;
-            bool flag2 = false;
+            bool hasEmailAddress = false;
+            bool hasUser = false;
             foreach (EntityEmail item in LinkedEmails)
             {
                 if (!string.IsNullOrEmpty(item.EmailAddress))
                 {
-                    flag = true;
+                    hasEmailAddress = true;
                 }
 
                 if (item.EntityType == EntityType.User)
                 {
-                    flag2 = true;
+                    hasUser = true;
                 }
             }
 
-            if (!flag)
+            if (!hasEmailAddress)
             {
-                if (flag2)
+                if (hasUser)
                 {
                     PELDEBEXMessageBox.Show(LanguageService.GetString(StringResources.Get(11150)), LanguageService.GetString(StringResources.Get(11262)), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 }
@@ -573,7 +573,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
             }
             else
             {
-                SaveAppointment(flag: true);
+                SaveAppointment(sendInvitation: true);
             }
         }
 
