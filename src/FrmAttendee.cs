@@ -53,7 +53,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
                            {
                                item.Name + "<" + item.Email + ">",
                                PELDEBEX.Client.Language.LanguageService.GetString("MSG00195"),
-                               GetParticipantStauts(item.Status)
+                               GetParticipantStatus(item.Status)
                            };
                     m_lvwAttendees.AppendNode(items, null);
                 }
@@ -68,7 +68,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
         /// <summary>
         /// 참석자 상태를 구하는 함수
         /// </summary>
-        private static string GetParticipantStauts(ParticipantStatus status)
+        private static string GetParticipantStatus(ParticipantStatus status)
         {
             string retValue;
             switch (status)
