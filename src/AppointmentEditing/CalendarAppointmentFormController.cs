@@ -10,7 +10,7 @@ namespace AppointmentEditing
     /// </summary>
     internal class CalendarAppointmentFormController : DevExpress.XtraScheduler.UI.AppointmentFormController
     {
-        public CalendarAppointmentFormController(SchedulerControl o, Appointment r) : base(o, r)
+        public CalendarAppointmentFormController(SchedulerControl control, Appointment appointment) : base(control, appointment)
         {
             
         }
