@@ -46,9 +46,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
             // The exact type must match, so a derived instance never equals a base one.
             if (obj.GetType() != GetType()) return false;
 
-            var objTemp = (EntityEmail)obj;
-
-            return Equals(objTemp);
+            return Equals((EntityEmail)obj);
         }
 
         public override int GetHashCode()
