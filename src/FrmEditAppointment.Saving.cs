@@ -37,8 +37,8 @@ namespace PELDEBEX.Library.BaseSchedulerControl
     public partial class FrmEditAppointment : XtraForm
     {
         /// <summary>
-        /// Saves the dialog into CurrentCalendar and the appointment, then closes with OK. sendInvitation is
-        /// passed to baseScheduler.SendInvitation, so true only from OnSendClick with at least
+        /// Saves the dialog into CurrentCalendar and the appointment, then closes with OK.
+        /// sendInvitation sets baseScheduler.SendInvitation; OnSendClick passes true with at least
         /// one linked e-mail address. Any failure is logged and reported rather than thrown, and
         /// the dialog stays open.
         /// </summary>
