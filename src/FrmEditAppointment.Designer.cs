@@ -1,368 +1,666 @@
-using System;
-using System.Collections.Generic;
-using System.Drawing;
-using System.Drawing.Drawing2D;
-using System.Linq;
-using DevExpress.Utils;
-using DevExpress.Utils.Drawing;
-using DevExpress.Utils.Menu;
 using DevExpress.XtraEditors;
-using DevExpress.XtraScheduler;
-using DevExpress.XtraScheduler.Drawing;
 using DevExpress.XtraScheduler.UI;
-using PELDEBEX.Client.Framework.Business;
-using PELDEBEX.Client.Language;
+using DevExpress.XtraScheduler;
+using System;
+using System.ComponentModel;
+using System.Windows.Forms;
+using System.Drawing;
+using System.Resources;
 using PELDEBEX.Library.FormLibrary;
 
-namespace PELDEBEX.Library.BaseSchedulerControl;
-
-public partial class FrmEditAppointment : XtraForm
+namespace PELDEBEX.Library.BaseSchedulerControl
 {
-	private void UpdateConflictText()
+	public partial class FrmEditAppointment : DevExpress.XtraEditors.XtraForm
 	{
-		System.Text.StringBuilder builder = new System.Text.StringBuilder();
-		DevExpress.XtraScheduler.Native.AppointmentConflictsCalculator appointmentConflictsCalculator = new DevExpress.XtraScheduler.Native.AppointmentConflictsCalculator(baseScheduler.Storage.Appointments.Items);
-		Appointment editedAppointmentCopy = controller.EditedAppointmentCopy;
-		AppointmentBaseCollection appointmentBaseCollection = appointmentConflictsCalculator.CalculateConflicts(editedAppointmentCopy, new DevExpress.XtraScheduler.TimeInterval(editedAppointmentCopy.Start, editedAppointmentCopy.End));
-		if (appointmentBaseCollection.Count > 1 || (controller.IsNewAppointment && appointmentBaseCollection.Count > 0))
+		private void InitializeComponent()
 		{
-			builder.Append(LanguageService.GetString("Modules.Calendar.ConflictedEvent"));
-			builder.Append(' ');
-		}
-		if (CurrentCalendar != null)
-		{
-			PELDEBEX.ServerCluster.Calendar.Calendar calendar = CurrentCalendar.Calendar;
-			if (calendar.MeetingStatus == PELDEBEX.ServerCluster.Calendar.MeetingStatus.Cancelled)
+			components = new Container();
+			global::System.ComponentModel.ComponentResourceManager componentResourceManager = new global::System.ComponentModel.ComponentResourceManager(typeof(global::PELDEBEX.Library.BaseSchedulerControl.FrmEditAppointment));
+			organizerLabel = new global::DevExpress.XtraEditors.LabelControl();
+			organizerCombo = new global::DevExpress.XtraEditors.ComboBoxEdit();
+			m_grpReminder = new global::DevExpress.XtraEditors.GroupControl();
+			EmailReminderCombo = new global::DevExpress.XtraEditors.ComboBoxEdit();
+			popupReminderCombo = new global::DevExpress.XtraEditors.ComboBoxEdit();
+			EmailReminderEnabled = new global::DevExpress.XtraEditors.CheckEdit();
+			popupReminderCheck = new global::DevExpress.XtraEditors.CheckEdit();
+			m_grpDetails = new global::DevExpress.XtraEditors.GroupControl();
+			layoutPanel = new global::System.Windows.Forms.TableLayoutPanel();
+			endTimeCombo = new global::DevExpress.XtraEditors.ComboBoxEdit();
+			privateCheck = new global::DevExpress.XtraEditors.CheckEdit();
+			allDayEventCheck = new global::DevExpress.XtraEditors.CheckEdit();
+			startLabel = new global::DevExpress.XtraEditors.LabelControl();
+			endDateEdit = new global::DevExpress.XtraEditors.DateEdit();
+			dateLabel = new global::DevExpress.XtraEditors.LabelControl();
+			startDateEdit = new global::DevExpress.XtraEditors.DateEdit();
+			startTimeCombo = new global::DevExpress.XtraEditors.ComboBoxEdit();
+			statusLabel = new global::DevExpress.XtraEditors.LabelControl();
+			statusEdit = new global::DevExpress.XtraScheduler.UI.AppointmentStatusEdit();
+			recurrenceButton = new global::DevExpress.XtraEditors.CheckButton();
+			iconList = new global::System.Windows.Forms.ImageList(components);
+			m_pnlMain = new global::DevExpress.XtraEditors.PanelControl();
+			ConflictLabel = new global::DevExpress.XtraEditors.LabelControl();
+			descriptionEditor = new global::PELDEBEX.Library.FormLibrary.SimpleEditor();
+			toButton = new global::DevExpress.XtraEditors.SimpleButton();
+			cancelButton = new global::DevExpress.XtraEditors.SimpleButton();
+			sendButton = new global::DevExpress.XtraEditors.SimpleButton();
+			locationLabel = new global::DevExpress.XtraEditors.LabelControl();
+			subjectLabel = new global::DevExpress.XtraEditors.LabelControl();
+			LocationEdit = new global::DevExpress.XtraEditors.TextEdit();
+			SubjectEdit = new global::DevExpress.XtraEditors.TextEdit();
+			ownerLabel = new global::DevExpress.XtraEditors.LabelControl();
+			resourceEdit = new global::DevExpress.XtraScheduler.UI.AppointmentResourceEdit();
+			smsReminderCombo = new global::DevExpress.XtraEditors.ComboBoxEdit();
+			smsReminderCheck = new global::DevExpress.XtraEditors.CheckEdit();
+			OrganizerEdit = new global::DevExpress.XtraEditors.TextEdit();
+			allDayCheck = new global::DevExpress.XtraEditors.CheckEdit();
+			m_pnlTo = new global::DevExpress.XtraEditors.PanelControl();
+			labelEdit = new global::DevExpress.XtraScheduler.UI.AppointmentLabelEdit();
+			deleteButton = new global::DevExpress.XtraEditors.SimpleButton();
+			saveButton = new global::DevExpress.XtraEditors.SimpleButton();
+			categoryLabel = new global::DevExpress.XtraEditors.LabelControl();
+			m_pnlStatus = new global::DevExpress.XtraEditors.PanelControl();
+			schedulingTabButton = new global::DevExpress.XtraEditors.CheckButton();
+			mainTabButton = new global::DevExpress.XtraEditors.CheckButton();
+			SeparatorPanel5 = new global::DevExpress.XtraEditors.PanelControl();
+			trackingButton = new global::DevExpress.XtraEditors.SimpleButton();
+			SeparatorPanel4 = new global::DevExpress.XtraEditors.PanelControl();
+			SeparatorPanel3 = new global::DevExpress.XtraEditors.PanelControl();
+			SeparatorPanel2 = new global::DevExpress.XtraEditors.PanelControl();
+			AddEmailButton = new global::DevExpress.XtraEditors.SimpleButton();
+			m_pnlSep1 = new global::DevExpress.XtraEditors.PanelControl();
+			refreshTimer = new global::System.Windows.Forms.Timer(components);
+			m_pnlScheduling = new global::DevExpress.XtraEditors.PanelControl();
+			schedulerControl = new global::PELDEBEX.Library.BaseSchedulerControl.CtrlScheduler();
+			((global::System.ComponentModel.ISupportInitialize)organizerCombo.Properties).BeginInit();
+			((global::System.ComponentModel.ISupportInitialize)m_grpReminder).BeginInit();
+			((global::System.ComponentModel.ISupportInitialize)EmailReminderCombo.Properties).BeginInit();
+			((global::System.ComponentModel.ISupportInitialize)popupReminderCombo.Properties).BeginInit();
+			((global::System.ComponentModel.ISupportInitialize)EmailReminderEnabled.Properties).BeginInit();
+			((global::System.ComponentModel.ISupportInitialize)popupReminderCheck.Properties).BeginInit();
+			((global::System.ComponentModel.ISupportInitialize)m_grpDetails).BeginInit();
+			((global::System.Windows.Forms.Control)m_grpDetails).SuspendLayout();
+			layoutPanel.SuspendLayout();
+			((global::System.ComponentModel.ISupportInitialize)endTimeCombo.Properties).BeginInit();
+			((global::System.ComponentModel.ISupportInitialize)privateCheck.Properties).BeginInit();
+			((global::System.ComponentModel.ISupportInitialize)allDayEventCheck.Properties).BeginInit();
+			((global::System.ComponentModel.ISupportInitialize)endDateEdit.Properties).BeginInit();
+			((global::System.ComponentModel.ISupportInitialize)endDateEdit.Properties.CalendarTimeProperties).BeginInit();
+			((global::System.ComponentModel.ISupportInitialize)startDateEdit.Properties).BeginInit();
+			((global::System.ComponentModel.ISupportInitialize)startDateEdit.Properties.CalendarTimeProperties).BeginInit();
+			((global::System.ComponentModel.ISupportInitialize)startTimeCombo.Properties).BeginInit();
+			((global::System.ComponentModel.ISupportInitialize)statusEdit.Properties).BeginInit();
+			((global::System.ComponentModel.ISupportInitialize)m_pnlMain).BeginInit();
+			((global::System.Windows.Forms.Control)m_pnlMain).SuspendLayout();
+			((global::System.ComponentModel.ISupportInitialize)LocationEdit.Properties).BeginInit();
+			((global::System.ComponentModel.ISupportInitialize)SubjectEdit.Properties).BeginInit();
+			((global::System.ComponentModel.ISupportInitialize)resourceEdit.Properties).BeginInit();
+			((global::System.ComponentModel.ISupportInitialize)smsReminderCombo.Properties).BeginInit();
+			((global::System.ComponentModel.ISupportInitialize)smsReminderCheck.Properties).BeginInit();
+			((global::System.ComponentModel.ISupportInitialize)OrganizerEdit.Properties).BeginInit();
+			((global::System.ComponentModel.ISupportInitialize)allDayCheck.Properties).BeginInit();
+			((global::System.ComponentModel.ISupportInitialize)m_pnlTo).BeginInit();
+			((global::System.ComponentModel.ISupportInitialize)labelEdit.Properties).BeginInit();
+			((global::System.ComponentModel.ISupportInitialize)m_pnlStatus).BeginInit();
+			((global::System.Windows.Forms.Control)m_pnlStatus).SuspendLayout();
+			((global::System.ComponentModel.ISupportInitialize)SeparatorPanel5).BeginInit();
+			((global::System.ComponentModel.ISupportInitialize)SeparatorPanel4).BeginInit();
+			((global::System.ComponentModel.ISupportInitialize)SeparatorPanel3).BeginInit();
+			((global::System.ComponentModel.ISupportInitialize)SeparatorPanel2).BeginInit();
+			((global::System.ComponentModel.ISupportInitialize)m_pnlSep1).BeginInit();
+			((global::System.ComponentModel.ISupportInitialize)m_pnlScheduling).BeginInit();
+			((global::System.Windows.Forms.Control)m_pnlScheduling).SuspendLayout();
+			SuspendLayout();
+			((global::DevExpress.Utils.AppearanceObject)organizerLabel.Appearance).BackColor = global::System.Drawing.Color.Transparent;
+			((global::DevExpress.Utils.AppearanceOptions)organizerLabel.Appearance.Options).UseBackColor = true;
+			((global::System.Windows.Forms.Control)organizerLabel).Location = new global::System.Drawing.Point(92, 29);
+			organizerLabel.Name = "organizerLabel";
+			((global::System.Windows.Forms.Control)organizerLabel).Size = new global::System.Drawing.Size(28, 13);
+			((global::System.Windows.Forms.Control)organizerLabel).TabIndex = 42;
+			organizerLabel.Text = "organizerLabel";
+			((global::System.Windows.Forms.Control)organizerCombo).Anchor = global::System.Windows.Forms.AnchorStyles.Top | global::System.Windows.Forms.AnchorStyles.Left | global::System.Windows.Forms.AnchorStyles.Right;
+			((global::System.Windows.Forms.Control)organizerCombo).Location = new global::System.Drawing.Point(166, 24);
+			organizerCombo.Name = "organizerCombo";
+			((global::DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit)organizerCombo.Properties).Buttons.AddRange(new global::DevExpress.XtraEditors.Controls.EditorButton[1]
 			{
-				builder.Append(LanguageService.GetString("Modules.Calendar.FormMeeting.MeetingCanceled"));
-				builder.Append(' ');
-			}
-			else if (!ContainsEmailAddress(calendar.Organizer) && calendar.Participants.Length == 1 && ContainsEmailAddress(calendar.Participants[0].Email))
+				new global::DevExpress.XtraEditors.Controls.EditorButton(global::DevExpress.XtraEditors.Controls.ButtonPredefines.Combo)
+			});
+			((global::DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit)organizerCombo.Properties).TextEditStyle = global::DevExpress.XtraEditors.Controls.TextEditStyles.HideTextEditor;
+			((global::System.Windows.Forms.Control)organizerCombo).Size = new global::System.Drawing.Size(768, 20);
+			((global::System.Windows.Forms.Control)organizerCombo).TabIndex = 2;
+			((global::System.Windows.Forms.Control)m_grpReminder).Location = new global::System.Drawing.Point(148, 502);
+			m_grpReminder.Name = "m_grpReminder";
+			((global::System.Windows.Forms.Control)m_grpReminder).Size = new global::System.Drawing.Size(53, 48);
+			((global::System.Windows.Forms.Control)m_grpReminder).TabIndex = 40;
+			m_grpReminder.Text = "m_grpReminder";
+			((global::System.Windows.Forms.Control)m_grpReminder).Visible = false;
+			((global::System.Windows.Forms.Control)EmailReminderCombo).Anchor = global::System.Windows.Forms.AnchorStyles.Left;
+			((global::System.Windows.Forms.Control)EmailReminderCombo).Location = new global::System.Drawing.Point(494, 34);
+			EmailReminderCombo.Name = "EmailReminderCombo";
+			((global::DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit)EmailReminderCombo.Properties).Buttons.AddRange(new global::DevExpress.XtraEditors.Controls.EditorButton[1]
 			{
-				PELDEBEX.ServerCluster.Calendar.ParticipantStatus status = calendar.Participants[0].Status;
-				if (status == PELDEBEX.ServerCluster.Calendar.ParticipantStatus.Decline)
-				{
-					builder.Append(LanguageService.GetString("Modules.Calendar.RejectMeeting", calendar.CreatedOn.ToLocalTime()));
-				}
-				else if (status == PELDEBEX.ServerCluster.Calendar.ParticipantStatus.Accept)
-				{
-					builder.Append(LanguageService.GetString("Modules.Calendar.AcceptMeeting", calendar.CreatedOn.ToLocalTime()));
-				}
-			}
-		}
-		ConflictLabel.Text = builder.ToString();
-	}
-
-	private void LoadAppointment(Appointment appointment)
-	{
-		CurrentCalendar = appointment.CustomFields[PELDEBEX.ServerCluster.Calendar.CalendarConstant.CALENDARITEMCUSTOMFIELD] as PELDEBEX.ServerCluster.Calendar.CalendarLong;
-		controller.EditedCalendar = CurrentCalendar;
-		this.appointment = appointment;
-		controller = new AppointmentEditing.CalendarAppointmentFormController(baseScheduler, this.appointment);
-		HasCalendar = (CurrentCalendar != null);
-		if (CurrentCalendar != null)
-		{
-			CurrentCalendar = Utils.Common.ObjectCloneExtensions.Clone(CurrentCalendar);
-		}
-		if (LinkedEntities != null)
-		{
-			LinkedEmails = new System.Collections.Generic.List<EntityEmail>();
-			foreach (PELDEBEX.ServerCluster.Object.Entity item in LinkedEntities)
+				new global::DevExpress.XtraEditors.Controls.EditorButton(global::DevExpress.XtraEditors.Controls.ButtonPredefines.Combo)
+			});
+			((global::DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit)EmailReminderCombo.Properties).TextEditStyle = global::DevExpress.XtraEditors.Controls.TextEditStyles.HideTextEditor;
+			((global::System.Windows.Forms.Control)EmailReminderCombo).Size = new global::System.Drawing.Size(112, 20);
+			((global::System.Windows.Forms.Control)EmailReminderCombo).TabIndex = 13;
+			((global::System.Windows.Forms.Control)popupReminderCombo).Anchor = global::System.Windows.Forms.AnchorStyles.Left;
+			((global::System.Windows.Forms.Control)popupReminderCombo).Location = new global::System.Drawing.Point(494, 4);
+			popupReminderCombo.Name = "popupReminderCombo";
+			((global::DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit)popupReminderCombo.Properties).Buttons.AddRange(new global::DevExpress.XtraEditors.Controls.EditorButton[1]
 			{
-				IEntityItem entityItem = PELDEBEX.Client.Access.Cache.Shared.CommonDB.GetEntityItem(item);
-				if (entityItem != null)
-				{
-					EntityEmail entityEmail = new EntityEmail
-					{
-						EntityType = item.EntityType,
-						Id = item.Id,
-						Name = entityItem.Name,
-						EmailAddress = entityItem.EmailAddress,
-						IfSystem = entityItem.IfSystem
-					};
-					LinkedEmails.Add(entityEmail);
-				}
-			}
-		}
-		if (appointment.AllDay)
-		{
-			StartTime = new DateTime(appointment.Start.Year, appointment.Start.Month, appointment.Start.Day, 8, 0, 0);
-			EndTime = StartTime.AddMinutes(30.0);
-		}
-		else
-		{
-			StartTime = appointment.Start;
-			EndTime = appointment.End;
-		}
-		ConfigureControls();
-		LoadFieldsFromController();
-	}
-
-	private void PopulateOrganizers()
-	{
-		System.Collections.Generic.IList<PELDEBEX.Client.Framework.Business.EmailAddressItem> source = GetEmailAddresses();
-		if (!source.Any())
-		{
-			string text = ((CurrentCalendar != null && CurrentCalendar.Calendar != null) ? CurrentCalendar.Calendar.Organizer : ((!PELDEBEX.Client.Global.Global.IsViewingSharedCalendar) ? PELDEBEX.Client.Global.Global.LoginContact.EmailAddress : PELDEBEX.Client.Access.Cache.Shared.UserDB.UserFromUserId(GetOwnerId()).EmailAddress));
-			AddEmailButton.Enabled = false;
-			EditEmailButton.Enabled = false;
-			OrganizerEdit.Visible = true;
-			OrganizerEdit.Text = (string.IsNullOrEmpty(text) ? PELDEBEX.Client.Global.Global.LoginContact.EmailAddress : text);
-			calendarCombo.Visible = false;
-			return;
-		}
-		string text2 = null;
-		PELDEBEX.ServerCluster.Calendar.Calendar calendar = CurrentCalendar?.Calendar;
-		bool flag = false;
-		if (calendar != null)
-		{
-			text2 = calendar.Organizer;
-			if (calendar.CalendarType == PELDEBEX.ServerCluster.Calendar.CalendarType.Meeting && calendar.MeetingStatus == PELDEBEX.ServerCluster.Calendar.MeetingStatus.NotConfirmed)
+				new global::DevExpress.XtraEditors.Controls.EditorButton(global::DevExpress.XtraEditors.Controls.ButtonPredefines.Combo)
+			});
+			((global::DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit)popupReminderCombo.Properties).TextEditStyle = global::DevExpress.XtraEditors.Controls.TextEditStyles.HideTextEditor;
+			((global::System.Windows.Forms.Control)popupReminderCombo).Size = new global::System.Drawing.Size(112, 20);
+			((global::System.Windows.Forms.Control)popupReminderCombo).TabIndex = 11;
+			((global::System.Windows.Forms.Control)EmailReminderEnabled).Anchor = global::System.Windows.Forms.AnchorStyles.Left;
+			((global::System.Windows.Forms.Control)EmailReminderEnabled).Location = new global::System.Drawing.Point(435, 34);
+			EmailReminderEnabled.Name = "EmailReminderEnabled";
+			((global::DevExpress.XtraEditors.Repository.BaseRepositoryItemCheckEdit)EmailReminderEnabled.Properties).AutoWidth = true;
+			EmailReminderEnabled.Properties.Caption = "EmailReminderEnabled";
+			((global::System.Windows.Forms.Control)EmailReminderEnabled).Size = new global::System.Drawing.Size(47, 20);
+			((global::System.Windows.Forms.Control)EmailReminderEnabled).TabIndex = 12;
+			((global::System.Windows.Forms.Control)popupReminderCheck).Anchor = global::System.Windows.Forms.AnchorStyles.Left;
+			((global::System.Windows.Forms.Control)popupReminderCheck).Location = new global::System.Drawing.Point(435, 4);
+			popupReminderCheck.Name = "popupReminderCheck";
+			((global::DevExpress.XtraEditors.Repository.BaseRepositoryItemCheckEdit)popupReminderCheck.Properties).AutoWidth = true;
+			popupReminderCheck.Properties.Caption = "popupReminderCheck";
+			((global::System.Windows.Forms.Control)popupReminderCheck).Size = new global::System.Drawing.Size(53, 20);
+			((global::System.Windows.Forms.Control)popupReminderCheck).TabIndex = 10;
+			((global::System.Windows.Forms.Control)m_grpDetails).Anchor = global::System.Windows.Forms.AnchorStyles.Top | global::System.Windows.Forms.AnchorStyles.Left | global::System.Windows.Forms.AnchorStyles.Right;
+			((global::System.Windows.Forms.Control)m_grpDetails).Controls.Add(layoutPanel);
+			((global::System.Windows.Forms.Control)m_grpDetails).Location = new global::System.Drawing.Point(8, 128);
+			m_grpDetails.Name = "m_grpDetails";
+			((global::System.Windows.Forms.Control)m_grpDetails).Size = new global::System.Drawing.Size(926, 96);
+			((global::System.Windows.Forms.Control)m_grpDetails).TabIndex = 4;
+			m_grpDetails.Text = "m_grpDetails";
+			layoutPanel.ColumnCount = 6;
+			layoutPanel.ColumnStyles.Add(new global::System.Windows.Forms.ColumnStyle());
+			layoutPanel.ColumnStyles.Add(new global::System.Windows.Forms.ColumnStyle());
+			layoutPanel.ColumnStyles.Add(new global::System.Windows.Forms.ColumnStyle());
+			layoutPanel.ColumnStyles.Add(new global::System.Windows.Forms.ColumnStyle());
+			layoutPanel.ColumnStyles.Add(new global::System.Windows.Forms.ColumnStyle());
+			layoutPanel.ColumnStyles.Add(new global::System.Windows.Forms.ColumnStyle());
+			layoutPanel.Controls.Add(EmailReminderCombo, 5, 1);
+			layoutPanel.Controls.Add(endTimeCombo, 2, 1);
+			layoutPanel.Controls.Add(popupReminderCombo, 5, 0);
+			layoutPanel.Controls.Add(privateCheck, 3, 1);
+			layoutPanel.Controls.Add(allDayEventCheck, 3, 0);
+			layoutPanel.Controls.Add(EmailReminderEnabled, 4, 1);
+			layoutPanel.Controls.Add(startLabel, 0, 0);
+			layoutPanel.Controls.Add(popupReminderCheck, 4, 0);
+			layoutPanel.Controls.Add(endDateEdit, 1, 1);
+			layoutPanel.Controls.Add(dateLabel, 0, 1);
+			layoutPanel.Controls.Add(startDateEdit, 1, 0);
+			layoutPanel.Controls.Add(startTimeCombo, 2, 0);
+			layoutPanel.Location = new global::System.Drawing.Point(19, 32);
+			layoutPanel.Name = "layoutPanel";
+			layoutPanel.RowCount = 2;
+			layoutPanel.RowStyles.Add(new global::System.Windows.Forms.RowStyle(global::System.Windows.Forms.SizeType.Percent, 50f));
+			layoutPanel.RowStyles.Add(new global::System.Windows.Forms.RowStyle(global::System.Windows.Forms.SizeType.Percent, 50f));
+			layoutPanel.Size = new global::System.Drawing.Size(899, 59);
+			layoutPanel.TabIndex = 45;
+			((global::System.Windows.Forms.Control)endTimeCombo).Anchor = global::System.Windows.Forms.AnchorStyles.Left;
+			((global::DevExpress.XtraEditors.BaseEdit)endTimeCombo).EditValue = new global::System.DateTime(2008, 4, 28, 0, 0, 0, 0);
+			((global::System.Windows.Forms.Control)endTimeCombo).Location = new global::System.Drawing.Point(214, 34);
+			endTimeCombo.Name = "endTimeCombo";
+			((global::DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit)endTimeCombo.Properties).Buttons.AddRange(new global::DevExpress.XtraEditors.Controls.EditorButton[1]
 			{
-				flag = true;
-			}
-		}
-		if (flag)
-		{
-			OrganizerEdit.Visible = true;
-			calendarCombo.Visible = false;
-			OrganizerEdit.Text = text2;
-			return;
-		}
-		OrganizerEdit.Visible = false;
-		calendarCombo.Visible = true;
-		calendarCombo.Properties.Items.Clear();
-		foreach (PELDEBEX.Client.Framework.Business.EmailAddressItem item in source)
-		{
-			calendarCombo.Properties.Items.Add(item);
-			if (text2 != null && string.Compare(text2, item.Address, System.StringComparison.OrdinalIgnoreCase) == 0)
+				new global::DevExpress.XtraEditors.Controls.EditorButton(global::DevExpress.XtraEditors.Controls.ButtonPredefines.Combo)
+			});
+			((global::System.Windows.Forms.Control)endTimeCombo).Size = new global::System.Drawing.Size(88, 20);
+			((global::System.Windows.Forms.Control)endTimeCombo).TabIndex = 5;
+			((global::System.Windows.Forms.Control)privateCheck).Anchor = global::System.Windows.Forms.AnchorStyles.Left;
+			((global::System.Windows.Forms.Control)privateCheck).Location = new global::System.Drawing.Point(308, 34);
+			privateCheck.Name = "privateCheck";
+			((global::DevExpress.XtraEditors.Repository.BaseRepositoryItemCheckEdit)privateCheck.Properties).AutoWidth = true;
+			privateCheck.Properties.Caption = "privateCheck";
+			((global::System.Windows.Forms.Control)privateCheck).Size = new global::System.Drawing.Size(121, 20);
+			((global::System.Windows.Forms.Control)privateCheck).TabIndex = 7;
+			((global::System.Windows.Forms.Control)allDayEventCheck).Anchor = global::System.Windows.Forms.AnchorStyles.Left;
+			((global::System.Windows.Forms.Control)allDayEventCheck).Location = new global::System.Drawing.Point(308, 4);
+			allDayEventCheck.Name = "allDayEventCheck";
+			((global::DevExpress.XtraEditors.Repository.BaseRepositoryItemCheckEdit)allDayEventCheck.Properties).AutoWidth = true;
+			allDayEventCheck.Properties.Caption = "allDayEventCheck";
+			((global::System.Windows.Forms.Control)allDayEventCheck).Size = new global::System.Drawing.Size(87, 20);
+			((global::System.Windows.Forms.Control)allDayEventCheck).TabIndex = 6;
+			((global::System.Windows.Forms.Control)startLabel).AllowDrop = true;
+			((global::System.Windows.Forms.Control)startLabel).Anchor = global::System.Windows.Forms.AnchorStyles.Left;
+			((global::DevExpress.Utils.AppearanceObject)startLabel.Appearance).BackColor = global::System.Drawing.Color.Transparent;
+			((global::DevExpress.Utils.AppearanceOptions)startLabel.Appearance.Options).UseBackColor = true;
+			((global::System.Windows.Forms.Control)startLabel).Location = new global::System.Drawing.Point(3, 8);
+			startLabel.Name = "startLabel";
+			((global::System.Windows.Forms.Control)startLabel).Size = new global::System.Drawing.Size(51, 13);
+			((global::System.Windows.Forms.Control)startLabel).TabIndex = 0;
+			startLabel.Text = "startLabel";
+			((global::System.Windows.Forms.Control)endDateEdit).Anchor = global::System.Windows.Forms.AnchorStyles.Left;
+			((global::DevExpress.XtraEditors.BaseEdit)endDateEdit).EditValue = null;
+			((global::System.Windows.Forms.Control)endDateEdit).Location = new global::System.Drawing.Point(60, 34);
+			endDateEdit.Name = "endDateEdit";
+			((global::DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit)endDateEdit.Properties).Buttons.AddRange(new global::DevExpress.XtraEditors.Controls.EditorButton[1]
 			{
-				calendarCombo.SelectedItem = item;
-			}
-			if (text2 == null && item.IsDefault)
+				new global::DevExpress.XtraEditors.Controls.EditorButton(global::DevExpress.XtraEditors.Controls.ButtonPredefines.Combo)
+			});
+			((global::DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit)endDateEdit.Properties.CalendarTimeProperties).Buttons.AddRange(new global::DevExpress.XtraEditors.Controls.EditorButton[1]
 			{
-				calendarCombo.SelectedItem = item;
-			}
-		}
-	}
-
-	private void LoadBody()
-	{
-		if (CurrentCalendar != null && CurrentCalendar.Calendar != null)
-		{
-			if (CurrentCalendar.TempLoc != null && System.IO.File.Exists(CurrentCalendar.TempLoc))
+				new global::DevExpress.XtraEditors.Controls.EditorButton()
+			});
+			((global::System.Windows.Forms.Control)endDateEdit).Size = new global::System.Drawing.Size(148, 20);
+			((global::System.Windows.Forms.Control)endDateEdit).TabIndex = 4;
+			((global::System.Windows.Forms.Control)dateLabel).AllowDrop = true;
+			((global::System.Windows.Forms.Control)dateLabel).Anchor = global::System.Windows.Forms.AnchorStyles.Left;
+			((global::DevExpress.Utils.AppearanceObject)dateLabel.Appearance).BackColor = global::System.Drawing.Color.Transparent;
+			((global::DevExpress.Utils.AppearanceOptions)dateLabel.Appearance.Options).UseBackColor = true;
+			((global::System.Windows.Forms.Control)dateLabel).Location = new global::System.Drawing.Point(3, 37);
+			dateLabel.Name = "dateLabel";
+			((global::System.Windows.Forms.Control)dateLabel).Size = new global::System.Drawing.Size(45, 13);
+			((global::System.Windows.Forms.Control)dateLabel).TabIndex = 3;
+			dateLabel.Text = "dateLabel";
+			((global::System.Windows.Forms.Control)startDateEdit).Anchor = global::System.Windows.Forms.AnchorStyles.Left;
+			((global::DevExpress.XtraEditors.BaseEdit)startDateEdit).EditValue = null;
+			((global::System.Windows.Forms.Control)startDateEdit).Location = new global::System.Drawing.Point(60, 4);
+			startDateEdit.Name = "startDateEdit";
+			((global::DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit)startDateEdit.Properties).Buttons.AddRange(new global::DevExpress.XtraEditors.Controls.EditorButton[1]
 			{
-				descriptionEditor.LoadDocument(PELDEBEX.Utils.Mail.MhtUtils.ConvertMhtFileToHtmlFile(CurrentCalendar.TempLoc, PELDEBEX.Client.Global.Global.TempPath));
-				return;
-			}
-			string htmlBody = PELDEBEX.Library.FormLibrary.SimpleEditorUtils.GetRichEditEmptyHtml(PELDEBEX.Client.Config.EditorConfig.DefaultFont, PELDEBEX.Client.Config.EditorConfig.DefaultFontSize);
-			descriptionEditor.Html = htmlBody;
-			return;
-		}
-		string text = GetSelectedSignatureHtml();
-		if (!string.IsNullOrEmpty(text))
-		{
-			descriptionEditor.LoadDocument(text);
-			return;
-		}
-		string html = PELDEBEX.Library.FormLibrary.SimpleEditorUtils.GetRichEditEmptyHtml(PELDEBEX.Client.Config.EditorConfig.DefaultFont, PELDEBEX.Client.Config.EditorConfig.DefaultFontSize);
-		descriptionEditor.Html = html;
-	}
-
-	private void RefreshSchedulePreview()
-	{
-		DateTime start = startDateEdit.DateTime + SchedulerUtils.ToTimeSpan(startTimeCombo);
-		DateTime end = endDateEdit.DateTime + SchedulerUtils.ToTimeSpan(endTimeCombo);
-		Dictionary<Guid, string> dictionary = new Dictionary<Guid, string>();
-		Guid key = PELDEBEX.Client.Global.Global.LoginContactId;
-		string value = PELDEBEX.Client.Global.Global.LoginContact.ToString();
-		if (PELDEBEX.Client.Global.Global.IsViewingSharedCalendar)
-		{
-			PELDEBEX.Client.Framework.Business.UserItem userItem = PELDEBEX.Client.Access.Cache.Shared.UserDB.UserFromUserId(GetOwnerId());
-			key = userItem.ContactId;
-			value = userItem.Name;
-		}
-		dictionary.Add(key, value);
-		foreach (EntityEmail item in LinkedEmails)
-		{
-			if (item.EntityType == PELDEBEX.ServerCluster.Object.EntityType.Contact)
+				new global::DevExpress.XtraEditors.Controls.EditorButton(global::DevExpress.XtraEditors.Controls.ButtonPredefines.Combo)
+			});
+			((global::DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit)startDateEdit.Properties.CalendarTimeProperties).Buttons.AddRange(new global::DevExpress.XtraEditors.Controls.EditorButton[1]
 			{
-				if (!dictionary.ContainsKey(item.Id) && PELDEBEX.Client.Global.Global.LoginContact.EmailAddress != item.EmailAddress)
-				{
-					dictionary.Add(item.Id, item.Name);
-				}
-			}
-			else if (item.EntityType == PELDEBEX.ServerCluster.Object.EntityType.User)
+				new global::DevExpress.XtraEditors.Controls.EditorButton()
+			});
+			((global::System.Windows.Forms.Control)startDateEdit).Size = new global::System.Drawing.Size(148, 20);
+			((global::System.Windows.Forms.Control)startDateEdit).TabIndex = 1;
+			((global::System.Windows.Forms.Control)startTimeCombo).Anchor = global::System.Windows.Forms.AnchorStyles.Left;
+			((global::DevExpress.XtraEditors.BaseEdit)startTimeCombo).EditValue = new global::System.DateTime(2008, 4, 28, 0, 0, 0, 0);
+			((global::System.Windows.Forms.Control)startTimeCombo).Location = new global::System.Drawing.Point(214, 4);
+			startTimeCombo.Name = "startTimeCombo";
+			((global::DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit)startTimeCombo.Properties).Buttons.AddRange(new global::DevExpress.XtraEditors.Controls.EditorButton[1]
 			{
-				Guid contactIdByEmailAddress = PELDEBEX.Client.Access.Cache.Shared.ContactDB.GetContactIdByEmailAddress(item.EmailAddress);
-				if (!dictionary.ContainsKey(contactIdByEmailAddress) && PELDEBEX.Client.Global.Global.LoginContact.EmailAddress != item.EmailAddress)
-				{
-					dictionary.Add(contactIdByEmailAddress, item.Name);
-				}
-			}
-		}
-		ScheduleRange scheduleRange2 = new ScheduleRange(start, end, dictionary);
-		schedulerControl.Reset(scheduleRange2, GetAppointmentStorage().Statuses, EditEmailButton.Visible);
-		if (recurrenceButton.Checked)
-		{
-			schedulerControl.ChangeRecurrence(recurrenceButton.Checked);
-		}
-	}
-
-	private string GetSelectedSignatureHtml()
-	{
-		if (calendarCombo.SelectedItem == null)
-		{
-			return null;
-		}
-		PELDEBEX.Client.Framework.Business.EmailAddressItem emailAddressItem = (PELDEBEX.Client.Framework.Business.EmailAddressItem)calendarCombo.SelectedItem;
-		string result = null;
-		PELDEBEX.Utils.Common.ServerFile signature = emailAddressItem.Signature;
-		if (signature?.FileFullPath != null && System.IO.File.Exists(signature.FileFullPath))
-		{
-			result = PELDEBEX.Utils.Mail.MhtUtils.ConvertMhtFileToHtmlFile(signature.FileFullPath, PELDEBEX.Client.Global.Global.OutgoingEmailPath);
-		}
-		return result;
-	}
-
-	private void AlignControlsAfterSeparatorHide()
-	{
-		SeparatorPanel2.Visible = false;
-		int num = OriginalButtonX - AnchorButton.Location.X;
-		SeparatorPanel3.Location = new Point(SeparatorPanel3.Location.X - num, SeparatorPanel3.Location.Y);
-		SeparatorPanel4.Location = new Point(SeparatorPanel4.Location.X - num, SeparatorPanel4.Location.Y);
-		recurrenceButton.Location = new Point(recurrenceButton.Location.X - num, recurrenceButton.Location.Y);
-		ReminderLabel.Location = new Point(ReminderLabel.Location.X - num, ReminderLabel.Location.Y);
-		statusEdit.Location = new Point(statusEdit.Location.X - num, statusEdit.Location.Y);
-		labelEdit.Location = new Point(labelEdit.Location.X - num, labelEdit.Location.Y);
-		popupReminderCheck.Location = new Point(popupReminderCheck.Location.X - num, popupReminderCheck.Location.Y);
-		EmailReminderEnabled.Location = new Point(EmailReminderEnabled.Location.X - num, EmailReminderEnabled.Location.Y);
-		SmsReminderCombo.Location = new Point(SmsReminderCombo.Location.X - num, SmsReminderCombo.Location.Y);
-		EmailReminderCombo.Location = new Point(EmailReminderCombo.Location.X - num, EmailReminderCombo.Location.Y);
-		subjectLabel.Location = new Point(subjectLabel.Location.X - num, subjectLabel.Location.Y);
-		ReminderToggleButton.Location = new Point(ReminderToggleButton.Location.X - num, ReminderToggleButton.Location.Y);
-		PopupReminderButton.Location = new Point(PopupReminderButton.Location.X - num, PopupReminderButton.Location.Y);
-		SeparatorPanel5.Location = new Point(SeparatorPanel5.Location.X - num, SeparatorPanel5.Location.Y);
-	}
-
-	private void UpdateTitle()
-	{
-		string @string = LanguageService.GetString("Common.Event");
-		if (allDayEventCheck.Checked)
-		{
-			@string = LanguageService.GetString("Modules.Calendar.Item.TaskReminder");
-		}
-		string text = ((!string.IsNullOrEmpty(SubjectEdit.Text)) ? (SubjectEdit.Text + " | " + @string) : (LanguageService.GetString("Common.Untitled") + " | " + @string));
-		if (HasExtendedSubject)
-		{
-			PELDEBEX.Client.Framework.Default.EventArgs.ParameterEventArgs<string> parameterEventArgs = (PELDEBEX.Client.Framework.Default.EventArgs.ParameterEventArgs<string>)PELDEBEX.Client.Framework.ModuleInfoCollection.InstanceOf()["Calendar"].PrimaryModule.PerformAction("GetGoogleCalendar", this, null);
-			text = LanguageService.GetString("Modules.Calendar.Appointment.Form.GoogleCalendar", text, parameterEventArgs.Value);
-		}
-		Text = text;
-	}
-
-	private void LoadFieldsFromController()
-	{
-		allDayEventCheck.Checked = controller.AllDay;
-		LoadDateTimeEditors();
-		recurrenceButton.Enabled = appointment.Type != DevExpress.XtraScheduler.AppointmentType.DeletedOccurrence && appointment.Type != DevExpress.XtraScheduler.AppointmentType.ChangedOccurrence && appointment.Type != DevExpress.XtraScheduler.AppointmentType.Occurrence;
-		isRecurring = (appointment.Type == DevExpress.XtraScheduler.AppointmentType.Pattern);
-		recurrenceButton.Checked = isRecurring;
-		recurrenceButton.Text = (isRecurring ? LanguageService.GetString("Modules.Calendar.Appointment.EditRecurringEvent") : LanguageService.GetString("Modules.Calendar.Appointment.MakeRecurring"));
-		if (appointment.Type == DevExpress.XtraScheduler.AppointmentType.Pattern)
-		{
-			allDayEventCheck.Enabled = false;
-			startTimeCombo.Enabled = false;
-			endTimeCombo.Enabled = false;
-			startDateEdit.Enabled = false;
-			endDateEdit.Enabled = false;
-		}
-		SubjectEdit.Text = controller.Subject;
-		LocationEdit.Text = controller.Location;
-		statusEdit.AppointmentStatus = GetAppointmentStorage().Statuses.GetById(controller.StatusKey);
-		labelEdit.AppointmentLabel = GetAppointmentStorage().Labels.GetById(controller.LabelKey);
-		resourceEdit.ResourceId = controller.ResourceId;
-		labelEdit.Storage = baseScheduler.Storage;
-		statusEdit.Storage = baseScheduler.Storage;
-		resourceEdit.Storage = baseScheduler.Storage;
-		UpdateTitle();
-	}
-
-	private void LoadDateTimeEditors()
-	{
-		if (HasActiveItems())
-		{
-			return;
-		}
-		BeginUpdate();
-		try
-		{
-			startDateEdit.EditValue = controller.DisplayStart.Date;
-			endDateEdit.EditValue = controller.DisplayEnd.Date;
-			startTimeCombo.EditValue = SchedulerUtils.ToShortTimeString(controller.DisplayStart.TimeOfDay);
-			endTimeCombo.EditValue = SchedulerUtils.ToShortTimeString(controller.DisplayEnd.TimeOfDay);
-			allDayEventCheck.Checked = controller.AllDay;
-			startTimeCombo.Enabled = !controller.AllDay;
-			endTimeCombo.Enabled = !controller.AllDay;
-		}
-		finally
-		{
-			EndUpdate();
-		}
-	}
-
-	private void LoadReminderTimes(out int appointmentTimeBeforeStart1, out int appointmentTimeBeforeStart2, out int appointmentTimeBeforeStart3)
-	{
-		appointmentTimeBeforeStart1 = -1;
-		appointmentTimeBeforeStart2 = -1;
-		appointmentTimeBeforeStart3 = -1;
-		if (CurrentCalendar == null)
-		{
-			EmailReminderEnabled.Checked = false;
-			EmailReminderCombo.Enabled = false;
-			return;
-		}
-		System.Collections.Generic.IList<PELDEBEX.ServerCluster.Calendar.Reminder> reminders = CurrentCalendar.Reminders;
-		if (reminders == null)
-		{
-			return;
-		}
-		foreach (PELDEBEX.ServerCluster.Calendar.Reminder item in reminders)
-		{
-			if (item.ReminderType == PELDEBEX.ServerCluster.Entity.ReminderType.Popup)
+				new global::DevExpress.XtraEditors.Controls.EditorButton(global::DevExpress.XtraEditors.Controls.ButtonPredefines.Combo)
+			});
+			((global::System.Windows.Forms.Control)startTimeCombo).Size = new global::System.Drawing.Size(88, 20);
+			((global::System.Windows.Forms.Control)startTimeCombo).TabIndex = 2;
+			((global::System.Windows.Forms.Control)statusLabel).AllowDrop = true;
+			((global::DevExpress.Utils.AppearanceObject)statusLabel.Appearance).BackColor = global::System.Drawing.Color.Transparent;
+			((global::DevExpress.Utils.AppearanceOptions)statusLabel.Appearance.Options).UseBackColor = true;
+			((global::System.Windows.Forms.Control)statusLabel).Location = new global::System.Drawing.Point(490, 12);
+			statusLabel.Name = "statusLabel";
+			((global::System.Windows.Forms.Control)statusLabel).Size = new global::System.Drawing.Size(67, 13);
+			((global::System.Windows.Forms.Control)statusLabel).TabIndex = 8;
+			statusLabel.Text = "statusLabel";
+			((global::System.Windows.Forms.Control)statusEdit).Location = new global::System.Drawing.Point(580, 9);
+			statusEdit.Name = "statusEdit";
+			((global::DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit)statusEdit.Properties).Buttons.AddRange(new global::DevExpress.XtraEditors.Controls.EditorButton[1]
 			{
-				appointmentTimeBeforeStart3 = System.Convert.ToInt32(item.TimeBeforeStart);
-			}
-			else if (item.ReminderType == PELDEBEX.ServerCluster.Entity.ReminderType.Email)
+				new global::DevExpress.XtraEditors.Controls.EditorButton(global::DevExpress.XtraEditors.Controls.ButtonPredefines.Combo)
+			});
+			((global::System.Windows.Forms.Control)statusEdit).Size = new global::System.Drawing.Size(117, 20);
+			((global::System.Windows.Forms.Control)statusEdit).TabIndex = 9;
+			((global::System.Windows.Forms.Control)recurrenceButton).Anchor = global::System.Windows.Forms.AnchorStyles.Bottom | global::System.Windows.Forms.AnchorStyles.Left;
+			((global::DevExpress.XtraEditors.BaseStyleControl)recurrenceButton).Appearance.Options.UseTextOptions = true;
+			((global::DevExpress.XtraEditors.BaseStyleControl)recurrenceButton).Appearance.TextOptions.WordWrap = global::DevExpress.Utils.WordWrap.NoWrap;
+			((global::DevExpress.Utils.ImageCollectionImageOptions)recurrenceButton.ImageOptions).ImageIndex = 3;
+			((global::DevExpress.XtraEditors.SimpleButton)recurrenceButton).ImageOptions.ImageList = iconList;
+			((global::DevExpress.XtraEditors.SimpleButton)recurrenceButton).ImageOptions.Location = global::DevExpress.XtraEditors.ImageLocation.TopCenter;
+			((global::System.Windows.Forms.Control)recurrenceButton).Location = new global::System.Drawing.Point(242, 3);
+			recurrenceButton.Name = "recurrenceButton";
+			((global::System.Windows.Forms.Control)recurrenceButton).Size = new global::System.Drawing.Size(63, 67);
+			((global::System.Windows.Forms.Control)recurrenceButton).TabIndex = 4;
+			recurrenceButton.Text = "recurrenceButton";
+			iconList.ImageStream = (global::System.Windows.Forms.ImageListStreamer)componentResourceManager.GetObject("imageList.ImageStream");
+			iconList.TransparentColor = global::System.Drawing.Color.Transparent;
+			iconList.Images.SetKeyName(0, "1.gif");
+			iconList.Images.SetKeyName(1, "2.gif");
+			iconList.Images.SetKeyName(2, "3.gif");
+			iconList.Images.SetKeyName(3, "4.gif");
+			iconList.Images.SetKeyName(4, "5.gif");
+			iconList.Images.SetKeyName(5, "95_ClearFormatting_16x16.gif");
+			iconList.Images.SetKeyName(6, "icon_square_plus_32x32.png");
+			iconList.Images.SetKeyName(7, "mark_as_accept_32x32.png");
+			iconList.Images.SetKeyName(8, "note_edit.png");
+			((global::System.Windows.Forms.Control)m_pnlMain).Anchor = global::System.Windows.Forms.AnchorStyles.Top | global::System.Windows.Forms.AnchorStyles.Bottom | global::System.Windows.Forms.AnchorStyles.Left | global::System.Windows.Forms.AnchorStyles.Right;
+			((global::DevExpress.XtraEditors.XtraScrollableControl)m_pnlMain).Appearance.BackColor = global::System.Drawing.SystemColors.Window;
+			((global::DevExpress.XtraEditors.XtraScrollableControl)m_pnlMain).Appearance.Options.UseBackColor = true;
+			((global::System.Windows.Forms.Control)m_pnlMain).Controls.Add(m_grpDetails);
+			((global::System.Windows.Forms.Control)m_pnlMain).Controls.Add(ConflictLabel);
+			((global::System.Windows.Forms.Control)m_pnlMain).Controls.Add(descriptionEditor);
+			((global::System.Windows.Forms.Control)m_pnlMain).Controls.Add(organizerLabel);
+			((global::System.Windows.Forms.Control)m_pnlMain).Controls.Add(organizerCombo);
+			((global::System.Windows.Forms.Control)m_pnlMain).Controls.Add(m_grpReminder);
+			((global::System.Windows.Forms.Control)m_pnlMain).Controls.Add(toButton);
+			((global::System.Windows.Forms.Control)m_pnlMain).Controls.Add(cancelButton);
+			((global::System.Windows.Forms.Control)m_pnlMain).Controls.Add(sendButton);
+			((global::System.Windows.Forms.Control)m_pnlMain).Controls.Add(locationLabel);
+			((global::System.Windows.Forms.Control)m_pnlMain).Controls.Add(subjectLabel);
+			((global::System.Windows.Forms.Control)m_pnlMain).Controls.Add(LocationEdit);
+			((global::System.Windows.Forms.Control)m_pnlMain).Controls.Add(SubjectEdit);
+			((global::System.Windows.Forms.Control)m_pnlMain).Controls.Add(ownerLabel);
+			((global::System.Windows.Forms.Control)m_pnlMain).Controls.Add(resourceEdit);
+			((global::System.Windows.Forms.Control)m_pnlMain).Controls.Add(smsReminderCombo);
+			((global::System.Windows.Forms.Control)m_pnlMain).Controls.Add(smsReminderCheck);
+			((global::System.Windows.Forms.Control)m_pnlMain).Controls.Add(OrganizerEdit);
+			((global::System.Windows.Forms.Control)m_pnlMain).Controls.Add(allDayCheck);
+			((global::System.Windows.Forms.Control)m_pnlMain).Controls.Add(m_pnlTo);
+			((global::System.Windows.Forms.Control)m_pnlMain).Location = new global::System.Drawing.Point(0, 76);
+			m_pnlMain.Name = "m_pnlMain";
+			((global::System.Windows.Forms.Control)m_pnlMain).Size = new global::System.Drawing.Size(946, 556);
+			((global::System.Windows.Forms.Control)m_pnlMain).TabIndex = 0;
+			((global::System.Windows.Forms.Control)ConflictLabel).Anchor = global::System.Windows.Forms.AnchorStyles.Top | global::System.Windows.Forms.AnchorStyles.Left | global::System.Windows.Forms.AnchorStyles.Right;
+			ConflictLabel.AutoSizeMode = global::DevExpress.XtraEditors.LabelAutoSizeMode.Vertical;
+			((global::System.Windows.Forms.Control)ConflictLabel).Location = new global::System.Drawing.Point(8, 5);
+			ConflictLabel.Name = "ConflictLabel";
+			((global::System.Windows.Forms.Control)ConflictLabel).Size = new global::System.Drawing.Size(918, 13);
+			((global::System.Windows.Forms.Control)ConflictLabel).TabIndex = 0;
+			ConflictLabel.Text = "ConflictLabel";
+			((global::System.Windows.Forms.Control)descriptionEditor).Anchor = global::System.Windows.Forms.AnchorStyles.Top | global::System.Windows.Forms.AnchorStyles.Bottom | global::System.Windows.Forms.AnchorStyles.Left | global::System.Windows.Forms.AnchorStyles.Right;
+			descriptionEditor.Html = componentResourceManager.GetString("htmlEditor.Html");
+			((global::System.Windows.Forms.Control)descriptionEditor).Location = new global::System.Drawing.Point(8, 230);
+			descriptionEditor.Name = "descriptionEditor";
+			descriptionEditor.ReadOnly = false;
+			((global::System.Windows.Forms.Control)descriptionEditor).Size = new global::System.Drawing.Size(926, 326);
+			((global::System.Windows.Forms.Control)descriptionEditor).TabIndex = 5;
+			((global::DevExpress.XtraEditors.BaseStyleControl)toButton).Appearance.BackColor = global::System.Drawing.Color.Transparent;
+			((global::DevExpress.XtraEditors.BaseStyleControl)toButton).Appearance.Options.UseBackColor = true;
+			((global::DevExpress.XtraEditors.BaseButton)toButton).ButtonStyle = global::DevExpress.XtraEditors.Controls.BorderStyles.HotFlat;
+			((global::System.Windows.Forms.Control)toButton).Location = new global::System.Drawing.Point(91, 50);
+			((global::System.Windows.Forms.Control)toButton).Margin = new global::System.Windows.Forms.Padding(3, 6, 3, 3);
+			toButton.Name = "toButton";
+			((global::System.Windows.Forms.Control)toButton).Size = new global::System.Drawing.Size(60, 20);
+			((global::System.Windows.Forms.Control)toButton).TabIndex = 30;
+			toButton.Text = "toButton";
+			((global::System.Windows.Forms.Control)cancelButton).Anchor = global::System.Windows.Forms.AnchorStyles.Bottom | global::System.Windows.Forms.AnchorStyles.Left;
+			((global::System.Windows.Forms.Control)cancelButton).Location = new global::System.Drawing.Point(383, 515);
+			cancelButton.Name = "cancelButton";
+			((global::System.Windows.Forms.Control)cancelButton).Size = new global::System.Drawing.Size(75, 23);
+			((global::System.Windows.Forms.Control)cancelButton).TabIndex = 21;
+			cancelButton.Text = "cancelButton";
+			((global::System.Windows.Forms.Control)cancelButton).Visible = false;
+			((global::DevExpress.XtraEditors.BaseStyleControl)sendButton).Appearance.Options.UseTextOptions = true;
+			((global::DevExpress.XtraEditors.BaseStyleControl)sendButton).Appearance.TextOptions.WordWrap = global::DevExpress.Utils.WordWrap.NoWrap;
+			((global::DevExpress.Utils.ImageCollectionImageOptions)sendButton.ImageOptions).ImageIndex = 5;
+			((global::DevExpress.XtraEditors.SimpleButton)sendButton).ImageOptions.ImageList = iconList;
+			((global::DevExpress.XtraEditors.SimpleButton)sendButton).ImageOptions.Location = global::DevExpress.XtraEditors.ImageLocation.TopCenter;
+			((global::System.Windows.Forms.Control)sendButton).Location = new global::System.Drawing.Point(8, 29);
+			sendButton.Name = "sendButton";
+			((global::System.Windows.Forms.Control)sendButton).Size = new global::System.Drawing.Size(63, 81);
+			((global::System.Windows.Forms.Control)sendButton).TabIndex = 0;
+			sendButton.Text = "sendButton";
+			((global::System.Windows.Forms.Control)sendButton).Visible = false;
+			((global::System.Windows.Forms.Control)sendButton).Click += OnSendClick;
+			((global::System.Windows.Forms.Control)locationLabel).AllowDrop = true;
+			((global::DevExpress.Utils.AppearanceObject)locationLabel.Appearance).BackColor = global::System.Drawing.Color.Transparent;
+			((global::DevExpress.Utils.AppearanceOptions)locationLabel.Appearance.Options).UseBackColor = true;
+			locationLabel.AutoSizeMode = global::DevExpress.XtraEditors.LabelAutoSizeMode.Vertical;
+			((global::System.Windows.Forms.Control)locationLabel).Location = new global::System.Drawing.Point(92, 105);
+			locationLabel.Name = "locationLabel";
+			((global::System.Windows.Forms.Control)locationLabel).Size = new global::System.Drawing.Size(59, 13);
+			((global::System.Windows.Forms.Control)locationLabel).TabIndex = 2;
+			locationLabel.Text = "locationLabel";
+			((global::DevExpress.Utils.AppearanceObject)subjectLabel.Appearance).BackColor = global::System.Drawing.Color.Transparent;
+			((global::DevExpress.Utils.AppearanceOptions)subjectLabel.Appearance.Options).UseBackColor = true;
+			subjectLabel.AutoSizeMode = global::DevExpress.XtraEditors.LabelAutoSizeMode.Vertical;
+			((global::System.Windows.Forms.Control)subjectLabel).Location = new global::System.Drawing.Point(92, 79);
+			subjectLabel.Name = "subjectLabel";
+			((global::System.Windows.Forms.Control)subjectLabel).Size = new global::System.Drawing.Size(59, 13);
+			((global::System.Windows.Forms.Control)subjectLabel).TabIndex = 0;
+			subjectLabel.Text = "subjectLabel";
+			((global::System.Windows.Forms.Control)LocationEdit).Anchor = global::System.Windows.Forms.AnchorStyles.Top | global::System.Windows.Forms.AnchorStyles.Left | global::System.Windows.Forms.AnchorStyles.Right;
+			((global::System.Windows.Forms.Control)LocationEdit).Location = new global::System.Drawing.Point(166, 102);
+			LocationEdit.Name = "LocationEdit";
+			((global::System.Windows.Forms.Control)LocationEdit).Size = new global::System.Drawing.Size(768, 20);
+			((global::System.Windows.Forms.Control)LocationEdit).TabIndex = 1;
+			((global::System.Windows.Forms.Control)SubjectEdit).Anchor = global::System.Windows.Forms.AnchorStyles.Top | global::System.Windows.Forms.AnchorStyles.Left | global::System.Windows.Forms.AnchorStyles.Right;
+			((global::System.Windows.Forms.Control)SubjectEdit).Location = new global::System.Drawing.Point(166, 76);
+			SubjectEdit.Name = "SubjectEdit";
+			((global::System.Windows.Forms.Control)SubjectEdit).Size = new global::System.Drawing.Size(768, 20);
+			((global::System.Windows.Forms.Control)SubjectEdit).TabIndex = 0;
+			((global::System.Windows.Forms.Control)ownerLabel).AllowDrop = true;
+			((global::System.Windows.Forms.Control)ownerLabel).Anchor = global::System.Windows.Forms.AnchorStyles.Bottom | global::System.Windows.Forms.AnchorStyles.Right;
+			((global::DevExpress.Utils.AppearanceObject)ownerLabel.Appearance).BackColor = global::System.Drawing.Color.Transparent;
+			((global::DevExpress.Utils.AppearanceOptions)ownerLabel.Appearance.Options).UseBackColor = true;
+			((global::System.Windows.Forms.Control)ownerLabel).Location = new global::System.Drawing.Point(761, 527);
+			ownerLabel.Name = "ownerLabel";
+			((global::System.Windows.Forms.Control)ownerLabel).Size = new global::System.Drawing.Size(49, 13);
+			((global::System.Windows.Forms.Control)ownerLabel).TabIndex = 15;
+			ownerLabel.Text = "ownerLabel";
+			((global::System.Windows.Forms.Control)ownerLabel).Visible = false;
+			((global::System.Windows.Forms.Control)resourceEdit).Anchor = global::System.Windows.Forms.AnchorStyles.Bottom | global::System.Windows.Forms.AnchorStyles.Right;
+			((global::System.Windows.Forms.Control)resourceEdit).Location = new global::System.Drawing.Point(822, 524);
+			resourceEdit.Name = "resourceEdit";
+			((global::DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit)resourceEdit.Properties).Buttons.AddRange(new global::DevExpress.XtraEditors.Controls.EditorButton[1]
 			{
-				appointmentTimeBeforeStart1 = System.Convert.ToInt32(item.TimeBeforeStart);
-			}
-			else if (item.ReminderType == PELDEBEX.ServerCluster.Entity.ReminderType.Sms)
+				new global::DevExpress.XtraEditors.Controls.EditorButton(global::DevExpress.XtraEditors.Controls.ButtonPredefines.Combo)
+			});
+			((global::System.Windows.Forms.Control)resourceEdit).Size = new global::System.Drawing.Size(112, 20);
+			((global::System.Windows.Forms.Control)resourceEdit).TabIndex = 25;
+			((global::System.Windows.Forms.Control)resourceEdit).Visible = false;
+			((global::System.Windows.Forms.Control)smsReminderCombo).Anchor = global::System.Windows.Forms.AnchorStyles.Bottom | global::System.Windows.Forms.AnchorStyles.Right;
+			((global::System.Windows.Forms.Control)smsReminderCombo).Location = new global::System.Drawing.Point(822, 498);
+			smsReminderCombo.Name = "smsReminderCombo";
+			((global::DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit)smsReminderCombo.Properties).Buttons.AddRange(new global::DevExpress.XtraEditors.Controls.EditorButton[1]
 			{
-				appointmentTimeBeforeStart2 = System.Convert.ToInt32(item.TimeBeforeStart);
-			}
+				new global::DevExpress.XtraEditors.Controls.EditorButton(global::DevExpress.XtraEditors.Controls.ButtonPredefines.Combo)
+			});
+			((global::DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit)smsReminderCombo.Properties).TextEditStyle = global::DevExpress.XtraEditors.Controls.TextEditStyles.HideTextEditor;
+			((global::System.Windows.Forms.Control)smsReminderCombo).Size = new global::System.Drawing.Size(112, 20);
+			((global::System.Windows.Forms.Control)smsReminderCombo).TabIndex = 38;
+			((global::System.Windows.Forms.Control)smsReminderCombo).Visible = false;
+			((global::System.Windows.Forms.Control)smsReminderCheck).Anchor = global::System.Windows.Forms.AnchorStyles.Bottom | global::System.Windows.Forms.AnchorStyles.Right;
+			((global::System.Windows.Forms.Control)smsReminderCheck).Location = new global::System.Drawing.Point(760, 500);
+			smsReminderCheck.Name = "smsReminderCheck";
+			smsReminderCheck.Properties.Caption = "smsReminderCheck";
+			((global::System.Windows.Forms.Control)smsReminderCheck).Size = new global::System.Drawing.Size(50, 20);
+			((global::System.Windows.Forms.Control)smsReminderCheck).TabIndex = 37;
+			((global::System.Windows.Forms.Control)smsReminderCheck).Visible = false;
+			((global::System.Windows.Forms.Control)OrganizerEdit).Anchor = global::System.Windows.Forms.AnchorStyles.Top | global::System.Windows.Forms.AnchorStyles.Left | global::System.Windows.Forms.AnchorStyles.Right;
+			((global::System.Windows.Forms.Control)OrganizerEdit).Location = new global::System.Drawing.Point(166, 24);
+			OrganizerEdit.Name = "OrganizerEdit";
+			OrganizerEdit.Properties.ReadOnly = true;
+			((global::System.Windows.Forms.Control)OrganizerEdit).Size = new global::System.Drawing.Size(768, 20);
+			((global::System.Windows.Forms.Control)OrganizerEdit).TabIndex = 1;
+			((global::System.Windows.Forms.Control)allDayCheck).Anchor = global::System.Windows.Forms.AnchorStyles.Top | global::System.Windows.Forms.AnchorStyles.Right;
+			((global::System.Windows.Forms.Control)allDayCheck).Location = new global::System.Drawing.Point(202, 516);
+			allDayCheck.Name = "allDayCheck";
+			allDayCheck.Properties.Caption = "allDayCheck";
+			((global::System.Windows.Forms.Control)allDayCheck).Size = new global::System.Drawing.Size(104, 20);
+			((global::System.Windows.Forms.Control)allDayCheck).TabIndex = 31;
+			((global::System.Windows.Forms.Control)allDayCheck).Visible = false;
+			((global::System.Windows.Forms.Control)m_pnlTo).Anchor = global::System.Windows.Forms.AnchorStyles.Top | global::System.Windows.Forms.AnchorStyles.Left | global::System.Windows.Forms.AnchorStyles.Right;
+			((global::System.Windows.Forms.Control)m_pnlTo).Location = new global::System.Drawing.Point(166, 50);
+			m_pnlTo.Name = "m_pnlTo";
+			((global::System.Windows.Forms.Control)m_pnlTo).Size = new global::System.Drawing.Size(768, 20);
+			((global::System.Windows.Forms.Control)m_pnlTo).TabIndex = 3;
+			((global::System.Windows.Forms.Control)labelEdit).Location = new global::System.Drawing.Point(580, 44);
+			labelEdit.Name = "labelEdit";
+			((global::DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit)labelEdit.Properties).Buttons.AddRange(new global::DevExpress.XtraEditors.Controls.EditorButton[1]
+			{
+				new global::DevExpress.XtraEditors.Controls.EditorButton(global::DevExpress.XtraEditors.Controls.ButtonPredefines.Combo)
+			});
+			((global::System.Windows.Forms.Control)labelEdit).Size = new global::System.Drawing.Size(117, 20);
+			((global::System.Windows.Forms.Control)labelEdit).TabIndex = 11;
+			((global::System.Windows.Forms.Control)deleteButton).Anchor = global::System.Windows.Forms.AnchorStyles.Bottom | global::System.Windows.Forms.AnchorStyles.Left;
+			((global::DevExpress.XtraEditors.BaseStyleControl)deleteButton).Appearance.Options.UseTextOptions = true;
+			((global::DevExpress.XtraEditors.BaseStyleControl)deleteButton).Appearance.TextOptions.WordWrap = global::DevExpress.Utils.WordWrap.NoWrap;
+			((global::DevExpress.Utils.ImageCollectionImageOptions)deleteButton.ImageOptions).ImageIndex = 1;
+			((global::DevExpress.XtraEditors.SimpleButton)deleteButton).ImageOptions.ImageList = iconList;
+			((global::DevExpress.XtraEditors.SimpleButton)deleteButton).ImageOptions.Location = global::DevExpress.XtraEditors.ImageLocation.TopCenter;
+			((global::System.Windows.Forms.Control)deleteButton).Location = new global::System.Drawing.Point(77, 3);
+			deleteButton.Name = "deleteButton";
+			((global::System.Windows.Forms.Control)deleteButton).Size = new global::System.Drawing.Size(63, 67);
+			((global::System.Windows.Forms.Control)deleteButton).TabIndex = 2;
+			deleteButton.Text = "deleteButton";
+			((global::System.Windows.Forms.Control)saveButton).Anchor = global::System.Windows.Forms.AnchorStyles.Bottom | global::System.Windows.Forms.AnchorStyles.Left;
+			((global::DevExpress.XtraEditors.BaseStyleControl)saveButton).Appearance.Options.UseTextOptions = true;
+			((global::DevExpress.XtraEditors.BaseStyleControl)saveButton).Appearance.TextOptions.WordWrap = global::DevExpress.Utils.WordWrap.NoWrap;
+			((global::DevExpress.Utils.ImageCollectionImageOptions)saveButton.ImageOptions).ImageIndex = 4;
+			((global::DevExpress.XtraEditors.SimpleButton)saveButton).ImageOptions.ImageList = iconList;
+			((global::DevExpress.XtraEditors.SimpleButton)saveButton).ImageOptions.Location = global::DevExpress.XtraEditors.ImageLocation.TopCenter;
+			((global::System.Windows.Forms.Control)saveButton).Location = new global::System.Drawing.Point(8, 3);
+			saveButton.Name = "saveButton";
+			((global::System.Windows.Forms.Control)saveButton).Size = new global::System.Drawing.Size(63, 67);
+			((global::System.Windows.Forms.Control)saveButton).TabIndex = 1;
+			saveButton.Text = "saveButton";
+			((global::System.Windows.Forms.Control)categoryLabel).AllowDrop = true;
+			((global::DevExpress.Utils.AppearanceObject)categoryLabel.Appearance).BackColor = global::System.Drawing.Color.Transparent;
+			((global::DevExpress.Utils.AppearanceOptions)categoryLabel.Appearance.Options).UseBackColor = true;
+			((global::System.Windows.Forms.Control)categoryLabel).Location = new global::System.Drawing.Point(501, 47);
+			categoryLabel.Name = "categoryLabel";
+			((global::System.Windows.Forms.Control)categoryLabel).Size = new global::System.Drawing.Size(56, 13);
+			((global::System.Windows.Forms.Control)categoryLabel).TabIndex = 10;
+			categoryLabel.Text = "categoryLabel";
+			((global::System.Windows.Forms.Control)m_pnlStatus).Controls.Add(statusEdit);
+			((global::System.Windows.Forms.Control)m_pnlStatus).Controls.Add(schedulingTabButton);
+			((global::System.Windows.Forms.Control)m_pnlStatus).Controls.Add(mainTabButton);
+			((global::System.Windows.Forms.Control)m_pnlStatus).Controls.Add(SeparatorPanel5);
+			((global::System.Windows.Forms.Control)m_pnlStatus).Controls.Add(trackingButton);
+			((global::System.Windows.Forms.Control)m_pnlStatus).Controls.Add(SeparatorPanel4);
+			((global::System.Windows.Forms.Control)m_pnlStatus).Controls.Add(SeparatorPanel3);
+			((global::System.Windows.Forms.Control)m_pnlStatus).Controls.Add(recurrenceButton);
+			((global::System.Windows.Forms.Control)m_pnlStatus).Controls.Add(statusLabel);
+			((global::System.Windows.Forms.Control)m_pnlStatus).Controls.Add(SeparatorPanel2);
+			((global::System.Windows.Forms.Control)m_pnlStatus).Controls.Add(AddEmailButton);
+			((global::System.Windows.Forms.Control)m_pnlStatus).Controls.Add(m_pnlSep1);
+			((global::System.Windows.Forms.Control)m_pnlStatus).Controls.Add(deleteButton);
+			((global::System.Windows.Forms.Control)m_pnlStatus).Controls.Add(categoryLabel);
+			((global::System.Windows.Forms.Control)m_pnlStatus).Controls.Add(saveButton);
+			((global::System.Windows.Forms.Control)m_pnlStatus).Controls.Add(labelEdit);
+			((global::System.Windows.Forms.Control)m_pnlStatus).Dock = global::System.Windows.Forms.DockStyle.Top;
+			((global::System.Windows.Forms.Control)m_pnlStatus).Location = new global::System.Drawing.Point(0, 0);
+			m_pnlStatus.Name = "m_pnlStatus";
+			((global::System.Windows.Forms.Control)m_pnlStatus).Size = new global::System.Drawing.Size(946, 75);
+			((global::System.Windows.Forms.Control)m_pnlStatus).TabIndex = 1;
+			((global::System.Windows.Forms.Control)schedulingTabButton).Anchor = global::System.Windows.Forms.AnchorStyles.Bottom | global::System.Windows.Forms.AnchorStyles.Left;
+			((global::DevExpress.XtraEditors.BaseStyleControl)schedulingTabButton).Appearance.Options.UseTextOptions = true;
+			((global::DevExpress.XtraEditors.BaseStyleControl)schedulingTabButton).Appearance.TextOptions.WordWrap = global::DevExpress.Utils.WordWrap.NoWrap;
+			((global::DevExpress.Utils.ImageCollectionImageOptions)schedulingTabButton.ImageOptions).ImageIndex = 8;
+			((global::DevExpress.XtraEditors.SimpleButton)schedulingTabButton).ImageOptions.ImageList = iconList;
+			((global::DevExpress.XtraEditors.SimpleButton)schedulingTabButton).ImageOptions.Location = global::DevExpress.XtraEditors.ImageLocation.TopCenter;
+			((global::System.Windows.Forms.Control)schedulingTabButton).Location = new global::System.Drawing.Point(397, 3);
+			schedulingTabButton.Name = "schedulingTabButton";
+			((global::System.Windows.Forms.Control)schedulingTabButton).Size = new global::System.Drawing.Size(69, 67);
+			((global::System.Windows.Forms.Control)schedulingTabButton).TabIndex = 6;
+			schedulingTabButton.Text = "schedulingTabButton";
+			((global::System.Windows.Forms.Control)mainTabButton).Anchor = global::System.Windows.Forms.AnchorStyles.Bottom | global::System.Windows.Forms.AnchorStyles.Left;
+			((global::DevExpress.XtraEditors.BaseStyleControl)mainTabButton).Appearance.Options.UseTextOptions = true;
+			((global::DevExpress.XtraEditors.BaseStyleControl)mainTabButton).Appearance.TextOptions.WordWrap = global::DevExpress.Utils.WordWrap.NoWrap;
+			((global::DevExpress.Utils.ImageCollectionImageOptions)mainTabButton.ImageOptions).ImageIndex = 7;
+			((global::DevExpress.XtraEditors.SimpleButton)mainTabButton).ImageOptions.ImageList = iconList;
+			((global::DevExpress.XtraEditors.SimpleButton)mainTabButton).ImageOptions.Location = global::DevExpress.XtraEditors.ImageLocation.TopCenter;
+			((global::System.Windows.Forms.Control)mainTabButton).Location = new global::System.Drawing.Point(323, 3);
+			mainTabButton.Name = "mainTabButton";
+			((global::System.Windows.Forms.Control)mainTabButton).Size = new global::System.Drawing.Size(69, 67);
+			((global::System.Windows.Forms.Control)mainTabButton).TabIndex = 5;
+			mainTabButton.Text = "mainTabButton";
+			((global::System.Windows.Forms.Control)SeparatorPanel5).Location = new global::System.Drawing.Point(473, 0);
+			SeparatorPanel5.Name = "SeparatorPanel5";
+			((global::System.Windows.Forms.Control)SeparatorPanel5).Size = new global::System.Drawing.Size(2, 75);
+			((global::System.Windows.Forms.Control)SeparatorPanel5).TabIndex = 7;
+			((global::DevExpress.XtraEditors.BaseStyleControl)trackingButton).Appearance.Options.UseTextOptions = true;
+			((global::DevExpress.XtraEditors.BaseStyleControl)trackingButton).Appearance.TextOptions.WordWrap = global::DevExpress.Utils.WordWrap.NoWrap;
+			((global::DevExpress.Utils.ImageCollectionImageOptions)trackingButton.ImageOptions).ImageIndex = 6;
+			((global::DevExpress.XtraEditors.SimpleButton)trackingButton).ImageOptions.ImageList = iconList;
+			((global::DevExpress.XtraEditors.SimpleButton)trackingButton).ImageOptions.Location = global::DevExpress.XtraEditors.ImageLocation.TopCenter;
+			((global::System.Windows.Forms.Control)trackingButton).Location = new global::System.Drawing.Point(160, 3);
+			trackingButton.Name = "trackingButton";
+			((global::System.Windows.Forms.Control)trackingButton).Size = new global::System.Drawing.Size(63, 67);
+			((global::System.Windows.Forms.Control)trackingButton).TabIndex = 3;
+			trackingButton.Text = "trackingButton";
+			((global::System.Windows.Forms.Control)trackingButton).Visible = false;
+			((global::System.Windows.Forms.Control)SeparatorPanel4).Location = new global::System.Drawing.Point(707, 0);
+			SeparatorPanel4.Name = "SeparatorPanel4";
+			((global::System.Windows.Forms.Control)SeparatorPanel4).Size = new global::System.Drawing.Size(2, 75);
+			((global::System.Windows.Forms.Control)SeparatorPanel4).TabIndex = 12;
+			((global::System.Windows.Forms.Control)SeparatorPanel3).Location = new global::System.Drawing.Point(315, 0);
+			SeparatorPanel3.Name = "SeparatorPanel3";
+			((global::System.Windows.Forms.Control)SeparatorPanel3).Size = new global::System.Drawing.Size(2, 75);
+			((global::System.Windows.Forms.Control)SeparatorPanel3).TabIndex = 50;
+			((global::System.Windows.Forms.Control)SeparatorPanel2).Location = new global::System.Drawing.Point(232, 0);
+			SeparatorPanel2.Name = "SeparatorPanel2";
+			((global::System.Windows.Forms.Control)SeparatorPanel2).Size = new global::System.Drawing.Size(2, 75);
+			((global::System.Windows.Forms.Control)SeparatorPanel2).TabIndex = 48;
+			((global::DevExpress.XtraEditors.BaseStyleControl)AddEmailButton).Appearance.Options.UseTextOptions = true;
+			((global::DevExpress.XtraEditors.BaseStyleControl)AddEmailButton).Appearance.TextOptions.WordWrap = global::DevExpress.Utils.WordWrap.NoWrap;
+			((global::DevExpress.Utils.ImageCollectionImageOptions)AddEmailButton.ImageOptions).ImageIndex = 2;
+			((global::DevExpress.XtraEditors.SimpleButton)AddEmailButton).ImageOptions.ImageList = iconList;
+			((global::DevExpress.XtraEditors.SimpleButton)AddEmailButton).ImageOptions.Location = global::DevExpress.XtraEditors.ImageLocation.TopCenter;
+			((global::System.Windows.Forms.Control)AddEmailButton).Location = new global::System.Drawing.Point(160, 3);
+			AddEmailButton.Name = "AddEmailButton";
+			((global::System.Windows.Forms.Control)AddEmailButton).Size = new global::System.Drawing.Size(63, 67);
+			((global::System.Windows.Forms.Control)AddEmailButton).TabIndex = 47;
+			AddEmailButton.Text = "AddEmailButton";
+			((global::System.Windows.Forms.Control)m_pnlSep1).Location = new global::System.Drawing.Point(150, 0);
+			m_pnlSep1.Name = "m_pnlSep1";
+			((global::System.Windows.Forms.Control)m_pnlSep1).Size = new global::System.Drawing.Size(2, 75);
+			((global::System.Windows.Forms.Control)m_pnlSep1).TabIndex = 45;
+			refreshTimer.Interval = 1000;
+			((global::System.Windows.Forms.Control)m_pnlScheduling).Controls.Add(schedulerControl);
+			((global::System.Windows.Forms.Control)m_pnlScheduling).Dock = global::System.Windows.Forms.DockStyle.Fill;
+			((global::System.Windows.Forms.Control)m_pnlScheduling).Location = new global::System.Drawing.Point(0, 75);
+			m_pnlScheduling.Name = "m_pnlScheduling";
+			((global::System.Windows.Forms.Control)m_pnlScheduling).Size = new global::System.Drawing.Size(946, 557);
+			((global::System.Windows.Forms.Control)m_pnlScheduling).TabIndex = 40;
+			schedulerControl.EndDate = new global::System.DateTime(2012, 12, 13, 15, 30, 20, 832);
+			((global::System.Windows.Forms.Control)schedulerControl).Dock = global::System.Windows.Forms.DockStyle.Fill;
+			((global::System.Windows.Forms.Control)schedulerControl).Location = new global::System.Drawing.Point(2, 2);
+			schedulerControl.Name = "schedulerControl";
+			((global::PELDEBEX.Library.BaseSchedulerControl.CtrlScheduler)schedulerControl).SchedulerManager = null;
+			((global::System.Windows.Forms.Control)schedulerControl).Size = new global::System.Drawing.Size(942, 552);
+			((global::PELDEBEX.Library.BaseSchedulerControl.CtrlScheduler)schedulerControl).StartDate = new global::System.DateTime(2012, 12, 13, 15, 30, 20, 832);
+			((global::System.Windows.Forms.Control)schedulerControl).TabIndex = 0;
+			((DevExpress.XtraEditors.XtraForm)this).Appearance.Options.UseBackColor = true;
+			this.AutoScaleDimensions = new global::System.Drawing.SizeF(6f, 13f);
+			this.AutoScaleMode = global::System.Windows.Forms.AutoScaleMode.Font;
+			((global::System.Windows.Forms.Control)this).ClientSize = new global::System.Drawing.Size(946, 632);
+			((global::System.Windows.Forms.Control)this).Controls.Add(m_pnlMain);
+			((global::System.Windows.Forms.Control)this).Controls.Add(m_pnlScheduling);
+			((global::System.Windows.Forms.Control)this).Controls.Add(m_pnlStatus);
+			((global::DevExpress.XtraEditors.BaseFormIconOptions)this.IconOptions).Icon = (global::System.Drawing.Icon)componentResourceManager.GetObject("$this.Icon");
+			((global::System.Windows.Forms.Form)this).MinimumSize = new global::System.Drawing.Size(536, 464);
+			this.Name = "FrmEditAppointment";
+			((global::System.Windows.Forms.Form)this).StartPosition = global::System.Windows.Forms.FormStartPosition.CenterParent;
+			this.Text = "FrmEditAppointment";
+			((global::System.ComponentModel.ISupportInitialize)organizerCombo.Properties).EndInit();
+			((global::System.ComponentModel.ISupportInitialize)m_grpReminder).EndInit();
+			((global::System.ComponentModel.ISupportInitialize)EmailReminderCombo.Properties).EndInit();
+			((global::System.ComponentModel.ISupportInitialize)popupReminderCombo.Properties).EndInit();
+			((global::System.ComponentModel.ISupportInitialize)EmailReminderEnabled.Properties).EndInit();
+			((global::System.ComponentModel.ISupportInitialize)popupReminderCheck.Properties).EndInit();
+			((global::System.ComponentModel.ISupportInitialize)m_grpDetails).EndInit();
+			((global::System.Windows.Forms.Control)m_grpDetails).ResumeLayout(false);
+			layoutPanel.ResumeLayout(false);
+			layoutPanel.PerformLayout();
+			((global::System.ComponentModel.ISupportInitialize)endTimeCombo.Properties).EndInit();
+			((global::System.ComponentModel.ISupportInitialize)privateCheck.Properties).EndInit();
+			((global::System.ComponentModel.ISupportInitialize)allDayEventCheck.Properties).EndInit();
+			((global::System.ComponentModel.ISupportInitialize)endDateEdit.Properties.CalendarTimeProperties).EndInit();
+			((global::System.ComponentModel.ISupportInitialize)endDateEdit.Properties).EndInit();
+			((global::System.ComponentModel.ISupportInitialize)startDateEdit.Properties.CalendarTimeProperties).EndInit();
+			((global::System.ComponentModel.ISupportInitialize)startDateEdit.Properties).EndInit();
+			((global::System.ComponentModel.ISupportInitialize)startTimeCombo.Properties).EndInit();
+			((global::System.ComponentModel.ISupportInitialize)statusEdit.Properties).EndInit();
+			((global::System.ComponentModel.ISupportInitialize)m_pnlMain).EndInit();
+			((global::System.Windows.Forms.Control)m_pnlMain).ResumeLayout(false);
+			((global::System.Windows.Forms.Control)m_pnlMain).PerformLayout();
+			((global::System.ComponentModel.ISupportInitialize)LocationEdit.Properties).EndInit();
+			((global::System.ComponentModel.ISupportInitialize)SubjectEdit.Properties).EndInit();
+			((global::System.ComponentModel.ISupportInitialize)resourceEdit.Properties).EndInit();
+			((global::System.ComponentModel.ISupportInitialize)smsReminderCombo.Properties).EndInit();
+			((global::System.ComponentModel.ISupportInitialize)smsReminderCheck.Properties).EndInit();
+			((global::System.ComponentModel.ISupportInitialize)OrganizerEdit.Properties).EndInit();
+			((global::System.ComponentModel.ISupportInitialize)allDayCheck.Properties).EndInit();
+			((global::System.ComponentModel.ISupportInitialize)m_pnlTo).EndInit();
+			((global::System.ComponentModel.ISupportInitialize)labelEdit.Properties).EndInit();
+			((global::System.ComponentModel.ISupportInitialize)m_pnlStatus).EndInit();
+			((global::System.Windows.Forms.Control)m_pnlStatus).ResumeLayout(false);
+			((global::System.Windows.Forms.Control)m_pnlStatus).PerformLayout();
+			((global::System.ComponentModel.ISupportInitialize)SeparatorPanel5).EndInit();
+			((global::System.ComponentModel.ISupportInitialize)SeparatorPanel4).EndInit();
+			((global::System.ComponentModel.ISupportInitialize)SeparatorPanel3).EndInit();
+			((global::System.ComponentModel.ISupportInitialize)SeparatorPanel2).EndInit();
+			((global::System.ComponentModel.ISupportInitialize)m_pnlSep1).EndInit();
+			((global::System.ComponentModel.ISupportInitialize)m_pnlScheduling).EndInit();
+			((global::System.Windows.Forms.Control)m_pnlScheduling).ResumeLayout(false);
+			ResumeLayout(false);
 		}
-		EmailTimeBeforeStart = appointmentTimeBeforeStart1;
-		SMSTimeBeforeStart = appointmentTimeBeforeStart2;
-		PopupTimeBeforeStart = appointmentTimeBeforeStart3;
-	}
-
-	private static PELDEBEX.ServerCluster.Calendar.Reminder FindReminder(PELDEBEX.ServerCluster.Calendar.CalendarLong calendar, PELDEBEX.ServerCluster.Entity.ReminderType reminderType)
-	{
-		if (calendar != null)
-		{
-			System.Collections.Generic.IList<PELDEBEX.ServerCluster.Calendar.Reminder> reminders = calendar.Reminders;
-			if (reminders != null)
-			{
-				foreach (PELDEBEX.ServerCluster.Calendar.Reminder item in reminders)
-				{
-					if (item.ReminderType == reminderType)
-					{
-						return item;
-					}
-				}
-			}
-		}
-		return null;
 	}
 }

@@ -56,7 +56,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 
 		private bool isRecurring;
 
-		private int activeCount;
+		private int updateCount;
 
 		private bool detailsVisible;
 
@@ -68,7 +68,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 
 		private readonly int fieldWidth;
 
-		private readonly bool HasExtendedSubject;
+		private readonly bool isShared;
 
 		private readonly Guid opportunityId;
 
@@ -84,25 +84,25 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 
 		private readonly IModule module;
 
-		private int startIndex = -1;
+		private int emailTimeBeforeStart = -1;
 
 		private IList<EntityEmail> LinkedEmails = new List<EntityEmail>();
 
-		private int endIndex = -1;
+		private int smsTimeBeforeStart = -1;
 
-		private int durationIndex = -1;
+		private int popupTimeBeforeStart = -1;
 		
 		private IContainer components;
 
-		private LabelControl calendarLabel;
+		private LabelControl organizerLabel;
 
-		private ComboBoxEdit calendarCombo;
+		private ComboBoxEdit organizerCombo;
 
 		private GroupControl m_grpReminder;
 
 		private ComboBoxEdit EmailReminderCombo;
 
-		private ComboBoxEdit SmsReminderCombo;
+		private ComboBoxEdit popupReminderCombo;
 
 		private CheckEdit EmailReminderEnabled;
 
@@ -112,7 +112,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 
 		private LabelControl startLabel;
 
-		private LabelControl ReminderLabel;
+		private LabelControl statusLabel;
 
 		private ComboBoxEdit endTimeCombo;
 
@@ -136,21 +136,21 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 
 		private CheckEdit allDayCheck;
 
-		private SimpleButton calendarButton;
+		private SimpleButton toButton;
 
 		private AppointmentLabelEdit labelEdit;
 
 		private SimpleButton deleteButton;
 
-		private SimpleButton helpButton;
-
 		private SimpleButton cancelButton;
 
-		private LabelControl subjectLabel;
+		private SimpleButton saveButton;
+
+		private LabelControl categoryLabel;
 
 		private LabelControl locationLabel;
 
-		private LabelControl endTimeLabel;
+		private LabelControl subjectLabel;
 
 		private TextEdit LocationEdit;
 
@@ -160,9 +160,9 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 
 		private AppointmentResourceEdit resourceEdit;
 
-		private ComboBoxEdit ownerCombo;
+		private ComboBoxEdit smsReminderCombo;
 
-		private CheckEdit busyCheck;
+		private CheckEdit smsReminderCheck;
 
 		private PanelControl m_pnlStatus;
 
@@ -172,7 +172,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 		
 		private TextEdit OrganizerEdit;
 
-		private SimpleButton EditEmailButton;
+		private SimpleButton sendButton;
 
 		private SimpleEditor descriptionEditor;
 
@@ -186,15 +186,15 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 
 		private PanelControl SeparatorPanel3;
 
-		private SimpleButton AnchorButton;
+		private SimpleButton trackingButton;
 
 		private ImageList iconList;
 
 		private PanelControl SeparatorPanel5;
 
-		private CheckButton PopupReminderButton;
+		private CheckButton schedulingTabButton;
 
-		private CheckButton ReminderToggleButton;
+		private CheckButton mainTabButton;
 
 		private PanelControl m_pnlTo;
 
@@ -215,10 +215,10 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			module = ModuleInfoCollection.InstanceOf()[CustomFieldNames.StringResources.Get(6344)].PrimaryModule;
 			// Captures the designer positions and width once; LayoutControls shifts controls
 			// relative to these, so they must be read before any layout change.
-			labelLeft = calendarLabel.Location.X;
+			labelLeft = organizerLabel.Location.X;
 			fieldLeft = OrganizerEdit.Location.X;
-			fieldWidth = calendarCombo.Width;
-			HasExtendedSubject = isShared;
+			fieldWidth = organizerCombo.Width;
+			this.isShared = isShared;
 			this.opportunityId = opportunityId;
 			this.noteId = noteId;
 			this.taskId = taskId;
@@ -254,7 +254,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			if ((controller.IsNewAppointment && !PermissionDB.IsAuthorized(new OwnerItem(ItemType.Calendar, Global.LoginUserId), AccessRight.Create))
 				|| (!controller.IsNewAppointment && !PermissionDB.IsAuthorized(CurrentCalendar.Calendar, AccessRight.Write)))
 			{
-				Common.SetReadOnly(this, new List<Component> { deleteButton, PopupReminderButton, ReminderToggleButton });
+				Common.SetReadOnly(this, new List<Component> { deleteButton, schedulingTabButton, mainTabButton });
 			}
 
 			// Deleting is only possible for a saved item whose calendar grants Delete, independent
@@ -270,9 +270,9 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 				: LanguageService.GetString(CustomFieldNames.StringResources.Get(9114));
 			schedulerControl.ChangeRecurrence(recurrenceButton.Checked);
 
-			// Fills the reminder combos and reports the indexes used later for start, end and
-			// duration; all stay -1 until this runs.
-			LoadReminderTimes(out startIndex, out endIndex, out durationIndex);
+			// Reads the e-mail, SMS and popup lead times of the stored reminders and selects them
+			// in the combos; all stay -1 until this runs.
+			LoadReminderTimes(out emailTimeBeforeStart, out smsTimeBeforeStart, out popupTimeBeforeStart);
 
 			// Rebuilds the attendee list from the stored relations, skipping removed ones. Every
 			// relation that survives must resolve to an entity item or the form refuses to open.
@@ -339,7 +339,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 
 			RebuildRecipientLabels();
 
-			// Defaults for a new appointment: the popup reminder is on, and the SMS reminder
+			// Defaults for a new appointment: the popup reminder is on, and its lead time
 			// starts at index 2. It is then moved to the option whose duration equals
 			// Global.ReminderTime, if one matches.
 			if (CurrentCalendar == null)
@@ -349,12 +349,12 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 				// margin.
 				m_pnlTo.Width = m_pnlMain.Width - m_pnlTo.Left - 12;
 				popupReminderCheck.Checked = true;
-				SmsReminderCombo.SelectedIndex = 2;
-				foreach (ReminderOption option in SmsReminderCombo.Properties.Items)
+				popupReminderCombo.SelectedIndex = 2;
+				foreach (ReminderOption option in popupReminderCombo.Properties.Items)
 				{
 					if (option.GetDuration() == TimeSpan.FromMinutes(Global.ReminderTime))
 					{
-						SmsReminderCombo.SelectedItem = option;
+						popupReminderCombo.SelectedItem = option;
 						break;
 					}
 				}
@@ -373,14 +373,14 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 				{
 					detailsVisible = true;
 					AddEmailButton.Visible = false;
-					AnchorButton.Visible = true;
+					trackingButton.Visible = true;
 					AddEmailButton.SendToBack();
 				}
 				else
 				{
 					AddEmailButton.Visible = false;
 					AddEmailButton.SendToBack();
-					AnchorButton.Visible = false;
+					trackingButton.Visible = false;
 					AlignControlsAfterSeparatorHide();
 					SubjectEdit.Width = m_pnlMain.Width - SubjectEdit.Left - 12;
 					m_pnlTo.Width = m_pnlMain.Width - m_pnlTo.Left - 12;
@@ -404,7 +404,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			}
 
 			privateCheck.Visible = !Global.IsViewingSharedCalendar;
-			EditEmailButton.Visible = detailsVisible;
+			sendButton.Visible = detailsVisible;
 
 			// Fills both time lists with quarter-hour entries for one day, starting at midnight of
 			// DateTime.MinValue. That makes 96 items, from 00:00 to 23:45, and the loop stops once
@@ -425,7 +425,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			UpdateConflictText();
 			PopulateOrganizers();
 			LoadBody();
-			ReminderToggleButton.Checked = true;
+			mainTabButton.Checked = true;
 			m_pnlScheduling.SendToBack();
 			m_pnlMain.BringToFront();
 		}
@@ -437,25 +437,25 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 		/// </summary>
 		private void SubscribeEvents()
 		{
-			LanguageService.LanguageChanged -= RunOnUiThread;
-			LanguageService.LanguageChanged += RunOnUiThread;
+			LanguageService.LanguageChanged -= OnLanguageChanged;
+			LanguageService.LanguageChanged += OnLanguageChanged;
 			Load += OnShownFocus;
 			Activated += OnActivated;
 			FormClosed += OnFormClosed;
-			helpButton.Click += OnCancelClick;
-			cancelButton.Click += OnSaveClick;
+			cancelButton.Click += OnCancelClick;
+			saveButton.Click += OnSaveClick;
 			deleteButton.Click += OnDeleteClick;
-			recurrenceButton.Click += OnRefreshClick;
-			recurrenceButton.CheckedChanged += OnLoad;
-			calendarButton.Click += SelectAttendees;
+			recurrenceButton.Click += OnRecurrenceClick;
+			recurrenceButton.CheckedChanged += OnRecurrenceCheckedChanged;
+			toButton.Click += SelectAttendees;
 			AddEmailButton.Click += ToggleDetailsClicked;
-			AnchorButton.Click += ShowAttendeeForm;
-			ReminderToggleButton.CheckedChanged += MainTabChanged;
-			PopupReminderButton.CheckedChanged += SchedulingTabChanged;
+			trackingButton.Click += ShowAttendeeForm;
+			mainTabButton.CheckedChanged += MainTabChanged;
+			schedulingTabButton.CheckedChanged += SchedulingTabChanged;
 			EmailReminderEnabled.CheckedChanged += EmailReminderCheckedChanged;
-			busyCheck.CheckedChanged += SmsReminderCheckedChanged;
+			smsReminderCheck.CheckedChanged += SmsReminderCheckedChanged;
 			popupReminderCheck.CheckStateChanged += PopupReminderCheckedChanged;
-			SubjectEdit.TextChanged += OnRecalculate;
+			SubjectEdit.TextChanged += OnSubjectChanged;
 			allDayEventCheck.CheckedChanged += AllDayCheckedChanged;
 			startDateEdit.EditValueChanged += StartDateChanged;
 			endDateEdit.EditValueChanged += EndDateChanged;
@@ -463,7 +463,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			endTimeCombo.EditValueChanged += EndTimeChanged;
 			refreshTimer.Tick += CaptureDescription;
 			schedulerControl.OnChange += LoadFromScheduler;
-			schedulerControl.OnSend += ShowScheduling;
+			schedulerControl.OnSend += OnSchedulingSend;
 		}
 
 		/// <summary>
@@ -490,9 +490,9 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 				label.MouseLeave += ShowDefaultCursor;
 				label.AutoSizeMode = LabelAutoSizeMode.Horizontal;
 				label.Appearance.BackColor = Color.Transparent;
-				// A new underlined font is built on calendarLabel's family and size, so the links
+				// A new underlined font is built on organizerLabel's family and size, so the links
 				// match the form's label font.
-				label.Appearance.Font = new Font(calendarLabel.Font.FontFamily.Name, calendarLabel.Font.Size, FontStyle.Underline, GraphicsUnit.Point, 0);
+				label.Appearance.Font = new Font(organizerLabel.Font.FontFamily.Name, organizerLabel.Font.Size, FontStyle.Underline, GraphicsUnit.Point, 0);
 				label.Appearance.ForeColor = Color.DarkBlue;
 				label.Appearance.Options.UseBackColor = true;
 				label.Appearance.Options.UseFont = true;
@@ -529,7 +529,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 		}
 
 		/// <summary>
-		/// Without details, labels and fields move left by the edit button's width plus 21 pixels,
+		/// Without details, labels and fields move left by the send button's width plus 21 pixels,
 		/// and fields grow by the same amount. With a 75-pixel button, each field moves 96 pixels
 		/// left and widens by 96. The widths are added to, not set, so this branch must run only
 		/// once per form. The other branch restores the captured designer values.
@@ -538,17 +538,17 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 		{
 			if (!detailsVisible)
 			{
-				int offset = -(EditEmailButton.Width + 21);
+				int offset = -(sendButton.Width + 21);
 				int growth = -offset;
-				calendarLabel.Location = new Point(labelLeft + offset, calendarLabel.Location.Y);
-				calendarCombo.Location = new Point(fieldLeft + offset, calendarCombo.Location.Y);
-				calendarCombo.Width += growth;
-				calendarButton.Location = new Point(labelLeft + offset, calendarButton.Location.Y);
+				organizerLabel.Location = new Point(labelLeft + offset, organizerLabel.Location.Y);
+				organizerCombo.Location = new Point(fieldLeft + offset, organizerCombo.Location.Y);
+				organizerCombo.Width += growth;
+				toButton.Location = new Point(labelLeft + offset, toButton.Location.Y);
 				m_pnlTo.Location = new Point(fieldLeft + offset, m_pnlTo.Location.Y);
 				m_pnlTo.Width += growth;
 				OrganizerEdit.Location = new Point(fieldLeft + offset, OrganizerEdit.Location.Y);
 				OrganizerEdit.Width += growth;
-				endTimeLabel.Location = new Point(labelLeft + offset, endTimeLabel.Location.Y);
+				subjectLabel.Location = new Point(labelLeft + offset, subjectLabel.Location.Y);
 				SubjectEdit.Location = new Point(fieldLeft + offset, SubjectEdit.Location.Y);
 				SubjectEdit.Width += growth;
 				locationLabel.Location = new Point(labelLeft + offset, locationLabel.Location.Y);
@@ -557,15 +557,15 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			}
 			else
 			{
-				calendarLabel.Location = new Point(labelLeft, calendarLabel.Location.Y);
-				calendarCombo.Location = new Point(fieldLeft, calendarCombo.Location.Y);
-				calendarCombo.Width = fieldWidth;
-				calendarButton.Location = new Point(labelLeft, calendarButton.Location.Y);
+				organizerLabel.Location = new Point(labelLeft, organizerLabel.Location.Y);
+				organizerCombo.Location = new Point(fieldLeft, organizerCombo.Location.Y);
+				organizerCombo.Width = fieldWidth;
+				toButton.Location = new Point(labelLeft, toButton.Location.Y);
 				m_pnlTo.Location = new Point(fieldLeft, m_pnlTo.Location.Y);
 				m_pnlTo.Width = fieldWidth;
 				OrganizerEdit.Location = new Point(fieldLeft, OrganizerEdit.Location.Y);
 				OrganizerEdit.Width = fieldWidth;
-				endTimeLabel.Location = new Point(labelLeft, endTimeLabel.Location.Y);
+				subjectLabel.Location = new Point(labelLeft, subjectLabel.Location.Y);
 				SubjectEdit.Location = new Point(fieldLeft, SubjectEdit.Location.Y);
 				SubjectEdit.Width = fieldWidth;
 				locationLabel.Location = new Point(labelLeft, locationLabel.Location.Y);

@@ -77,7 +77,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
 
         private static void Click(FrmEditAppointment editor, string button) => CalendarHost.Field<SimpleButton>(editor, button).PerformClick();
 
-        private static void Save(FrmEditAppointment editor) => Click(editor, "cancelButton");
+        private static void Save(FrmEditAppointment editor) => Click(editor, "saveButton");
 
         private static List<LabelControl> Labels(FrmEditAppointment editor) => CalendarHost.Field<PanelControl>(editor, "m_pnlTo").Controls.OfType<LabelControl>().ToList();
 
@@ -127,13 +127,13 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
             Run(host =>
             {
                 FrmEditAppointment editor = host.OpenNew(Eleven, new Entity(EntityType.Project, Website));
-                SimpleButton send = CalendarHost.Field<SimpleButton>(editor, "EditEmailButton");
+                SimpleButton send = CalendarHost.Field<SimpleButton>(editor, "sendButton");
                 Assert.False(send.Visible);
 
                 Click(editor, "AddEmailButton");
-                Assert.True(send.Visible && CalendarHost.Field<SimpleButton>(editor, "calendarButton").Visible && CalendarHost.Field<PanelControl>(editor, "m_pnlTo").Visible);
+                Assert.True(send.Visible && CalendarHost.Field<SimpleButton>(editor, "toButton").Visible && CalendarHost.Field<PanelControl>(editor, "m_pnlTo").Visible);
 
-                Assert.Equal(new[] { "Website relaunch" }, AnswerAddressBook(() => Click(editor, "calendarButton"), "Peter Novak", "Maria Lind"));
+                Assert.Equal(new[] { "Website relaunch" }, AnswerAddressBook(() => Click(editor, "toButton"), "Peter Novak", "Maria Lind"));
                 List<LabelControl> labels = Labels(editor);
                 Assert.Equal(new[] { "Website relaunch", "Peter Novak", "Maria Lind" }, labels.Select(l => l.Text));
                 Assert.Equal(new[] { Website, PeterContact, MariaContact }, labels.Select(l => ((EntityEmail)l.Tag).Id));
@@ -147,7 +147,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
             {
                 FrmEditAppointment editor = host.OpenNew(Eleven, new Entity(EntityType.Contact, PeterContact));
                 Click(editor, "AddEmailButton");
-                Click(editor, "EditEmailButton");
+                Click(editor, "sendButton");
 
                 Assert.True(editor.IsDisposed && host.Scheduler.IfMeetingRequest && host.Scheduler.SendInvitation);
                 CalendarLong saved = CalendarHost.CalendarOf(Saved(host, Eleven));
@@ -166,7 +166,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
                 Click(editor, "AddEmailButton");
 
                 // The question is hidden string 11380: its id is what the box shows.
-                Assert.Equal(new[] { "11380" }, Ui.AnswerMessageBoxes(DialogResult.Yes, () => Click(editor, "EditEmailButton")));
+                Assert.Equal(new[] { "11380" }, Ui.AnswerMessageBoxes(DialogResult.Yes, () => Click(editor, "sendButton")));
                 Assert.Equal((true, false), (host.Scheduler.IfMeetingRequest, host.Scheduler.SendInvitation));
                 Assert.Equal(Website, CalendarHost.CalendarOf(Saved(host, Eleven)).ItemRelations.Single().LeftId);
             });
@@ -180,7 +180,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
                 FrmEditAppointment editor = host.OpenNew(Eleven, new Entity(EntityType.User, SofiaUser));
                 Click(editor, "AddEmailButton");
 
-                Assert.Equal(new[] { "11150" }, Ui.AnswerMessageBoxes(DialogResult.OK, () => Click(editor, "EditEmailButton")));
+                Assert.Equal(new[] { "11150" }, Ui.AnswerMessageBoxes(DialogResult.OK, () => Click(editor, "sendButton")));
                 Assert.False(editor.IsDisposed);
                 Assert.DoesNotContain(host.Scheduler.Storage.Appointments.Items, a => a.Start == Eleven);
             }, server => server.Users[2].EmailAddresses.Clear());
@@ -205,7 +205,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
             {
                 // "Project status" is linked to the project.
                 FrmEditAppointment editor = host.Open("Project status");
-                Assert.Equal(new[] { "Website relaunch" }, AnswerAddressBook(() => Click(editor, "calendarButton")));
+                Assert.Equal(new[] { "Website relaunch" }, AnswerAddressBook(() => Click(editor, "toButton")));
                 Assert.Empty(Labels(editor));
                 Save(editor);
 
@@ -220,7 +220,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
             Run(host =>
             {
                 FrmEditAppointment editor = host.OpenNew(Eleven, new Entity(EntityType.User, SofiaUser));
-                Assert.Equal(new[] { "Sofia Costa" }, AnswerAddressBook(() => Click(editor, "calendarButton")));
+                Assert.Equal(new[] { "Sofia Costa" }, AnswerAddressBook(() => Click(editor, "toButton")));
             }, server => server.Users[2].ContactId = Guid.Empty);
         }
 
@@ -248,13 +248,13 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
             Run(host =>
             {
                 FrmEditAppointment editor = host.Open("Call with Nordwind");
-                Assert.True(CalendarHost.Field<SimpleButton>(editor, "AnchorButton").Visible);
+                Assert.True(CalendarHost.Field<SimpleButton>(editor, "trackingButton").Visible);
                 Calendar shown = null;
                 Ui.WhileShown(form => form is FrmAttendee, form =>
                 {
                     shown = CalendarHost.Field<Calendar>(form, "m_calendar");
                     form.Close();
-                }, () => Click(editor, "AnchorButton"));
+                }, () => Click(editor, "trackingButton"));
 
                 Assert.Equal(CalendarHost.CalendarOf(host.Item("Call with Nordwind")).Calendar.Id, shown?.Id);
             });
@@ -267,9 +267,9 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
             {
                 FrmEditAppointment editor = host.OpenNew(Eleven, new Entity(EntityType.Contact, LukasContact), new Entity(EntityType.User, SofiaUser));
                 Click(editor, "AddEmailButton");
-                Click(editor, "PopupReminderButton");
+                Click(editor, "schedulingTabButton");
 
-                Assert.False(CalendarHost.Field<CheckButton>(editor, "ReminderToggleButton").Checked);
+                Assert.False(CalendarHost.Field<CheckButton>(editor, "mainTabButton").Checked);
                 CtrlScheduler grid = CalendarHost.Field<CtrlScheduler>(editor, "schedulerControl");
                 // The next-day button at the grid's right edge lies inside the tab page.
                 SimpleButton next = CalendarHost.Field<SimpleButton>(grid, "btnDown");
@@ -289,7 +289,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
             {
                 FrmEditAppointment editor = host.OpenNew(Eleven, new Entity(EntityType.Contact, PeterContact));
                 Click(editor, "AddEmailButton");
-                Click(editor, "PopupReminderButton");
+                Click(editor, "schedulingTabButton");
                 CtrlScheduler scheduling = CalendarHost.Field<CtrlScheduler>(editor, "schedulerControl");
 
                 // A mouse press on the first row in the 15:00 column (half hour 14 from 08:00).
@@ -314,8 +314,8 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
                 // "Dentist" has a 30-minute popup reminder.
                 FrmEditAppointment editor = host.Open("Dentist");
                 CalendarHost.Field<CheckEdit>(editor, "EmailReminderEnabled").Checked = true;
-                CalendarHost.Field<CheckEdit>(editor, "busyCheck").Checked = true;
-                CalendarHost.Field<ComboBoxEdit>(editor, "SmsReminderCombo").SelectedIndex = 4;
+                CalendarHost.Field<CheckEdit>(editor, "smsReminderCheck").Checked = true;
+                CalendarHost.Field<ComboBoxEdit>(editor, "popupReminderCombo").SelectedIndex = 4;
                 Save(editor);
 
                 Appointment dentist = host.Item("Dentist");
@@ -324,7 +324,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
 
                 editor = host.Open(dentist);
                 Assert.Equal((15, 5, 60), (editor.EmailTimeBeforeStart, editor.SMSTimeBeforeStart, editor.PopupTimeBeforeStart));
-                foreach (string check in new[] { "EmailReminderEnabled", "busyCheck", "popupReminderCheck" })
+                foreach (string check in new[] { "EmailReminderEnabled", "smsReminderCheck", "popupReminderCheck" })
                 {
                     Assert.True(CalendarHost.Field<CheckEdit>(editor, check).Checked);
                     CalendarHost.Field<CheckEdit>(editor, check).Checked = false;
@@ -341,9 +341,9 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
             {
                 FrmEditAppointment editor = host.Open("Dentist");
                 CalendarHost.Field<CheckEdit>(editor, "EmailReminderEnabled").Checked = true;
-                CalendarHost.Field<LabelControl>(editor, "subjectLabel").Text = "";
+                CalendarHost.Field<LabelControl>(editor, "categoryLabel").Text = "";
                 LanguageService.Language = "English";
-                Assert.Equal("12516", CalendarHost.Field<LabelControl>(editor, "subjectLabel").Text);
+                Assert.Equal("12516", CalendarHost.Field<LabelControl>(editor, "categoryLabel").Text);
                 Save(editor);
 
                 Assert.Equal(new[] { (ReminderType.Email, 15), (ReminderType.Popup, 30) }, Reminders(host.Item("Dentist")));
@@ -471,7 +471,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl.Tests
             Run(host =>
             {
                 FrmEditAppointment editor = host.Open("Review notes");
-                ComboBoxEdit organizers = CalendarHost.Field<ComboBoxEdit>(editor, "calendarCombo");
+                ComboBoxEdit organizers = CalendarHost.Field<ComboBoxEdit>(editor, "organizerCombo");
                 Assert.Equal(new[] { "anna.berg@example.com", "anna@berg.example.org" }, organizers.Properties.Items.Cast<EmailAddressItem>().Select(a => a.Address));
                 organizers.SelectedIndex = 1;
                 CalendarHost.Field<SimpleEditor>(editor, "descriptionEditor").Controls.OfType<TextBox>().Single().Text = "Agenda\r\nBudget & plan";

@@ -9,10 +9,5 @@ namespace CustomFieldNames
         {
             return id.ToString();
         }
-
-        public static string hRiNj6lTOn(int id)
-        {
-            return id.ToString();
-        }
     }
 }

@@ -37,12 +37,12 @@ namespace PELDEBEX.Library.BaseSchedulerControl
     public partial class FrmEditAppointment : XtraForm
     {
         /// <summary>
-        /// Saves the dialog into CurrentCalendar and the appointment, then closes with OK. flag is
-        /// passed to baseScheduler.SendInvitation, so true only from OnConfirmClick with at least
+        /// Saves the dialog into CurrentCalendar and the appointment, then closes with OK.
+        /// sendInvitation sets baseScheduler.SendInvitation; OnSendClick passes true with at least
         /// one linked e-mail address. Any failure is logged and reported rather than thrown, and
         /// the dialog stays open.
         /// </summary>
-        private void SaveAppointment(bool flag)
+        private void SaveAppointment(bool sendInvitation)
         {
             try
             {
@@ -73,10 +73,10 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 
                 // A chosen organizer address wins; otherwise the logged-in contact's address is
                 // used with whatever text the organizer box shows.
-                if (calendarCombo.EditValue != null)
+                if (organizerCombo.EditValue != null)
                 {
-                    CurrentCalendar.Calendar.Organizer = ((EmailAddressItem)calendarCombo.EditValue).Address;
-                    CurrentCalendar.Calendar.OrganizerName = ((EmailAddressItem)calendarCombo.EditValue).Name;
+                    CurrentCalendar.Calendar.Organizer = ((EmailAddressItem)organizerCombo.EditValue).Address;
+                    CurrentCalendar.Calendar.OrganizerName = ((EmailAddressItem)organizerCombo.EditValue).Name;
                 }
                 else
                 {
@@ -94,9 +94,9 @@ namespace PELDEBEX.Library.BaseSchedulerControl
                 CurrentCalendar.Calendar.IsPrivate = privateCheck.Checked;
                 if (isNew)
                 {
-                    // With HasExtendedSubject the owner comes from the module action and may
+                    // In a shared calendar the owner comes from the module action and may
                     // differ from the logged-in user.
-                    if (HasExtendedSubject)
+                    if (isShared)
                     {
                         ParameterEventArgs<Guid> parameterEventArgs = (ParameterEventArgs<Guid>)module.PerformAction(StringResources.Get(6406), this, null);
                         CurrentCalendar.Calendar.OwnerId = parameterEventArgs.Value;
@@ -149,9 +149,9 @@ namespace PELDEBEX.Library.BaseSchedulerControl
                     controller.HasReminder = popupReminderCheck.Checked;
                     if (popupReminderCheck.Checked)
                     {
-                        // The popup lead time is read from SmsReminderCombo, the same control
+                        // The popup lead time is read from popupReminderCombo, the same control
                         // UpdateReminders uses for the Popup reminder, so the two stay in step.
-                        controller.ReminderTimeBeforeStart = ((ReminderOption)SmsReminderCombo.SelectedItem).GetDuration();
+                        controller.ReminderTimeBeforeStart = ((ReminderOption)popupReminderCombo.SelectedItem).GetDuration();
                     }
 
                     controller.ResourceId = resourceEdit.ResourceId;
@@ -181,7 +181,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
                     // which hands the edit to the scheduler.
                     controller.EditedCalendar = CurrentCalendar;
                     baseScheduler.IfMeetingRequest = detailsVisible;
-                    baseScheduler.SendInvitation = flag;
+                    baseScheduler.SendInvitation = sendInvitation;
                     controller.ApplyChanges();
                 }
                 else
@@ -213,9 +213,9 @@ namespace PELDEBEX.Library.BaseSchedulerControl
                     DialogResult = DialogResult.Cancel;
                 }
             }
-            catch (Exception ex2)
+            catch (Exception ex)
             {
-                logger.LogError(ex2, StringResources.Get(10860));
+                logger.LogError(ex, StringResources.Get(10860));
                 ShowSaveFailedMessage();
                 DialogResult = DialogResult.Cancel;
             }
@@ -318,7 +318,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
         {
             // A calendar is created only when an e-mail or SMS reminder is ticked. With none and
             // no calendar, nothing is stored.
-            if (CurrentCalendar == null && (EmailReminderEnabled.Checked || busyCheck.Checked))
+            if (CurrentCalendar == null && (EmailReminderEnabled.Checked || smsReminderCheck.Checked))
             {
                 CurrentCalendar = new CalendarLong();
             }
@@ -340,16 +340,16 @@ namespace PELDEBEX.Library.BaseSchedulerControl
                     }
 
                     TimeSpan timeSpan = ((ReminderOption)EmailReminderCombo.SelectedItem).GetDuration();
-                    // The e-mail lead time is also kept in startIndex, and the SMS lead time below
-                    // in endIndex.
-                    startIndex = (int)timeSpan.TotalMinutes;
+                    // The e-mail lead time is also kept in emailTimeBeforeStart, and the SMS lead
+                    // time below in smsTimeBeforeStart.
+                    emailTimeBeforeStart = (int)timeSpan.TotalMinutes;
                     reminder.ReminderType = ReminderType.Email;
-                    reminder.TimeBeforeStart = startIndex;
+                    reminder.TimeBeforeStart = emailTimeBeforeStart;
                     list.Add(reminder);
                 }
 
                 reminder = FindReminder(CurrentCalendar, ReminderType.Sms);
-                if (busyCheck.Checked)
+                if (smsReminderCheck.Checked)
                 {
                     if (reminder == null)
                     {
@@ -361,10 +361,10 @@ namespace PELDEBEX.Library.BaseSchedulerControl
                         reminder.CalendarId = CurrentCalendar.Calendar.Id;
                     }
 
-                    TimeSpan timeSpan2 = ((ReminderOption)ownerCombo.SelectedItem).GetDuration();
-                    endIndex = (int)timeSpan2.TotalMinutes;
+                    TimeSpan timeSpan2 = ((ReminderOption)smsReminderCombo.SelectedItem).GetDuration();
+                    smsTimeBeforeStart = (int)timeSpan2.TotalMinutes;
                     reminder.ReminderType = ReminderType.Sms;
-                    reminder.TimeBeforeStart = endIndex;
+                    reminder.TimeBeforeStart = smsTimeBeforeStart;
                     list.Add(reminder);
                 }
 
@@ -385,12 +385,12 @@ namespace PELDEBEX.Library.BaseSchedulerControl
                             reminder.CalendarId = CurrentCalendar.Calendar.Id;
                         }
 
-                        TimeSpan timeSpan3 = ((ReminderOption)SmsReminderCombo.SelectedItem).GetDuration();
+                        TimeSpan timeSpan3 = ((ReminderOption)popupReminderCombo.SelectedItem).GetDuration();
                         reminder.ReminderType = ReminderType.Popup;
                         reminder.TimeBeforeStart = (int)timeSpan3.TotalMinutes;
                         list.Add(reminder);
                         controller.HasReminder = true;
-                        controller.ReminderTimeBeforeStart = ((ReminderOption)SmsReminderCombo.SelectedItem).GetDuration();
+                        controller.ReminderTimeBeforeStart = ((ReminderOption)popupReminderCombo.SelectedItem).GetDuration();
                     }
 
                     CurrentCalendar.Reminders = list;
@@ -411,10 +411,10 @@ namespace PELDEBEX.Library.BaseSchedulerControl
                         }
 
                         reminder.ReminderType = ReminderType.Popup;
-                        reminder.TimeBeforeStart = (int)((ReminderOption)SmsReminderCombo.SelectedItem).GetDuration().TotalMinutes;
+                        reminder.TimeBeforeStart = (int)((ReminderOption)popupReminderCombo.SelectedItem).GetDuration().TotalMinutes;
                         list.Add(reminder);
                         controller.HasReminder = true;
-                        controller.ReminderTimeBeforeStart = ((ReminderOption)SmsReminderCombo.SelectedItem).GetDuration();
+                        controller.ReminderTimeBeforeStart = ((ReminderOption)popupReminderCombo.SelectedItem).GetDuration();
                     }
 
                     CurrentCalendar.Reminders = list;
@@ -510,7 +510,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
         private IList<EmailAddressItem> GetEmailAddresses()
         {
             // Loaded once and cached; later owner changes do not refresh it.
-            return emailAddresses ?? (emailAddresses = (HasExtendedSubject ? UserDB.GetEmailAddressListFromUserId(GetOwnerId()) : UserDB.CurrentUserAddressList()));
+            return emailAddresses ?? (emailAddresses = (isShared ? UserDB.GetEmailAddressListFromUserId(GetOwnerId()) : UserDB.CurrentUserAddressList()));
         }
 
         private Guid GetOwnerId()
@@ -523,9 +523,9 @@ namespace PELDEBEX.Library.BaseSchedulerControl
             return baseScheduler.Storage.Appointments;
         }
 
-        private bool HasActiveItems()
+        private bool IsUpdating()
         {
-            return activeCount > 0;
+            return updateCount > 0;
         }
 
         private void OnCancelClick(object o, EventArgs e)
@@ -536,33 +536,33 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 
         private void OnSaveClick(object o, EventArgs e)
         {
-            SaveAppointment(flag: false);
+            SaveAppointment(sendInvitation: false);
         }
 
         /// <summary>
         /// Invitations go out only when some linked entry has an e-mail address. With none, a
         /// linked user just gets a warning; otherwise the user may save without sending.
         /// </summary>
-        private void OnConfirmClick(object o, EventArgs e)
+        private void OnSendClick(object o, EventArgs e)
         {
-            bool flag = false;
-            bool flag2 = false;
+            bool hasEmailAddress = false;
+            bool hasUser = false;
             foreach (EntityEmail item in LinkedEmails)
             {
                 if (!string.IsNullOrEmpty(item.EmailAddress))
                 {
-                    flag = true;
+                    hasEmailAddress = true;
                 }
 
                 if (item.EntityType == EntityType.User)
                 {
-                    flag2 = true;
+                    hasUser = true;
                 }
             }
 
-            if (!flag)
+            if (!hasEmailAddress)
             {
-                if (flag2)
+                if (hasUser)
                 {
                     PELDEBEXMessageBox.Show(LanguageService.GetString(StringResources.Get(11150)), LanguageService.GetString(StringResources.Get(11262)), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 }
@@ -573,7 +573,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
             }
             else
             {
-                SaveAppointment(flag: true);
+                SaveAppointment(sendInvitation: true);
             }
         }
 
@@ -620,19 +620,19 @@ namespace PELDEBEX.Library.BaseSchedulerControl
             Close();
         }
 
-        private void OnRefreshClick(object o, EventArgs e)
+        private void OnRecurrenceClick(object o, EventArgs e)
         {
             EditRecurrence();
         }
 
-        private void OnLoad(object o, EventArgs e)
+        private void OnRecurrenceCheckedChanged(object o, EventArgs e)
         {
             recurrenceButton.Checked = isRecurring;
             recurrenceButton.Text = (isRecurring ? LanguageService.GetString(StringResources.Get(9166)) : LanguageService.GetString(StringResources.Get(9114)));
             schedulerControl.ChangeRecurrence(recurrenceButton.Checked);
         }
 
-        private void OnRecalculate(object o, EventArgs e)
+        private void OnSubjectChanged(object o, EventArgs e)
         {
             UpdateTitle();
         }

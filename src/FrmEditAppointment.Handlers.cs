@@ -35,7 +35,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 		{
 			get
 			{
-				return startIndex;
+				return emailTimeBeforeStart;
 			}
 			set
 			{
@@ -44,7 +44,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 					EmailReminderEnabled.Checked = false;
 					EmailReminderCombo.Enabled = false;
 					EmailReminderCombo.SelectedItem = null;
-					startIndex = -1;
+					emailTimeBeforeStart = -1;
 				}
 				else
 				{
@@ -67,7 +67,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 					// combo is left empty.
 					if (EmailReminderCombo.SelectedItem != null)
 					{
-						startIndex = (int)((ReminderOption)EmailReminderCombo.SelectedItem).GetDuration().TotalMinutes;
+						emailTimeBeforeStart = (int)((ReminderOption)EmailReminderCombo.SelectedItem).GetDuration().TotalMinutes;
 					}
 				}
 			}
@@ -80,34 +80,34 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 		{
 			get
 			{
-				return endIndex;
+				return smsTimeBeforeStart;
 			}
 			set
 			{
 				if (value == -1)
 				{
-					busyCheck.Checked = false;
-					ownerCombo.Enabled = false;
-					ownerCombo.SelectedItem = null;
-					endIndex = -1;
+					smsReminderCheck.Checked = false;
+					smsReminderCombo.Enabled = false;
+					smsReminderCombo.SelectedItem = null;
+					smsTimeBeforeStart = -1;
 				}
 				else
 				{
-					busyCheck.Checked = true;
-					ownerCombo.Enabled = true;
-					ownerCombo.SelectedItem = null;
+					smsReminderCheck.Checked = true;
+					smsReminderCombo.Enabled = true;
+					smsReminderCombo.SelectedItem = null;
 					TimeSpan timeSpan = TimeSpan.FromMinutes(value);
-					foreach (ReminderOption timeBeforeStart in ownerCombo.Properties.Items)
+					foreach (ReminderOption timeBeforeStart in smsReminderCombo.Properties.Items)
 					{
 						if (timeSpan <= timeBeforeStart.GetDuration())
 						{
-							ownerCombo.SelectedItem = timeBeforeStart;
+							smsReminderCombo.SelectedItem = timeBeforeStart;
 							break;
 						}
 					}
-					if (ownerCombo.SelectedItem != null)
+					if (smsReminderCombo.SelectedItem != null)
 					{
-						endIndex = (int)((ReminderOption)ownerCombo.SelectedItem).GetDuration().TotalMinutes;
+						smsTimeBeforeStart = (int)((ReminderOption)smsReminderCombo.SelectedItem).GetDuration().TotalMinutes;
 					}
 				}
 			}
@@ -119,34 +119,34 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 		{
 			get
 			{
-				return durationIndex;
+				return popupTimeBeforeStart;
 			}
 			set
 			{
 				if (value == -1)
 				{
 					popupReminderCheck.Checked = false;
-					SmsReminderCombo.Enabled = false;
-					SmsReminderCombo.SelectedItem = null;
-					durationIndex = -1;
+					popupReminderCombo.Enabled = false;
+					popupReminderCombo.SelectedItem = null;
+					popupTimeBeforeStart = -1;
 				}
 				else
 				{
 					popupReminderCheck.Checked = true;
-					SmsReminderCombo.Enabled = true;
-					SmsReminderCombo.SelectedItem = null;
+					popupReminderCombo.Enabled = true;
+					popupReminderCombo.SelectedItem = null;
 					TimeSpan timeSpan = TimeSpan.FromMinutes(value);
-					foreach (ReminderOption timeBeforeStart in SmsReminderCombo.Properties.Items)
+					foreach (ReminderOption timeBeforeStart in popupReminderCombo.Properties.Items)
 					{
 						if (timeSpan <= timeBeforeStart.GetDuration())
 						{
-							SmsReminderCombo.SelectedItem = timeBeforeStart;
+							popupReminderCombo.SelectedItem = timeBeforeStart;
 							break;
 						}
 					}
-					if (SmsReminderCombo.SelectedItem != null)
+					if (popupReminderCombo.SelectedItem != null)
 					{
-						durationIndex = (int)((ReminderOption)SmsReminderCombo.SelectedItem).GetDuration().TotalMinutes;
+						popupTimeBeforeStart = (int)((ReminderOption)popupReminderCombo.SelectedItem).GetDuration().TotalMinutes;
 					}
 				}
 			}
@@ -157,7 +157,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 		/// </summary>
 		private void AllDayCheckedChanged(object sender, EventArgs e)
 		{
-			if (HasActiveItems())
+			if (IsUpdating())
 			{
 				return;
 			}
@@ -189,7 +189,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 				EndUpdate();
 			}
 			// The status is recomputed only once the update count is back to zero.
-			if (!HasActiveItems())
+			if (!IsUpdating())
 			{
 				setAppointmentStatus();
 			}
@@ -200,27 +200,27 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 		{
 			if (this.popupReminderCheck.Checked)
 			{
-				this.SmsReminderCombo.Enabled = true;
-				foreach (ReminderOption timeBeforeStart in this.SmsReminderCombo.Properties.Items)
+				this.popupReminderCombo.Enabled = true;
+				foreach (ReminderOption timeBeforeStart in this.popupReminderCombo.Properties.Items)
 				{
 					// Index 2 is the fallback when no option equals the global reminder time. The
 					// loop replaces it when a match is found.
-					this.SmsReminderCombo.SelectedIndex = 2;
+					this.popupReminderCombo.SelectedIndex = 2;
 					TimeSpan timeSpan = TimeSpan.FromMinutes((double)Global.ReminderTime);
 					if (timeBeforeStart.GetDuration() == timeSpan)
 					{
-						this.SmsReminderCombo.SelectedItem = timeBeforeStart;
+						this.popupReminderCombo.SelectedItem = timeBeforeStart;
 						return;
 					}
 				}
 				return;
 			}
-			this.SmsReminderCombo.Enabled = false;
-			this.SmsReminderCombo.SelectedIndex = -1;
+			this.popupReminderCombo.Enabled = false;
+			this.popupReminderCombo.SelectedIndex = -1;
 		}
 		private void StartTimeChanged(object sender, EventArgs e)
 		{
-			if (!HasActiveItems())
+			if (!IsUpdating())
 			{
 				// Only Start is assigned here. End is read back afterwards to pick up whatever the
 				// controller set.
@@ -233,7 +233,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 		}
 		private void EndTimeChanged(object sender, EventArgs e)
 		{
-			if (HasActiveItems())
+			if (IsUpdating())
 			{
 				return;
 			}
@@ -252,7 +252,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 		}
 		private void StartDateChanged(object sender, EventArgs e)
 		{
-			if (!HasActiveItems())
+			if (!IsUpdating())
 			{
 				this.controller.Start = this.startDateEdit.DateTime.Date + SchedulerUtils.ToTimeSpan(this.startTimeCombo);
 				StartTime = this.controller.Start;
@@ -263,7 +263,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 		}
 		private void EndDateChanged(object sender, EventArgs e)
 		{
-			if (HasActiveItems())
+			if (IsUpdating())
 			{
 				return;
 			}
@@ -297,23 +297,23 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 		}
 		private void MainTabChanged(object sender, EventArgs e)
 		{
-			if (PopupReminderButton.Checked)
+			if (schedulingTabButton.Checked)
 			{
 				// The handler is detached around the uncheck so the two toggle buttons don't fire
 				// each other's handlers in turn.
-				PopupReminderButton.CheckedChanged -= SchedulingTabChanged;
-				PopupReminderButton.Checked = false;
-				PopupReminderButton.CheckedChanged += SchedulingTabChanged;
+				schedulingTabButton.CheckedChanged -= SchedulingTabChanged;
+				schedulingTabButton.Checked = false;
+				schedulingTabButton.CheckedChanged += SchedulingTabChanged;
 			}
-			ReminderToggleButton.Checked = true;
+			mainTabButton.Checked = true;
 			m_pnlMain.BringToFront();
 			m_pnlScheduling.SendToBack();
 		}
-		private void ShowScheduling(object sender, EventArgs e)
+		private void OnSchedulingSend(object sender, EventArgs e)
 		{
 			SaveAppointment(true);
 		}
-		private void RunOnUiThread(object sender, string text)
+		private void OnLanguageChanged(object sender, string language)
 		{
 			// The event may fire on another thread, so relocalizing is posted back to the UI
 			// thread.
@@ -364,20 +364,20 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 		}
 		private void SmsReminderCheckedChanged(object sender, EventArgs e)
 		{
-			ownerCombo.Enabled = busyCheck.Checked;
-			if (busyCheck.Checked)
+			smsReminderCombo.Enabled = smsReminderCheck.Checked;
+			if (smsReminderCheck.Checked)
 			{
-				if (ownerCombo.SelectedIndex == -1)
+				if (smsReminderCombo.SelectedIndex == -1)
 				{
 					// Unlike the other reminders, this one defaults to index 1 and doesn't check
 					// the global reminder time.
-					ownerCombo.SelectedIndex = 1;
+					smsReminderCombo.SelectedIndex = 1;
 					return;
 				}
 			}
 			else
 			{
-				ownerCombo.SelectedIndex = -1;
+				smsReminderCombo.SelectedIndex = -1;
 			}
 		}
 		private void ShowDefaultCursor(object sender, EventArgs e)
@@ -402,20 +402,20 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			}
 			catch (Exception e)
 			{
-				logger.LogError(e, CustomFieldNames.StringResources.hRiNj6lTOn(11720));
+				logger.LogError(e, CustomFieldNames.StringResources.Get(11720));
 			}
 		}
 		private void SchedulingTabChanged(object sender, EventArgs e)
 		{
-			if (ReminderToggleButton.Checked)
+			if (mainTabButton.Checked)
 			{
 				// Detached for the same reason as in MainTabChanged, which prevents a loop between
 				// the toggles.
-				ReminderToggleButton.CheckedChanged -= MainTabChanged;
-				ReminderToggleButton.Checked = false;
-				ReminderToggleButton.CheckedChanged += MainTabChanged;
+				mainTabButton.CheckedChanged -= MainTabChanged;
+				mainTabButton.Checked = false;
+				mainTabButton.CheckedChanged += MainTabChanged;
 			}
-			PopupReminderButton.Checked = true;
+			schedulingTabButton.Checked = true;
 			RefreshSchedulePreview();
 			m_pnlMain.SendToBack();
 			m_pnlScheduling.BringToFront();
@@ -433,24 +433,24 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 		{
 			if (!detailsVisible)
 			{
-				EditEmailButton.Visible = true;
-				this.calendarButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.hRiNj6lTOn(11768));
+				sendButton.Visible = true;
+				this.toButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(11768));
 				detailsVisible = true;
-				this.AddEmailButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.hRiNj6lTOn(11804));
+				this.AddEmailButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(11804));
 				this.AddEmailButton.ImageIndex = 0;
 				LayoutControls();
-				if (!this.ReminderToggleButton.Checked)
+				if (!this.mainTabButton.Checked)
 				{
-					this.ReminderToggleButton.Checked = true;
+					this.mainTabButton.Checked = true;
 					return;
 				}
 			}
 			else
 			{
-				EditEmailButton.Visible = false;
-				this.calendarButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.hRiNj6lTOn(11878));
+				sendButton.Visible = false;
+				this.toButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(11878));
 				detailsVisible = false;
-				this.AddEmailButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.hRiNj6lTOn(9348));
+				this.AddEmailButton.Text = LanguageService.GetString(CustomFieldNames.StringResources.Get(9348));
 				this.AddEmailButton.ImageIndex = 2;
 				LayoutControls();
 			}
@@ -570,19 +570,19 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 			this.endTimeCombo.Enabled = !this.controller.AllDay;
 		}
 		/// <summary>
-		/// A nesting counter. HasActiveItems is presumably checked against it to ignore change
+		/// A nesting counter. While above zero, IsUpdating is true and handlers ignore change
 		/// events raised by code.
 		/// </summary>
 		private void BeginUpdate()
 		{
-			this.activeCount++;
+			this.updateCount++;
 		}
 		private void EndUpdate()
 		{
 			// Never goes below zero, so an unmatched EndUpdate has no effect.
-			if (this.activeCount > 0)
+			if (this.updateCount > 0)
 			{
-				this.activeCount--;
+				this.updateCount--;
 			}
 		}
 		private void OpenEntity(Entity entity)
@@ -592,7 +592,7 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 				IEntityItem entityItem = CommonDB.GetEntityItem(entity);
 				if (entityItem == null)
 				{
-					PELDEBEXMessageBox.Show(LanguageService.GetString(CustomFieldNames.StringResources.hRiNj6lTOn(11918)), LanguageService.GetString(CustomFieldNames.StringResources.hRiNj6lTOn(12012)), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+					PELDEBEXMessageBox.Show(LanguageService.GetString(CustomFieldNames.StringResources.Get(11918)), LanguageService.GetString(CustomFieldNames.StringResources.Get(12012)), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 					return;
 				}
 				NavBarItemType navBarItemType;
@@ -619,12 +619,12 @@ namespace PELDEBEX.Library.BaseSchedulerControl
 					return;
 				}
 				SelectItemsArgs selectItemsArgs = new SelectItemsArgs(entity.EntityType, new IEntityItem[] { entityItem });
-				Actions.PerformAction(CustomFieldNames.StringResources.hRiNj6lTOn(12098), CustomFieldNames.StringResources.hRiNj6lTOn(12154), Global.FrmMain, new ShowNavBarItemArgs(navBarItemType));
+				Actions.PerformAction(CustomFieldNames.StringResources.Get(12098), CustomFieldNames.StringResources.Get(12154), Global.FrmMain, new ShowNavBarItemArgs(navBarItemType));
 				Actions.PerformAction("DevBar_BS_Common", "DevBar_BS_Common_View", this, selectItemsArgs);
 			}
 			catch (Exception e)
 			{
-				logger.LogError(e, CustomFieldNames.StringResources.hRiNj6lTOn(12328));
+				logger.LogError(e, CustomFieldNames.StringResources.Get(12328));
 			}
 		}
 		private bool IsEndAfterStart()
